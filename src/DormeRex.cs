@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace DormeRex
+{
+    public partial class TransferParams
+    {
+        public DormeRexDoc msbDoc;
+    }
+}

@@ -1,0 +1,142 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace DormeRex
+{
+    /// <summary>
+    /// Interaction logic for OpenSeesParameters.xaml
+    /// </summary>
+    public partial class OpenSeesParameters : Window
+    {
+        public DormeRexDoc msbDoc;
+        public DormeRexMainWindow dormerex;
+        public OpenSeesParameterData openseesParameterData;
+
+        public BridgeAdvancedOptions bridgeAdvancedOptions;
+        public string m_strOpenSees_System;
+        public int m_intOpenSees_algorithm;
+        public double m_dbOpenSees_gamma;
+        public double m_dbOpenSees_tol;
+        public bool m_blAutomaticSwitchTimeIntegration;
+        public int m_intNumLoadingStepsForGravity;
+        public int m_intNumLoadingStepsForLongESA;
+        public int m_intNumLoadingStepsForTranESA;
+        public OpenSeesParameters()
+        {
+            InitializeComponent();
+
+            openseesParameterData = new OpenSeesParameterData();
+            openseesParameterData.Gamma = "0.5";
+            openseesParameterData.Tolerance = "1e-6";
+            openseesParameterData.AutomaticSwitchTimeIntegration = false;
+            openseesParameterData.NumLoadingStepsForGravity = "100";
+            openseesParameterData.NumLoadingStepsForLongESA = "100";
+            openseesParameterData.NumLoadingStepsForTranESA = "100";
+
+            this.DataContext = openseesParameterData;
+        }
+
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            if (!openseesParameterData.Valid || !(CheckValid()))
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex",
+                    MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+            this.bridgeAdvancedOptions.m_strOpenSees_System = cboSystem.SelectedItem.ToString();
+            this.bridgeAdvancedOptions.m_intOpenSees_algorithm = cboAlgorithm.SelectedIndex;
+            this.bridgeAdvancedOptions.m_dbOpenSees_gamma = Convert.ToDouble(txtGamma.Text);
+            this.bridgeAdvancedOptions.m_dbOpenSees_tol = Convert.ToDouble(txtTolerance.Text);
+            this.bridgeAdvancedOptions.m_blAutomaticSwitchTimeIntegration = this.openseesParameterData.AutomaticSwitchTimeIntegration;
+            this.bridgeAdvancedOptions.m_intNumLoadingStepsForGravity = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForGravity);
+            this.bridgeAdvancedOptions.m_intNumLoadingStepsForLongESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForLongESA);
+            this.bridgeAdvancedOptions.m_intNumLoadingStepsForTranESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForTranESA);
+
+            msbDoc.m_blIsModified = true;
+
+            DialogResult = true;
+            this.Close();
+        }
+
+        private bool CheckValid()
+        {
+            try
+            {
+                Convert.ToDouble(txtGamma.Text);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            try
+            {
+                Convert.ToDouble(txtTolerance.Text);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            try
+            {
+                Convert.ToInt32(this.txtNumLoadingStepsForGravity.Text);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            try
+            {
+                Convert.ToInt32(this.txtNumLoadingStepsForLongESA.Text);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            try
+            {
+                Convert.ToInt32(this.txtNumLoadingStepsForTranESA.Text);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            this.btnOK.IsEnabled = !msbDoc.m_blModelLocked;
+
+            this.cboSystem.Items.Clear();
+
+            for (int i = 0; i < msbDoc.m_lstOpenSeesSystem.Count; i++)
+            {
+                this.cboSystem.Items.Add(msbDoc.m_lstOpenSeesSystem[i]);
+            }
+
+            this.openseesParameterData.SystemOS = bridgeAdvancedOptions.m_strOpenSees_System;
+            this.cboAlgorithm.SelectedIndex = bridgeAdvancedOptions.m_intOpenSees_algorithm;
+            this.openseesParameterData.Gamma = bridgeAdvancedOptions.m_dbOpenSees_gamma.ToString();
+            this.openseesParameterData.Tolerance = bridgeAdvancedOptions.m_dbOpenSees_tol.ToString();
+            this.openseesParameterData.AutomaticSwitchTimeIntegration = bridgeAdvancedOptions.m_blAutomaticSwitchTimeIntegration;
+            this.openseesParameterData.NumLoadingStepsForGravity = bridgeAdvancedOptions.m_intNumLoadingStepsForGravity.ToString();
+            this.openseesParameterData.NumLoadingStepsForLongESA = bridgeAdvancedOptions.m_intNumLoadingStepsForLongESA.ToString();
+            this.openseesParameterData.NumLoadingStepsForTranESA = bridgeAdvancedOptions.m_intNumLoadingStepsForTranESA.ToString();
+
+            this.txtBeta.Background = System.Windows.Media.Brushes.LightGray;
+        }
+    }
+}

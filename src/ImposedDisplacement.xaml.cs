@@ -1,0 +1,109 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DormeRex
+{
+    /// <summary>
+    /// Interaction logic for ImposedDisplacement.xaml
+    /// </summary>
+    public partial class ImposedDisplacement : Window
+    {
+        public BridgeColumnProperties bridgeColumnProperties;
+        public ImposedDisplacementData ImposedDisplacementData;
+        public double m_dbColumnE;
+        public double m_dbColumnG;
+        public double m_dbColumnRou;
+        public DormeRexDoc msbDoc;
+
+        public ImposedDisplacement()
+        {
+            InitializeComponent();
+            ImposedDisplacementData = new ImposedDisplacementData();
+            ImposedDisplacementData.YoungsModulus = "4061";
+            ImposedDisplacementData.ShearModulus = "1668";
+            ImposedDisplacementData.UnitWeight = "150";
+
+            this.DataContext = ImposedDisplacementData;
+        }
+
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            if (ImposedDisplacementData.Valid == false || CheckValid() == false)
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+            UItoData();
+            DialogResult = true;
+            this.Close();
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        private bool CheckValid()
+        {
+            try
+            {
+                Convert.ToDouble(this.txtYoungsModulus.Text);
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+
+
+            try
+            {
+                Convert.ToDouble(this.txtShearModulus.Text);
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+
+
+            try
+            {
+                Convert.ToDouble(this.txtUnitWeight.Text);
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+
+            return true;
+        }
+        private void UItoData()
+        {
+            msbDoc.m_dbImposedDisplacement = Convert.ToDouble(this.txtYoungsModulus.Text);
+            msbDoc.m_dbImposedHeight = Convert.ToDouble(this.txtShearModulus.Text);
+            msbDoc.m_dbLiquefiedLayerThickness = Convert.ToDouble(this.txtUnitWeight.Text);
+        }
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            this.ImposedDisplacementData.YoungsModulus = msbDoc.m_dbImposedDisplacement.ToString();
+            this.ImposedDisplacementData.ShearModulus = msbDoc.m_dbImposedHeight.ToString();
+            this.ImposedDisplacementData.UnitWeight = msbDoc.m_dbLiquefiedLayerThickness.ToString();
+
+            string strUnit = "";
+            string strUnitSSI = "";
+            if (msbDoc.m_intUnit == 0)
+            {
+                strUnit = "[m]";
+                strUnitSSI = "[m]";
+            }
+            else
+            {
+                strUnit = "[in]";
+                strUnitSSI = "[ft]";
+            }
+            lblYoungModulusUnit.Content = strUnit;
+            lblShearModulusUnit.Content = strUnitSSI;
+            lblUnitWeightUnit.Content = strUnitSSI;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DormeRex
+{
+    public partial class AbutmentModels
+    {
+        public AbutmentModels() { }
+    }
+}
