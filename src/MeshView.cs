@@ -8,7 +8,6 @@ using System;
 using System.Timers;
 using System.Windows.Threading;
 using System.Windows.Media.Media3D;
-using Tools3D;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System.Drawing;

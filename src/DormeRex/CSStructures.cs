@@ -218,6 +218,7 @@ namespace DormeRex
         public double m_dbBottomFilletDepth { get; set; }
     }
 
+#if SECOND_COPY // FOUNDATIONMATRIX, MULTILINEARMAT and NAME are built from their fuller copies in DormeRexClasses.cs
     public class FOUNDATIONMATRIX
     {
         public bool m_blBeingUsed { get; set; }
@@ -250,6 +251,7 @@ namespace DormeRex
         public String OldName;
         public String NewName;
     }
+#endif
 
     public class SPANSECTIONS
     {

@@ -606,6 +606,8 @@ namespace DormeRex
 		public double m_dbRightOverhangWidth { get; set; }
 		public double m_dbRightOutsideThickness { get; set; }
 		public double m_dbRightInsideThickness { get; set; }
+		public double m_dbRightFilletWidth { get; set; }
+		public double m_dbRightFilletDepth { get; set; }
 		public double m_dbBottomFilletWidth { get; set; }
 		public double m_dbBottomFilletDepth { get; set; }
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.IO;
 using System.Windows;
-using MathLib;
 using Vector3d = OpenTK.Vector3d;
 namespace DormeRex
 {

@@ -16,6 +16,7 @@ using System.Windows.Shapes;
 
 using System.Windows.Controls;
 using OxyPlot.Wpf;
+using FontWeights = System.Windows.FontWeights;
 
 using System.Windows.Media.Media3D;
 

@@ -2,7 +2,7 @@
 using System.IO;
 
 namespace DormeRex {
-    public class AbutmentModels {
+    public partial class AbutmentModels {
         // REFERENCE TO DORMEREXDOC
         public DormeRexDoc msbDoc;
 

@@ -2,8 +2,6 @@ namespace DormeRex
 {
     public partial class FiniteElementMesh
     {
-        public DormeRexDoc msbDoc;
-
         public void CreatePileTopDoubleNodes()
         {
             if (!msbDoc.m_blDoubleNodesAtPileTop) return;

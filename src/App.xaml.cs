@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace DormeRex
+{
+    public partial class App : Application
+    {
+    }
+}
