@@ -14,30 +14,21 @@ namespace eval ::OS {
     variable eleType; array set eleType {}
     variable eleInfo; array set eleInfo {}
     variable secWidth; array set secWidth {}
+    variable integ; array set integ {}
     variable regNodes; array set regNodes {}
     variable regEles; array set regEles {}
     variable rec; array set rec {}
     variable recs {}
     variable nextRec 0
     variable time 0.0; variable dLambda 1.0; variable transient 0
-    variable nModes 0
     variable log ""
     variable traceLast 0; variable traceTot ""
 }
 
 proc ::OS::warn {msg} {
     variable log
-    ::OS::_puts stderr "WARNING (OpenSees stand-in) $msg"
-    if {$log ne ""} { ::OS::_puts $log "WARNING (OpenSees stand-in) $msg" }
-}
-
-# puts to stdout is also copied into the log file named by `logFile`
-rename puts ::OS::_puts
-proc puts {args} {
-    set r [uplevel 1 [list ::OS::_puts {*}$args]]
-    set i [expr {[lindex $args 0] eq "-nonewline"}]
-    if {$::OS::log ne "" && [llength $args] - $i == 1} { ::OS::_puts {*}[lrange $args 0 end-1] $::OS::log [lindex $args end] }
-    return $r
+    puts stderr "WARNING (OpenSees stand-in) $msg"
+    if {$log ne ""} { puts $log "WARNING (OpenSees stand-in) $msg" }
 }
 
 proc ::OS::ints {lst i} {
@@ -75,7 +66,7 @@ proc nodeCoord {tag {dim ""}} {
 }
 
 foreach cmd {fix fixX fixY fixZ mass equalDOF rigidLink rigidDiaphragm uniaxialMaterial nDMaterial geomTransf
-             timeSeries beamIntegration rayleigh load sp eleLoad imposedMotion imposedSupportMotion groundMotion
+             timeSeries rayleigh load sp eleLoad imposedMotion imposedSupportMotion groundMotion
              patch layer fiber constraints numberer system test algorithm wipeAnalysis reactions initialize
              domainChange reset parameter updateParameter setParameter damping modalDamping printModel print
              database frictionModel limitCurve block2D block3D mesh} {
@@ -118,32 +109,19 @@ proc section {type tag args} {
 proc element {type tag args} {
     set ::OS::eleType($tag) $type
     set flat [concat {*}$args]
-    set secs {}; set dirs 0; set nn 2
+    set secs {}; set dirs 0
     switch -- $type {
         forceBeamColumn - dispBeamColumn - nonlinearBeamColumn - dispBeamColumnInt - forceBeamColumnCBDI -
         elasticForceBeamColumn - mixedBeamColumn {
             set r [lrange $flat 2 end]
-            if {[string is integer -strict [lindex $r 0]] && ([string is integer -strict [lindex $r 1]] || [lindex $r 1] eq "-sections")} {
+            if {[lindex $r 1] eq "-sections" || ([string is integer -strict [lindex $r 1]] && [string is integer -strict [lindex $r 2]])} {
                 # old form: numIntgrPts secTag transfTag | numIntgrPts -sections s1 s2 ... transfTag
                 set n [lindex $r 0]
                 if {[lindex $r 1] eq "-sections"} { set secs [lrange $r 2 [expr {$n + 1}]] } else { set secs [lrepeat $n [lindex $r 1]] }
             } else {
-                # transfTag integration args
-                set it [lindex $r 1]; set p [lrange $r 2 end]
-                switch -- $it {
-                    HingeRadau - HingeEndpoint - HingeMidpoint - HingeRadauTwo {
-                        lassign $p sI lI sJ lJ sE
-                        set secs [switch -- $it {
-                            HingeRadau { list $sI $sE $sE $sE $sE $sJ }
-                            HingeRadauTwo { list $sI $sI $sE $sE $sJ $sJ }
-                            default { list $sI $sE $sE $sJ }
-                        }]
-                    }
-                    default {
-                        # Lobatto/Legendre/Radau/NewtonCotes/Trapezoidal secTag N
-                        if {[string is integer -strict [lindex $p 1]]} { set secs [lrepeat [lindex $p 1] [lindex $p 0]] }
-                    }
-                }
+                # transfTag integrationType args | transfTag beamIntegrationTag
+                set it [lindex $r 1]
+                if {[info exists ::OS::integ($it)]} { set secs $::OS::integ($it) } else { set secs [::OS::integSecs $it [lrange $r 2 end]] }
             }
         }
         beamWithHinges {
@@ -158,9 +136,29 @@ proc element {type tag args} {
     }
     set n1 [lindex $flat 0]
     set nodeDofs [expr {[info exists ::OS::nodeNdf($n1)] ? $::OS::nodeNdf($n1) : $::OS::ndf}]
-    set ::OS::eleInfo($tag) [list $secs $dirs [expr {$nn * $nodeDofs}]]
+    set ::OS::eleInfo($tag) [list $secs $dirs [expr {2 * $nodeDofs}]]
     return ""
 }
+
+# the section tag at each integration point of a beam integration rule
+proc ::OS::integSecs {type p} {
+    switch -- $type {
+        HingeRadau - HingeEndpoint - HingeMidpoint - HingeRadauTwo {
+            lassign $p sI lI sJ lJ sE
+            switch -- $type {
+                HingeRadau { list $sI $sE $sE $sE $sE $sJ }
+                HingeRadauTwo { list $sI $sI $sE $sE $sJ $sJ }
+                default { list $sI $sE $sE $sJ }
+            }
+        }
+        default {
+            # Lobatto, Legendre, Radau, NewtonCotes, Trapezoidal ...: secTag N
+            if {[string is integer -strict [lindex $p 1]]} { lrepeat [lindex $p 1] [lindex $p 0] }
+        }
+    }
+}
+
+proc beamIntegration {type tag args} { set ::OS::integ($tag) [::OS::integSecs $type $args]; return "" }
 
 proc region {tag args} {
     set nodes {}; set eles {}
@@ -307,7 +305,7 @@ proc ::OS::recordAll {} {
         set row [::OS::values $id]
         set R($id,last) $::OS::time
         if {$R($id,time)} { set row [string trim "[format %.*g $R($id,prec) $::OS::time] $row"] }
-        ::OS::_puts $R($id,ch) $row
+        puts $R($id,ch) $row
     }
 }
 
@@ -317,7 +315,7 @@ proc ::OS::closeRec {id} {
         # min, max, absmax rows, each value preceded by the time when -time is given
         set row [::OS::values $id]
         if {$R($id,time)} { set row [join [lmap x $row {list 0 $x}] " "] }
-        foreach k {1 2 3} { ::OS::_puts $R($id,ch) $row }
+        foreach k {1 2 3} { puts $R($id,ch) $row }
     }
     ::close $R($id,ch)
     array unset R $id,*
@@ -351,7 +349,7 @@ proc ::OS::traceFile {var def} { expr {[info exists ::$var] ? [set ::$var] : $de
 proc ::OS::writeTrace {value} {
     # one write: a reader sees the file empty or whole
     foreach f [list [::OS::traceFile tracefnameCurr traceCurr.txt] traceCurrAuto.txt] {
-        catch { set ch [open $f w]; ::OS::_puts -nonewline $ch "[::OS::fmt $value]\n"; ::close $ch }
+        catch { set ch [open $f w]; puts -nonewline $ch "[::OS::fmt $value]\n"; ::close $ch }
     }
 }
 
@@ -399,7 +397,6 @@ proc version {} { return "stand-in" }
 proc eigen {args} {
     # eigenvalue of mode i = (2 pi i)^2, so frequency i Hz and period 1/i s
     set n [lindex $args end]
-    set ::OS::nModes $n
     set l {}
     for {set i 1} {$i <= $n} {incr i} { lappend l [expr {pow(2.0 * acos(-1) * $i, 2)}] }
     return $l
@@ -430,8 +427,8 @@ proc eleForce {tag {dof ""}} {
 
 proc wipe {} {
     foreach id $::OS::recs { ::OS::closeRec $id }
-    foreach a {nodeNdf nodeXYZ eleType eleInfo secWidth regNodes regEles} { array unset ::OS::$a }
-    set ::OS::time 0.0; set ::OS::nModes 0
+    foreach a {nodeNdf nodeXYZ eleType eleInfo secWidth integ regNodes regEles} { array unset ::OS::$a }
+    set ::OS::time 0.0
     return ""
 }
 
@@ -439,7 +436,7 @@ proc logFile {name args} {
     if {$::OS::log ne ""} { ::close $::OS::log }
     set ::OS::log [open $name [expr {"-append" in $args ? "a" : "w"}]]
     fconfigure $::OS::log -translation lf -buffering line
-    ::OS::_puts $::OS::log "OpenSees stand-in (no analysis is computed): [info script]"
+    puts $::OS::log "OpenSees stand-in (no analysis is computed): [info script]"
     return ""
 }
 
@@ -467,13 +464,13 @@ proc exit {{code 0}} {
     ::OS::_exit $code
 }
 
-if {$argc < 1} { ::OS::_puts stderr "usage: openSees <input>.tcl"; ::OS::_exit 1 }
+if {$argc < 1} { puts stderr "usage: openSees <input>.tcl"; ::OS::_exit 1 }
 set ::OS::input [lindex $argv 0]
 set argv [lrange $argv 1 end]
 set argc [llength $argv]
 if {[catch {uplevel #0 [list source $::OS::input]} msg]} {
-    ::OS::_puts stderr $::errorInfo
-    if {$::OS::log ne ""} { ::OS::_puts $::OS::log $::errorInfo; ::close $::OS::log }
+    puts stderr $::errorInfo
+    if {$::OS::log ne ""} { puts $::OS::log $::errorInfo; ::close $::OS::log }
     ::OS::_exit 1
 }
 exit 0
