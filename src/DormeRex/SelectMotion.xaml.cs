@@ -29,7 +29,7 @@ namespace DormeRex
 
             cboMotion.Items.Clear();
 
-            if(msbDoc.m_intFEAType==(int)DormeRexData.FEAType.NLTH && msbDoc.m_blMultiSupport)
+            if(msbDoc.m_intFEAType==(int)FEAType.NLTH && msbDoc.m_blMultiSupport)
             {
                 Title = "Select Displacement Time History Set";
                 grpSelect.Header = "Please Select a Set";
