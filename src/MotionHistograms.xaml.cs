@@ -9,6 +9,39 @@ using OxyPlot.Series;
 
 namespace DormeRex
 {
+    // Data behind the histogram plots: the columns, the cumulative line and the axis titles.
+    public class OxyPlotColumnData : ViewModelBase
+    {
+        private IList<ColumnItem> m_lstPoints;
+        private IList<DataPoint> m_lstPoints2;
+        private string m_strXTitle;
+        private string m_strYTitle;
+
+        public IList<ColumnItem> Points
+        {
+            get { return m_lstPoints; }
+            set { m_lstPoints = value; OnPropertyChanged("Points"); }
+        }
+
+        public IList<DataPoint> Points2
+        {
+            get { return m_lstPoints2; }
+            set { m_lstPoints2 = value; OnPropertyChanged("Points2"); }
+        }
+
+        public string XTitle
+        {
+            get { return m_strXTitle; }
+            set { m_strXTitle = value; OnPropertyChanged("XTitle"); }
+        }
+
+        public string YTitle
+        {
+            get { return m_strYTitle; }
+            set { m_strYTitle = value; OnPropertyChanged("YTitle"); }
+        }
+    }
+
     public partial class MotionHistograms : Window
     {
         public GroundInputMotions groundInputMotions;

@@ -6,6 +6,37 @@ using OxyPlot;
 
 namespace DormeRex
 {
+    // A pie chart with one slice for each value X[i] titled Title[i].
+    public class OxyPiePlotDynamicModelData
+    {
+        public PlotModel PlotModel { get; private set; }
+
+        public OxyPiePlotDynamicModelData()
+        {
+            PlotModel = new PlotModel();
+            PlotModel.PlotAreaBackground = OxyColors.White;
+        }
+
+        public void SetUpModel(string xTitle, string yTitle)
+        {
+            PlotModel.Title = yTitle;
+        }
+
+        public void ResetSeries()
+        {
+            PlotModel.Series.Clear();
+        }
+
+        public void LoadData(int plotNo, double[] X, string[] Title)
+        {
+            OxyPlot.Series.PieSeries series = new OxyPlot.Series.PieSeries { StrokeThickness = 1.0, InsideLabelPosition = 0.8, AngleSpan = 360, StartAngle = 0 };
+            for (int i = 0; i < X.Length && i < Title.Length; i++)
+                series.Slices.Add(new OxyPlot.Series.PieSlice(Title[i], X[i]));
+            PlotModel.Series.Add(series);
+            PlotModel.InvalidatePlot(true);
+        }
+    }
+
     public partial class Disaggregation : Window
     {
         public DisaggregationData disaggregationData;

@@ -7,6 +7,11 @@ using System.Windows.Media;
 
 namespace DormeRex
 {
+    // Plot data of the box girder cross section (its lines are held by BoxGirderData: Points ... Points20, XTitle, YTitle).
+    public class OxyPlotMultiLinesData
+    {
+    }
+
     /// <summary>
     /// BoxGirder.xaml 的交互逻辑
     /// </summary>

@@ -17,6 +17,55 @@ using OxyPlot;
 
 namespace DormeRex
 {
+    // Data behind DeformedMesh: scale factor, current step and the motion plots along X, Y and Z.
+    public class DefMeshData : ViewModelBase
+    {
+        private double m_dbScaleFactor;
+        private int m_intCurrentStep;
+        private int m_intMaxNumOfSteps;
+        private IList<DataPoint> m_lstPointsX, m_lstPointsY, m_lstPointsZ;
+        private IList<DataPoint> m_lstPoints2X, m_lstPoints2Y, m_lstPoints2Z;
+        private string m_strXTitleX, m_strXTitleY, m_strXTitleZ;
+        private string m_strYTitleX, m_strYTitleY, m_strYTitleZ;
+
+        public double ScaleFactor
+        {
+            get { return m_dbScaleFactor; }
+            set { m_dbScaleFactor = value; OnPropertyChanged("ScaleFactor"); }
+        }
+
+        public int CurrentStep
+        {
+            get { return m_intCurrentStep; }
+            set { m_intCurrentStep = value; OnPropertyChanged("CurrentStep"); }
+        }
+
+        public int MaxNumOfSteps
+        {
+            get { return m_intMaxNumOfSteps; }
+            set { m_intMaxNumOfSteps = value; OnPropertyChanged("MaxNumOfSteps"); }
+        }
+
+        public IList<DataPoint> PointsX { get { return m_lstPointsX; } set { m_lstPointsX = value; OnPropertyChanged("PointsX"); } }
+        public IList<DataPoint> PointsY { get { return m_lstPointsY; } set { m_lstPointsY = value; OnPropertyChanged("PointsY"); } }
+        public IList<DataPoint> PointsZ { get { return m_lstPointsZ; } set { m_lstPointsZ = value; OnPropertyChanged("PointsZ"); } }
+        public IList<DataPoint> Points2X { get { return m_lstPoints2X; } set { m_lstPoints2X = value; OnPropertyChanged("Points2X"); } }
+        public IList<DataPoint> Points2Y { get { return m_lstPoints2Y; } set { m_lstPoints2Y = value; OnPropertyChanged("Points2Y"); } }
+        public IList<DataPoint> Points2Z { get { return m_lstPoints2Z; } set { m_lstPoints2Z = value; OnPropertyChanged("Points2Z"); } }
+        public string XTitleX { get { return m_strXTitleX; } set { m_strXTitleX = value; OnPropertyChanged("XTitleX"); } }
+        public string XTitleY { get { return m_strXTitleY; } set { m_strXTitleY = value; OnPropertyChanged("XTitleY"); } }
+        public string XTitleZ { get { return m_strXTitleZ; } set { m_strXTitleZ = value; OnPropertyChanged("XTitleZ"); } }
+        public string YTitleX { get { return m_strYTitleX; } set { m_strYTitleX = value; OnPropertyChanged("YTitleX"); } }
+        public string YTitleY { get { return m_strYTitleY; } set { m_strYTitleY = value; OnPropertyChanged("YTitleY"); } }
+        public string YTitleZ { get { return m_strYTitleZ; } set { m_strYTitleZ = value; OnPropertyChanged("YTitleZ"); } }
+
+        // a step within the output steps
+        public bool Valid
+        {
+            get { return m_intCurrentStep >= 0 && m_intCurrentStep <= m_intMaxNumOfSteps; }
+        }
+    }
+
     /// <summary>
     /// Interaction logic for DeformedMesh.xaml
     /// </summary>
