@@ -4,6 +4,7 @@ namespace DormeRex
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
     using System.Linq;
     using System.Windows.Media;
     using System.Windows.Forms.Integration;
