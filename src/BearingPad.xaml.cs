@@ -120,4 +120,65 @@ namespace DormeRex
         }
 
     }
+
+    public class BearingPadData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strPadLength;
+        private string m_strShearModulus;
+        private string m_strYoungsModulus;
+        private string m_strVerticalYieldStrength;
+        private string m_strYieldStrain;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string PadLength
+        {
+            get { return m_strPadLength; }
+            set { m_strPadLength = value; OnPropertyChanged("PadLength"); }
+        }
+
+        public string ShearModulus
+        {
+            get { return m_strShearModulus; }
+            set { m_strShearModulus = value; OnPropertyChanged("ShearModulus"); }
+        }
+
+        public string YoungsModulus
+        {
+            get { return m_strYoungsModulus; }
+            set { m_strYoungsModulus = value; OnPropertyChanged("YoungsModulus"); }
+        }
+
+        public string VerticalYieldStrength
+        {
+            get { return m_strVerticalYieldStrength; }
+            set { m_strVerticalYieldStrength = value; OnPropertyChanged("VerticalYieldStrength"); }
+        }
+
+        public string YieldStrain
+        {
+            get { return m_strYieldStrain; }
+            set { m_strYieldStrain = value; OnPropertyChanged("YieldStrain"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strPadLength, out d) && d > 0
+                    && double.TryParse(m_strShearModulus, out d) && d > 0
+                    && double.TryParse(m_strYoungsModulus, out d) && d > 0
+                    && double.TryParse(m_strVerticalYieldStrength, out d) && d > 0
+                    && double.TryParse(m_strYieldStrain, out d) && d > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -170,4 +170,39 @@ namespace DormeRex
         }
     }
 
+    public class BentDisplacementFactorsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strBentNo;
+        private string m_strDisplacementFactor;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string BentNo
+        {
+            get { return m_strBentNo; }
+            set { m_strBentNo = value; OnPropertyChanged("BentNo"); }
+        }
+
+        public string DisplacementFactor
+        {
+            get { return m_strDisplacementFactor; }
+            set { m_strDisplacementFactor = value; OnPropertyChanged("DisplacementFactor"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strDisplacementFactor, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

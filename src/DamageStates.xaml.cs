@@ -275,4 +275,96 @@ namespace DormeRex
             }
         }
     }
+
+    public class DamageStatesData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strEDP;
+        private string m_strDS1Lamda;
+        private string m_strDS1Beta;
+        private string m_strDS2Lamda;
+        private string m_strDS2Beta;
+        private string m_strDS3Lamda;
+        private string m_strDS3Beta;
+        private string m_strDS4Lamda;
+        private string m_strDS4Beta;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string EDP
+        {
+            get { return m_strEDP; }
+            set { m_strEDP = value; OnPropertyChanged("EDP"); }
+        }
+
+        public string DS1Lamda
+        {
+            get { return m_strDS1Lamda; }
+            set { m_strDS1Lamda = value; OnPropertyChanged("DS1Lamda"); }
+        }
+
+        public string DS1Beta
+        {
+            get { return m_strDS1Beta; }
+            set { m_strDS1Beta = value; OnPropertyChanged("DS1Beta"); }
+        }
+
+        public string DS2Lamda
+        {
+            get { return m_strDS2Lamda; }
+            set { m_strDS2Lamda = value; OnPropertyChanged("DS2Lamda"); }
+        }
+
+        public string DS2Beta
+        {
+            get { return m_strDS2Beta; }
+            set { m_strDS2Beta = value; OnPropertyChanged("DS2Beta"); }
+        }
+
+        public string DS3Lamda
+        {
+            get { return m_strDS3Lamda; }
+            set { m_strDS3Lamda = value; OnPropertyChanged("DS3Lamda"); }
+        }
+
+        public string DS3Beta
+        {
+            get { return m_strDS3Beta; }
+            set { m_strDS3Beta = value; OnPropertyChanged("DS3Beta"); }
+        }
+
+        public string DS4Lamda
+        {
+            get { return m_strDS4Lamda; }
+            set { m_strDS4Lamda = value; OnPropertyChanged("DS4Lamda"); }
+        }
+
+        public string DS4Beta
+        {
+            get { return m_strDS4Beta; }
+            set { m_strDS4Beta = value; OnPropertyChanged("DS4Beta"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strDS1Lamda, out d) && d > 0
+                    && double.TryParse(m_strDS1Beta, out d) && d > 0
+                    && double.TryParse(m_strDS2Lamda, out d) && d > 0
+                    && double.TryParse(m_strDS2Beta, out d) && d > 0
+                    && double.TryParse(m_strDS3Lamda, out d) && d > 0
+                    && double.TryParse(m_strDS3Beta, out d) && d > 0
+                    && double.TryParse(m_strDS4Lamda, out d) && d > 0
+                    && double.TryParse(m_strDS4Beta, out d) && d > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

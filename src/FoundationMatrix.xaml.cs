@@ -761,4 +761,131 @@ namespace DormeRex
 
         }
     }
+
+    public class FoundationMatrixData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strK1;
+        private string m_strK2;
+        private string m_strK3;
+        private string m_strK4;
+        private string m_strK5;
+        private string m_strK6;
+        private string m_strK7;
+        private string m_strK8;
+        private bool m_blMultiLinearFx;
+        private bool m_blMultiLinearFy;
+        private string m_strMultiLinearFxMat;
+        private string m_strMultiLinearFyMat;
+        private System.Collections.ObjectModel.ObservableCollection<string> m_lstMultiLinearMatList = new System.Collections.ObjectModel.ObservableCollection<string>();
+        private System.Collections.ObjectModel.ObservableCollection<string> m_lstMatrixNames;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string K1
+        {
+            get { return m_strK1; }
+            set { m_strK1 = value; OnPropertyChanged("K1"); }
+        }
+
+        public string K2
+        {
+            get { return m_strK2; }
+            set { m_strK2 = value; OnPropertyChanged("K2"); }
+        }
+
+        public string K3
+        {
+            get { return m_strK3; }
+            set { m_strK3 = value; OnPropertyChanged("K3"); }
+        }
+
+        public string K4
+        {
+            get { return m_strK4; }
+            set { m_strK4 = value; OnPropertyChanged("K4"); }
+        }
+
+        public string K5
+        {
+            get { return m_strK5; }
+            set { m_strK5 = value; OnPropertyChanged("K5"); }
+        }
+
+        public string K6
+        {
+            get { return m_strK6; }
+            set { m_strK6 = value; OnPropertyChanged("K6"); }
+        }
+
+        public string K7
+        {
+            get { return m_strK7; }
+            set { m_strK7 = value; OnPropertyChanged("K7"); }
+        }
+
+        public string K8
+        {
+            get { return m_strK8; }
+            set { m_strK8 = value; OnPropertyChanged("K8"); }
+        }
+
+        public bool MultiLinearFx
+        {
+            get { return m_blMultiLinearFx; }
+            set { m_blMultiLinearFx = value; OnPropertyChanged("MultiLinearFx"); }
+        }
+
+        public bool MultiLinearFy
+        {
+            get { return m_blMultiLinearFy; }
+            set { m_blMultiLinearFy = value; OnPropertyChanged("MultiLinearFy"); }
+        }
+
+        public string MultiLinearFxMat
+        {
+            get { return m_strMultiLinearFxMat; }
+            set { m_strMultiLinearFxMat = value; OnPropertyChanged("MultiLinearFxMat"); }
+        }
+
+        public string MultiLinearFyMat
+        {
+            get { return m_strMultiLinearFyMat; }
+            set { m_strMultiLinearFyMat = value; OnPropertyChanged("MultiLinearFyMat"); }
+        }
+
+        public System.Collections.ObjectModel.ObservableCollection<string> MultiLinearMatList
+        {
+            get { return m_lstMultiLinearMatList; }
+            set { m_lstMultiLinearMatList = value; OnPropertyChanged("MultiLinearMatList"); }
+        }
+
+        public System.Collections.ObjectModel.ObservableCollection<string> matrixNames
+        {
+            get { return m_lstMatrixNames; }
+            set { m_lstMatrixNames = value; OnPropertyChanged("matrixNames"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strK1, out d)
+                    && double.TryParse(m_strK2, out d)
+                    && double.TryParse(m_strK3, out d)
+                    && double.TryParse(m_strK4, out d)
+                    && double.TryParse(m_strK5, out d)
+                    && double.TryParse(m_strK6, out d)
+                    && double.TryParse(m_strK7, out d)
+                    && double.TryParse(m_strK8, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -336,4 +336,63 @@ namespace DormeRex
 			}
 		}
 	}
+
+	public class HorizontalCurveData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strHoriCurveNo;
+		private string m_strHoriBeginLength;
+		private string m_strRadius;
+		private int m_intHoriDirection;
+		private string m_strHoriCurveLength;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string HoriCurveNo
+		{
+			get { return m_strHoriCurveNo; }
+			set { m_strHoriCurveNo = value; OnPropertyChanged("HoriCurveNo"); }
+		}
+
+		public string HoriBeginLength
+		{
+			get { return m_strHoriBeginLength; }
+			set { m_strHoriBeginLength = value; OnPropertyChanged("HoriBeginLength"); }
+		}
+
+		public string Radius
+		{
+			get { return m_strRadius; }
+			set { m_strRadius = value; OnPropertyChanged("Radius"); }
+		}
+
+		public int HoriDirection
+		{
+			get { return m_intHoriDirection; }
+			set { m_intHoriDirection = value; OnPropertyChanged("HoriDirection"); }
+		}
+
+		public string HoriCurveLength
+		{
+			get { return m_strHoriCurveLength; }
+			set { m_strHoriCurveLength = value; OnPropertyChanged("HoriCurveLength"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strHoriBeginLength, out d) && d >= 0
+					&& double.TryParse(m_strRadius, out d) && d > 0
+					&& double.TryParse(m_strHoriCurveLength, out d) && d >= 0;
+			}
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

@@ -374,4 +374,94 @@ namespace DormeRex
             
         }
     }
+
+    public class ImportMotionData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strBinName;
+        private string m_strEarthquakeName;
+        private string m_strMotionName;
+        private string m_strTimeStep;
+        private string m_strNumHeaderLines;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints2;
+        private string m_strXTitle;
+        private string m_strYTitle;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string BinName
+        {
+            get { return m_strBinName; }
+            set { m_strBinName = value; OnPropertyChanged("BinName"); }
+        }
+
+        public string EarthquakeName
+        {
+            get { return m_strEarthquakeName; }
+            set { m_strEarthquakeName = value; OnPropertyChanged("EarthquakeName"); }
+        }
+
+        public string MotionName
+        {
+            get { return m_strMotionName; }
+            set { m_strMotionName = value; OnPropertyChanged("MotionName"); }
+        }
+
+        public string TimeStep
+        {
+            get { return m_strTimeStep; }
+            set { m_strTimeStep = value; OnPropertyChanged("TimeStep"); }
+        }
+
+        public string NumHeaderLines
+        {
+            get { return m_strNumHeaderLines; }
+            set { m_strNumHeaderLines = value; OnPropertyChanged("NumHeaderLines"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points
+        {
+            get { return m_lstPoints; }
+            set { m_lstPoints = value; OnPropertyChanged("Points"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points2
+        {
+            get { return m_lstPoints2; }
+            set { m_lstPoints2 = value; OnPropertyChanged("Points2"); }
+        }
+
+        public string XTitle
+        {
+            get { return m_strXTitle; }
+            set { m_strXTitle = value; OnPropertyChanged("XTitle"); }
+        }
+
+        public string YTitle
+        {
+            get { return m_strYTitle; }
+            set { m_strYTitle = value; OnPropertyChanged("YTitle"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                int i;
+                return !string.IsNullOrWhiteSpace(m_strBinName)
+                    && !string.IsNullOrWhiteSpace(m_strEarthquakeName)
+                    && !string.IsNullOrWhiteSpace(m_strMotionName)
+                    && double.TryParse(m_strTimeStep, out d) && d > 0
+                    && int.TryParse(m_strNumHeaderLines, out i) && i >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

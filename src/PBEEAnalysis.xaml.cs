@@ -525,4 +525,66 @@ namespace DormeRex
             tornadoDiagrams.ShowDialog();
         }
     }   // end of PBEEAnalysis
+
+    public class PBEEAnalysisData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strRepairCostUnitPrice;
+        private string m_strHazardLevel2Percent;
+        private string m_strHazardLevel5Percent;
+        private string m_strHazardLevel10Percent;
+        private string m_strInterval;
+        private string m_strDisaggIM;
+        private bool m_blEnableApply;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string RepairCostUnitPrice
+        {
+            get { return m_strRepairCostUnitPrice; }
+            set { m_strRepairCostUnitPrice = value; OnPropertyChanged("RepairCostUnitPrice"); }
+        }
+
+        public string HazardLevel2Percent
+        {
+            get { return m_strHazardLevel2Percent; }
+            set { m_strHazardLevel2Percent = value; OnPropertyChanged("HazardLevel2Percent"); }
+        }
+
+        public string HazardLevel5Percent
+        {
+            get { return m_strHazardLevel5Percent; }
+            set { m_strHazardLevel5Percent = value; OnPropertyChanged("HazardLevel5Percent"); }
+        }
+
+        public string HazardLevel10Percent
+        {
+            get { return m_strHazardLevel10Percent; }
+            set { m_strHazardLevel10Percent = value; OnPropertyChanged("HazardLevel10Percent"); }
+        }
+
+        public string Interval
+        {
+            get { return m_strInterval; }
+            set { m_strInterval = value; OnPropertyChanged("Interval"); }
+        }
+
+        public string DisaggIM
+        {
+            get { return m_strDisaggIM; }
+            set { m_strDisaggIM = value; OnPropertyChanged("DisaggIM"); }
+        }
+
+        public bool EnableApply
+        {
+            get { return m_blEnableApply; }
+            set { m_blEnableApply = value; OnPropertyChanged("EnableApply"); }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }   // end of namespace DormeRex

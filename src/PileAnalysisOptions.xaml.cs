@@ -59,4 +59,47 @@ namespace DormeRex
             pileAnalysisOptionsData.YoungsModulus = msbDoc.m_intPileAnalysisNumSteps.ToString();
         }
     }
+
+    public class PileAnalysisOptionsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strYoungsModulus;
+        private string m_strShearModulus;
+        private string m_strUnitWeight;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string YoungsModulus
+        {
+            get { return m_strYoungsModulus; }
+            set { m_strYoungsModulus = value; OnPropertyChanged("YoungsModulus"); }
+        }
+
+        public string ShearModulus
+        {
+            get { return m_strShearModulus; }
+            set { m_strShearModulus = value; OnPropertyChanged("ShearModulus"); }
+        }
+
+        public string UnitWeight
+        {
+            get { return m_strUnitWeight; }
+            set { m_strUnitWeight = value; OnPropertyChanged("UnitWeight"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                int i;
+                return int.TryParse(m_strYoungsModulus, out i) && i > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

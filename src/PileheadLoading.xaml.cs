@@ -112,4 +112,57 @@ namespace DormeRex
             txtUnitWeight.IsEnabled = (chkPileheadDisplacement.IsChecked == true) ? true : false;
         }
      }
+
+    public class PileheadLoadingData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strYoungsModulus;
+        private string m_strShearModulus;
+        private string m_strUnitWeight;
+        private string m_strRotationalStiffness;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string YoungsModulus
+        {
+            get { return m_strYoungsModulus; }
+            set { m_strYoungsModulus = value; OnPropertyChanged("YoungsModulus"); }
+        }
+
+        public string ShearModulus
+        {
+            get { return m_strShearModulus; }
+            set { m_strShearModulus = value; OnPropertyChanged("ShearModulus"); }
+        }
+
+        public string UnitWeight
+        {
+            get { return m_strUnitWeight; }
+            set { m_strUnitWeight = value; OnPropertyChanged("UnitWeight"); }
+        }
+
+        public string RotationalStiffness
+        {
+            get { return m_strRotationalStiffness; }
+            set { m_strRotationalStiffness = value; OnPropertyChanged("RotationalStiffness"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strYoungsModulus, out d)
+                    && double.TryParse(m_strShearModulus, out d)
+                    && double.TryParse(m_strUnitWeight, out d)
+                    && double.TryParse(m_strRotationalStiffness, out d) && d >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -176,4 +176,48 @@ namespace DormeRex
 
 
     }
+
+    public class QzSoilSpringsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strBentNo;
+        private string m_strDisplacement;
+        private string m_strForce;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string BentNo
+        {
+            get { return m_strBentNo; }
+            set { m_strBentNo = value; OnPropertyChanged("BentNo"); }
+        }
+
+        public string Displacement
+        {
+            get { return m_strDisplacement; }
+            set { m_strDisplacement = value; OnPropertyChanged("Displacement"); }
+        }
+
+        public string Force
+        {
+            get { return m_strForce; }
+            set { m_strForce = value; OnPropertyChanged("Force"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strDisplacement, out d)
+                    && double.TryParse(m_strForce, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -137,4 +137,99 @@ namespace DormeRex
 			lblUnitLengthWeightUnit.Content = strUnitLengthWeightUnit;
 		}
 	}
+
+	public class RectangularBentcapData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strWidth;
+		private string m_strHeight;
+		private string m_strCrossSectionArea;
+		private string m_strHoriMomentOfInertia;
+		private string m_strVertMomentOfInertia;
+		private string m_strTorsionConstant;
+		private string m_strWeightPerUnitLength;
+		public double m_dbBentcapRho;
+		public int m_intUnit;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string Width
+		{
+			get { return m_strWidth; }
+			set { m_strWidth = value; OnPropertyChanged("Width"); Compute(); }
+		}
+
+		public string Height
+		{
+			get { return m_strHeight; }
+			set { m_strHeight = value; OnPropertyChanged("Height"); Compute(); }
+		}
+
+		public string CrossSectionArea
+		{
+			get { return m_strCrossSectionArea; }
+			set { m_strCrossSectionArea = value; OnPropertyChanged("CrossSectionArea"); }
+		}
+
+		public string HoriMomentOfInertia
+		{
+			get { return m_strHoriMomentOfInertia; }
+			set { m_strHoriMomentOfInertia = value; OnPropertyChanged("HoriMomentOfInertia"); }
+		}
+
+		public string VertMomentOfInertia
+		{
+			get { return m_strVertMomentOfInertia; }
+			set { m_strVertMomentOfInertia = value; OnPropertyChanged("VertMomentOfInertia"); }
+		}
+
+		public string TorsionConstant
+		{
+			get { return m_strTorsionConstant; }
+			set { m_strTorsionConstant = value; OnPropertyChanged("TorsionConstant"); }
+		}
+
+		public string WeightPerUnitLength
+		{
+			get { return m_strWeightPerUnitLength; }
+			set { m_strWeightPerUnitLength = value; OnPropertyChanged("WeightPerUnitLength"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strWidth, out d) && d > 0
+					&& double.TryParse(m_strHeight, out d) && d > 0
+					&& double.TryParse(m_strCrossSectionArea, out d) && d > 0
+					&& double.TryParse(m_strHoriMomentOfInertia, out d) && d > 0
+					&& double.TryParse(m_strVertMomentOfInertia, out d) && d > 0
+					&& double.TryParse(m_strTorsionConstant, out d) && d > 0
+					&& double.TryParse(m_strWeightPerUnitLength, out d) && d >= 0;
+			}
+		}
+
+		// section properties of the solid rectangle (width horizontal, height vertical)
+		private void Compute()
+		{
+		    double b, h;
+		    if (!double.TryParse(m_strWidth, out b) || !double.TryParse(m_strHeight, out h) || b <= 0 || h <= 0)
+		        return;
+		    double a = Math.Max(b, h);
+		    double c = Math.Min(b, h);
+		    CrossSectionArea = string.Format("{0:g5}", b * h);
+		    HoriMomentOfInertia = string.Format("{0:g5}", b * h * h * h / 12.0);
+		    VertMomentOfInertia = string.Format("{0:g5}", h * b * b * b / 12.0);
+		    TorsionConstant = string.Format("{0:g5}", a * c * c * c * (1.0 / 3.0 - 0.21 * c / a * (1.0 - Math.Pow(c / a, 4) / 12.0)));
+		    // unit weight in kN/m3 (SI) or pcf (US): weight in kN/m or kip/ft
+		    WeightPerUnitLength = string.Format("{0:g5}", b * h * m_dbBentcapRho / (m_intUnit == 0 ? 1.0 : 1000.0));
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

@@ -91,4 +91,41 @@ namespace DormeRex
 
 		}
 	}
+
+	public class ReportConfigurationsData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strXAxisSize;
+		private string m_strYAxisSize;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string XAxisSize
+		{
+			get { return m_strXAxisSize; }
+			set { m_strXAxisSize = value; OnPropertyChanged("XAxisSize"); }
+		}
+
+		public string YAxisSize
+		{
+			get { return m_strYAxisSize; }
+			set { m_strYAxisSize = value; OnPropertyChanged("YAxisSize"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strXAxisSize, out d) && d > 0
+					&& double.TryParse(m_strYAxisSize, out d) && d > 0;
+			}
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

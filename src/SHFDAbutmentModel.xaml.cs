@@ -546,4 +546,89 @@ namespace DormeRex
 			m_dlg.ShowDialog();
 		}
 	}
+
+	public class SHFDAbutmentModelData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strBeta;
+		private string m_strXee;
+		private string m_strPsi;
+		private string m_strMu;
+		private string m_strKappa;
+		private string m_strYmax;
+		private string m_strK50;
+		private string m_strMaxPassivePressure;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string Beta
+		{
+			get { return m_strBeta; }
+			set { m_strBeta = value; OnPropertyChanged("Beta"); }
+		}
+
+		public string Xee
+		{
+			get { return m_strXee; }
+			set { m_strXee = value; OnPropertyChanged("Xee"); }
+		}
+
+		public string Psi
+		{
+			get { return m_strPsi; }
+			set { m_strPsi = value; OnPropertyChanged("Psi"); }
+		}
+
+		public string Mu
+		{
+			get { return m_strMu; }
+			set { m_strMu = value; OnPropertyChanged("Mu"); }
+		}
+
+		public string Kappa
+		{
+			get { return m_strKappa; }
+			set { m_strKappa = value; OnPropertyChanged("Kappa"); }
+		}
+
+		public string Ymax
+		{
+			get { return m_strYmax; }
+			set { m_strYmax = value; OnPropertyChanged("Ymax"); }
+		}
+
+		public string K50
+		{
+			get { return m_strK50; }
+			set { m_strK50 = value; OnPropertyChanged("K50"); }
+		}
+
+		public string MaxPassivePressure
+		{
+			get { return m_strMaxPassivePressure; }
+			set { m_strMaxPassivePressure = value; OnPropertyChanged("MaxPassivePressure"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strBeta, out d)
+					&& double.TryParse(m_strXee, out d)
+					&& double.TryParse(m_strPsi, out d)
+					&& double.TryParse(m_strMu, out d)
+					&& double.TryParse(m_strKappa, out d)
+					&& double.TryParse(m_strYmax, out d) && d > 0
+					&& double.TryParse(m_strK50, out d) && d > 0
+					&& double.TryParse(m_strMaxPassivePressure, out d) && d > 0;
+			}
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

@@ -143,4 +143,57 @@ namespace DormeRex
 			}
 		}
 	}
+
+	public class ShearKeyData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strInitialElasticStiffness;
+		private string m_strUltimateCapacity;
+		private string m_strYieldForce;
+		private string m_strGap;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string InitialElasticStiffness
+		{
+			get { return m_strInitialElasticStiffness; }
+			set { m_strInitialElasticStiffness = value; OnPropertyChanged("InitialElasticStiffness"); }
+		}
+
+		public string UltimateCapacity
+		{
+			get { return m_strUltimateCapacity; }
+			set { m_strUltimateCapacity = value; OnPropertyChanged("UltimateCapacity"); }
+		}
+
+		public string YieldForce
+		{
+			get { return m_strYieldForce; }
+			set { m_strYieldForce = value; OnPropertyChanged("YieldForce"); }
+		}
+
+		public string Gap
+		{
+			get { return m_strGap; }
+			set { m_strGap = value; OnPropertyChanged("Gap"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strInitialElasticStiffness, out d) && d > 0
+					&& double.TryParse(m_strUltimateCapacity, out d)
+					&& double.TryParse(m_strYieldForce, out d)
+					&& double.TryParse(m_strGap, out d) && d >= 0;
+			}
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

@@ -1114,4 +1114,97 @@ namespace DormeRex
             dialog.ShowDialog();
         }
     }
+
+    public class SoilSpringsFrompyData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strPileWidth;
+        private string m_strSubmergedUnitWeight;
+        private string m_strFrictionAngle;
+        private string m_strE50;
+        private string m_strKpy;
+        private string m_strNumberOfLoadingCycles;
+        private string m_strNumberOfLineSegments;
+        private string m_strNumOfDepthSegments;
+        private OxyPlot.PlotModel m_MyPlotModel;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string PileWidth
+        {
+            get { return m_strPileWidth; }
+            set { m_strPileWidth = value; OnPropertyChanged("PileWidth"); }
+        }
+
+        public string SubmergedUnitWeight
+        {
+            get { return m_strSubmergedUnitWeight; }
+            set { m_strSubmergedUnitWeight = value; OnPropertyChanged("SubmergedUnitWeight"); }
+        }
+
+        public string FrictionAngle
+        {
+            get { return m_strFrictionAngle; }
+            set { m_strFrictionAngle = value; OnPropertyChanged("FrictionAngle"); }
+        }
+
+        public string E50
+        {
+            get { return m_strE50; }
+            set { m_strE50 = value; OnPropertyChanged("E50"); }
+        }
+
+        public string Kpy
+        {
+            get { return m_strKpy; }
+            set { m_strKpy = value; OnPropertyChanged("Kpy"); }
+        }
+
+        public string NumberOfLoadingCycles
+        {
+            get { return m_strNumberOfLoadingCycles; }
+            set { m_strNumberOfLoadingCycles = value; OnPropertyChanged("NumberOfLoadingCycles"); }
+        }
+
+        public string NumberOfLineSegments
+        {
+            get { return m_strNumberOfLineSegments; }
+            set { m_strNumberOfLineSegments = value; OnPropertyChanged("NumberOfLineSegments"); }
+        }
+
+        public string NumOfDepthSegments
+        {
+            get { return m_strNumOfDepthSegments; }
+            set { m_strNumOfDepthSegments = value; OnPropertyChanged("NumOfDepthSegments"); }
+        }
+
+        public OxyPlot.PlotModel MyPlotModel
+        {
+            get { return m_MyPlotModel; }
+            set { m_MyPlotModel = value; OnPropertyChanged("MyPlotModel"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                int i;
+                return double.TryParse(m_strPileWidth, out d) && d > 0
+                    && double.TryParse(m_strSubmergedUnitWeight, out d)
+                    && double.TryParse(m_strFrictionAngle, out d)
+                    && double.TryParse(m_strE50, out d)
+                    && double.TryParse(m_strKpy, out d)
+                    && int.TryParse(m_strNumberOfLoadingCycles, out i) && i > 0
+                    && int.TryParse(m_strNumberOfLineSegments, out i) && i > 0
+                    && int.TryParse(m_strNumOfDepthSegments, out i) && i > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

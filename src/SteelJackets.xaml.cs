@@ -218,4 +218,63 @@ namespace DormeRex
 
         #endregion Events handler
     }
+
+    public class JacketData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strBentNo;
+        private string m_strColumnHeight;
+        private string m_strLength;
+        private string m_strThickness;
+        private string m_strLocation;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string BentNo
+        {
+            get { return m_strBentNo; }
+            set { m_strBentNo = value; OnPropertyChanged("BentNo"); }
+        }
+
+        public string ColumnHeight
+        {
+            get { return m_strColumnHeight; }
+            set { m_strColumnHeight = value; OnPropertyChanged("ColumnHeight"); }
+        }
+
+        public string Length
+        {
+            get { return m_strLength; }
+            set { m_strLength = value; OnPropertyChanged("Length"); }
+        }
+
+        public string Thickness
+        {
+            get { return m_strThickness; }
+            set { m_strThickness = value; OnPropertyChanged("Thickness"); }
+        }
+
+        public string Location
+        {
+            get { return m_strLocation; }
+            set { m_strLocation = value; OnPropertyChanged("Location"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strLength, out d) && d >= 0
+                    && double.TryParse(m_strThickness, out d) && d >= 0
+                    && double.TryParse(m_strLocation, out d) && d >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

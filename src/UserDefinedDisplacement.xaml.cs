@@ -151,4 +151,40 @@ namespace DormeRex
 
 
     }
+
+    public class UserDefinedDisplacementData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strNo;
+        private string m_strDisplacementFactor;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string No
+        {
+            get { return m_strNo; }
+            set { m_strNo = value; OnPropertyChanged("No"); }
+        }
+
+        public string DisplacementFactor
+        {
+            get { return m_strDisplacementFactor; }
+            set { m_strDisplacementFactor = value; OnPropertyChanged("DisplacementFactor"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strDisplacementFactor, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

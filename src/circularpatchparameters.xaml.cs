@@ -129,4 +129,73 @@ namespace DormeRex
             this.Close();
         }
     }
+
+    public class CircularPatchParameterData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strNumSubdivCirc_CoreInnerLayer;
+        private string m_strNnumSubdivRad_CoreInnerLayer;
+        private string m_strNumSubdivCirc_CoreOuterLayer;
+        private string m_strNnumSubdivRad_CoreOuterLayer;
+        private string m_strNumSubdivCirc_Cover;
+        private string m_strNnumSubdivRad_Cover;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string NumSubdivCirc_CoreInnerLayer
+        {
+            get { return m_strNumSubdivCirc_CoreInnerLayer; }
+            set { m_strNumSubdivCirc_CoreInnerLayer = value; OnPropertyChanged("NumSubdivCirc_CoreInnerLayer"); }
+        }
+
+        public string NnumSubdivRad_CoreInnerLayer
+        {
+            get { return m_strNnumSubdivRad_CoreInnerLayer; }
+            set { m_strNnumSubdivRad_CoreInnerLayer = value; OnPropertyChanged("NnumSubdivRad_CoreInnerLayer"); }
+        }
+
+        public string NumSubdivCirc_CoreOuterLayer
+        {
+            get { return m_strNumSubdivCirc_CoreOuterLayer; }
+            set { m_strNumSubdivCirc_CoreOuterLayer = value; OnPropertyChanged("NumSubdivCirc_CoreOuterLayer"); }
+        }
+
+        public string NnumSubdivRad_CoreOuterLayer
+        {
+            get { return m_strNnumSubdivRad_CoreOuterLayer; }
+            set { m_strNnumSubdivRad_CoreOuterLayer = value; OnPropertyChanged("NnumSubdivRad_CoreOuterLayer"); }
+        }
+
+        public string NumSubdivCirc_Cover
+        {
+            get { return m_strNumSubdivCirc_Cover; }
+            set { m_strNumSubdivCirc_Cover = value; OnPropertyChanged("NumSubdivCirc_Cover"); }
+        }
+
+        public string NnumSubdivRad_Cover
+        {
+            get { return m_strNnumSubdivRad_Cover; }
+            set { m_strNnumSubdivRad_Cover = value; OnPropertyChanged("NnumSubdivRad_Cover"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                int i;
+                return int.TryParse(m_strNumSubdivCirc_CoreInnerLayer, out i) && i > 0
+                    && int.TryParse(m_strNnumSubdivRad_CoreInnerLayer, out i) && i > 0
+                    && int.TryParse(m_strNumSubdivCirc_CoreOuterLayer, out i) && i > 0
+                    && int.TryParse(m_strNnumSubdivRad_CoreOuterLayer, out i) && i > 0
+                    && int.TryParse(m_strNumSubdivCirc_Cover, out i) && i > 0
+                    && int.TryParse(m_strNnumSubdivRad_Cover, out i) && i > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

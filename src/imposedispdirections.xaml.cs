@@ -114,4 +114,41 @@ namespace DormeRex
             this.Close();
         }
     }
+
+    public class ImposedDispDirectionsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strScaleFactorY;
+        private string m_strScaleFactorZ;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string ScaleFactorY
+        {
+            get { return m_strScaleFactorY; }
+            set { m_strScaleFactorY = value; OnPropertyChanged("ScaleFactorY"); }
+        }
+
+        public string ScaleFactorZ
+        {
+            get { return m_strScaleFactorZ; }
+            set { m_strScaleFactorZ = value; OnPropertyChanged("ScaleFactorZ"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strScaleFactorY, out d)
+                    && double.TryParse(m_strScaleFactorZ, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

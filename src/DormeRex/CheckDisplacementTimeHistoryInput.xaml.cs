@@ -435,4 +435,52 @@ namespace DormeRex
             UpdateFileList(iSet + 1);
         }
     }
+
+    public class CheckDisplacementTimeHistoryInputData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strBentNo;
+        private string m_strDepth;
+        private string m_strXDirFile;
+        private string m_strYDirFile;
+        private string m_strZDirFile;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string BentNo
+        {
+            get { return m_strBentNo; }
+            set { m_strBentNo = value; OnPropertyChanged("BentNo"); }
+        }
+
+        public string Depth
+        {
+            get { return m_strDepth; }
+            set { m_strDepth = value; OnPropertyChanged("Depth"); }
+        }
+
+        public string XDirFile
+        {
+            get { return m_strXDirFile; }
+            set { m_strXDirFile = value; OnPropertyChanged("XDirFile"); }
+        }
+
+        public string YDirFile
+        {
+            get { return m_strYDirFile; }
+            set { m_strYDirFile = value; OnPropertyChanged("YDirFile"); }
+        }
+
+        public string ZDirFile
+        {
+            get { return m_strZDirFile; }
+            set { m_strZDirFile = value; OnPropertyChanged("ZDirFile"); }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -534,4 +534,49 @@ namespace DormeRex
             viewCurve.ShowDialog();
         }
     }
+
+    public class HFDAbutmentModelData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strYmax;
+        private string m_strK50;
+        private string m_strMaxPassivePressure;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string Ymax
+        {
+            get { return m_strYmax; }
+            set { m_strYmax = value; OnPropertyChanged("Ymax"); }
+        }
+
+        public string K50
+        {
+            get { return m_strK50; }
+            set { m_strK50 = value; OnPropertyChanged("K50"); }
+        }
+
+        public string MaxPassivePressure
+        {
+            get { return m_strMaxPassivePressure; }
+            set { m_strMaxPassivePressure = value; OnPropertyChanged("MaxPassivePressure"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strYmax, out d) && d > 0
+                    && double.TryParse(m_strK50, out d) && d > 0
+                    && double.TryParse(m_strMaxPassivePressure, out d) && d > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -146,4 +146,40 @@ namespace DormeRex
 			}
 		}
 	}
+
+	public class SpanLengthsData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strSpanNo;
+		private string m_strSpanLength;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string SpanNo
+		{
+			get { return m_strSpanNo; }
+			set { m_strSpanNo = value; OnPropertyChanged("SpanNo"); }
+		}
+
+		public string SpanLength
+		{
+			get { return m_strSpanLength; }
+			set { m_strSpanLength = value; OnPropertyChanged("SpanLength"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strSpanLength, out d) && d > 0;
+			}
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

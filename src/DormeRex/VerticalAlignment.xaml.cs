@@ -299,4 +299,83 @@ namespace DormeRex
 			}
 		}
 	}
+
+	public class VerticalCurveData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strVertCurveNo;
+		private string m_strVertBeginLength;
+		private string m_strVertEndCurveSlope;
+		private string m_strVertCurveLength;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string VertCurveNo
+		{
+			get { return m_strVertCurveNo; }
+			set { m_strVertCurveNo = value; OnPropertyChanged("VertCurveNo"); }
+		}
+
+		public string VertBeginLength
+		{
+			get { return m_strVertBeginLength; }
+			set { m_strVertBeginLength = value; OnPropertyChanged("VertBeginLength"); }
+		}
+
+		public string VertEndCurveSlope
+		{
+			get { return m_strVertEndCurveSlope; }
+			set { m_strVertEndCurveSlope = value; OnPropertyChanged("VertEndCurveSlope"); }
+		}
+
+		public string VertCurveLength
+		{
+			get { return m_strVertCurveLength; }
+			set { m_strVertCurveLength = value; OnPropertyChanged("VertCurveLength"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strVertBeginLength, out d) && d >= 0
+					&& double.TryParse(m_strVertEndCurveSlope, out d)
+					&& double.TryParse(m_strVertCurveLength, out d) && d >= 0;
+			}
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
+
+	public class VerticalAlignmentData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strVertBeginSlope;
+		private System.Collections.ObjectModel.ObservableCollection<VerticalCurveData> m_lstVerticalCurveData;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string VertBeginSlope
+		{
+			get { return m_strVertBeginSlope; }
+			set { m_strVertBeginSlope = value; OnPropertyChanged("VertBeginSlope"); }
+		}
+
+		public System.Collections.ObjectModel.ObservableCollection<VerticalCurveData> verticalCurveData
+		{
+			get { return m_lstVerticalCurveData; }
+			set { m_lstVerticalCurveData = value; OnPropertyChanged("verticalCurveData"); }
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

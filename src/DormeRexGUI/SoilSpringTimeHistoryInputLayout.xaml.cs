@@ -530,4 +530,52 @@ namespace DormeRex
             return true;
         }
     }
+
+    public class SoilSpringTimeHistoryInputLayoutData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strScaleFactorX;
+        private string m_strScaleFactorY;
+        private string m_strScaleFactorZ;
+        private string m_strComputationTime;
+        private string m_strTimeStep;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string ScaleFactorX
+        {
+            get { return m_strScaleFactorX; }
+            set { m_strScaleFactorX = value; OnPropertyChanged("ScaleFactorX"); }
+        }
+
+        public string ScaleFactorY
+        {
+            get { return m_strScaleFactorY; }
+            set { m_strScaleFactorY = value; OnPropertyChanged("ScaleFactorY"); }
+        }
+
+        public string ScaleFactorZ
+        {
+            get { return m_strScaleFactorZ; }
+            set { m_strScaleFactorZ = value; OnPropertyChanged("ScaleFactorZ"); }
+        }
+
+        public string ComputationTime
+        {
+            get { return m_strComputationTime; }
+            set { m_strComputationTime = value; OnPropertyChanged("ComputationTime"); }
+        }
+
+        public string TimeStep
+        {
+            get { return m_strTimeStep; }
+            set { m_strTimeStep = value; OnPropertyChanged("TimeStep"); }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

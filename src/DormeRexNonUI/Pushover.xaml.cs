@@ -481,4 +481,145 @@ namespace DormeRex
             grpDisplacement.IsEnabled = true;
         }
     }
+
+    public class PushoverData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strTotalNumberOfSteps;
+        private string m_strForceX;
+        private string m_strForceY;
+        private string m_strForceZ;
+        private string m_strMomentX;
+        private string m_strMomentY;
+        private string m_strMomentZ;
+        private string m_strDisplacementX;
+        private string m_strDisplacementY;
+        private string m_strDisplacementZ;
+        private string m_strRotationX;
+        private string m_strRotationY;
+        private string m_strRotationZ;
+        private string m_strGravityNodalMass;
+        private string m_strPilecapGravityNodalMass;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string TotalNumberOfSteps
+        {
+            get { return m_strTotalNumberOfSteps; }
+            set { m_strTotalNumberOfSteps = value; OnPropertyChanged("TotalNumberOfSteps"); }
+        }
+
+        public string ForceX
+        {
+            get { return m_strForceX; }
+            set { m_strForceX = value; OnPropertyChanged("ForceX"); }
+        }
+
+        public string ForceY
+        {
+            get { return m_strForceY; }
+            set { m_strForceY = value; OnPropertyChanged("ForceY"); }
+        }
+
+        public string ForceZ
+        {
+            get { return m_strForceZ; }
+            set { m_strForceZ = value; OnPropertyChanged("ForceZ"); }
+        }
+
+        public string MomentX
+        {
+            get { return m_strMomentX; }
+            set { m_strMomentX = value; OnPropertyChanged("MomentX"); }
+        }
+
+        public string MomentY
+        {
+            get { return m_strMomentY; }
+            set { m_strMomentY = value; OnPropertyChanged("MomentY"); }
+        }
+
+        public string MomentZ
+        {
+            get { return m_strMomentZ; }
+            set { m_strMomentZ = value; OnPropertyChanged("MomentZ"); }
+        }
+
+        public string DisplacementX
+        {
+            get { return m_strDisplacementX; }
+            set { m_strDisplacementX = value; OnPropertyChanged("DisplacementX"); }
+        }
+
+        public string DisplacementY
+        {
+            get { return m_strDisplacementY; }
+            set { m_strDisplacementY = value; OnPropertyChanged("DisplacementY"); }
+        }
+
+        public string DisplacementZ
+        {
+            get { return m_strDisplacementZ; }
+            set { m_strDisplacementZ = value; OnPropertyChanged("DisplacementZ"); }
+        }
+
+        public string RotationX
+        {
+            get { return m_strRotationX; }
+            set { m_strRotationX = value; OnPropertyChanged("RotationX"); }
+        }
+
+        public string RotationY
+        {
+            get { return m_strRotationY; }
+            set { m_strRotationY = value; OnPropertyChanged("RotationY"); }
+        }
+
+        public string RotationZ
+        {
+            get { return m_strRotationZ; }
+            set { m_strRotationZ = value; OnPropertyChanged("RotationZ"); }
+        }
+
+        public string GravityNodalMass
+        {
+            get { return m_strGravityNodalMass; }
+            set { m_strGravityNodalMass = value; OnPropertyChanged("GravityNodalMass"); }
+        }
+
+        public string PilecapGravityNodalMass
+        {
+            get { return m_strPilecapGravityNodalMass; }
+            set { m_strPilecapGravityNodalMass = value; OnPropertyChanged("PilecapGravityNodalMass"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strTotalNumberOfSteps, out d) && d > 0
+                    && double.TryParse(m_strForceX, out d)
+                    && double.TryParse(m_strForceY, out d)
+                    && double.TryParse(m_strForceZ, out d)
+                    && double.TryParse(m_strMomentX, out d)
+                    && double.TryParse(m_strMomentY, out d)
+                    && double.TryParse(m_strMomentZ, out d)
+                    && double.TryParse(m_strDisplacementX, out d)
+                    && double.TryParse(m_strDisplacementY, out d)
+                    && double.TryParse(m_strDisplacementZ, out d)
+                    && double.TryParse(m_strRotationX, out d)
+                    && double.TryParse(m_strRotationY, out d)
+                    && double.TryParse(m_strRotationZ, out d)
+                    && double.TryParse(m_strGravityNodalMass, out d) && d >= 0
+                    && double.TryParse(m_strPilecapGravityNodalMass, out d) && d >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -211,4 +211,49 @@ namespace DormeRex {
 		public DormeRexMainWindow mainWindow;
 		public ESAPushoverData esaPushoverData;
 	}
+
+	public class ESAPushoverData : System.ComponentModel.INotifyPropertyChanged
+	{
+		private string m_strESAPushoverLoad;
+		private string m_strESAPushoverDisplacement;
+		private string m_strYieldCurvature;
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		public string ESAPushoverLoad
+		{
+			get { return m_strESAPushoverLoad; }
+			set { m_strESAPushoverLoad = value; OnPropertyChanged("ESAPushoverLoad"); }
+		}
+
+		public string ESAPushoverDisplacement
+		{
+			get { return m_strESAPushoverDisplacement; }
+			set { m_strESAPushoverDisplacement = value; OnPropertyChanged("ESAPushoverDisplacement"); }
+		}
+
+		public string YieldCurvature
+		{
+			get { return m_strYieldCurvature; }
+			set { m_strYieldCurvature = value; OnPropertyChanged("YieldCurvature"); }
+		}
+
+		public bool Valid
+		{
+			get
+			{
+				double d;
+				return double.TryParse(m_strESAPushoverLoad, out d)
+					&& double.TryParse(m_strESAPushoverDisplacement, out d)
+					&& double.TryParse(m_strYieldCurvature, out d);
+			}
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+		}
+	}
 }

@@ -226,4 +226,127 @@ namespace DormeRex
 
         #endregion
     }
+
+    public class ColumnSectionPropertiesData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private double m_dbA;
+        private double m_dbIy;
+        private double m_dbIz;
+        private double m_dbJx;
+        private string m_strCrackedAFactor;
+        private string m_strCrackedIyFactor;
+        private string m_strCrackedIzFactor;
+        private string m_strCrackedJxFactor;
+        private string m_strCrackedA;
+        private string m_strCrackedIy;
+        private string m_strCrackedIz;
+        private string m_strCrackedJx;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public double A
+        {
+            get { return m_dbA; }
+            set { m_dbA = value; OnPropertyChanged("A"); }
+        }
+
+        public double Iy
+        {
+            get { return m_dbIy; }
+            set { m_dbIy = value; OnPropertyChanged("Iy"); }
+        }
+
+        public double Iz
+        {
+            get { return m_dbIz; }
+            set { m_dbIz = value; OnPropertyChanged("Iz"); }
+        }
+
+        public double Jx
+        {
+            get { return m_dbJx; }
+            set { m_dbJx = value; OnPropertyChanged("Jx"); }
+        }
+
+        public string CrackedAFactor
+        {
+            get { return m_strCrackedAFactor; }
+            set { m_strCrackedAFactor = value; OnPropertyChanged("CrackedAFactor"); UpdateCracked(); }
+        }
+
+        public string CrackedIyFactor
+        {
+            get { return m_strCrackedIyFactor; }
+            set { m_strCrackedIyFactor = value; OnPropertyChanged("CrackedIyFactor"); UpdateCracked(); }
+        }
+
+        public string CrackedIzFactor
+        {
+            get { return m_strCrackedIzFactor; }
+            set { m_strCrackedIzFactor = value; OnPropertyChanged("CrackedIzFactor"); UpdateCracked(); }
+        }
+
+        public string CrackedJxFactor
+        {
+            get { return m_strCrackedJxFactor; }
+            set { m_strCrackedJxFactor = value; OnPropertyChanged("CrackedJxFactor"); UpdateCracked(); }
+        }
+
+        public string CrackedA
+        {
+            get { return m_strCrackedA; }
+            set { m_strCrackedA = value; OnPropertyChanged("CrackedA"); }
+        }
+
+        public string CrackedIy
+        {
+            get { return m_strCrackedIy; }
+            set { m_strCrackedIy = value; OnPropertyChanged("CrackedIy"); }
+        }
+
+        public string CrackedIz
+        {
+            get { return m_strCrackedIz; }
+            set { m_strCrackedIz = value; OnPropertyChanged("CrackedIz"); }
+        }
+
+        public string CrackedJx
+        {
+            get { return m_strCrackedJx; }
+            set { m_strCrackedJx = value; OnPropertyChanged("CrackedJx"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strCrackedAFactor, out d) && d > 0
+                    && double.TryParse(m_strCrackedIyFactor, out d) && d > 0
+                    && double.TryParse(m_strCrackedIzFactor, out d) && d > 0
+                    && double.TryParse(m_strCrackedJxFactor, out d) && d > 0
+                    && double.TryParse(m_strCrackedA, out d)
+                    && double.TryParse(m_strCrackedIy, out d)
+                    && double.TryParse(m_strCrackedIz, out d)
+                    && double.TryParse(m_strCrackedJx, out d);
+            }
+        }
+
+        // cracked properties = gross properties times the cracked factors
+        private void UpdateCracked()
+        {
+            double d;
+            if (double.TryParse(m_strCrackedAFactor, out d)) CrackedA = string.Format("{0:g}", m_dbA * d);
+            if (double.TryParse(m_strCrackedIyFactor, out d)) CrackedIy = string.Format("{0:g}", m_dbIy * d);
+            if (double.TryParse(m_strCrackedIzFactor, out d)) CrackedIz = string.Format("{0:g}", m_dbIz * d);
+            if (double.TryParse(m_strCrackedJxFactor, out d)) CrackedJx = string.Format("{0:g}", m_dbJx * d);
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -407,4 +407,179 @@ namespace DormeRex
             }
         }
     }
+
+    public class PileFoundationsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strPilecapDimension1;
+        private string m_strPilecapDimension2;
+        private string m_strPilecapDepth;
+        private string m_strPilecapSteelReinforcement;
+        private string m_strPilecapVolume;
+        private string m_strPileDiameter;
+        private string m_strPileThickness;
+        private string m_strPilefye;
+        private string m_strPileSpacing;
+        private string m_strPileLength;
+        private string m_strNumberOfPiles;
+        private string m_strEnlargedPilecapDimension1;
+        private string m_strEnlargedPilecapDimension2;
+        private string m_strPilecapEmbedmentDepth;
+        private string m_strSteelWeightEstimateFooting;
+        private string m_strAxialForce;
+        private string m_strYoungsModulus;
+        private string m_strMomentOfInertia;
+        private string m_strCriticalLiquefactionLayerThickness;
+        private string m_strAreaOfLongitudinalReinforcingSteel;
+        private bool m_blIsPipePile;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string PilecapDimension1
+        {
+            get { return m_strPilecapDimension1; }
+            set { m_strPilecapDimension1 = value; OnPropertyChanged("PilecapDimension1"); }
+        }
+
+        public string PilecapDimension2
+        {
+            get { return m_strPilecapDimension2; }
+            set { m_strPilecapDimension2 = value; OnPropertyChanged("PilecapDimension2"); }
+        }
+
+        public string PilecapDepth
+        {
+            get { return m_strPilecapDepth; }
+            set { m_strPilecapDepth = value; OnPropertyChanged("PilecapDepth"); }
+        }
+
+        public string PilecapSteelReinforcement
+        {
+            get { return m_strPilecapSteelReinforcement; }
+            set { m_strPilecapSteelReinforcement = value; OnPropertyChanged("PilecapSteelReinforcement"); }
+        }
+
+        public string PilecapVolume
+        {
+            get { return m_strPilecapVolume; }
+            set { m_strPilecapVolume = value; OnPropertyChanged("PilecapVolume"); }
+        }
+
+        public string PileDiameter
+        {
+            get { return m_strPileDiameter; }
+            set { m_strPileDiameter = value; OnPropertyChanged("PileDiameter"); }
+        }
+
+        public string PileThickness
+        {
+            get { return m_strPileThickness; }
+            set { m_strPileThickness = value; OnPropertyChanged("PileThickness"); }
+        }
+
+        public string Pilefye
+        {
+            get { return m_strPilefye; }
+            set { m_strPilefye = value; OnPropertyChanged("Pilefye"); }
+        }
+
+        public string PileSpacing
+        {
+            get { return m_strPileSpacing; }
+            set { m_strPileSpacing = value; OnPropertyChanged("PileSpacing"); }
+        }
+
+        public string PileLength
+        {
+            get { return m_strPileLength; }
+            set { m_strPileLength = value; OnPropertyChanged("PileLength"); }
+        }
+
+        public string NumberOfPiles
+        {
+            get { return m_strNumberOfPiles; }
+            set { m_strNumberOfPiles = value; OnPropertyChanged("NumberOfPiles"); }
+        }
+
+        public string EnlargedPilecapDimension1
+        {
+            get { return m_strEnlargedPilecapDimension1; }
+            set { m_strEnlargedPilecapDimension1 = value; OnPropertyChanged("EnlargedPilecapDimension1"); }
+        }
+
+        public string EnlargedPilecapDimension2
+        {
+            get { return m_strEnlargedPilecapDimension2; }
+            set { m_strEnlargedPilecapDimension2 = value; OnPropertyChanged("EnlargedPilecapDimension2"); }
+        }
+
+        public string PilecapEmbedmentDepth
+        {
+            get { return m_strPilecapEmbedmentDepth; }
+            set { m_strPilecapEmbedmentDepth = value; OnPropertyChanged("PilecapEmbedmentDepth"); }
+        }
+
+        public string SteelWeightEstimateFooting
+        {
+            get { return m_strSteelWeightEstimateFooting; }
+            set { m_strSteelWeightEstimateFooting = value; OnPropertyChanged("SteelWeightEstimateFooting"); }
+        }
+
+        public string AxialForce
+        {
+            get { return m_strAxialForce; }
+            set { m_strAxialForce = value; OnPropertyChanged("AxialForce"); }
+        }
+
+        public string YoungsModulus
+        {
+            get { return m_strYoungsModulus; }
+            set { m_strYoungsModulus = value; OnPropertyChanged("YoungsModulus"); }
+        }
+
+        public string MomentOfInertia
+        {
+            get { return m_strMomentOfInertia; }
+            set { m_strMomentOfInertia = value; OnPropertyChanged("MomentOfInertia"); }
+        }
+
+        public string CriticalLiquefactionLayerThickness
+        {
+            get { return m_strCriticalLiquefactionLayerThickness; }
+            set { m_strCriticalLiquefactionLayerThickness = value; OnPropertyChanged("CriticalLiquefactionLayerThickness"); }
+        }
+
+        public string AreaOfLongitudinalReinforcingSteel
+        {
+            get { return m_strAreaOfLongitudinalReinforcingSteel; }
+            set { m_strAreaOfLongitudinalReinforcingSteel = value; OnPropertyChanged("AreaOfLongitudinalReinforcingSteel"); }
+        }
+
+        public bool IsPipePile
+        {
+            get { return m_blIsPipePile; }
+            set { m_blIsPipePile = value; OnPropertyChanged("IsPipePile"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                int i;
+                foreach (string s in new string[] { m_strPilecapDimension1, m_strPilecapDimension2, m_strPilecapDepth, m_strPilecapSteelReinforcement, m_strPilecapVolume, m_strPileDiameter, m_strPileThickness, m_strPilefye, m_strPileSpacing, m_strPileLength, m_strEnlargedPilecapDimension1, m_strEnlargedPilecapDimension2, m_strPilecapEmbedmentDepth, m_strSteelWeightEstimateFooting, m_strAxialForce, m_strYoungsModulus, m_strMomentOfInertia, m_strCriticalLiquefactionLayerThickness, m_strAreaOfLongitudinalReinforcingSteel })
+                {
+                    if (!double.TryParse(s, out d)) return false;
+                }
+                return m_blValid && int.TryParse(m_strNumberOfPiles, out i) && i > 0;
+            }
+            set { m_blValid = value; }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -1318,4 +1318,33 @@ namespace DormeRex {
             dlgSoilSpring.ShowDialog();
         }
     }
+
+    public class DepthsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strDepth;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string Depth
+        {
+            get { return m_strDepth; }
+            set { m_strDepth = value; OnPropertyChanged("Depth"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strDepth, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

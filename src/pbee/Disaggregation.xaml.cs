@@ -267,4 +267,31 @@ namespace DormeRex
         }
 
     }
+
+    public class DisaggregationData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints;
+        private OxyPiePlotDynamicModelData m_OxyPiePlotDynamicModelData;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points
+        {
+            get { return m_lstPoints; }
+            set { m_lstPoints = value; OnPropertyChanged("Points"); }
+        }
+
+        public OxyPiePlotDynamicModelData oxyPiePlotDynamicModelData
+        {
+            get { return m_OxyPiePlotDynamicModelData; }
+            set { m_OxyPiePlotDynamicModelData = value; OnPropertyChanged("oxyPiePlotDynamicModelData"); }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

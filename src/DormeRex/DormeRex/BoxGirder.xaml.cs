@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DataPoint = OxyPlot.DataPoint;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -604,6 +605,453 @@ namespace DormeRex
             YAxis.InternalAxis.Reset();
 
             oxyModel.InvalidatePlot(true);
+        }
+    }
+
+    public class BoxGirderData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strBoxWidth;
+        private string m_strBoxDepth;
+        private string m_strTopSlabThickness;
+        private string m_strBottomSlabThickness;
+        private string m_strNumberOfInteriorWebs;
+        private string m_strInteriorWebThickness;
+        private string m_strExteriorWebThickness;
+        private string m_strExteriorWebOffset;
+        private string m_strOverhangWidth;
+        private string m_strOutsideThickness;
+        private string m_strInsideThickness;
+        private string m_strTopFilletWidth;
+        private string m_strTopFilletDepth;
+        private string m_strBottomFilletWidth;
+        private string m_strBottomFilletDepth;
+        private string m_strCrossSectionArea;
+        private string m_strHoriMomentOfInertia;
+        private string m_strVertMomentOfInertia;
+        private string m_strTorsionConstant;
+        private string m_strWeightPerUnitLength;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints2;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints3;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints4;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints5;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints6;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints7;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints8;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints9;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints10;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints11;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints12;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints13;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints14;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints15;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints16;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints17;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints18;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints19;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints20;
+        private OxyPlotMultiLinesData m_OxyPlotData;
+        private string m_strXTitle;
+        private string m_strYTitle;
+        public double m_dbDeckRho;
+        public int m_intUnit;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string BoxWidth
+        {
+            get { return m_strBoxWidth; }
+            set { m_strBoxWidth = value; OnPropertyChanged("BoxWidth"); Compute(); }
+        }
+
+        public string BoxDepth
+        {
+            get { return m_strBoxDepth; }
+            set { m_strBoxDepth = value; OnPropertyChanged("BoxDepth"); Compute(); }
+        }
+
+        public string TopSlabThickness
+        {
+            get { return m_strTopSlabThickness; }
+            set { m_strTopSlabThickness = value; OnPropertyChanged("TopSlabThickness"); Compute(); }
+        }
+
+        public string BottomSlabThickness
+        {
+            get { return m_strBottomSlabThickness; }
+            set { m_strBottomSlabThickness = value; OnPropertyChanged("BottomSlabThickness"); Compute(); }
+        }
+
+        public string NumberOfInteriorWebs
+        {
+            get { return m_strNumberOfInteriorWebs; }
+            set { m_strNumberOfInteriorWebs = value; OnPropertyChanged("NumberOfInteriorWebs"); Compute(); }
+        }
+
+        public string InteriorWebThickness
+        {
+            get { return m_strInteriorWebThickness; }
+            set { m_strInteriorWebThickness = value; OnPropertyChanged("InteriorWebThickness"); Compute(); }
+        }
+
+        public string ExteriorWebThickness
+        {
+            get { return m_strExteriorWebThickness; }
+            set { m_strExteriorWebThickness = value; OnPropertyChanged("ExteriorWebThickness"); Compute(); }
+        }
+
+        public string ExteriorWebOffset
+        {
+            get { return m_strExteriorWebOffset; }
+            set { m_strExteriorWebOffset = value; OnPropertyChanged("ExteriorWebOffset"); Compute(); }
+        }
+
+        public string OverhangWidth
+        {
+            get { return m_strOverhangWidth; }
+            set { m_strOverhangWidth = value; OnPropertyChanged("OverhangWidth"); Compute(); }
+        }
+
+        public string OutsideThickness
+        {
+            get { return m_strOutsideThickness; }
+            set { m_strOutsideThickness = value; OnPropertyChanged("OutsideThickness"); Compute(); }
+        }
+
+        public string InsideThickness
+        {
+            get { return m_strInsideThickness; }
+            set { m_strInsideThickness = value; OnPropertyChanged("InsideThickness"); Compute(); }
+        }
+
+        public string TopFilletWidth
+        {
+            get { return m_strTopFilletWidth; }
+            set { m_strTopFilletWidth = value; OnPropertyChanged("TopFilletWidth"); Compute(); }
+        }
+
+        public string TopFilletDepth
+        {
+            get { return m_strTopFilletDepth; }
+            set { m_strTopFilletDepth = value; OnPropertyChanged("TopFilletDepth"); Compute(); }
+        }
+
+        public string BottomFilletWidth
+        {
+            get { return m_strBottomFilletWidth; }
+            set { m_strBottomFilletWidth = value; OnPropertyChanged("BottomFilletWidth"); Compute(); }
+        }
+
+        public string BottomFilletDepth
+        {
+            get { return m_strBottomFilletDepth; }
+            set { m_strBottomFilletDepth = value; OnPropertyChanged("BottomFilletDepth"); Compute(); }
+        }
+
+        public string CrossSectionArea
+        {
+            get { return m_strCrossSectionArea; }
+            set { m_strCrossSectionArea = value; OnPropertyChanged("CrossSectionArea"); }
+        }
+
+        public string HoriMomentOfInertia
+        {
+            get { return m_strHoriMomentOfInertia; }
+            set { m_strHoriMomentOfInertia = value; OnPropertyChanged("HoriMomentOfInertia"); }
+        }
+
+        public string VertMomentOfInertia
+        {
+            get { return m_strVertMomentOfInertia; }
+            set { m_strVertMomentOfInertia = value; OnPropertyChanged("VertMomentOfInertia"); }
+        }
+
+        public string TorsionConstant
+        {
+            get { return m_strTorsionConstant; }
+            set { m_strTorsionConstant = value; OnPropertyChanged("TorsionConstant"); }
+        }
+
+        public string WeightPerUnitLength
+        {
+            get { return m_strWeightPerUnitLength; }
+            set { m_strWeightPerUnitLength = value; OnPropertyChanged("WeightPerUnitLength"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points
+        {
+            get { return m_lstPoints; }
+            set { m_lstPoints = value; OnPropertyChanged("Points"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points2
+        {
+            get { return m_lstPoints2; }
+            set { m_lstPoints2 = value; OnPropertyChanged("Points2"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points3
+        {
+            get { return m_lstPoints3; }
+            set { m_lstPoints3 = value; OnPropertyChanged("Points3"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points4
+        {
+            get { return m_lstPoints4; }
+            set { m_lstPoints4 = value; OnPropertyChanged("Points4"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points5
+        {
+            get { return m_lstPoints5; }
+            set { m_lstPoints5 = value; OnPropertyChanged("Points5"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points6
+        {
+            get { return m_lstPoints6; }
+            set { m_lstPoints6 = value; OnPropertyChanged("Points6"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points7
+        {
+            get { return m_lstPoints7; }
+            set { m_lstPoints7 = value; OnPropertyChanged("Points7"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points8
+        {
+            get { return m_lstPoints8; }
+            set { m_lstPoints8 = value; OnPropertyChanged("Points8"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points9
+        {
+            get { return m_lstPoints9; }
+            set { m_lstPoints9 = value; OnPropertyChanged("Points9"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points10
+        {
+            get { return m_lstPoints10; }
+            set { m_lstPoints10 = value; OnPropertyChanged("Points10"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points11
+        {
+            get { return m_lstPoints11; }
+            set { m_lstPoints11 = value; OnPropertyChanged("Points11"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points12
+        {
+            get { return m_lstPoints12; }
+            set { m_lstPoints12 = value; OnPropertyChanged("Points12"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points13
+        {
+            get { return m_lstPoints13; }
+            set { m_lstPoints13 = value; OnPropertyChanged("Points13"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points14
+        {
+            get { return m_lstPoints14; }
+            set { m_lstPoints14 = value; OnPropertyChanged("Points14"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points15
+        {
+            get { return m_lstPoints15; }
+            set { m_lstPoints15 = value; OnPropertyChanged("Points15"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points16
+        {
+            get { return m_lstPoints16; }
+            set { m_lstPoints16 = value; OnPropertyChanged("Points16"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points17
+        {
+            get { return m_lstPoints17; }
+            set { m_lstPoints17 = value; OnPropertyChanged("Points17"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points18
+        {
+            get { return m_lstPoints18; }
+            set { m_lstPoints18 = value; OnPropertyChanged("Points18"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points19
+        {
+            get { return m_lstPoints19; }
+            set { m_lstPoints19 = value; OnPropertyChanged("Points19"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points20
+        {
+            get { return m_lstPoints20; }
+            set { m_lstPoints20 = value; OnPropertyChanged("Points20"); }
+        }
+
+        public OxyPlotMultiLinesData OxyPlotData
+        {
+            get { return m_OxyPlotData; }
+            set { m_OxyPlotData = value; OnPropertyChanged("OxyPlotData"); }
+        }
+
+        public string XTitle
+        {
+            get { return m_strXTitle; }
+            set { m_strXTitle = value; OnPropertyChanged("XTitle"); }
+        }
+
+        public string YTitle
+        {
+            get { return m_strYTitle; }
+            set { m_strYTitle = value; OnPropertyChanged("YTitle"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                int i;
+                return double.TryParse(m_strBoxWidth, out d) && d > 0
+                    && double.TryParse(m_strBoxDepth, out d) && d > 0
+                    && double.TryParse(m_strTopSlabThickness, out d) && d > 0
+                    && double.TryParse(m_strBottomSlabThickness, out d) && d > 0
+                    && int.TryParse(m_strNumberOfInteriorWebs, out i) && i >= 0 && i <= 18
+                    && double.TryParse(m_strInteriorWebThickness, out d) && d > 0
+                    && double.TryParse(m_strExteriorWebThickness, out d) && d > 0
+                    && double.TryParse(m_strExteriorWebOffset, out d) && d >= 0
+                    && double.TryParse(m_strOverhangWidth, out d) && d >= 0
+                    && double.TryParse(m_strOutsideThickness, out d) && d >= 0
+                    && double.TryParse(m_strInsideThickness, out d) && d >= 0
+                    && double.TryParse(m_strTopFilletWidth, out d) && d >= 0
+                    && double.TryParse(m_strTopFilletDepth, out d) && d >= 0
+                    && double.TryParse(m_strBottomFilletWidth, out d) && d >= 0
+                    && double.TryParse(m_strBottomFilletDepth, out d) && d >= 0
+                    && double.TryParse(m_strCrossSectionArea, out d) && d > 0
+                    && double.TryParse(m_strHoriMomentOfInertia, out d) && d > 0
+                    && double.TryParse(m_strVertMomentOfInertia, out d) && d > 0
+                    && double.TryParse(m_strTorsionConstant, out d) && d > 0
+                    && double.TryParse(m_strWeightPerUnitLength, out d) && d >= 0;
+            }
+        }
+
+        // outline of the box girder (Points) and of its cells (Points2 ...), and its section properties
+        private void Compute()
+        {
+            string[] strIn = { m_strBoxWidth, m_strBoxDepth, m_strTopSlabThickness, m_strBottomSlabThickness, m_strInteriorWebThickness,
+                m_strExteriorWebThickness, m_strExteriorWebOffset, m_strOverhangWidth, m_strOutsideThickness, m_strInsideThickness,
+                m_strTopFilletWidth, m_strTopFilletDepth, m_strBottomFilletWidth, m_strBottomFilletDepth };
+            double[] v = new double[strIn.Length];
+            int n;
+            for (int k = 0; k < strIn.Length; k++)
+            {
+                if (!double.TryParse(strIn[k], out v[k])) return;
+            }
+            if (!int.TryParse(m_strNumberOfInteriorWebs, out n) || n < 0 || n > 18 || v[0] <= 0 || v[1] <= 0) return;
+
+            double f = (m_intUnit == 0) ? 1.0 : 1.0 / 12.0;   // widths and depth in m or ft, thicknesses in m or in
+            double W = v[0], D = v[1], ts = v[2] * f, bs = v[3] * f, twi = v[4] * f, twe = v[5] * f, off = v[6] * f, oh = v[7] * f;
+            double to = v[8] * f, ti = v[9] * f, tfw = v[10] * f, tfd = v[11] * f, bfw = v[12] * f, bfd = v[13] * f;
+
+            // outer face of the right exterior web at height y (soffit y = 0, deck top y = D)
+            Func<double, double> xo = y => W / 2 - oh - off * (D - y) / D;
+            List<DataPoint> outer = new List<DataPoint> { new DataPoint(-W / 2, D), new DataPoint(W / 2, D), new DataPoint(W / 2, D - to),
+                new DataPoint(xo(D - ti), D - ti), new DataPoint(xo(0), 0), new DataPoint(-xo(0), 0), new DataPoint(-xo(D - ti), D - ti),
+                new DataPoint(-W / 2, D - to), new DataPoint(-W / 2, D) };
+            double[] sum = new double[5];
+            Integrate(outer, sum, 1);
+
+            // cells between the webs, interior webs evenly spaced between the exterior web centrelines
+            List<IList<DataPoint>> cells = new List<IList<DataPoint>>();
+            double c = xo(D / 2) - twe / 2, yb = bs, yt = D - ts;
+            for (int j = 0; j <= n; j++)
+            {
+                int jj = j;
+                Func<double, double> xl = y => (jj == 0) ? twe - xo(y) : -c + jj * 2 * c / (n + 1) + twi / 2;
+                Func<double, double> xr = y => (jj == n) ? xo(y) - twe : -c + (jj + 1) * 2 * c / (n + 1) - twi / 2;
+                List<DataPoint> cell = new List<DataPoint> { new DataPoint(xl(yb + bfd), yb + bfd), new DataPoint(xl(yt - tfd), yt - tfd),
+                    new DataPoint(xl(yt) + tfw, yt), new DataPoint(xr(yt) - tfw, yt), new DataPoint(xr(yt - tfd), yt - tfd),
+                    new DataPoint(xr(yb + bfd), yb + bfd), new DataPoint(xr(yb) - bfw, yb), new DataPoint(xl(yb) + bfw, yb),
+                    new DataPoint(xl(yb + bfd), yb + bfd) };
+                Integrate(cell, sum, -1);
+                cells.Add(cell);
+            }
+
+            double area = sum[0], yc = sum[1] / area, xc = sum[2] / area;
+            // torsion: Bredt's single cell on the mid-lines of the slabs and exterior webs
+            double bt = 2 * (xo(D - ts / 2) - twe / 2), bb = 2 * (xo(bs / 2) - twe / 2), hm = D - ts / 2 - bs / 2;
+            double a0 = (bt + bb) / 2 * hm;
+            double jt = 4 * a0 * a0 / (bt / ts + bb / bs + 2 * Math.Sqrt(hm * hm + (bt - bb) * (bt - bb) / 4) / twe);
+
+            CrossSectionArea = string.Format("{0:g5}", area);
+            HoriMomentOfInertia = string.Format("{0:g5}", sum[3] - area * yc * yc);
+            VertMomentOfInertia = string.Format("{0:g5}", sum[4] - area * xc * xc);
+            TorsionConstant = string.Format("{0:g5}", jt);
+            // unit weight in kN/m3 (SI) or pcf (US): weight in kN/m or kip/ft
+            WeightPerUnitLength = string.Format("{0:g5}", area * m_dbDeckRho / (m_intUnit == 0 ? 1.0 : 1000.0));
+
+            Points = outer;
+            Points2 = Cell(cells, 0);
+            Points3 = Cell(cells, 1);
+            Points4 = Cell(cells, 2);
+            Points5 = Cell(cells, 3);
+            Points6 = Cell(cells, 4);
+            Points7 = Cell(cells, 5);
+            Points8 = Cell(cells, 6);
+            Points9 = Cell(cells, 7);
+            Points10 = Cell(cells, 8);
+            Points11 = Cell(cells, 9);
+            Points12 = Cell(cells, 10);
+            Points13 = Cell(cells, 11);
+            Points14 = Cell(cells, 12);
+            Points15 = Cell(cells, 13);
+            Points16 = Cell(cells, 14);
+            Points17 = Cell(cells, 15);
+            Points18 = Cell(cells, 16);
+            Points19 = Cell(cells, 17);
+            Points20 = Cell(cells, 18);
+        }
+
+        private static IList<DataPoint> Cell(List<IList<DataPoint>> cells, int k)
+        {
+            return (k < cells.Count) ? cells[k] : new List<DataPoint>();
+        }
+
+        // adds sign * (A, integral of y, of x, of y2, of x2) of the closed polygon p to sum
+        private static void Integrate(IList<DataPoint> p, double[] sum, double sign)
+        {
+            double[] s = new double[5];
+            for (int k = 0; k < p.Count - 1; k++)
+            {
+                double x0 = p[k].X, y0 = p[k].Y, x1 = p[k + 1].X, y1 = p[k + 1].Y;
+                double cr = x0 * y1 - x1 * y0;
+                s[0] += cr / 2;
+                s[1] += (y0 + y1) * cr / 6;
+                s[2] += (x0 + x1) * cr / 6;
+                s[3] += (y0 * y0 + y0 * y1 + y1 * y1) * cr / 12;
+                s[4] += (x0 * x0 + x0 * x1 + x1 * x1) * cr / 12;
+            }
+            for (int k = 0; k < 5; k++)
+            {
+                sum[k] += sign * Math.Sign(s[0]) * s[k];
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
         }
     }
 }

@@ -439,4 +439,94 @@ namespace DormeRex
             vd.ShowDialog();
         }
     }
+
+    public class DampingData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strDampingRatio1;
+        private string m_strDampingRatio2;
+        private string m_strFrequency1;
+        private string m_strFrequency2;
+        private string m_strPeriod1;
+        private string m_strPeriod2;
+        private string m_strAm;
+        private string m_strAk;
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints;
+        private string m_strXTitle;
+        private string m_strYTitle;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string DampingRatio1
+        {
+            get { return m_strDampingRatio1; }
+            set { m_strDampingRatio1 = value; OnPropertyChanged("DampingRatio1"); }
+        }
+
+        public string DampingRatio2
+        {
+            get { return m_strDampingRatio2; }
+            set { m_strDampingRatio2 = value; OnPropertyChanged("DampingRatio2"); }
+        }
+
+        public string Frequency1
+        {
+            get { return m_strFrequency1; }
+            set { m_strFrequency1 = value; OnPropertyChanged("Frequency1"); }
+        }
+
+        public string Frequency2
+        {
+            get { return m_strFrequency2; }
+            set { m_strFrequency2 = value; OnPropertyChanged("Frequency2"); }
+        }
+
+        public string Period1
+        {
+            get { return m_strPeriod1; }
+            set { m_strPeriod1 = value; OnPropertyChanged("Period1"); }
+        }
+
+        public string Period2
+        {
+            get { return m_strPeriod2; }
+            set { m_strPeriod2 = value; OnPropertyChanged("Period2"); }
+        }
+
+        public string Am
+        {
+            get { return m_strAm; }
+            set { m_strAm = value; OnPropertyChanged("Am"); }
+        }
+
+        public string Ak
+        {
+            get { return m_strAk; }
+            set { m_strAk = value; OnPropertyChanged("Ak"); }
+        }
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points
+        {
+            get { return m_lstPoints; }
+            set { m_lstPoints = value; OnPropertyChanged("Points"); }
+        }
+
+        public string XTitle
+        {
+            get { return m_strXTitle; }
+            set { m_strXTitle = value; OnPropertyChanged("XTitle"); }
+        }
+
+        public string YTitle
+        {
+            get { return m_strYTitle; }
+            set { m_strYTitle = value; OnPropertyChanged("YTitle"); }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

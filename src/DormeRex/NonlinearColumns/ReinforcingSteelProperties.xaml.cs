@@ -164,4 +164,65 @@ namespace DormeRex
             lblInitialHardeningEUnit.Content = unit;
         }
     }
+
+    public class ReinforcingSteelPropertiesData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strYoungsModulus;
+        private string m_strUltimateStress;
+        private string m_strInitialHardeningE;
+        private string m_strInitialHardeningStrain;
+        private string m_strPeakStrain;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string YoungsModulus
+        {
+            get { return m_strYoungsModulus; }
+            set { m_strYoungsModulus = value; OnPropertyChanged("YoungsModulus"); }
+        }
+
+        public string UltimateStress
+        {
+            get { return m_strUltimateStress; }
+            set { m_strUltimateStress = value; OnPropertyChanged("UltimateStress"); }
+        }
+
+        public string InitialHardeningE
+        {
+            get { return m_strInitialHardeningE; }
+            set { m_strInitialHardeningE = value; OnPropertyChanged("InitialHardeningE"); }
+        }
+
+        public string InitialHardeningStrain
+        {
+            get { return m_strInitialHardeningStrain; }
+            set { m_strInitialHardeningStrain = value; OnPropertyChanged("InitialHardeningStrain"); }
+        }
+
+        public string PeakStrain
+        {
+            get { return m_strPeakStrain; }
+            set { m_strPeakStrain = value; OnPropertyChanged("PeakStrain"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strYoungsModulus, out d) && d > 0
+                    && double.TryParse(m_strUltimateStress, out d) && d > 0
+                    && double.TryParse(m_strInitialHardeningE, out d)
+                    && double.TryParse(m_strInitialHardeningStrain, out d)
+                    && double.TryParse(m_strPeakStrain, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

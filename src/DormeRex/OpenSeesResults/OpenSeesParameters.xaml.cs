@@ -139,4 +139,80 @@ namespace DormeRex
             this.txtBeta.Background = System.Windows.Media.Brushes.LightGray;
         }
     }
+
+    public class OpenSeesParameterData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strSystemOS;
+        private string m_strGamma;
+        private string m_strTolerance;
+        private bool m_blAutomaticSwitchTimeIntegration;
+        private string m_strNumLoadingStepsForGravity;
+        private string m_strNumLoadingStepsForLongESA;
+        private string m_strNumLoadingStepsForTranESA;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string SystemOS
+        {
+            get { return m_strSystemOS; }
+            set { m_strSystemOS = value; OnPropertyChanged("SystemOS"); }
+        }
+
+        public string Gamma
+        {
+            get { return m_strGamma; }
+            set { m_strGamma = value; OnPropertyChanged("Gamma"); }
+        }
+
+        public string Tolerance
+        {
+            get { return m_strTolerance; }
+            set { m_strTolerance = value; OnPropertyChanged("Tolerance"); }
+        }
+
+        public bool AutomaticSwitchTimeIntegration
+        {
+            get { return m_blAutomaticSwitchTimeIntegration; }
+            set { m_blAutomaticSwitchTimeIntegration = value; OnPropertyChanged("AutomaticSwitchTimeIntegration"); }
+        }
+
+        public string NumLoadingStepsForGravity
+        {
+            get { return m_strNumLoadingStepsForGravity; }
+            set { m_strNumLoadingStepsForGravity = value; OnPropertyChanged("NumLoadingStepsForGravity"); }
+        }
+
+        public string NumLoadingStepsForLongESA
+        {
+            get { return m_strNumLoadingStepsForLongESA; }
+            set { m_strNumLoadingStepsForLongESA = value; OnPropertyChanged("NumLoadingStepsForLongESA"); }
+        }
+
+        public string NumLoadingStepsForTranESA
+        {
+            get { return m_strNumLoadingStepsForTranESA; }
+            set { m_strNumLoadingStepsForTranESA = value; OnPropertyChanged("NumLoadingStepsForTranESA"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                int i;
+                return double.TryParse(m_strGamma, out d)
+                    && double.TryParse(m_strTolerance, out d) && d > 0
+                    && int.TryParse(m_strNumLoadingStepsForGravity, out i) && i > 0
+                    && int.TryParse(m_strNumLoadingStepsForLongESA, out i) && i > 0
+                    && int.TryParse(m_strNumLoadingStepsForTranESA, out i) && i > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

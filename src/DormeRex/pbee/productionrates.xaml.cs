@@ -292,4 +292,62 @@ namespace DormeRex
 
         }
     }
+
+    public class ProductionRatesData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strItemNo;
+        private string m_strItemName;
+        private string m_strUnit;
+        private string m_strPRmean;
+        private string m_strPRstddev;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string ItemNo
+        {
+            get { return m_strItemNo; }
+            set { m_strItemNo = value; OnPropertyChanged("ItemNo"); }
+        }
+
+        public string ItemName
+        {
+            get { return m_strItemName; }
+            set { m_strItemName = value; OnPropertyChanged("ItemName"); }
+        }
+
+        public string Unit
+        {
+            get { return m_strUnit; }
+            set { m_strUnit = value; OnPropertyChanged("Unit"); }
+        }
+
+        public string PRmean
+        {
+            get { return m_strPRmean; }
+            set { m_strPRmean = value; OnPropertyChanged("PRmean"); }
+        }
+
+        public string PRstddev
+        {
+            get { return m_strPRstddev; }
+            set { m_strPRstddev = value; OnPropertyChanged("PRstddev"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strPRmean, out d) && d >= 0
+                    && double.TryParse(m_strPRstddev, out d) && d >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

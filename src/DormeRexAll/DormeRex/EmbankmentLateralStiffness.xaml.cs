@@ -249,4 +249,93 @@ namespace DormeRex
             CalculateStiffness();
         }
     }
+
+    public class EmbankmentData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strInitialStiffness;
+        private string m_strMaximumPassivePressure;
+        private string m_strWingwallWidth;
+        private string m_strTransverseBackfillPressureFactor;
+        private string m_strPostYieldStiffnessRatio;
+        private string m_strInitialLongitudinalStiffness;
+        private string m_strUltimateLongitudinalForce;
+        private string m_strInitialTransverseStiffness;
+        private string m_strUltimateTransverseForce;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string InitialStiffness
+        {
+            get { return m_strInitialStiffness; }
+            set { m_strInitialStiffness = value; OnPropertyChanged("InitialStiffness"); }
+        }
+
+        public string MaximumPassivePressure
+        {
+            get { return m_strMaximumPassivePressure; }
+            set { m_strMaximumPassivePressure = value; OnPropertyChanged("MaximumPassivePressure"); }
+        }
+
+        public string WingwallWidth
+        {
+            get { return m_strWingwallWidth; }
+            set { m_strWingwallWidth = value; OnPropertyChanged("WingwallWidth"); }
+        }
+
+        public string TransverseBackfillPressureFactor
+        {
+            get { return m_strTransverseBackfillPressureFactor; }
+            set { m_strTransverseBackfillPressureFactor = value; OnPropertyChanged("TransverseBackfillPressureFactor"); }
+        }
+
+        public string PostYieldStiffnessRatio
+        {
+            get { return m_strPostYieldStiffnessRatio; }
+            set { m_strPostYieldStiffnessRatio = value; OnPropertyChanged("PostYieldStiffnessRatio"); }
+        }
+
+        public string InitialLongitudinalStiffness
+        {
+            get { return m_strInitialLongitudinalStiffness; }
+            set { m_strInitialLongitudinalStiffness = value; OnPropertyChanged("InitialLongitudinalStiffness"); }
+        }
+
+        public string UltimateLongitudinalForce
+        {
+            get { return m_strUltimateLongitudinalForce; }
+            set { m_strUltimateLongitudinalForce = value; OnPropertyChanged("UltimateLongitudinalForce"); }
+        }
+
+        public string InitialTransverseStiffness
+        {
+            get { return m_strInitialTransverseStiffness; }
+            set { m_strInitialTransverseStiffness = value; OnPropertyChanged("InitialTransverseStiffness"); }
+        }
+
+        public string UltimateTransverseForce
+        {
+            get { return m_strUltimateTransverseForce; }
+            set { m_strUltimateTransverseForce = value; OnPropertyChanged("UltimateTransverseForce"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strInitialStiffness, out d) && d > 0
+                    && double.TryParse(m_strMaximumPassivePressure, out d) && d > 0
+                    && double.TryParse(m_strWingwallWidth, out d) && d >= 0
+                    && double.TryParse(m_strTransverseBackfillPressureFactor, out d)
+                    && double.TryParse(m_strPostYieldStiffnessRatio, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -340,4 +340,115 @@ namespace DormeRex
         {
         }
     }
+
+    public class IsolationBearingData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strYieldStrength;
+        private string m_strInitialElasticStiffness;
+        private string m_strPostYieldStiffnessRatio;
+        private bool m_blEnableApply;
+        private System.Collections.ObjectModel.ObservableCollection<IsolationBearingLayoutData> m_lstIBLayoutData;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string YieldStrength
+        {
+            get { return m_strYieldStrength; }
+            set { m_strYieldStrength = value; OnPropertyChanged("YieldStrength"); }
+        }
+
+        public string InitialElasticStiffness
+        {
+            get { return m_strInitialElasticStiffness; }
+            set { m_strInitialElasticStiffness = value; OnPropertyChanged("InitialElasticStiffness"); }
+        }
+
+        public string PostYieldStiffnessRatio
+        {
+            get { return m_strPostYieldStiffnessRatio; }
+            set { m_strPostYieldStiffnessRatio = value; OnPropertyChanged("PostYieldStiffnessRatio"); }
+        }
+
+        public bool EnableApply
+        {
+            get { return m_blEnableApply; }
+            set { m_blEnableApply = value; OnPropertyChanged("EnableApply"); }
+        }
+
+        public System.Collections.ObjectModel.ObservableCollection<IsolationBearingLayoutData> IBLayoutData
+        {
+            get { return m_lstIBLayoutData; }
+            set { m_lstIBLayoutData = value; OnPropertyChanged("IBLayoutData"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strYieldStrength, out d) && d > 0
+                    && double.TryParse(m_strInitialElasticStiffness, out d) && d > 0
+                    && double.TryParse(m_strPostYieldStiffnessRatio, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+    public class IsolationBearingLayoutData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private bool m_blSelected;
+        private string m_strBentNo;
+        private string m_strNumberOfBearings;
+        private string m_strSpacing;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public bool Selected
+        {
+            get { return m_blSelected; }
+            set { m_blSelected = value; OnPropertyChanged("Selected"); }
+        }
+
+        public string BentNo
+        {
+            get { return m_strBentNo; }
+            set { m_strBentNo = value; OnPropertyChanged("BentNo"); }
+        }
+
+        public string NumberOfBearings
+        {
+            get { return m_strNumberOfBearings; }
+            set { m_strNumberOfBearings = value; OnPropertyChanged("NumberOfBearings"); }
+        }
+
+        public string Spacing
+        {
+            get { return m_strSpacing; }
+            set { m_strSpacing = value; OnPropertyChanged("Spacing"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                int i;
+                return int.TryParse(m_strNumberOfBearings, out i) && i >= 0
+                    && double.TryParse(m_strSpacing, out d) && d >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -502,4 +502,45 @@ namespace DormeRex
 
   
     }
+
+    public class HazardData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private System.Collections.Generic.IList<OxyPlot.DataPoint> m_lstPoints;
+        private string m_strXTitle;
+        private string m_strYTitle;
+        private OxyLineLogYPlotDynamicModelData m_OxyLinePlotDynamicModelData;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public System.Collections.Generic.IList<OxyPlot.DataPoint> Points
+        {
+            get { return m_lstPoints; }
+            set { m_lstPoints = value; OnPropertyChanged("Points"); }
+        }
+
+        public string XTitle
+        {
+            get { return m_strXTitle; }
+            set { m_strXTitle = value; OnPropertyChanged("XTitle"); }
+        }
+
+        public string YTitle
+        {
+            get { return m_strYTitle; }
+            set { m_strYTitle = value; OnPropertyChanged("YTitle"); }
+        }
+
+        public OxyLineLogYPlotDynamicModelData oxyLinePlotDynamicModelData
+        {
+            get { return m_OxyLinePlotDynamicModelData; }
+            set { m_OxyLinePlotDynamicModelData = value; OnPropertyChanged("oxyLinePlotDynamicModelData"); }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -140,4 +140,73 @@ namespace DormeRex
             this.lblForce.Content = "Force " + uForce;
         }
     }
+
+    public class DeckHingeShearkeyPropertiesData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strDisplacement1;
+        private string m_strForce1;
+        private string m_strDisplacement2;
+        private string m_strForce2;
+        private string m_strDisplacement3;
+        private string m_strForce3;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string Displacement1
+        {
+            get { return m_strDisplacement1; }
+            set { m_strDisplacement1 = value; OnPropertyChanged("Displacement1"); }
+        }
+
+        public string Force1
+        {
+            get { return m_strForce1; }
+            set { m_strForce1 = value; OnPropertyChanged("Force1"); }
+        }
+
+        public string Displacement2
+        {
+            get { return m_strDisplacement2; }
+            set { m_strDisplacement2 = value; OnPropertyChanged("Displacement2"); }
+        }
+
+        public string Force2
+        {
+            get { return m_strForce2; }
+            set { m_strForce2 = value; OnPropertyChanged("Force2"); }
+        }
+
+        public string Displacement3
+        {
+            get { return m_strDisplacement3; }
+            set { m_strDisplacement3 = value; OnPropertyChanged("Displacement3"); }
+        }
+
+        public string Force3
+        {
+            get { return m_strForce3; }
+            set { m_strForce3 = value; OnPropertyChanged("Force3"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strDisplacement1, out d)
+                    && double.TryParse(m_strForce1, out d)
+                    && double.TryParse(m_strDisplacement2, out d)
+                    && double.TryParse(m_strForce2, out d)
+                    && double.TryParse(m_strDisplacement3, out d)
+                    && double.TryParse(m_strForce3, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

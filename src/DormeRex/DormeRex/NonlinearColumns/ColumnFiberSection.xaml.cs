@@ -892,4 +892,105 @@ namespace DormeRex
             tempDlg.ShowDialog();
         }
     }
+
+    public class ColumnFiberSectionData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strLongitudinalSteelPercentage;
+        private string m_strTransverseSteelPercentage;
+        private string m_strSteelUnitWeight;
+        private string m_strSteelYieldStrength;
+        private string m_strSteelStrainLimit;
+        private string m_strConcreteUnitWeight;
+        private string m_strConcreteUnconfinedStrength;
+        private string m_strJacketSteelUnitWeight;
+        private string m_strJacketSteelYieldStrength;
+        private string m_strJacketSteelStrainLimit;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string LongitudinalSteelPercentage
+        {
+            get { return m_strLongitudinalSteelPercentage; }
+            set { m_strLongitudinalSteelPercentage = value; OnPropertyChanged("LongitudinalSteelPercentage"); }
+        }
+
+        public string TransverseSteelPercentage
+        {
+            get { return m_strTransverseSteelPercentage; }
+            set { m_strTransverseSteelPercentage = value; OnPropertyChanged("TransverseSteelPercentage"); }
+        }
+
+        public string SteelUnitWeight
+        {
+            get { return m_strSteelUnitWeight; }
+            set { m_strSteelUnitWeight = value; OnPropertyChanged("SteelUnitWeight"); }
+        }
+
+        public string SteelYieldStrength
+        {
+            get { return m_strSteelYieldStrength; }
+            set { m_strSteelYieldStrength = value; OnPropertyChanged("SteelYieldStrength"); }
+        }
+
+        public string SteelStrainLimit
+        {
+            get { return m_strSteelStrainLimit; }
+            set { m_strSteelStrainLimit = value; OnPropertyChanged("SteelStrainLimit"); }
+        }
+
+        public string ConcreteUnitWeight
+        {
+            get { return m_strConcreteUnitWeight; }
+            set { m_strConcreteUnitWeight = value; OnPropertyChanged("ConcreteUnitWeight"); }
+        }
+
+        public string ConcreteUnconfinedStrength
+        {
+            get { return m_strConcreteUnconfinedStrength; }
+            set { m_strConcreteUnconfinedStrength = value; OnPropertyChanged("ConcreteUnconfinedStrength"); }
+        }
+
+        public string JacketSteelUnitWeight
+        {
+            get { return m_strJacketSteelUnitWeight; }
+            set { m_strJacketSteelUnitWeight = value; OnPropertyChanged("JacketSteelUnitWeight"); }
+        }
+
+        public string JacketSteelYieldStrength
+        {
+            get { return m_strJacketSteelYieldStrength; }
+            set { m_strJacketSteelYieldStrength = value; OnPropertyChanged("JacketSteelYieldStrength"); }
+        }
+
+        public string JacketSteelStrainLimit
+        {
+            get { return m_strJacketSteelStrainLimit; }
+            set { m_strJacketSteelStrainLimit = value; OnPropertyChanged("JacketSteelStrainLimit"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strLongitudinalSteelPercentage, out d) && d > 0
+                    && double.TryParse(m_strTransverseSteelPercentage, out d) && d > 0
+                    && double.TryParse(m_strSteelUnitWeight, out d) && d > 0
+                    && double.TryParse(m_strSteelYieldStrength, out d) && d > 0
+                    && double.TryParse(m_strSteelStrainLimit, out d) && d > 0
+                    && double.TryParse(m_strConcreteUnitWeight, out d) && d > 0
+                    && double.TryParse(m_strConcreteUnconfinedStrength, out d) && d > 0
+                    && double.TryParse(m_strJacketSteelUnitWeight, out d) && d > 0
+                    && double.TryParse(m_strJacketSteelYieldStrength, out d) && d > 0
+                    && double.TryParse(m_strJacketSteelStrainLimit, out d) && d > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

@@ -277,4 +277,62 @@ namespace DormeRex
 
 
     }
+
+    public class EmissionFactorsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strItemNo;
+        private string m_strItemName;
+        private string m_strUnit;
+        private string m_strEFmean;
+        private string m_strEFstddev;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string ItemNo
+        {
+            get { return m_strItemNo; }
+            set { m_strItemNo = value; OnPropertyChanged("ItemNo"); }
+        }
+
+        public string ItemName
+        {
+            get { return m_strItemName; }
+            set { m_strItemName = value; OnPropertyChanged("ItemName"); }
+        }
+
+        public string Unit
+        {
+            get { return m_strUnit; }
+            set { m_strUnit = value; OnPropertyChanged("Unit"); }
+        }
+
+        public string EFmean
+        {
+            get { return m_strEFmean; }
+            set { m_strEFmean = value; OnPropertyChanged("EFmean"); }
+        }
+
+        public string EFstddev
+        {
+            get { return m_strEFstddev; }
+            set { m_strEFstddev = value; OnPropertyChanged("EFstddev"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strEFmean, out d) && d >= 0
+                    && double.TryParse(m_strEFstddev, out d) && d >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

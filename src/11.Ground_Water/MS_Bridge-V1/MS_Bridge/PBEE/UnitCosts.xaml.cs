@@ -237,4 +237,62 @@ namespace DormeRex
         }
 
     }
+
+    public class UnitCostsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strItemNo;
+        private string m_strItemName;
+        private string m_strUnit;
+        private string m_strUCmean;
+        private string m_strUCstddev;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string ItemNo
+        {
+            get { return m_strItemNo; }
+            set { m_strItemNo = value; OnPropertyChanged("ItemNo"); }
+        }
+
+        public string ItemName
+        {
+            get { return m_strItemName; }
+            set { m_strItemName = value; OnPropertyChanged("ItemName"); }
+        }
+
+        public string Unit
+        {
+            get { return m_strUnit; }
+            set { m_strUnit = value; OnPropertyChanged("Unit"); }
+        }
+
+        public string UCmean
+        {
+            get { return m_strUCmean; }
+            set { m_strUCmean = value; OnPropertyChanged("UCmean"); }
+        }
+
+        public string UCstddev
+        {
+            get { return m_strUCstddev; }
+            set { m_strUCstddev = value; OnPropertyChanged("UCstddev"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strUCmean, out d) && d >= 0
+                    && double.TryParse(m_strUCstddev, out d) && d >= 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

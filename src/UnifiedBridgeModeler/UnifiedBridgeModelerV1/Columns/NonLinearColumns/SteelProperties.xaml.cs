@@ -214,4 +214,59 @@ namespace DormeRex
             }
         }
     }
+
+    public class SteelPropertiesData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strYoungsModulus;
+        private string m_strStrainHardeningRatio;
+        private string m_strR0;
+        private string m_strCR1;
+        private string m_strCR2;
+        private string m_strSigInit;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string YoungsModulus
+        {
+            get { return m_strYoungsModulus; }
+            set { m_strYoungsModulus = value; OnPropertyChanged("YoungsModulus"); }
+        }
+
+        public string StrainHardeningRatio
+        {
+            get { return m_strStrainHardeningRatio; }
+            set { m_strStrainHardeningRatio = value; OnPropertyChanged("StrainHardeningRatio"); }
+        }
+
+        public string R0
+        {
+            get { return m_strR0; }
+            set { m_strR0 = value; OnPropertyChanged("R0"); }
+        }
+
+        public string CR1
+        {
+            get { return m_strCR1; }
+            set { m_strCR1 = value; OnPropertyChanged("CR1"); }
+        }
+
+        public string CR2
+        {
+            get { return m_strCR2; }
+            set { m_strCR2 = value; OnPropertyChanged("CR2"); }
+        }
+
+        public string SigInit
+        {
+            get { return m_strSigInit; }
+            set { m_strSigInit = value; OnPropertyChanged("SigInit"); }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

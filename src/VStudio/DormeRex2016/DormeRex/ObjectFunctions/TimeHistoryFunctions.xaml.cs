@@ -311,4 +311,39 @@ namespace DormeRex
         }
         #endregion
     }
+
+    public class TimeHistoryFunctionsData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strFunction;
+        private System.Collections.ObjectModel.ObservableCollection<string> m_lstFunctionNames;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string Function
+        {
+            get { return m_strFunction; }
+            set { m_strFunction = value; OnPropertyChanged("Function"); }
+        }
+
+        public System.Collections.ObjectModel.ObservableCollection<string> functionNames
+        {
+            get { return m_lstFunctionNames; }
+            set { m_lstFunctionNames = value; OnPropertyChanged("functionNames"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                return !string.IsNullOrWhiteSpace(m_strFunction);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

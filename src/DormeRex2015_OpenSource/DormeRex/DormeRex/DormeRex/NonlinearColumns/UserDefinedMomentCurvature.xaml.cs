@@ -185,4 +185,71 @@ namespace DormeRex
             viewCurve.ShowDialog();
         }
     }
+
+    public class UserDefinedMomentCurvatureData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strLongMomentCurvature;
+        private bool m_blDiffTransMomentCurvature;
+        private string m_strTransMomentCurvature;
+        private string m_strShearRigidityAboutLong;
+        private string m_strTorsionalRigidity;
+        private string m_strAxialRigidity;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string LongMomentCurvature
+        {
+            get { return m_strLongMomentCurvature; }
+            set { m_strLongMomentCurvature = value; OnPropertyChanged("LongMomentCurvature"); }
+        }
+
+        public bool DiffTransMomentCurvature
+        {
+            get { return m_blDiffTransMomentCurvature; }
+            set { m_blDiffTransMomentCurvature = value; OnPropertyChanged("DiffTransMomentCurvature"); }
+        }
+
+        public string TransMomentCurvature
+        {
+            get { return m_strTransMomentCurvature; }
+            set { m_strTransMomentCurvature = value; OnPropertyChanged("TransMomentCurvature"); }
+        }
+
+        public string ShearRigidityAboutLong
+        {
+            get { return m_strShearRigidityAboutLong; }
+            set { m_strShearRigidityAboutLong = value; OnPropertyChanged("ShearRigidityAboutLong"); }
+        }
+
+        public string TorsionalRigidity
+        {
+            get { return m_strTorsionalRigidity; }
+            set { m_strTorsionalRigidity = value; OnPropertyChanged("TorsionalRigidity"); }
+        }
+
+        public string AxialRigidity
+        {
+            get { return m_strAxialRigidity; }
+            set { m_strAxialRigidity = value; OnPropertyChanged("AxialRigidity"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return !string.IsNullOrWhiteSpace(m_strLongMomentCurvature)
+                    && double.TryParse(m_strShearRigidityAboutLong, out d) && d > 0
+                    && double.TryParse(m_strTorsionalRigidity, out d) && d > 0
+                    && double.TryParse(m_strAxialRigidity, out d) && d > 0;
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

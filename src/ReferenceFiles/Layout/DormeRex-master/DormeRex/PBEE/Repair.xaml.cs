@@ -498,4 +498,264 @@ namespace DormeRex
             }
         }
     }
+
+    public class RepairData : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_strDS;
+        private string m_strC1;
+        private string m_strC2;
+        private string m_strC3;
+        private string m_strC4;
+        private string m_strC5;
+        private string m_strC6;
+        private string m_strC7;
+        private string m_strC8;
+        private string m_strC9;
+        private string m_strC10;
+        private string m_strC11;
+        private string m_strC12;
+        private string m_strC13;
+        private string m_strC14;
+        private string m_strC15;
+        private string m_strC16;
+        private string m_strC17;
+        private string m_strC18;
+        private string m_strC19;
+        private string m_strC20;
+        private string m_strC21;
+        private string m_strC22;
+        private string m_strC23;
+        private string m_strC24;
+        private string m_strC25;
+        private string m_strC26;
+        private string m_strC27;
+        private string m_strC28;
+        private string m_strC29;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string DS
+        {
+            get { return m_strDS; }
+            set { m_strDS = value; OnPropertyChanged("DS"); }
+        }
+
+        public string C1
+        {
+            get { return m_strC1; }
+            set { m_strC1 = value; OnPropertyChanged("C1"); }
+        }
+
+        public string C2
+        {
+            get { return m_strC2; }
+            set { m_strC2 = value; OnPropertyChanged("C2"); }
+        }
+
+        public string C3
+        {
+            get { return m_strC3; }
+            set { m_strC3 = value; OnPropertyChanged("C3"); }
+        }
+
+        public string C4
+        {
+            get { return m_strC4; }
+            set { m_strC4 = value; OnPropertyChanged("C4"); }
+        }
+
+        public string C5
+        {
+            get { return m_strC5; }
+            set { m_strC5 = value; OnPropertyChanged("C5"); }
+        }
+
+        public string C6
+        {
+            get { return m_strC6; }
+            set { m_strC6 = value; OnPropertyChanged("C6"); }
+        }
+
+        public string C7
+        {
+            get { return m_strC7; }
+            set { m_strC7 = value; OnPropertyChanged("C7"); }
+        }
+
+        public string C8
+        {
+            get { return m_strC8; }
+            set { m_strC8 = value; OnPropertyChanged("C8"); }
+        }
+
+        public string C9
+        {
+            get { return m_strC9; }
+            set { m_strC9 = value; OnPropertyChanged("C9"); }
+        }
+
+        public string C10
+        {
+            get { return m_strC10; }
+            set { m_strC10 = value; OnPropertyChanged("C10"); }
+        }
+
+        public string C11
+        {
+            get { return m_strC11; }
+            set { m_strC11 = value; OnPropertyChanged("C11"); }
+        }
+
+        public string C12
+        {
+            get { return m_strC12; }
+            set { m_strC12 = value; OnPropertyChanged("C12"); }
+        }
+
+        public string C13
+        {
+            get { return m_strC13; }
+            set { m_strC13 = value; OnPropertyChanged("C13"); }
+        }
+
+        public string C14
+        {
+            get { return m_strC14; }
+            set { m_strC14 = value; OnPropertyChanged("C14"); }
+        }
+
+        public string C15
+        {
+            get { return m_strC15; }
+            set { m_strC15 = value; OnPropertyChanged("C15"); }
+        }
+
+        public string C16
+        {
+            get { return m_strC16; }
+            set { m_strC16 = value; OnPropertyChanged("C16"); }
+        }
+
+        public string C17
+        {
+            get { return m_strC17; }
+            set { m_strC17 = value; OnPropertyChanged("C17"); }
+        }
+
+        public string C18
+        {
+            get { return m_strC18; }
+            set { m_strC18 = value; OnPropertyChanged("C18"); }
+        }
+
+        public string C19
+        {
+            get { return m_strC19; }
+            set { m_strC19 = value; OnPropertyChanged("C19"); }
+        }
+
+        public string C20
+        {
+            get { return m_strC20; }
+            set { m_strC20 = value; OnPropertyChanged("C20"); }
+        }
+
+        public string C21
+        {
+            get { return m_strC21; }
+            set { m_strC21 = value; OnPropertyChanged("C21"); }
+        }
+
+        public string C22
+        {
+            get { return m_strC22; }
+            set { m_strC22 = value; OnPropertyChanged("C22"); }
+        }
+
+        public string C23
+        {
+            get { return m_strC23; }
+            set { m_strC23 = value; OnPropertyChanged("C23"); }
+        }
+
+        public string C24
+        {
+            get { return m_strC24; }
+            set { m_strC24 = value; OnPropertyChanged("C24"); }
+        }
+
+        public string C25
+        {
+            get { return m_strC25; }
+            set { m_strC25 = value; OnPropertyChanged("C25"); }
+        }
+
+        public string C26
+        {
+            get { return m_strC26; }
+            set { m_strC26 = value; OnPropertyChanged("C26"); }
+        }
+
+        public string C27
+        {
+            get { return m_strC27; }
+            set { m_strC27 = value; OnPropertyChanged("C27"); }
+        }
+
+        public string C28
+        {
+            get { return m_strC28; }
+            set { m_strC28 = value; OnPropertyChanged("C28"); }
+        }
+
+        public string C29
+        {
+            get { return m_strC29; }
+            set { m_strC29 = value; OnPropertyChanged("C29"); }
+        }
+
+        public bool Valid
+        {
+            get
+            {
+                double d;
+                return double.TryParse(m_strC1, out d)
+                    && double.TryParse(m_strC2, out d)
+                    && double.TryParse(m_strC3, out d)
+                    && double.TryParse(m_strC4, out d)
+                    && double.TryParse(m_strC5, out d)
+                    && double.TryParse(m_strC6, out d)
+                    && double.TryParse(m_strC7, out d)
+                    && double.TryParse(m_strC8, out d)
+                    && double.TryParse(m_strC9, out d)
+                    && double.TryParse(m_strC10, out d)
+                    && double.TryParse(m_strC11, out d)
+                    && double.TryParse(m_strC12, out d)
+                    && double.TryParse(m_strC13, out d)
+                    && double.TryParse(m_strC14, out d)
+                    && double.TryParse(m_strC15, out d)
+                    && double.TryParse(m_strC16, out d)
+                    && double.TryParse(m_strC17, out d)
+                    && double.TryParse(m_strC18, out d)
+                    && double.TryParse(m_strC19, out d)
+                    && double.TryParse(m_strC20, out d)
+                    && double.TryParse(m_strC21, out d)
+                    && double.TryParse(m_strC22, out d)
+                    && double.TryParse(m_strC23, out d)
+                    && double.TryParse(m_strC24, out d)
+                    && double.TryParse(m_strC25, out d)
+                    && double.TryParse(m_strC26, out d)
+                    && double.TryParse(m_strC27, out d)
+                    && double.TryParse(m_strC28, out d)
+                    && double.TryParse(m_strC29, out d);
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }
