@@ -431,6 +431,7 @@ namespace DormeRex
         private string m_strCriticalLiquefactionLayerThickness;
         private string m_strAreaOfLongitudinalReinforcingSteel;
         private bool m_blIsPipePile;
+        private bool m_blValid = true;
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
