@@ -3,7 +3,7 @@ using System.IO;
 
 namespace DormeRex
 {
-	public class AnalysisEngine
+	public partial class AnalysisEngine
 	{
 		public void CreateNonUnitTcl(string strFileName)
 		{
