@@ -16,7 +16,7 @@ namespace DormeRex
 {
     public partial class AnalysisEngine
     {
-        public bool OutputReady(bool blQuiet)
+        public bool OutputReady(bool blQuiet = false)
         {
             if (!blQuiet)
             {
