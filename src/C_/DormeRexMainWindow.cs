@@ -11,8 +11,8 @@ using OxyPlot.Axes;
 using Microsoft.Win32;
 using System.Diagnostics;
 using Xceed.Wpf.Toolkit;
+using MessageBox = System.Windows.MessageBox;
 using DormeRex;
-using viewer3d;
 
 namespace DormeRex
 {

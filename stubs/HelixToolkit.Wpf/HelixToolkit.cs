@@ -16,7 +16,7 @@ namespace HelixToolkit.Wpf
     {
         public ObservableCollection<Visual3D> Children { get; } = new ObservableCollection<Visual3D>();
         public ProjectionCamera Camera { get; set; } = new PerspectiveCamera();
-        public void ZoomExtents() { }
+        public void ZoomExtents(double animationTime) { }
     }
 
     public class SunLight : ModelVisual3D { }

@@ -39,6 +39,7 @@ namespace Microsoft.Office.Interop.Word
         public Fields Fields { get; } = new Fields();
         public ParagraphFormat ParagraphFormat { get; } = new ParagraphFormat();
         public Font Font { get; } = new Font();
+        public string Text { get; set; }
     }
 
     public class HeaderFooter

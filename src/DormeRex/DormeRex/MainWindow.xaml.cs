@@ -287,6 +287,7 @@ namespace DormeRex
             glc.MouseUp += new WinForms.MouseEventHandler(glc_MouseUp);
             glc.MouseWheel += new WinForms.MouseEventHandler(glc_MouseWheel);
             host.Child = glc;
+            glc.Resize += new System.EventHandler(glc_Resize);
  
             if (msbDoc.m_intUnit == 0)
                 rbtSIUnits.IsChecked = true;

@@ -160,7 +160,7 @@ namespace DormeRex
 
         private void mnuNewReport_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady()) return;
+            if (!analysisEngine.OutputReady(false)) return;
             msbDoc.m_strReportFileFullPath = msbDoc.m_strModelFolder + "\\" + msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strFileName + ".docx";
             if (System.Windows.MessageBox.Show(String.Format("PNG images will be converted from the figures/plots that the user chooses and then inserted into the following Word file:\n{0}\n\nDo you want to continue?", msbDoc.m_strReportFileFullPath), "DormeRex", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
@@ -261,7 +261,7 @@ namespace DormeRex
         }
         private void mnuEndReport_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady()) return;
+            if (!analysisEngine.OutputReady(false)) return;
             if (msbDoc.m_strReportFileFullPath.Length == 0)
             {
                 System.Windows.MessageBox.Show("Please create Report Session first.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -311,7 +311,7 @@ namespace DormeRex
         }
         public bool OpenReport()
         {
-            if (!analysisEngine.OutputReady()) return false;
+            if (!analysisEngine.OutputReady(false)) return false;
             if (msbDoc.m_strReportFileFullPath.Length == 0)
             {
                 System.Windows.MessageBox.Show("Please start Report Session first.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -352,7 +352,7 @@ namespace DormeRex
         }
         public void openDeckResponseHistoryOutput()
         {
-            if (!analysisEngine.OutputReady()) return;
+            if (!analysisEngine.OutputReady(false)) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())
@@ -512,7 +512,7 @@ namespace DormeRex
         }
         public void openPileResponseProfileOutput()
         {
-            if (!analysisEngine.OutputReady()) return;
+            if (!analysisEngine.OutputReady(false)) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())
@@ -538,7 +538,7 @@ namespace DormeRex
         }
         private void mnuDisplayPileResponseHistories_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady()) return;
+            if (!analysisEngine.OutputReady(false)) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())
@@ -565,7 +565,7 @@ namespace DormeRex
         }
         private void mnuDisplayPileResponseRelationships_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady()) return;
+            if (!analysisEngine.OutputReady(false)) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.IO;
 using System.Diagnostics;
-using PS = PrintSupport;
 using Microsoft.Win32;
 using System.Windows.Media;
 

@@ -1,10 +1,5 @@
 using HelixToolkit.Wpf;
-using DormeRex.MatlabParams;
 using Microsoft.Win32;
-using DormeRex.AnalysisOutput;
-using DormeRex.Analytics;
-using DormeRex.Constants;
-using DormeRex.Modeling;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using System;
