@@ -888,4 +888,9 @@ namespace DormeRex
         }
 
     }
+
+    // element type of the unused dataSource list above
+    public class BridgeSpanLengths
+    {
+    }
 }
