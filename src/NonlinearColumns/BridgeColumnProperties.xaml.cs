@@ -1,0 +1,293 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DormeRex
+{
+    /// <summary>
+    /// Interaction logic for BridgeColumnProperties.xaml: the named column cross sections (msbDoc.m_lstSections), as BridgeDeck does for deck sections.
+    /// The sub-dialogs (ColumnFiberSection, ColumnElasticProperties, ColumnSectionProperties, UserDefinedMomentCurvature)
+    /// read and write the selected section's values as the fields below, named as the SECTION members.
+    /// </summary>
+    public partial class BridgeColumnProperties : Window
+    {
+        public DormeRexDoc msbDoc;
+        public DormeRexMainWindow dormerex;
+        public AnalysisEngine analysisEngine;
+
+        public List<SECTION> m_lstSections;
+        public ObservableCollection<string> sectionNames;
+        public int m_intPreviousSectionIndex;
+        private List<NAME> lstNames;
+        private bool m_blLoaded;
+
+        public double m_dbColumnE, m_dbColumnG, m_dbColumnRou, m_dbColumnA, m_dbColumnIy, m_dbColumnIz, m_dbColumnJx, m_dbColumnCrackedAFactor;
+        public double m_dbColumnCrackedIyFactor, m_dbColumnCrackedIzFactor, m_dbColumnCrackedJxFactor, m_dbColumnDiameter, m_dbTransverseBarSpacing;
+        public double m_dbUserDefinedShearRigidityAboutLong, m_dbUserDefinedShearRigidityAboutTrans, m_dbUserDefinedTorsionalRigidity;
+        public double m_dbUserDefinedAxialRigidity, m_dbLongitudinalSteelPercentage, m_dbTransverseSteelPercentage, m_dbSteelUnitWeight;
+        public double m_dbSteelYieldStrength, m_dbSteelStrainLimit, m_dbConcreteUnitWeight, m_dbConcreteUnconfinedStrength, m_dbSteelYoungsModulus;
+        public double m_dbSteelStrainHardeningRatio, m_dbSteel02_R0, m_dbSteel02_cR1, m_dbSteel02_cR2, m_dbSteel02_a1, m_dbSteel02_a2;
+        public double m_dbSteel02_a3, m_dbSteel02_a4, m_dbSteel02_sigInit, m_dbReinforcingSteelUltimateStress, m_dbReinforcingSteelYoungModulus;
+        public double m_dbReinforcingSteelYoungModulusAtInitStrainHardening, m_dbReinforcingSteelStrainAtInitStrainHardening, m_dbReinforcingSteelStrainAtPeakStress;
+        public double m_dbCoreConcreteCrushingStrain, m_dbCoreConcreteUnloadingRatio, m_dbCoreConcreteTensileStrength, m_dbCoreConcreteTensileSofteningStiffness;
+        public double m_dbCoverConcreteStrain, m_dbCoverConcreteCrushingStrain, m_dbCoverConcreteUnloadingRatio, m_dbCoverConcreteTensileStrength;
+        public double m_dbCoverConcreteTensileSofteningStiffness, m_dbCircularAreaOfIndividualBar, m_dbCircularCoreExternalRadius, m_dbCircularCoreInternalRadius;
+        public double m_dbCircularCoverExternalRadius, m_dbCircularCoverInternalRadius, m_dbCircularReinforcingRadius, m_dbCoreConcreteYoungsModulus;
+        public double m_dbCoreConcreteCompressiveStrength, m_dbCoreConcreteStrain, m_dbCoreConcreteCrushingStrength, m_dbCoverConcreteYoungsModulus;
+        public double m_dbCoverConcreteCompressiveStrength, m_dbCoverConcreteCrushingStrength, m_dbJacketSteelUnitWeight, m_dbJacketSteelYieldStrength;
+        public double m_dbJacketSteelYoungsModulus, m_dbJacketSteelStrainHardeningRatio, m_dbJacketSteel02_R0, m_dbJacketSteel02_cR1, m_dbJacketSteel02_cR2;
+        public double m_dbJacketSteel02_a1, m_dbJacketSteel02_a2, m_dbJacketSteel02_a3, m_dbJacketSteel02_a4, m_dbJacketSteel02_sigInit;
+        public double m_dbJacketSteelStrainLimit, m_dbJacketReinforcingSteelUltimateStress, m_dbJacketReinforcingSteelYoungModulus, m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening;
+        public double m_dbJacketReinforcingSteelStrainAtInitStrainHardening, m_dbJacketReinforcingSteelStrainAtPeakStress;
+        public int m_intLongitudinalBarSizeNumber, m_intNumLongitudinalBars, m_intTransverseBarSizeNumber, m_intSteelMaterialType, m_intCoverMaterialType;
+        public int m_intCoreMaterialType, m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection, m_intCircularCoreNumOfSubdivisionsInRadialDirection;
+        public int m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection, m_intCircularCoverNumOfSubdivisionsInRadialDirection;
+        public int m_intCircularNumOfReinforcingBars, m_intJacketSteelMaterialType;
+        public bool m_blDiffUserDefinedMomentCurvatureAboutTrans, m_blManuallyModifyConcreteProperties;
+        public string m_strUserDefinedMomentCurvatureAboutLong, m_strUserDefinedMomentCurvatureAboutTrans;
+
+        public BridgeColumnProperties()
+        {
+            InitializeComponent();
+
+            m_lstSections = new List<SECTION>();
+            sectionNames = new ObservableCollection<string>();
+            lbxSectionNames.ItemsSource = sectionNames;
+            lstNames = new List<NAME>();
+            m_blLoaded = false;
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            btnOK.IsEnabled = !msbDoc.m_blModelLocked;
+
+            // copy from msbDoc
+            m_lstSections.Clear();
+            for (int i = 0; i < msbDoc.m_lstSections.Count; i++)
+            {
+                m_lstSections.Add(new SECTION());
+                CopySectionValues(msbDoc.m_lstSections[i], m_lstSections[i]);
+                sectionNames.Add(m_lstSections[i].m_strName);
+            }
+
+            m_intPreviousSectionIndex = 0;
+            lbxSectionNames.SelectedIndex = 0;
+            ListToData(0);
+
+            m_blLoaded = true;
+        }
+
+        // copies each SECTION member (field or property) from one object to the member of the same name of another:
+        // a SECTION, this window (its fields above) or msbDoc
+        private static void CopySectionValues(object from, object to)
+        {
+            foreach (MemberInfo member in typeof(SECTION).GetMembers())
+            {
+                if (!(member is FieldInfo || member is PropertyInfo))
+                    continue;
+                object value;
+                if (!GetMemberValue(from, member.Name, out value))
+                    continue;
+                FieldInfo field = to.GetType().GetField(member.Name);
+                PropertyInfo property = to.GetType().GetProperty(member.Name);
+                if (field != null)
+                    field.SetValue(to, value);
+                else if (property != null)
+                    property.SetValue(to, value);
+            }
+        }
+
+        private static bool GetMemberValue(object from, string name, out object value)
+        {
+            FieldInfo field = from.GetType().GetField(name);
+            PropertyInfo property = from.GetType().GetProperty(name);
+            value = (field != null) ? field.GetValue(from) : (property != null) ? property.GetValue(from) : null;
+            return (field != null || property != null);
+        }
+
+        private void ListToData(int i)
+        {
+            if (i < 0 || i >= m_lstSections.Count)
+                return;
+
+            CopySectionValues(m_lstSections[i], this);
+
+            grpSectionProp.Header = "Section Properties for: " + m_lstSections[i].m_strName;
+            rbtLinear.IsChecked = m_lstSections[i].m_blLinearColumn;
+            rbtUserDefined.IsChecked = !m_lstSections[i].m_blLinearColumn && m_lstSections[i].m_blUserDefinedMomentCurvature;
+            rbtFiber.IsChecked = !m_lstSections[i].m_blLinearColumn && !m_lstSections[i].m_blUserDefinedMomentCurvature;
+            chkSteelJacket.IsChecked = m_lstSections[i].m_blActivateSteelJacket;
+            ShowControls();
+        }
+
+        private void DataToList(int i)
+        {
+            if (i < 0 || i >= m_lstSections.Count)
+                return;
+
+            CopySectionValues(this, m_lstSections[i]);
+
+            m_lstSections[i].m_blLinearColumn = (rbtLinear.IsChecked == true);
+            m_lstSections[i].m_blUserDefinedMomentCurvature = (rbtUserDefined.IsChecked == true);
+            m_lstSections[i].m_blActivateSteelJacket = (chkSteelJacket.IsChecked == true);
+        }
+
+        private void ShowControls()
+        {
+            btnElasticProperties.IsEnabled = (rbtLinear.IsChecked == true);
+            btnSectionProperties.IsEnabled = (rbtLinear.IsChecked == true);
+            btnFiberSection.IsEnabled = (rbtFiber.IsChecked == true);
+            btnUserDefinedMomentCurvature.IsEnabled = (rbtUserDefined.IsChecked == true);
+            chkSteelJacket.IsEnabled = (rbtLinear.IsChecked != true);
+        }
+
+        private void rbtColumnType_Click(object sender, RoutedEventArgs e)
+        {
+            ShowControls();
+        }
+
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            string[] strNames = new string[sectionNames.Count];
+            for (int i = 0; i < sectionNames.Count; i++)
+            {
+                strNames[i] = sectionNames[i].Trim().ToUpper();
+            }
+
+            if (!msbDoc.CheckUniqueness(strNames))
+            {
+                MessageBox.Show("Duplicated section names entered! Please make sure you use unique section names (case insensitive).", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
+            DataToList(lbxSectionNames.SelectedIndex);
+            msbDoc.m_lstSections = m_lstSections;
+
+            // the selected section is also the document's current column section, as BridgeDeck does for the deck
+            CopySectionValues(this, msbDoc);
+            msbDoc.m_blIsModified = true;
+
+            msbDoc.UpdateColumnSectionNames(lstNames);
+
+            DialogResult = true;
+            Close();
+        }
+
+        private void lbxSectionNames_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (!m_blLoaded)
+                return;
+
+            if (lbxSectionNames.SelectedIndex < 0 || lbxSectionNames.SelectedIndex >= m_lstSections.Count)
+                return;
+
+            DataToList(m_intPreviousSectionIndex);
+            ListToData(lbxSectionNames.SelectedIndex);
+            m_intPreviousSectionIndex = lbxSectionNames.SelectedIndex;
+        }
+
+        private void btnAddSection_Click(object sender, RoutedEventArgs e)
+        {
+            if (MessageBox.Show("Do you want to add a column section?", "DormeRex", MessageBoxButton.YesNoCancel, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                return;
+
+            int index = lbxSectionNames.SelectedIndex;
+            if (index < 0 || index >= m_lstSections.Count)
+                index = m_lstSections.Count - 1;
+
+            DataToList(index);
+            SECTION section = new SECTION();
+            CopySectionValues(m_lstSections[index], section);
+            section.m_blBeingUsed = false;
+            section.m_strName = string.Format("{0} (2)", m_lstSections[index].m_strName);
+            m_lstSections.Insert(index + 1, section);
+            sectionNames.Insert(index + 1, section.m_strName);
+        }
+
+        private void btnDeleteSection_Click(object sender, RoutedEventArgs e)
+        {
+            int index = lbxSectionNames.SelectedIndex;
+            if (index < 0 || index >= m_lstSections.Count)
+            {
+                MessageBox.Show("Please choose a column section.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
+            if (index == 0)
+            {
+                MessageBox.Show("Cannot remove the first item!", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
+            if (m_lstSections[index].m_blBeingUsed)
+            {
+                MessageBox.Show("Cannot remove! This column section is being used.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
+            if (MessageBox.Show(string.Format("Are you sure you want to delete column section '{0}'?", sectionNames[index]), "DormeRex", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                return;
+
+            m_blLoaded = false;
+            sectionNames.RemoveAt(index);
+            m_lstSections.RemoveAt(index);
+            m_blLoaded = true;
+
+            int newIndex = Math.Min(index, m_lstSections.Count - 1);
+            // the removed section's values must not be stored into the section that moved into its slot
+            ListToData(newIndex);
+            m_intPreviousSectionIndex = newIndex;
+            lbxSectionNames.SelectedIndex = newIndex;
+        }
+
+        private void btnChangeSectionName_Click(object sender, RoutedEventArgs e)
+        {
+            int itemIndex = lbxSectionNames.SelectedIndex;
+            if (itemIndex < 0 || itemIndex >= m_lstSections.Count)
+                return;
+
+            ChangeName changeNameWindow = new ChangeName();
+            changeNameWindow.m_strName = m_lstSections[itemIndex].m_strName;
+            changeNameWindow.Owner = this;
+            changeNameWindow.ShowDialog();
+
+            if (changeNameWindow.DialogResult == true)
+            {
+                lstNames.Add(new NAME()
+                {
+                    OldName = m_lstSections[itemIndex].m_strName,
+                    NewName = changeNameWindow.m_strName
+                });
+
+                m_lstSections[itemIndex].m_strName = changeNameWindow.m_strName;
+                grpSectionProp.Header = "Section Properties for: " + changeNameWindow.m_strName;
+                sectionNames[itemIndex] = changeNameWindow.m_strName;
+                lbxSectionNames.SelectedIndex = itemIndex;
+            }
+        }
+
+        private void btnElasticProperties_Click(object sender, RoutedEventArgs e)
+        {
+            new ColumnElasticProperties { msbDoc = msbDoc, bridgeColumnProperties = this, Owner = this }.ShowDialog();
+        }
+
+        private void btnSectionProperties_Click(object sender, RoutedEventArgs e)
+        {
+            new ColumnSectionProperties { msbDoc = msbDoc, bridgeColumnProperties = this, Owner = this }.ShowDialog();
+        }
+
+        private void btnFiberSection_Click(object sender, RoutedEventArgs e)
+        {
+            new ColumnFiberSection { msbDoc = msbDoc, bridgeColumnProperties = this, analysisEngine = analysisEngine,
+                m_blSteelJacket = (chkSteelJacket.IsChecked == true), Owner = this }.ShowDialog();
+        }
+
+        private void btnUserDefinedMomentCurvature_Click(object sender, RoutedEventArgs e)
+        {
+            new UserDefinedMomentCurvature { msbDoc = msbDoc, bridgeColumnProperties = this, Owner = this }.ShowDialog();
+        }
+    }
+}
