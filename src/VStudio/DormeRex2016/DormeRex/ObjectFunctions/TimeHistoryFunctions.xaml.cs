@@ -1,4 +1,3 @@
-using DormeRex.SoilSpring;
 using System;
 using System.Collections.Generic;
 using System.Windows;
