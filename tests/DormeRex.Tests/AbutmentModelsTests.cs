@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace DormeRex.Tests
+{
+    public class AbutmentModelsTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("abutment").FullName;
+        private readonly string previous = Directory.GetCurrentDirectory();
+
+        public AbutmentModelsTests() { Directory.SetCurrentDirectory(folder); }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(folder, true);
+        }
+
+        // AbutmentModel.tcl carries the chosen model's own parameters: the SHFD model the user's Fult, K50 and ymax.
+        [Fact]
+        public void WritesTheAbutmentModelFileOfTheChosenModelType()
+        {
+            var doc = new DormeRexDoc { m_intUnit = 0, m_intSHFDModelType = 2, m_dbUserFult = 321.5, m_dbUserK50 = 4567.25, m_dbUserymax = 0.0375 };
+            new AbutmentModels { msbDoc = doc }.CreateAbutmentModelFilewithBearing(7);
+
+            string tcl = File.ReadAllText("AbutmentModel.tcl");
+            Assert.Contains("set Fult [expr 321.5*$Rsita]", tcl);
+            Assert.Contains("set K50 [expr 4567.25*$Rsita]", tcl);
+            Assert.Contains("set ymax [expr 0.0375]", tcl);
+            Assert.Contains("set Rsita [expr exp(-$AbutInfo($name-skew)/45.0)]", tcl);
+            Assert.Contains("uniaxialMaterial MultiLinear", tcl);
+        }
+
+        // US units convert the SHFD parameters to kN and m in the file.
+        [Fact]
+        public void ConvertsTheSHFDParametersOfUSUnits()
+        {
+            var doc = new DormeRexDoc { m_intUnit = 1, m_intSHFDModelType = 2, m_dbUserFult = 10, m_dbUserK50 = 20, m_dbUserymax = 3 };
+            new AbutmentModels { msbDoc = doc }.CreateAbutmentModelFilewithBearing(7);
+
+            string tcl = File.ReadAllText("AbutmentModel.tcl");
+            Assert.Contains("set Fult [expr 10*14.5939*$Rsita]", tcl);
+            Assert.Contains("set ymax [expr 3*$in_m]", tcl);
+        }
+    }
+}
