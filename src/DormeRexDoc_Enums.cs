@@ -10,6 +10,13 @@ namespace DormeRex
             USCustomary = 1
         }
 
+        // m_intUnit, as IsolationBearings names it
+        public enum UnitType
+        {
+            MKS_Unit = 0,
+            English_Unit = 1
+        }
+
         public enum Units
         {
             SI_kN_m_C = 0,

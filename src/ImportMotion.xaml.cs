@@ -10,6 +10,7 @@ using Microsoft.Win32;
 using System.Collections;
 using OxyPlot;
 using OxyPlot.Series;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {

@@ -6,6 +6,7 @@ using System.Windows.Media;
 
 using OxyPlot;
 using OxyPlot.Series;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {

@@ -6,6 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using OxyPlot;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {

@@ -11,6 +11,7 @@ using Xceed.Wpf.Toolkit.PropertyGrid;
 using HelixToolkit.Wpf;
 using Forms = System.Windows.Forms;
 using OxyPlot;
+using FontWeights = System.Windows.FontWeights;
 
 
 namespace DormeRex

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {

@@ -10,6 +10,7 @@ using System.IO;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Wpf;
+using FontWeights = System.Windows.FontWeights;
 
 
 namespace DormeRex

@@ -116,6 +116,7 @@ namespace OxyPlot.Wpf
 
     public class ColumnSeries : Series
     {
+        public Collection<OxyPlot.Series.ColumnItem> Items { get; } = new Collection<OxyPlot.Series.ColumnItem>();
         public string ValueField { get; set; }
         public string LabelFormatString { get; set; }
         public OxyPlot.Series.LabelPlacement LabelPlacement { get; set; }

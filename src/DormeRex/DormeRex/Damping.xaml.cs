@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {

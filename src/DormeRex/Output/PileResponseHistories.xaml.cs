@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using OxyPlot;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {

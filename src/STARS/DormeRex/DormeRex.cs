@@ -169,7 +169,7 @@ namespace DormeRex
             }
 
             double[] dbPBEEIM = pbee.m_dbIM;
-            double ETotal = pbee.ETotalPG;
+            double[,] ETotal = pbee.ETotalPG;
 
             string strX = "";
             string strXUnit = "";

@@ -13,6 +13,7 @@ using Point = System.Drawing.Point;
 using Cursors = System.Windows.Input.Cursors;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 using OxyPlot;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {

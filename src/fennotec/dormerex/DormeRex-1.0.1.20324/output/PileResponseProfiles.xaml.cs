@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using FontWeights = System.Windows.FontWeights;
 
 namespace DormeRex
 {
