@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using OxyPlot;
+
+namespace DormeRex
+{
+    // Maximum Column and Abutment Forces: the maximum column and abutment forces of each motion against its intensity measure
+    public partial class BridgeMaxForces : Window
+    {
+        public DormeRexDoc msbDoc;
+        public DormeRexMainWindow mainWindow;
+        public OxyPlotData oxyPlotData;
+        public string m_strData = "";
+        private bool m_blLoaded;
+
+        private static readonly string[] m_strResponses = { "Max. Column Shear Force", "Max. Column Bending Moment", "Max. Column Base Shear Force", "Max. Column Base Bending Moment", "Max. Left Abutment Force", "Max. Right Abutment Force" };
+        private static readonly string[] m_strIMs =
+            {"PGA", "PGV", "PGD", "D(5-95)", "CAV", "Arias Intensity", "SA (Period = 1 sec)", "SV (Period = 1 sec)", "SD (Period = 1 sec)",
+             "PSA (Period = 1 sec)", "PSV (Period = 1 sec)"};
+
+        public BridgeMaxForces()
+        {
+            InitializeComponent();
+            oxyPlotData = new OxyPlotData();
+            oxyPlotData.Points = new List<DataPoint>();
+            this.DataContext = oxyPlotData;
+            Line1.Color = Colors.Blue;
+            Line1.LineStyle = LineStyle.None;
+            Line1.MarkerType = MarkerType.Circle;
+            Line1.MarkerSize = 4;
+            oxyModel.PlotAreaBackground = Brushes.White;
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            XAxis.TickStyle = OxyPlot.Axes.TickStyle.Inside;
+            YAxis.TickStyle = OxyPlot.Axes.TickStyle.Inside;
+            foreach (string str in m_strResponses)
+                cboResponse.Items.Add(str);
+            cboColumnNo.Items.Clear();
+            cboColumnNo.Items.Add("All Columns");
+            for (int i = 0; i < msbDoc.m_intNumberOfSpans - 1; i++)
+            {
+                for (int j = 0; j < msbDoc.m_lstBentMeshData[i].NumberOfColumns; j++)
+                    cboColumnNo.Items.Add(string.Format("Column {0:d} of Bent {1:d}", (j + 1), (i + 2)));
+            }
+            foreach (string str in m_strIMs)
+                cboIM.Items.Add(str);
+            cboIM.SelectedIndex = 0;
+            cboResponse.SelectedIndex = 0;
+            cboColumnNo.SelectedIndex = 0;
+            cboDirection.SelectedIndex = 3;
+            m_blLoaded = true;
+            updatePlot();
+        }
+
+        private void updatePlot()
+        {
+            if (!m_blLoaded || cboResponse.SelectedIndex < 0 || cboColumnNo.SelectedIndex < 0 || cboDirection.SelectedIndex < 0 || cboIM.SelectedIndex < 0)
+                return;
+            int k = cboResponse.SelectedIndex;
+            int dir = cboDirection.SelectedIndex;
+            grpColumnNo.IsEnabled = k < 4;
+            double[][,] ims = { msbDoc.m_dbPGA, msbDoc.m_dbPGV, msbDoc.m_dbPGD, msbDoc.m_dbSMD, msbDoc.m_dbCAV, msbDoc.m_dbAriasBracketed,
+                msbDoc.m_dbSa, msbDoc.m_dbSv, msbDoc.m_dbSd, msbDoc.m_dbPSa, msbDoc.m_dbPSv };
+            double[,] im = ims[cboIM.SelectedIndex];
+
+            // one point per motion: its intensity measure against its response
+            List<DataPoint> points = new List<DataPoint>();
+            m_strData = m_strIMs[cboIM.SelectedIndex] + "  " + m_strResponses[k] + "\r\n";
+            for (int i = 0; i < im.GetLength(0); i++)
+            {
+                double y = ResponseValue(k, i, cboColumnNo.SelectedIndex, dir);
+                points.Add(new DataPoint(im[i, dir], y));
+                m_strData += String.Format("{0:g}  {1:g}\r\n", im[i, dir], y);
+            }
+            txtPlot.Text = m_strResponses[k] + " vs. " + m_strIMs[cboIM.SelectedIndex];
+            oxyPlotData.XTitle = m_strIMs[cboIM.SelectedIndex];
+            oxyPlotData.YTitle = m_strResponses[k];
+            oxyPlotData.Points = points;
+            oxyModel.InvalidatePlot(true);
+        }
+
+        private double ResponseValue(int k, int motion, int column, int dir)
+        {
+            double[][,,] columnResponses = { msbDoc.m_dbMaxColForces, msbDoc.m_dbMaxColBendingMoments, msbDoc.m_dbMaxColBaseForces, msbDoc.m_dbMaxColBaseBendingMoments };
+            if (k < 4)
+                return columnResponses[k][motion, column, dir];
+            // m_dbMaxAbutForces: left abutment 0-3, right abutment 4-7
+            return msbDoc.m_dbMaxAbutForces[motion, (k - 4) * 4 + dir];
+        }
+
+        private void Selection_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            updatePlot();
+        }
+
+        private void btnViewData_Click(object sender, RoutedEventArgs e)
+        {
+            var viewData = new ViewData
+            {
+                Owner = this,
+                m_strData = m_strData
+            };
+            viewData.ShowDialog();
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            mainWindow.Activate();
+            msbDoc.m_blOutputBridgeMaxForcesOpened = false;
+        }
+    }
+}
