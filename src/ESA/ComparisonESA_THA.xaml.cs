@@ -18,6 +18,9 @@ namespace DormeRex
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            // the time-history results of the motions (read once, as the multi-motion output windows do)
+            if (!ESA.mainWindow.ReadMultiMotion())
+                return;
             int dir = ESA.m_intEquivalentStaticAnalysisType; // 0: longitudinal, 1: transverse
             int bent = msbDoc.m_intESABentNo;
             int firstColumn = 0;
