@@ -4,6 +4,7 @@ using Xunit;
 
 namespace DormeRex.Tests
 {
+    [Collection("CurrentDirectory")]
     public class AbutmentModelsTests : IDisposable
     {
         private readonly string folder = Directory.CreateTempSubdirectory("abutment").FullName;
