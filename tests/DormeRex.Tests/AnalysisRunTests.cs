@@ -1,13 +1,17 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Collections.Specialized;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 namespace DormeRex.Tests
 {
     // Each analysis writes its OpenSees input with CreateOpenSeesInputFiles, the solver (here its stand-in) runs it,
     // and the program's readers read the files back.
+    [Collection("CurrentDirectory")]
     public class AnalysisRunTests : IDisposable
     {
         private readonly string folder = Directory.CreateTempSubdirectory("run").FullName;
@@ -43,18 +47,160 @@ namespace DormeRex.Tests
         private static string[][] Rows(string file) =>
             File.ReadAllLines(file).Where(l => l.Trim().Length > 0).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
 
+        // runs the writer and the stand-in; returns the .tcl lines
+        private string[] WriteAndSolve(AnalysisEngine engine, int flag, string name)
+        {
+            Assert.True(engine.CreateOpenSeesInputFiles(flag, name));
+            Solve(name);
+            return File.ReadAllLines(name + ".tcl");
+        }
+
+        private static int Count(string[] tcl, string start) => tcl.Count(l => l.StartsWith(start));
+
+        // the files of run <name> under the names ReadOpenSeesOutputFiles opens: <folder>_brfiles\<name>.<ext>
+        private static void ForReader(DormeRexDoc doc, string name)
+        {
+            doc.m_strModelWorkingFolder = "Model";
+            doc.m_strWorkingFilename = name;
+            foreach (string f in Directory.GetFiles(".", name + ".*"))
+                File.Move(f, "Model" + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+        }
+
         [Fact]
         public void ModeShapeQuickCheckWritesFrequenciesAndModeShapes()
         {
             var engine = SmallBridge(1);
             var doc = engine.msbDoc;
-            Assert.True(engine.CreateOpenSeesInputFiles(doc.QuickCheckModeShapeFlag, "ModeShape"));
-            Solve("ModeShape");
+            var tcl = WriteAndSolve(engine, doc.QuickCheckModeShapeFlag, "ModeShape");
+            Assert.Equal(doc.m_intNumBeamNodes, Count(tcl, "node "));
+            // columns and piles (under the bent and both abutments) are fiber elements
+            Assert.Equal(doc.m_intNumMultiSpanColumnElements + doc.m_intNumMultiSpanPileElements + doc.m_intNumMultiSpanLeftAbutPileElements
+                + doc.m_intNumMultiSpanRightAbutPileElements, Count(tcl, "element forceBeamColumn") + Count(tcl, "element dispBeamColumn"));
 
-            var frequencies = Rows("ModeShape.frq");
+            var frequencies = RecorderOutput.ReadRows("ModeShape.frq");
             Assert.Equal(doc.m_intNumberOfNaturalFrequencies, frequencies.Length);
-            Assert.All(frequencies, f => Assert.True(double.Parse(f[0]) > 0));
-            Assert.Equal(3 * doc.m_intNumBeamNodes, Rows("ModeShape.eig1")[0].Length);
+            Assert.All(RecorderOutput.FrequenciesToPeriods(frequencies.Select(f => f[0]).ToArray()), T => Assert.True(T > 0));
+            Assert.Equal(3 * doc.m_intNumBeamNodes, RecorderOutput.ReadRows("ModeShape.eig1")[0].Length);
+        }
+
+        // gravity and the two quick pushovers: the gravity state files (BridgeGravityResponse) and the pushover files
+        // (BridgeLateralResponse.ReadOutput) have one time column and the widths of their nodes and elements
+        [Theory]
+        [InlineData(-6, "GravityRun", 0)]
+        [InlineData(-8, "PushoverLong", 0)]
+        [InlineData(-7, "PushoverTrans", 1)]
+        public void GravityAndPushoverQuickChecksGiveTheStateTheResultWindowsRead(int flag, string name, int direction)
+        {
+            var engine = SmallBridge(0);
+            var doc = engine.msbDoc;
+            var tcl = WriteAndSolve(engine, flag, name);
+            Assert.Equal(2, Count(tcl, "Abutment create"));
+
+            Assert.Equal(1 + 12 * doc.m_intNumMultiSpanColumnElements, RecorderOutput.ReadRows(name + ".colforceg").Last().Length);
+            Assert.Equal(1 + 6 * doc.m_intNumMultiSpanColumnNodes, RecorderOutput.ReadRows(name + ".coldispg").Last().Length);
+            Assert.Equal(1 + 12 * doc.m_intNumMultiSpanDeckElements, RecorderOutput.ReadRows(name + ".deckforceg").Last().Length);
+            Assert.Equal(1 + 3 * doc.m_intNumMultiSpanDeckNodes, RecorderOutput.ReadRows(name + ".deckdispg").Last().Length);
+            if (flag == doc.QuickCheckDeadLoadFlag)
+            {
+                Assert.False(File.Exists(name + ".colforce"));
+                return;
+            }
+            int steps = direction == 0 ? doc.m_intQuickCheckLongitudinalNumPushoverSteps : doc.m_intQuickCheckTransverseNumPushoverSteps;
+            Assert.Equal(steps, RecorderOutput.ReadRows(name + ".cfor1").Length);
+
+            var window = (BridgeLateralResponse)RuntimeHelpers.GetUninitializedObject(typeof(BridgeLateralResponse));
+            window.msbDoc = doc;
+            window.m_intDirection = direction;
+            doc.m_strTempFolder = ".";
+            foreach (string f in Directory.GetFiles(".", name + ".*"))
+                File.Move(f, ".\\" + Path.GetFileName(f));
+            typeof(BridgeLateralResponse).GetMethod("ReadOutput", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
+            var curve = (double[,])typeof(BridgeLateralResponse).GetField("m_dbLeftAbutForceDisp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+            Assert.Equal(steps, curve.GetLength(0));
+        }
+
+        // longitudinal ESA as the main window sets it up: the pushover steps in .esadsp and the section yield flags
+        [Fact]
+        public void LongitudinalEsaWritesOneRowPerLoadStep()
+        {
+            var engine = SmallBridge(0);
+            var doc = engine.msbDoc;
+            doc.dbESACurrAbutStiffReductionFactor = 1.0;
+            doc.m_dbEquiStaticPushoverLoad = doc.m_dbESALongitudinalPushoverLoad * 1000.0;
+            var tcl = WriteAndSolve(engine, doc.LongitudinalESAFlag, doc.m_strLongESAFileName);
+            Assert.Single(tcl, l => l.StartsWith("  load "));
+
+            string name = doc.m_strLongESAFileName;
+            var rows = RecorderOutput.ReadRows(name + ".esadsp");
+            Assert.Equal(doc.m_intNumLoadingStepsForLongESA, rows.Length);
+            Assert.All(rows, r => Assert.Equal(4, r.Length));
+            int last = doc.m_intNonlinearColumnElementType == 0 ? 2 : doc.m_intNumIntPointsColumn;
+            foreach (string k in new[] { "1", last.ToString() })
+                Assert.Equal(1 + doc.m_intNumMultiSpanColumnElements, File.ReadAllLines(name + ".initYield" + k)[0].Split(' ').Length);
+        }
+
+        // the full runs: the writer's files under the names ReadOpenSeesOutputFiles opens, read back with its step count
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void PushoverAndModalRunsAreReadBack(int feaType)
+        {
+            var engine = SmallBridge(feaType);
+            var doc = engine.msbDoc;
+            var tcl = WriteAndSolve(engine, 0, "Bridge");
+            Assert.Equal(feaType == 1 ? 0 : 1, Count(tcl, "eval \"recorder Node -file Bridge.dsp"));
+
+            int steps = feaType == 1 ? doc.m_intNumberOfNaturalFrequencies : RecorderOutput.ReadRows("Bridge.tim").Length;
+            ForReader(doc, "Bridge");
+            Assert.True(engine.ReadOpenSeesOutputFiles());
+            Assert.Equal(steps + 1, doc.m_intNumOutSteps);
+        }
+
+        // ground shaking (FEAType 2) of one motion: the motion files as the program writes them, then the run and its reader
+        [Fact]
+        public void GroundShakingRunOfOneMotionIsReadBack()
+        {
+            var engine = SmallBridge(2);
+            var doc = engine.msbDoc;
+            const int n = 200;
+            const double dt = 0.01;
+            Directory.CreateDirectory("Sine");
+            string[] acc = Enumerable.Range(0, n).Select(i => (0.1 * Math.Sin(2 * Math.PI * i * dt)).ToString("R")).ToArray();
+            foreach (string c in new[] { "000", "090", "-UP" })
+            {
+                File.WriteAllLines(Path.Combine("Sine", "Sine" + c + ".AT2.data"), acc);
+                File.WriteAllText(Path.Combine("Sine", "Sine" + c + ".AT2.info"), "");
+            }
+            doc.m_strArrMultiMotion_motionDirs = new StringCollection { "Sine" };
+            doc.m_strArrMultiMotion_motionNames = new StringCollection { "Sine" };
+            doc.m_intMultiMotionMotion_numOfPoints = new[] { n };
+            doc.m_dbMultiMotionMotion_timeStep = new[] { dt };
+            doc.m_intMultiMotionMotion_Selected = new[] { 1 };
+            doc.m_intMultiMotion_currDisplayedMotion = 0;
+            doc.m_dbMultiMotion_TotalTime = n * dt;
+            Assert.True(engine.CreateMotionFiles(0));
+
+            var tcl = WriteAndSolve(engine, 0, "Sine");
+            Assert.Equal(3, Count(tcl, "pattern UniformExcitation"));
+            int steps = RecorderOutput.ReadRows("Sine.tim").Length;
+            Assert.True(steps > 0);
+            Assert.Equal(steps, RecorderOutput.ReadRows("Sine.deckacc").Length);
+
+            ForReader(doc, "Sine");
+            foreach (string f in Directory.GetFiles(".", "acc_*.txt"))
+                File.Move(f, "Model" + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+            Assert.True(engine.ReadOpenSeesOutputFiles());
+            Assert.Equal(steps + 1, doc.m_intNumOutSteps);
+        }
+
+        [Fact]
+        public void WriterRefusesWithoutNameOrMesh()
+        {
+            var engine = SmallBridge(0);
+            Assert.False(engine.CreateOpenSeesInputFiles(0, ""));
+            var unmeshed = new AnalysisEngine { msbDoc = new DormeRexDoc() };
+            Assert.False(unmeshed.CreateOpenSeesInputFiles(0, "Bridge"));
+            Assert.False(File.Exists("Bridge.tcl"));
         }
     }
 }
