@@ -186,11 +186,17 @@ namespace DormeRex.Tests
             Assert.True(steps > 0);
             Assert.Equal(steps, RecorderOutput.ReadRows("Sine.deckacc").Length);
 
-            ForReader(doc, "Sine");
-            foreach (string f in Directory.GetFiles(".", "acc_*.txt"))
-                File.Move(f, "Model" + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+            // the motion's folder <Name>_brfiles\bin\eq\<motion>_brfiles as GetWorkingFolder and ReadMiscOutput name it
+            doc.m_strFileName = "Model";
+            doc.m_strArrMultiMotion_binNames = new StringCollection { "bin" };
+            doc.m_strArrMultiMotion_earthquakeNames = new StringCollection { "eq" };
+            Assert.True(engine.GetWorkingFolder());
+            foreach (string f in Directory.GetFiles(".", "Sine.*").Concat(Directory.GetFiles(".", "acc_*.txt")))
+                File.Move(f, doc.m_strModelWorkingFolder + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
             Assert.True(engine.ReadOpenSeesOutputFiles());
             Assert.Equal(steps + 1, doc.m_intNumOutSteps);
+            var misc = new ReadMiscOutput { msbDoc = doc };
+            Assert.True(misc.ReadAbutmentOutput());
         }
 
         [Fact]
