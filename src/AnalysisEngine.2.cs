@@ -208,7 +208,7 @@ namespace DormeRex
                         double smallT = 1000.0;
                         int lastLineIndex = (cnt - 1) * numColumns;
                         int prevLineIndex = (cnt - 1) * numColumns - numColumns;
-                        swt.Write("{0:g}\n", pNums[lastLineIndex] + (pNums[lastLineIndex] - pNums[prevLineIndex]) * smallT);
+                        swt.Write("{0:g}\n", pNums[lastLineIndex] + smallT);
                         swx.Write("{0:g}\n", pNums[lastLineIndex + 1] + (pNums[lastLineIndex + 1] - pNums[prevLineIndex + 1]) / (pNums[lastLineIndex] - pNums[prevLineIndex]) * smallT);
                         swy.Write("{0:g}\n", pNums[lastLineIndex + 2] + (pNums[lastLineIndex + 2] - pNums[prevLineIndex + 2]) / (pNums[lastLineIndex] - pNums[prevLineIndex]) * smallT);
                         swz.Write("{0:g}\n", pNums[lastLineIndex + 3] + (pNums[lastLineIndex + 3] - pNums[prevLineIndex + 3]) / (pNums[lastLineIndex] - pNums[prevLineIndex]) * smallT);

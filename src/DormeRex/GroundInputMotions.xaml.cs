@@ -831,6 +831,11 @@ namespace DormeRex
             }
 
             msbDoc.m_strMultiMotion_motionFolder = m_strMultiMotion_motionFolder;
+            if (m_strMultiMotion_motionFolderOld != m_strMultiMotion_motionFolder ||
+                m_intMultiMotion_numMotionsOrg != m_intMultiMotion_numMotions)
+            {
+                msbDoc.ReReadMotions();
+            }
 
             selNum = 0;
             if (msbDoc.m_intMultiMotionMotion_Selected.Length != m_intMultiMotion_numMotions)
@@ -876,12 +881,6 @@ namespace DormeRex
                     break;
                 }
             }
-            if (m_strMultiMotion_motionFolderOld != m_strMultiMotion_motionFolder ||
-                m_intMultiMotion_numMotionsOrg != m_intMultiMotion_numMotions)
-            {
-                msbDoc.ReReadMotions();
-            }
-
             mainWindow.UpdateMenuDisplay();
 
             msbDoc.m_blIsModified = true;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace DormeRex.Tests
@@ -59,6 +60,124 @@ namespace DormeRex.Tests
             double w = 2 * Math.PI / period;
             Assert.Equal(0.3, resp[0] * w * w / g, 0.003);
             Assert.Equal(0.3, resp[2], 0.003);
+        }
+    
+
+        // At resonance (period of the oscillator = period of the sine) the steady amplitude is the static one / (2 damping):
+        // PSA = A / (2 * 0.05) = 10 A; no step division (dt < period / 10)
+        [Fact]
+        public void ResonantOscillatorSpectralAccelerationIsPgaOverTwiceDamping()
+        {
+            double dt = 0.01, g = 386.4, A = 0.1;
+            int n = 6001;
+            double[] acc = Enumerable.Range(0, n).Select(i => A * Math.Sin(2 * Math.PI * i * dt)).ToArray();
+            double[] resp = new double[6];
+
+            new GroundMotions().cdm2(acc, 1.0, dt, n, ref resp, 1.0, 0.05, -1, g);
+
+            Assert.Equal(10 * A, resp[0] * 4 * Math.PI * Math.PI / g, 0.01);
+            Assert.Equal(resp[0] * 2 * Math.PI, resp[1], 0.1);
+        }
+
+        // Two motions laid out as the import writes them (<folder>\<bin>\<earthquake>\<motion>\<motion>{000,090,DWN}.AT2.{data,info}),
+        // found by ReReadMotions, both selected: CalculateMultiMotionIM fills msbDoc's IM arrays per motion, scaled
+        [Fact]
+        public void MultiMotionImsOfTwoImportedMotions()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "gmm" + Guid.NewGuid().ToString("N"));
+            var motions = new[] { ("A", 0.4, 0.01, 1001), ("B", 0.1, 0.005, 2001) };
+            foreach (var (name, amp, dt, n) in motions)
+            {
+                string dir = Path.Combine(root, "Bin1", "EQ" + name, name);
+                Directory.CreateDirectory(dir);
+                string[] data = Enumerable.Range(0, n).Select(i => (amp * Math.Sin(2 * Math.PI * i * dt)).ToString("R")).ToArray();
+                foreach (string c in new[] { "000", "090", "DWN" })
+                {
+                    File.WriteAllLines(Path.Combine(dir, name + c + ".AT2.data"), c == "DWN" ? data.Select(x => "0").ToArray() : data);
+                    File.WriteAllText(Path.Combine(dir, name + c + ".AT2.info"), string.Format("{{Data points NPTS}}{{ {0:d} }}\n{{Sampling period DT (sec)}}{{ {1:g} }}\n", n, dt));
+                }
+            }
+            var doc = new DormeRexDoc();
+            doc.InitVariables(true);
+            doc.m_strMultiMotion_motionFolder = root;
+            doc.ReReadMotions();
+            Assert.Equal(2, doc.m_intMultiMotion_numMotions);
+            doc.m_intMultiMotionMotion_Selected[0] = doc.m_intMultiMotionMotion_Selected[1] = 1;
+            doc.m_dbScaleFactor = 1.0; doc.m_dbScaleFactorY = 3.0; doc.m_dbScaleFactorZ = 1.0;
+
+            new GroundMotions { msbDoc = doc }.CalculateMultiMotionIM();
+            Directory.Delete(root, true);
+
+            for (int i = 0; i < 2; i++)
+            {
+                var (name, amp, dt, n) = motions[doc.m_strArrMultiMotion_motionDirs[i].EndsWith("A") ? 0 : 1];
+                Assert.Equal(dt, doc.m_dbMultiMotionMotion_timeStep[i]);
+                Assert.Equal(amp, doc.m_dbPGA[i, 0], 6);
+                Assert.Equal(3 * amp, doc.m_dbPGA[i, 1], 6);
+                Assert.Equal(0.0, doc.m_dbPGA[i, 2]);
+                Assert.Equal(Math.Sqrt(10) * amp, doc.m_dbPGA[i, 3], 6);
+                Assert.True(doc.m_dbPSa[i, 0] > amp);   // near resonance at 1 sec
+            }
+        }
+
+        // The sample displacement-history info file as SoilSpringTimeHistoryInputLayout writes it ("<set>  <dt> <npts>"),
+        // read back by ReadDispHistInfoFile (blank lines skipped); a line it cannot read makes it fail
+        [Fact]
+        public void DisplacementHistoryInfoFileIsReadBack()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "dh" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var doc = new DormeRexDoc();
+            doc.InitVariables(true);
+            doc.m_strFileName = "M";
+            doc.m_strModelFolder = folder;
+            doc.CreateDispHistFilenameFormat();
+            string info = doc.m_strModelFolder + "\\" + doc.m_strFileName + doc.m_strFileNameSfx + "\\" + doc.m_strFileName + doc.m_strDispHistFolderExt + "\\" + doc.m_strDispHistInfoFile;
+            File.WriteAllText(info, String.Format(doc.m_strDispHistSetNumber, 1) + "  0.01 500\n\n" + String.Format(doc.m_strDispHistSetNumber, 2) + "  0.005 2000\n");
+
+            Assert.True(doc.ReadDispHistInfoFile());
+            Assert.Equal(2, doc.m_lstDispHistInfo.Count);
+            Assert.Equal(String.Format(doc.m_strDispHistSetNumber, 2), doc.m_lstDispHistInfo[1].SetNumber);
+            Assert.Equal(0.005, doc.m_lstDispHistInfo[1].TimeStep);
+            Assert.Equal(2000, doc.m_lstDispHistInfo[1].NumberOfPoints);
+
+            File.WriteAllText(info, "S1 0.01\n");
+            Assert.False(doc.ReadDispHistInfoFile());
+            File.Delete(info);
+            Directory.Delete(folder, true);
+        }
+
+        // Time-history functions ("t x y z" rows) written as TimeHistFunc<i>_{tim,x,y,z}.txt: a first time other than 0 gets a
+        // point near the origin in front; the last segment is extended along its slope; a single row is scaled by 1000
+        [Fact]
+        public void TimeHistoryFunctionFilesExtendTheRecord()
+        {
+            string previous = Directory.GetCurrentDirectory();
+            string folder = Path.Combine(Path.GetTempPath(), "thf" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Directory.SetCurrentDirectory(folder);
+            var doc = new DormeRexDoc();
+            doc.InitVariables(true);
+            doc.m_lstTimeHistoryFunctions.Clear();
+            doc.m_lstTimeHistoryFunctions.Add(new TIMEHISTORYFUNCTION { Function = "0.5 1 2 3\r\n1.0 3 2 -1" });
+            doc.m_lstTimeHistoryFunctions.Add(new TIMEHISTORYFUNCTION { Function = "0 1 1 1" });
+            try
+            {
+                new AnalysisEngine { msbDoc = doc }.CreateTimeHistoryInputFiles();
+                double[] Read(string f) => File.ReadAllLines(f).Select(double.Parse).ToArray();
+                double[] t = Read("TimeHistFunc0_tim.txt"), x = Read("TimeHistFunc0_x.txt"), z = Read("TimeHistFunc0_z.txt");
+                Assert.Equal(new[] { 0.5e-6, 0.5, 1.0 }, t.Take(3));
+                Assert.Equal(new[] { 1e-6, 1, 3 }, x.Take(3));
+                Assert.Equal(4.0, (x[3] - x[2]) / (t[3] - t[2]), 6);
+                Assert.Equal(-8.0, (z[3] - z[2]) / (t[3] - t[2]), 6);
+                Assert.Equal(new[] { 0.0, 0.0 }, Read("TimeHistFunc1_tim.txt"));
+                Assert.Equal(new[] { 1.0, 1000.0 }, Read("TimeHistFunc1_y.txt"));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(previous);
+                Directory.Delete(folder, true);
+            }
         }
     }
 }
