@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace DormeRex.Tests
+{
+    // The bridge-input dialogs' data rules and the DormeRexDoc computations they call, run without the windows.
+    public class BridgeInputDialogTests
+    {
+        // BridgeColumnProperties renames sections through UpdateColumnSectionNames; BridgeConfigurations then marks the used ones.
+        [Fact]
+        public void RenamedColumnSectionStaysInUseByItsColumns()
+        {
+            var doc = new DormeRexDoc();
+            doc.m_lstSections = new List<SECTION> { new SECTION { m_strName = "A" }, new SECTION { m_strName = "B" }, new SECTION { m_strName = "C" } };
+            var bent = new BENTSECTIONS();
+            bent.lstColumnSections.Add(new COLUMNSECTIONS { ColumnSection = "A", ShaftSection = "C" });
+            doc.m_lstBentSections = new List<BENTSECTIONS> { bent };
+            doc.m_strUniformColumnSectionName = "A";
+            doc.m_strUniformShaftSectionName = doc.m_strLeftAbutmentShaftSectionName = doc.m_strRightAbutmentShaftSectionName = "";
+            doc.m_strLeftAbutmentStemwallSectionName = doc.m_strRightAbutmentStemwallSectionName = "";
+
+            doc.UpdateColumnSectionNames(new List<NAME> { new NAME { OldName = "A", NewName = "A2" } });
+            doc.m_lstSections[0].m_strName = "A2";
+            doc.m_lstSections[1].m_blBeingUsed = true;
+            doc.ColumnSectionUsingCheck();
+
+            Assert.Equal("A2", doc.m_strUniformColumnSectionName);
+            Assert.Equal("A2", bent.lstColumnSections[0].ColumnSection);
+            Assert.Equal(new[] { true, false, true }, doc.m_lstSections.ConvertAll(s => s.m_blBeingUsed).ToArray());
+        }
+
+        // Section properties: a circular column's diameter is given in inches in US units (properties in ft); a rectangle's in m in SI.
+        [Fact]
+        public void ColumnSectionPropertiesFollowTheCrossSectionType()
+        {
+            var doc = new DormeRexDoc { m_intUnit = 1, m_intColumnCrossSectionType = 0, m_dbColumnDiameter = 12 };
+            doc.RecalcuateSectionProperties();
+            Assert.Equal(Math.PI / 4, doc.m_dbColumnA, 7);
+            Assert.Equal(Math.PI / 64, doc.m_dbColumnIy, 7);
+            Assert.Equal(Math.PI / 32, doc.m_dbColumnJx, 7);
+
+            doc = new DormeRexDoc { m_intUnit = 0, m_intColumnCrossSectionType = 3, m_dbRecColumnLongitudinalWidth = 2, m_dbRecColumnTransverseWidth = 1 };
+            doc.RecalcuateSectionProperties();
+            Assert.Equal(2.0, doc.m_dbColumnA, 7);
+            Assert.Equal(2.0 / 12, doc.m_dbColumnIy, 7);
+            Assert.Equal(8.0 / 12, doc.m_dbColumnIz, 7);
+            Assert.Equal(2 * (1.0 / 3 - 0.21 * 0.5 * (1 - 1.0 / 192)), doc.m_dbColumnJx, 7);
+        }
+
+        // SHFD abutment model: Fult = beta H^2.5 / (1 + xee H), K50 = psi H + mu, ymax = kappa H in kip and ft, then converted to the user's units.
+        [Fact]
+        public void SHFDModelIsComputedInKipFeetAndConverted()
+        {
+            double fult = 0, k50 = 0, ymax = 0;
+            var doc = new DormeRexDoc { m_intUnit = 1 };
+            doc.CalculateSHFDModel(4, 2, 0.25, 3, 1, 0.01, ref fult, ref k50, ref ymax);
+            Assert.Equal(2 * 32 / 2.0, fult, 9);
+            Assert.Equal(13, k50, 9);
+            Assert.Equal(0.48, ymax, 9);
+
+            doc.m_intUnit = 0;
+            doc.CalculateSHFDModel(4 * 0.3048, 2, 0.25, 3, 1, 0.01, ref fult, ref k50, ref ymax);
+            Assert.Equal(32 * 14.593904, fult, 6);
+            Assert.Equal(0.04 * 0.3048, ymax, 9);
+        }
+
+        // EmbankmentLateralStiffness: SDC abutment stiffness and capacity scale with the backwall (longitudinal) or wingwall (transverse) and h / 5.5 ft.
+        [Fact]
+        public void SDCAbutmentStiffnessUsesFiveAndAHalfFeet()
+        {
+            double kl = 0, pl = 0, kt = 0, pt = 0;
+            var doc = new DormeRexDoc();
+            doc.CalculateSDCAbutmentStiffness(0, 1.6764, 1.6764, 2, 3, 4, 0.5, ref kl, ref pl, ref kt, ref pt);
+            Assert.Equal(new[] { 6.0, 18.0, 6.0, 18.0 }, new[] { Math.Round(kl, 9), Math.Round(pl, 9), Math.Round(kt, 9), Math.Round(pt, 9) });
+
+            doc.CalculateSDCAbutmentStiffness(1, 5.5, 1, 2, 11, 4, 1, ref kl, ref pl, ref kt, ref pt);
+            Assert.Equal(new[] { 22.0, 44.0, 44.0, 88.0 }, new[] { Math.Round(kl, 9), Math.Round(pl, 9), Math.Round(kt, 9), Math.Round(pt, 9) });
+        }
+
+        // BoxGirder: a single cell without fillets, overhang or web offset is a rectangular tube; more than 18 interior webs are refused.
+        [Fact]
+        public void BoxGirderSectionOfASingleCell()
+        {
+            var data = new BoxGirderData { m_intUnit = 0, m_dbDeckRho = 25 };
+            data.ExteriorWebOffset = data.OverhangWidth = data.OutsideThickness = data.InsideThickness = "0";
+            data.TopFilletWidth = data.TopFilletDepth = data.BottomFilletWidth = data.BottomFilletDepth = "0";
+            data.TopSlabThickness = data.BottomSlabThickness = "0.2";
+            data.InteriorWebThickness = "0.3";
+            data.ExteriorWebThickness = "0.5";
+            data.NumberOfInteriorWebs = "0";
+            data.BoxDepth = "2";
+            data.BoxWidth = "10";
+
+            Assert.Equal("5.6", data.CrossSectionArea);
+            Assert.Equal("3.5947", data.HoriMomentOfInertia);
+            Assert.Equal("140", data.WeightPerUnitLength);
+            Assert.True(data.Valid);
+
+            data.NumberOfInteriorWebs = "19";
+            Assert.False(data.Valid);
+        }
+
+        // Geometry dialogs: lengths may be zero, a curve radius may not; an unparsable mesh count is refused and the old count kept.
+        [Fact]
+        public void GeometryInputRules()
+        {
+            var curve = new HorizontalCurveData { HoriBeginLength = "0", Radius = "100", HoriCurveLength = "0" };
+            Assert.True(curve.Valid);
+            curve.Radius = "0";
+            Assert.False(curve.Valid);
+
+            Assert.False(new BridgeSpanData { NumberOfSpans = "1.5", SpanLength = "10" }.Valid);
+
+            var mesh = new MeshParameterData();
+            mesh.NumElesPerColumn = "x";
+            Assert.False(mesh.Valid);
+            Assert.Equal("5", mesh.NumElesPerColumn);
+        }
+
+        // Abutment sub-dialogs: the shear key gap and wingwall width may be zero, the passive pressure must be positive.
+        [Fact]
+        public void AbutmentInputRules()
+        {
+            var key = new ShearKeyData { InitialElasticStiffness = "100", UltimateCapacity = "0.3", YieldForce = "10", Gap = "0" };
+            Assert.True(key.Valid);
+            key.Gap = "-1";
+            Assert.False(key.Valid);
+
+            var embankment = new EmbankmentData { InitialStiffness = "50", MaximumPassivePressure = "5", WingwallWidth = "0",
+                TransverseBackfillPressureFactor = "0.9", PostYieldStiffnessRatio = "0.01" };
+            Assert.True(embankment.Valid);
+            embankment.MaximumPassivePressure = "0";
+            Assert.False(embankment.Valid);
+        }
+    }
+}
