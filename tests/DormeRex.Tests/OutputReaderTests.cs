@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace DormeRex.Tests
+{
+    // The Display windows' readers (ReadMiscOutput) on result files written, as the run leaves them, under <name>_brfiles\.
+    public class OutputReaderTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("out").FullName;
+        private readonly string previous = Directory.GetCurrentDirectory();
+
+        public OutputReaderTests() { Directory.SetCurrentDirectory(folder); }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(folder, true);
+        }
+
+        private static void Write(string path, params string[] lines)
+        {
+            string dir = Path.GetDirectoryName(path);
+            if (dir.Length > 0) Directory.CreateDirectory(dir);
+            File.WriteAllLines(path, lines);
+        }
+
+        private static string Row(double time, int width, Func<int, double> value) =>
+            time + " " + string.Join(" ", Enumerable.Range(0, width).Select(value));
+
+        // Abutment (a single run: <name>_brfiles\<name>.*): displacements are deck minus abutment relative to the gravity state (.abutdg); forces sum the springs, sign reversed.
+        [Fact]
+        public void AbutmentResponseIsRelativeToGravityAndSumsTheSprings()
+        {
+            var doc = new DormeRexDoc { m_strFileName = "B", m_strFileNameSfx = "_brfiles", m_intFEAType = 0, m_intUnit = 0, m_intAbutmentModelType = 2, m_intNumMultiSpanSprings = 0 };
+            string f = "B_brfiles\\B";
+            Write(f + ".tim", "0.5");
+            Write(f + ".abutdg", Row(0, 18, j => j == 0 ? 1 : 0));
+            Write(f + ".abutdsp", Row(0.5, 18, j => j == 0 ? 3 : j == 3 ? 0.5 : j == 9 ? 2 : j == 12 ? 1 : 0));
+            Write(f + ".labutforce", Row(0.5, 24, j => j == 0 ? 10 : j == 12 ? 5 : 0));
+            Write(f + ".rabutforce", Row(0.5, 24, j => j == 0 || j == 12 ? 4 : 0));
+
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadAbutmentOutput());
+
+            Assert.Equal(0.5, doc.m_dbTimeHist[1]);
+            Assert.Equal(1.5, doc.m_dbAbutmentDisp[1, 0]);
+            Assert.Equal(1.0, doc.m_dbAbutmentDisp[1, 3]);
+            Assert.Equal(-15.0, doc.m_dbAbutmentForce[1, 0]);
+            Assert.Equal(-8.0, doc.m_dbAbutmentForce[1, 3]);
+        }
+
+        // The displayed motion of a multi-motion run (<name>_brfiles\<bin>\<earthquake>\<motion>_brfiles\<motion>.*).
+        // Soil springs (3 per element), foundation matrices (8 per column), deck hinges (2 per hinge + cables), isolation bearings (2 each):
+        // one column per output after the time; US units from a run in kip-ft give inches divided by 12 and forces unchanged.
+        [Fact]
+        public void SpringMatrixHingeAndBearingReadersReadOneColumnPerOutput()
+        {
+            var doc = new DormeRexDoc { m_strFileName = "B", m_strFileNameSfx = "_brfiles", m_intUnit = 1, m_blTclUseSI = false,
+                m_intNumMultiSpanSoilSpringElements = 1, m_intTotalNumberOfColumns = 1, m_intNumMultiSpanDeckHingeElement = 1,
+                m_intNumMultiSpanDeckHingeCableElement = 1, m_intNumMultiSpanIsolationBearingElement = 1,
+                m_intMultiMotion_currDisplayedMotion = 1, m_intMultiMotionMotion_Selected = new[] { 1, 1 },
+                m_strArrMultiMotion_binNames = new StringCollection { "", "Bin" }, m_strArrMultiMotion_earthquakeNames = new StringCollection { "", "EQ" },
+                m_strArrMultiMotion_motionNames = new StringCollection { "", "M" } };
+            var reader = new ReadMiscOutput { msbDoc = doc };
+            string f = "B_brfiles\\Bin\\EQ\\M_brfiles\\M";
+            Write(f + ".tim", "0.1", "0.2");
+            foreach (var (ext, width) in new[] { ("soilspring", 3), ("foundationMatrix", 8), ("hinge", 3), ("isobearing", 2) })
+            {
+                Write(f + "." + ext + "def", Row(0.1, width, j => 12 * (j + 1)), Row(0.2, width, j => 24 * (j + 1)));
+                Write(f + "." + ext + "for", Row(0.1, width, j => j + 1), Row(0.2, width, j => 2 * (j + 1)));
+            }
+
+            Assert.True(reader.ReadSoilSpringOutput());
+            Assert.True(reader.ReadFoundationMatrixOutput());
+            Assert.True(reader.ReadDeckHingeOutput());
+            Assert.True(reader.ReadIsolationBearingOutput());
+
+            Assert.Equal(3, doc.m_intTotalNumberOfSoilSprings);
+            Assert.Equal(6.0, doc.m_dbSoilSpringDisp[2, 2]);
+            Assert.Equal(6.0, doc.m_dbSoilSpringForce[2, 2]);
+            Assert.Equal(8, doc.m_intTotalNumberOfFoundationMatrices);
+            Assert.Equal(8.0, doc.m_dbFoundationMatrixDisp[1, 7]);
+            Assert.Equal(16.0, doc.m_dbFoundationMatrixForce[2, 7]);
+            Assert.Equal(3, doc.m_intTotalNumberOfDeckHingeOutput);
+            Assert.Equal(3.0, doc.m_dbDeckHingeDisp[1, 2]);
+            Assert.Equal(2, doc.m_intTotalNumberOfIsolationBearingOutput);
+            Assert.Equal(4.0, doc.m_dbIsolationBearingDisp[2, 1]);
+            Assert.Equal(4.0, doc.m_dbIsolationBearingForce[2, 1]);
+            Assert.Equal(0.2, doc.m_dbTimeHist[2]);
+        }
+    }
+}
