@@ -90,5 +90,40 @@ namespace DormeRex.Tests
             Assert.Equal(4.0, doc.m_dbIsolationBearingForce[2, 1]);
             Assert.Equal(0.2, doc.m_dbTimeHist[2]);
         }
+            // EDP summary of a multi-motion run, one column of height 10 (nodes base, middle, top): drift ratios relative to the gravity state,
+        // deck-abutment closing, a motion that stopped early marked not done; the .EDP and .RD files PBEE reads are written.
+        [Fact]
+        public void MultiMotionOutputGivesDriftRatiosAndWritesTheEDPFile()
+        {
+            var doc = new DormeRexDoc { m_strFileName = "B", m_strFileNameSfx = "_brfiles", m_intFEAType = 2, m_intUnit = 0, m_strModelFolder = folder,
+                m_intMultiMotion_numMotions = 2, m_intMultiMotionMotion_Selected = new[] { 1, 1 }, m_intMultiMotion_runDone = new int[2],
+                m_strArrMultiMotion_binNames = new StringCollection { "Bin", "Bin" }, m_strArrMultiMotion_earthquakeNames = new StringCollection { "EQ", "EQ" },
+                m_strArrMultiMotion_motionNames = new StringCollection { "M1", "M2" }, m_strArrMultiMotion_motionDirs = new StringCollection { "C:\\m\\M1", "C:\\m\\M2" },
+                m_intMultiMotion_ComputeResponseType = 0, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1, m_strUserDefinedDisplacement = "0",
+                m_intTotalNumberOfColumns = 1, m_intNumColumnElesAboveGrade = 1, m_intNumMultiSpanColumnNodes = 3, m_dbEachColumnHeight = new[] { 10.0 } };
+            Write("B_brfiles\\B.IM", Enumerable.Repeat(Row(1, 10, j => j + 2), 8).ToArray());
+            string m1 = "B_brfiles\\Bin\\EQ\\M1_brfiles\\M1", m2 = "B_brfiles\\Bin\\EQ\\M2_brfiles\\M2";
+            Write(m1 + ".tim", "0.5", "1.0");
+            Write(m2 + ".tim", "0.5");
+            Write(m1 + ".coldispg", Row(0, 18, j => 0.01));
+            Write(m1 + ".coldisp", Row(0.5, 18, j => j == 12 ? 0.21 : 0.01), Row(1.0, 18, j => j == 12 ? 0.06 : j == 13 ? 0.11 : 0.01));
+            Write(m1 + ".abutdg", Row(0, 18, j => 0));
+            Write(m1 + ".abutdsp", Row(0.5, 18, j => j == 0 ? -0.3 : 0), Row(1.0, 18, j => 0));
+
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutput());
+
+            Assert.Equal(2.0, doc.m_dbPGV[1, 3]);
+            Assert.Equal(2.0, doc.m_dbMaxDriftRatio[0, 1, 0], 10);
+            Assert.Equal(1.0, doc.m_dbMaxDriftRatio[0, 1, 1], 10);
+            Assert.Equal(Math.Sqrt(1.25), doc.m_dbResidualDriftRatio[0, 0, 3], 10);
+            Assert.Equal(0.3, doc.m_dbMaxRelDeckAbutDisp[0, 0], 10);
+            Assert.Equal(new[] { "2", "0", "-1" }, File.ReadAllLines("B_brfiles\\B.RD"));
+            string[] edp = File.ReadAllLines("B_brfiles\\B.EDP");
+            Assert.Equal(2, edp.Length);
+            Assert.Equal(11, edp[0].Split(' ', StringSplitOptions.RemoveEmptyEntries).Length);
+            Assert.Equal(2.0, double.Parse(edp[0].Split(' ')[0]), 6);
+            Assert.Equal(1, doc.m_intNumActual);
+            Assert.True(doc.m_blMultiMotionOutputDataReady);
+        }
     }
 }
