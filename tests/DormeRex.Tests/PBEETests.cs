@@ -127,5 +127,23 @@ namespace DormeRex.Tests
                 Assert.True(pbee.newHaz[i] <= pbee.newHaz[i - 1]);
             Assert.True(pbee.m_dbMeanTotal > 0);
         }
+
+        // The Disaggregation window's shares at one IM: each performance group's and each repair item's part of the loss there.
+        [Fact]
+        public void DisaggregationSharesTheLossAtTheChosenIM()
+        {
+            PBEE pbee = SmallModel();
+            Assert.True(pbee.ComputeRepair(1));
+            int k = pbee.m_intNumIM / 2;
+            double im = pbee.m_dbIM[k];
+
+            Assert.True(pbee.ComputeDisaggregation(1, im));
+
+            double total = Enumerable.Range(0, 11).Sum(p => pbee.ETotalPG[p, k]);
+            for (int p = 0; p < 11; p++)
+                Assert.Equal(pbee.ETotalPG[p, k] / total, pbee.Disagg[0, p], 8);
+            Assert.Equal(1.0, Enumerable.Range(0, 29).Sum(q => pbee.DisaggCostContri[0, q]), 8);
+            Assert.Equal(1.0, Enumerable.Range(0, 29).Sum(q => pbee.DisaggTimeContri[0, q]), 8);
+        }
     }
 }
