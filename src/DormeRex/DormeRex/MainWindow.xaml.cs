@@ -280,6 +280,8 @@ namespace DormeRex
             msbDoc.ReReadMotions();
 
             // setup the mesh view:
+            if (!loaded)
+            {
             glc.Load += new System.EventHandler(glc_Load);
             glc.Paint += new System.Windows.Forms.PaintEventHandler(glc_Paint);
             glc.MouseMove += new System.Windows.Forms.MouseEventHandler(glc_MouseMove);
@@ -288,6 +290,7 @@ namespace DormeRex
             glc.MouseWheel += new WinForms.MouseEventHandler(glc_MouseWheel);
             host.Child = glc;
             glc.Resize += new System.EventHandler(glc_Resize);
+            }
  
             if (msbDoc.m_intUnit == 0)
                 rbtSIUnits.IsChecked = true;

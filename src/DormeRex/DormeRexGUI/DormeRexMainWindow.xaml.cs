@@ -138,6 +138,8 @@ namespace DormeRex
         private void txtNumberOfModes_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
             if (!loaded) return;
+            if (txtNumberOfModes.Text != msbDoc.m_intNumberOfNaturalFrequencies.ToString())
+                mainWindowData.IsModified = true;
         }
         #endregion
 
@@ -679,6 +681,7 @@ namespace DormeRex
             msbDoc.m_appParentPath = System.Windows.Forms.Application.StartupPath;
             msbDoc.m_strMultiMotion_motionFolder = msbDoc.m_appParentPath + "\\Motions";
             msbDoc.m_strTempFolder = m_strTempFolder;
+            msbDoc.m_blIsModified = true;
 
             this.InitialUpdate();
 
