@@ -41,5 +41,29 @@ namespace DormeRex.Tests
                 }
             }
         }
+
+        // Menu 'OpenSees Tcl Input Files' (mnuAnalysisInputFiles_Click) shows <m_strModelWorkingFolder>_brfiles\<m_strWorkingFilename>.tcl,
+        // which GetWorkingFolder points at the model's own run or at the run of the motion on display.
+        [Fact]
+        public void InputFilesAreThoseOfTheModelRunOrOfTheMotionOnDisplay()
+        {
+            var doc = new DormeRexDoc();
+            var engine = new AnalysisEngine { msbDoc = doc };
+            doc.m_strFileName = "Bridge";
+            doc.m_intFEAType = 0;
+            Assert.True(engine.GetWorkingFolder());
+            Assert.Equal("Bridge", doc.m_strModelWorkingFolder);
+            Assert.Equal("Bridge", doc.m_strWorkingFilename);
+
+            doc.m_intFEAType = 2;
+            doc.m_strArrMultiMotion_binNames.AddRange(new[] { "Bin1", "Bin2" });
+            doc.m_strArrMultiMotion_earthquakeNames.AddRange(new[] { "Eq1", "Eq2" });
+            doc.m_strArrMultiMotion_motionNames.AddRange(new[] { "M1", "M2" });
+            doc.m_intMultiMotionMotion_Selected = new[] { 0, 1 };
+            doc.m_intMultiMotion_currDisplayedMotion = 1;
+            Assert.True(engine.GetWorkingFolder());
+            Assert.Equal("Bridge_brfiles\\Bin2\\Eq2\\M2", doc.m_strModelWorkingFolder);
+            Assert.Equal("M2", doc.m_strWorkingFilename);
+        }
     }
 }
