@@ -199,7 +199,8 @@ namespace DormeRex
             winMeshParameters.msbDoc = this.msbDoc;
             winMeshParameters.dormerex = this;
             winMeshParameters.Owner = this;
-            winMeshParameters.ShowDialog();
+            if (winMeshParameters.ShowDialog() == true)
+                RedrawFEMesh();
         }
         #endregion
 
