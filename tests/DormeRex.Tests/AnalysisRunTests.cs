@@ -198,6 +198,66 @@ namespace DormeRex.Tests
             Assert.True(misc.ReadAbutmentOutput());
         }
 
+        // multi-support shaking (NLTH, m_blMultiSupport): each soil spring of the abutments and bents is driven by the
+        // displacement file CopyDisplacementInput names for its support and depth, and ReadSoilSpringOutput reads them all back
+        [Fact]
+        public void MultiSupportRunDrivesEverySoilSpringAndReadsThemBack()
+        {
+            var engine = SmallBridge(3);
+            var doc = engine.msbDoc;
+            doc.m_blMultiSupport = true;
+            doc.m_strModelFolder = ".";
+            doc.m_strFileName = "Model";
+            doc.CreateDispHistFilenameFormat();
+            File.WriteAllText(".\\Model" + doc.m_strFileNameSfx + "\\Model" + doc.m_strDispHistFolderExt + "\\" + doc.m_strDispHistInfoFile, "1 0.01 50\n");
+            Assert.True(doc.ReadDispHistInfoFile());
+            Assert.True(doc.m_intNumMultiSpanLeftAbutSoilSpringElements > 0 && doc.m_intNumMultiSpanRightAbutSoilSpringElements > 0);
+
+            var tcl = WriteAndSolve(engine, 0, "Set1");
+            var expected = Enumerable.Range(0, doc.m_intNumberOfSpans + 1).SelectMany(s => Enumerable.Range(0, doc.m_intMultiSpanNumOfSoilSpringDepths[s])
+                .SelectMany(d => Enumerable.Range(1, 3).Select(dir => string.Format(doc.m_strDispHistFilenameFormat, 1, s + 1, d, dir))));
+            var used = tcl.Where(l => l.Contains("-filePath {")).Select(l => l.Split('{', '}')[1]);
+            Assert.Equal(expected.OrderBy(x => x), used.Distinct().OrderBy(x => x));
+            // the input histories in the DISPHIST folder (the reader takes the lowermost depth's from there)
+            foreach (string f in expected)
+                File.WriteAllLines(".\\Model" + doc.m_strFileNameSfx + "\\Model" + doc.m_strDispHistFolderExt + "\\" + f, Enumerable.Repeat("0.001", 50));
+
+            Assert.True(engine.GetWorkingFolder());
+            foreach (string f in Directory.GetFiles(".", "Set1.*"))
+                File.Move(f, doc.m_strModelWorkingFolder + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+            Assert.True(engine.ReadOpenSeesOutputFiles());
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadSoilSpringOutput());
+            Assert.Equal(3 * (doc.m_intNumMultiSpanLeftAbutSoilSpringElements + doc.m_intNumMultiSpanSoilSpringElements
+                + doc.m_intNumMultiSpanRightAbutSoilSpringElements), doc.m_intTotalNumberOfSoilSprings);
+        }
+
+        // NLTH with a time-history function: the function files CreateTimeHistoryInputFiles writes drive the run
+        [Fact]
+        public void TimeHistoryRunUsesTheFunctionFiles()
+        {
+            var engine = SmallBridge(3);
+            var doc = engine.msbDoc;
+            doc.m_lstTimeHistoryFunctions = new System.Collections.Generic.List<TIMEHISTORYFUNCTION> { new TIMEHISTORYFUNCTION { Function = "0 0 0 0\n1 0.1 0.1 0" } };
+            doc.m_dbTimeHistoryInputTimeStep = 0.1;
+            doc.m_dbTimeHistoryInputComputationTime = 1.0;
+            var tcl = WriteAndSolve(engine, 0, "Bridge");
+            Assert.Equal(3, Count(tcl, "timeSeries Path"));
+            Assert.True(File.Exists("TimeHistFunc0_x.txt"));
+            Assert.Equal(doc.m_dbTimeHistoryInputComputationTime, RecorderOutput.ReadRows("Bridge.tim").Last()[0], 6);
+        }
+
+        // transverse ESA: the bent's own writer through the stand-in, one .esadsp row per load step
+        [Fact]
+        public void TransverseEsaOfABentWritesOneRowPerLoadStep()
+        {
+            var engine = SmallBridge(0);
+            var doc = engine.msbDoc;
+            doc.m_dbEquiStaticPushoverLoad = doc.m_dbESATransversePushoverLoad * 1000.0;
+            Assert.True(new ESA { msbDoc = doc, analysisEngine = engine }.CreateESABentTclInputFiles(doc.m_strTranESAFileName));
+            Solve(doc.m_strTranESAFileName);
+            Assert.Equal(doc.m_intNumLoadingStepsForTranESA, RecorderOutput.ReadRows(doc.m_strTranESAFileName + ".esadsp").Length);
+        }
+
         [Fact]
         public void WriterRefusesWithoutNameOrMesh()
         {
