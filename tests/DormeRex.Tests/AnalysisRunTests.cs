@@ -258,6 +258,39 @@ namespace DormeRex.Tests
             Assert.Equal(doc.m_intNumLoadingStepsForTranESA, RecorderOutput.ReadRows(doc.m_strTranESAFileName + ".esadsp").Length);
         }
 
+        // Pile analysis (PileAnalysis window): one pile of a bent on its soil springs, under the pile-head load or the
+        // imposed soil displacement; the reader gives the displacement and moment at each depth.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PileAnalysisGivesDisplacementAndMomentAlongThePile(bool blImposedSoilDisp)
+        {
+            var engine = SmallBridge(0);
+            double[] depths, disp, moment;
+            Assert.True(engine.CreatePileAnalysisInputFiles(1, blImposedSoilDisp, "PileAnalysis", out depths));
+            Solve("PileAnalysis");
+
+            Assert.True(engine.ReadPileAnalysisOutput("PileAnalysis", depths.Length, out disp, out moment));
+            Assert.Equal(depths.Length, disp.Length);
+            Assert.Equal(depths.Length, moment.Length);
+        }
+
+        // Moment-curvature analysis of a column's fiber section: one row per loading and unloading step.
+        [Fact]
+        public void MomentCurvatureAnalysisGivesOneRowPerStep()
+        {
+            var engine = SmallBridge(0);
+            var doc = engine.msbDoc;
+            Assert.True(engine.CreateMomentCurvatureTcl("MomentCurvature", doc.m_lstSections[0], 0, 100.0, 0.001, 5, 3));
+            Solve("MomentCurvature");
+
+            double[] curvature, moment;
+            Assert.True(engine.ReadMomentCurvature("MomentCurvature", out curvature, out moment));
+            Assert.Equal(8, curvature.Length);
+            Assert.Equal(8, moment.Length);
+            Assert.Equal(2, int.Parse(File.ReadAllText("traceTot.txt").Split(' ')[0]));
+        }
+
         [Fact]
         public void WriterRefusesWithoutNameOrMesh()
         {
