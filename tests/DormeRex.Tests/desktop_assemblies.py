@@ -5,7 +5,7 @@ The program's classes name WPF and Windows Forms types even in branches the test
 them, so those assemblies must load where WPF cannot run. Their reference assemblies hold every public type; the runtime
 refuses them only for their ReferenceAssembly attribute, whose name is changed here. Their members do nothing but
 throw, as WPF would off Windows.
-usage: ilonly.py SOURCE_DIR DEST_DIR NAME...
+usage: desktop_assemblies.py SOURCE_DIR DEST_DIR NAME...
 """
 import os, sys
 
