@@ -162,7 +162,7 @@ namespace DormeRex
 
         private void mnuNewReport_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady(false)) return;
+            if (!analysisEngine.OutputReady()) return;
             msbDoc.m_strReportFileFullPath = msbDoc.m_strModelFolder + "\\" + msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strFileName + ".docx";
             if (System.Windows.MessageBox.Show(String.Format("PNG images will be converted from the figures/plots that the user chooses and then inserted into the following Word file:\n{0}\n\nDo you want to continue?", msbDoc.m_strReportFileFullPath), "DormeRex", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
@@ -263,7 +263,7 @@ namespace DormeRex
         }
         private void mnuEndReport_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady(false)) return;
+            if (!analysisEngine.OutputReady()) return;
             if (msbDoc.m_strReportFileFullPath.Length == 0)
             {
                 System.Windows.MessageBox.Show("Please create Report Session first.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -313,7 +313,7 @@ namespace DormeRex
         }
         public bool OpenReport()
         {
-            if (!analysisEngine.OutputReady(false)) return false;
+            if (!analysisEngine.OutputReady()) return false;
             if (msbDoc.m_strReportFileFullPath.Length == 0)
             {
                 System.Windows.MessageBox.Show("Please start Report Session first.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -354,7 +354,7 @@ namespace DormeRex
         }
         public void openDeckResponseHistoryOutput()
         {
-            if (!analysisEngine.OutputReady(false)) return;
+            if (!analysisEngine.OutputReady()) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())
@@ -514,7 +514,7 @@ namespace DormeRex
         }
         public void openPileResponseProfileOutput()
         {
-            if (!analysisEngine.OutputReady(false)) return;
+            if (!analysisEngine.OutputReady()) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())
@@ -540,7 +540,7 @@ namespace DormeRex
         }
         private void mnuDisplayPileResponseHistories_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady(false)) return;
+            if (!analysisEngine.OutputReady()) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())
@@ -567,7 +567,7 @@ namespace DormeRex
         }
         private void mnuDisplayPileResponseRelationships_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!analysisEngine.OutputReady(false)) return;
+            if (!analysisEngine.OutputReady()) return;
             if (!msbDoc.m_blSingleOutputDataReady)
             {
                 if (!analysisEngine.ReadSingleOutput())

@@ -46,16 +46,29 @@ namespace DormeRex
                     MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
-            // opened from BridgeAdvancedOptions it edits that window's values, opened straight from the main window it edits msbDoc
-            dynamic options = (object)bridgeAdvancedOptions ?? msbDoc;
-            options.m_strOpenSees_System = cboSystem.SelectedItem.ToString();
-            options.m_intOpenSees_algorithm = cboAlgorithm.SelectedIndex;
-            options.m_dbOpenSees_gamma = Convert.ToDouble(txtGamma.Text);
-            options.m_dbOpenSees_tol = Convert.ToDouble(txtTolerance.Text);
-            options.m_blAutomaticSwitchTimeIntegration = this.openseesParameterData.AutomaticSwitchTimeIntegration;
-            options.m_intNumLoadingStepsForGravity = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForGravity);
-            options.m_intNumLoadingStepsForLongESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForLongESA);
-            options.m_intNumLoadingStepsForTranESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForTranESA);
+            // opened straight from the main window it edits msbDoc
+            if (bridgeAdvancedOptions == null)
+            {
+                msbDoc.m_strOpenSees_System = cboSystem.SelectedItem.ToString();
+                msbDoc.m_intOpenSees_algorithm = cboAlgorithm.SelectedIndex;
+                msbDoc.m_dbOpenSees_gamma = Convert.ToDouble(txtGamma.Text);
+                msbDoc.m_dbOpenSees_tol = Convert.ToDouble(txtTolerance.Text);
+                msbDoc.m_blAutomaticSwitchTimeIntegration = this.openseesParameterData.AutomaticSwitchTimeIntegration;
+                msbDoc.m_intNumLoadingStepsForGravity = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForGravity);
+                msbDoc.m_intNumLoadingStepsForLongESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForLongESA);
+                msbDoc.m_intNumLoadingStepsForTranESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForTranESA);
+            }
+            else
+            {
+                this.bridgeAdvancedOptions.m_strOpenSees_System = cboSystem.SelectedItem.ToString();
+                this.bridgeAdvancedOptions.m_intOpenSees_algorithm = cboAlgorithm.SelectedIndex;
+                this.bridgeAdvancedOptions.m_dbOpenSees_gamma = Convert.ToDouble(txtGamma.Text);
+                this.bridgeAdvancedOptions.m_dbOpenSees_tol = Convert.ToDouble(txtTolerance.Text);
+                this.bridgeAdvancedOptions.m_blAutomaticSwitchTimeIntegration = this.openseesParameterData.AutomaticSwitchTimeIntegration;
+                this.bridgeAdvancedOptions.m_intNumLoadingStepsForGravity = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForGravity);
+                this.bridgeAdvancedOptions.m_intNumLoadingStepsForLongESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForLongESA);
+                this.bridgeAdvancedOptions.m_intNumLoadingStepsForTranESA = Convert.ToInt32(this.openseesParameterData.NumLoadingStepsForTranESA);
+            }
 
             msbDoc.m_blIsModified = true;
 
@@ -129,15 +142,28 @@ namespace DormeRex
                 this.cboSystem.Items.Add(msbDoc.m_lstOpenSeesSystem[i]);
             }
 
-            dynamic options = (object)bridgeAdvancedOptions ?? msbDoc;
-            this.openseesParameterData.SystemOS = options.m_strOpenSees_System;
-            this.cboAlgorithm.SelectedIndex = options.m_intOpenSees_algorithm;
-            this.openseesParameterData.Gamma = options.m_dbOpenSees_gamma.ToString();
-            this.openseesParameterData.Tolerance = options.m_dbOpenSees_tol.ToString();
-            this.openseesParameterData.AutomaticSwitchTimeIntegration = options.m_blAutomaticSwitchTimeIntegration;
-            this.openseesParameterData.NumLoadingStepsForGravity = options.m_intNumLoadingStepsForGravity.ToString();
-            this.openseesParameterData.NumLoadingStepsForLongESA = options.m_intNumLoadingStepsForLongESA.ToString();
-            this.openseesParameterData.NumLoadingStepsForTranESA = options.m_intNumLoadingStepsForTranESA.ToString();
+            if (bridgeAdvancedOptions == null)
+            {
+                this.openseesParameterData.SystemOS = msbDoc.m_strOpenSees_System;
+                this.cboAlgorithm.SelectedIndex = msbDoc.m_intOpenSees_algorithm;
+                this.openseesParameterData.Gamma = msbDoc.m_dbOpenSees_gamma.ToString();
+                this.openseesParameterData.Tolerance = msbDoc.m_dbOpenSees_tol.ToString();
+                this.openseesParameterData.AutomaticSwitchTimeIntegration = msbDoc.m_blAutomaticSwitchTimeIntegration;
+                this.openseesParameterData.NumLoadingStepsForGravity = msbDoc.m_intNumLoadingStepsForGravity.ToString();
+                this.openseesParameterData.NumLoadingStepsForLongESA = msbDoc.m_intNumLoadingStepsForLongESA.ToString();
+                this.openseesParameterData.NumLoadingStepsForTranESA = msbDoc.m_intNumLoadingStepsForTranESA.ToString();
+            }
+            else
+            {
+                this.openseesParameterData.SystemOS = bridgeAdvancedOptions.m_strOpenSees_System;
+                this.cboAlgorithm.SelectedIndex = bridgeAdvancedOptions.m_intOpenSees_algorithm;
+                this.openseesParameterData.Gamma = bridgeAdvancedOptions.m_dbOpenSees_gamma.ToString();
+                this.openseesParameterData.Tolerance = bridgeAdvancedOptions.m_dbOpenSees_tol.ToString();
+                this.openseesParameterData.AutomaticSwitchTimeIntegration = bridgeAdvancedOptions.m_blAutomaticSwitchTimeIntegration;
+                this.openseesParameterData.NumLoadingStepsForGravity = bridgeAdvancedOptions.m_intNumLoadingStepsForGravity.ToString();
+                this.openseesParameterData.NumLoadingStepsForLongESA = bridgeAdvancedOptions.m_intNumLoadingStepsForLongESA.ToString();
+                this.openseesParameterData.NumLoadingStepsForTranESA = bridgeAdvancedOptions.m_intNumLoadingStepsForTranESA.ToString();
+            }
 
             this.txtBeta.Background = System.Windows.Media.Brushes.LightGray;
         }
