@@ -156,6 +156,11 @@ namespace DormeRex
         public double m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening { get; set; }
         public double m_dbJacketReinforcingSteelStrainAtInitStrainHardening { get; set; }
         public double m_dbJacketReinforcingSteelStrainAtPeakStress { get; set; }
+
+        public SECTION Copy()
+        {
+            return (SECTION)MemberwiseClone();
+        }
     }
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -68,8 +67,7 @@ namespace DormeRex
             m_lstSections.Clear();
             for (int i = 0; i < msbDoc.m_lstSections.Count; i++)
             {
-                m_lstSections.Add(new SECTION());
-                CopySectionValues(msbDoc.m_lstSections[i], m_lstSections[i]);
+                m_lstSections.Add(msbDoc.m_lstSections[i].Copy());
                 sectionNames.Add(m_lstSections[i].m_strName);
             }
 
@@ -80,40 +78,106 @@ namespace DormeRex
             m_blLoaded = true;
         }
 
-        // copies each SECTION member (field or property) from one object to the member of the same name of another:
-        // a SECTION, this window (its fields above) or msbDoc
-        private static void CopySectionValues(object from, object to)
-        {
-            foreach (MemberInfo member in typeof(SECTION).GetMembers())
-            {
-                if (!(member is FieldInfo || member is PropertyInfo))
-                    continue;
-                object value;
-                if (!GetMemberValue(from, member.Name, out value))
-                    continue;
-                FieldInfo field = to.GetType().GetField(member.Name);
-                PropertyInfo property = to.GetType().GetProperty(member.Name);
-                if (field != null)
-                    field.SetValue(to, value);
-                else if (property != null)
-                    property.SetValue(to, value);
-            }
-        }
-
-        private static bool GetMemberValue(object from, string name, out object value)
-        {
-            FieldInfo field = from.GetType().GetField(name);
-            PropertyInfo property = from.GetType().GetProperty(name);
-            value = (field != null) ? field.GetValue(from) : (property != null) ? property.GetValue(from) : null;
-            return (field != null || property != null);
-        }
-
         private void ListToData(int i)
         {
             if (i < 0 || i >= m_lstSections.Count)
                 return;
 
-            CopySectionValues(m_lstSections[i], this);
+            m_dbColumnE = m_lstSections[i].m_dbColumnE;
+            m_dbColumnG = m_lstSections[i].m_dbColumnG;
+            m_dbColumnRou = m_lstSections[i].m_dbColumnRou;
+            m_dbColumnA = m_lstSections[i].m_dbColumnA;
+            m_dbColumnIy = m_lstSections[i].m_dbColumnIy;
+            m_dbColumnIz = m_lstSections[i].m_dbColumnIz;
+            m_dbColumnJx = m_lstSections[i].m_dbColumnJx;
+            m_dbColumnCrackedAFactor = m_lstSections[i].m_dbColumnCrackedAFactor;
+            m_dbColumnCrackedIyFactor = m_lstSections[i].m_dbColumnCrackedIyFactor;
+            m_dbColumnCrackedIzFactor = m_lstSections[i].m_dbColumnCrackedIzFactor;
+            m_dbColumnCrackedJxFactor = m_lstSections[i].m_dbColumnCrackedJxFactor;
+            m_dbColumnDiameter = m_lstSections[i].m_dbColumnDiameter;
+            m_dbTransverseBarSpacing = m_lstSections[i].m_dbTransverseBarSpacing;
+            m_dbUserDefinedShearRigidityAboutLong = m_lstSections[i].m_dbUserDefinedShearRigidityAboutLong;
+            m_dbUserDefinedShearRigidityAboutTrans = m_lstSections[i].m_dbUserDefinedShearRigidityAboutTrans;
+            m_dbUserDefinedTorsionalRigidity = m_lstSections[i].m_dbUserDefinedTorsionalRigidity;
+            m_dbUserDefinedAxialRigidity = m_lstSections[i].m_dbUserDefinedAxialRigidity;
+            m_dbLongitudinalSteelPercentage = m_lstSections[i].m_dbLongitudinalSteelPercentage;
+            m_dbTransverseSteelPercentage = m_lstSections[i].m_dbTransverseSteelPercentage;
+            m_dbSteelUnitWeight = m_lstSections[i].m_dbSteelUnitWeight;
+            m_dbSteelYieldStrength = m_lstSections[i].m_dbSteelYieldStrength;
+            m_dbSteelStrainLimit = m_lstSections[i].m_dbSteelStrainLimit;
+            m_dbConcreteUnitWeight = m_lstSections[i].m_dbConcreteUnitWeight;
+            m_dbConcreteUnconfinedStrength = m_lstSections[i].m_dbConcreteUnconfinedStrength;
+            m_dbSteelYoungsModulus = m_lstSections[i].m_dbSteelYoungsModulus;
+            m_dbSteelStrainHardeningRatio = m_lstSections[i].m_dbSteelStrainHardeningRatio;
+            m_dbSteel02_R0 = m_lstSections[i].m_dbSteel02_R0;
+            m_dbSteel02_cR1 = m_lstSections[i].m_dbSteel02_cR1;
+            m_dbSteel02_cR2 = m_lstSections[i].m_dbSteel02_cR2;
+            m_dbSteel02_a1 = m_lstSections[i].m_dbSteel02_a1;
+            m_dbSteel02_a2 = m_lstSections[i].m_dbSteel02_a2;
+            m_dbSteel02_a3 = m_lstSections[i].m_dbSteel02_a3;
+            m_dbSteel02_a4 = m_lstSections[i].m_dbSteel02_a4;
+            m_dbSteel02_sigInit = m_lstSections[i].m_dbSteel02_sigInit;
+            m_dbReinforcingSteelUltimateStress = m_lstSections[i].m_dbReinforcingSteelUltimateStress;
+            m_dbReinforcingSteelYoungModulus = m_lstSections[i].m_dbReinforcingSteelYoungModulus;
+            m_dbReinforcingSteelYoungModulusAtInitStrainHardening = m_lstSections[i].m_dbReinforcingSteelYoungModulusAtInitStrainHardening;
+            m_dbReinforcingSteelStrainAtInitStrainHardening = m_lstSections[i].m_dbReinforcingSteelStrainAtInitStrainHardening;
+            m_dbReinforcingSteelStrainAtPeakStress = m_lstSections[i].m_dbReinforcingSteelStrainAtPeakStress;
+            m_dbCoreConcreteCrushingStrain = m_lstSections[i].m_dbCoreConcreteCrushingStrain;
+            m_dbCoreConcreteUnloadingRatio = m_lstSections[i].m_dbCoreConcreteUnloadingRatio;
+            m_dbCoreConcreteTensileStrength = m_lstSections[i].m_dbCoreConcreteTensileStrength;
+            m_dbCoreConcreteTensileSofteningStiffness = m_lstSections[i].m_dbCoreConcreteTensileSofteningStiffness;
+            m_dbCoverConcreteStrain = m_lstSections[i].m_dbCoverConcreteStrain;
+            m_dbCoverConcreteCrushingStrain = m_lstSections[i].m_dbCoverConcreteCrushingStrain;
+            m_dbCoverConcreteUnloadingRatio = m_lstSections[i].m_dbCoverConcreteUnloadingRatio;
+            m_dbCoverConcreteTensileStrength = m_lstSections[i].m_dbCoverConcreteTensileStrength;
+            m_dbCoverConcreteTensileSofteningStiffness = m_lstSections[i].m_dbCoverConcreteTensileSofteningStiffness;
+            m_dbCircularAreaOfIndividualBar = m_lstSections[i].m_dbCircularAreaOfIndividualBar;
+            m_dbCircularCoreExternalRadius = m_lstSections[i].m_dbCircularCoreExternalRadius;
+            m_dbCircularCoreInternalRadius = m_lstSections[i].m_dbCircularCoreInternalRadius;
+            m_dbCircularCoverExternalRadius = m_lstSections[i].m_dbCircularCoverExternalRadius;
+            m_dbCircularCoverInternalRadius = m_lstSections[i].m_dbCircularCoverInternalRadius;
+            m_dbCircularReinforcingRadius = m_lstSections[i].m_dbCircularReinforcingRadius;
+            m_dbCoreConcreteYoungsModulus = m_lstSections[i].m_dbCoreConcreteYoungsModulus;
+            m_dbCoreConcreteCompressiveStrength = m_lstSections[i].m_dbCoreConcreteCompressiveStrength;
+            m_dbCoreConcreteStrain = m_lstSections[i].m_dbCoreConcreteStrain;
+            m_dbCoreConcreteCrushingStrength = m_lstSections[i].m_dbCoreConcreteCrushingStrength;
+            m_dbCoverConcreteYoungsModulus = m_lstSections[i].m_dbCoverConcreteYoungsModulus;
+            m_dbCoverConcreteCompressiveStrength = m_lstSections[i].m_dbCoverConcreteCompressiveStrength;
+            m_dbCoverConcreteCrushingStrength = m_lstSections[i].m_dbCoverConcreteCrushingStrength;
+            m_dbJacketSteelUnitWeight = m_lstSections[i].m_dbJacketSteelUnitWeight;
+            m_dbJacketSteelYieldStrength = m_lstSections[i].m_dbJacketSteelYieldStrength;
+            m_dbJacketSteelYoungsModulus = m_lstSections[i].m_dbJacketSteelYoungsModulus;
+            m_dbJacketSteelStrainHardeningRatio = m_lstSections[i].m_dbJacketSteelStrainHardeningRatio;
+            m_dbJacketSteel02_R0 = m_lstSections[i].m_dbJacketSteel02_R0;
+            m_dbJacketSteel02_cR1 = m_lstSections[i].m_dbJacketSteel02_cR1;
+            m_dbJacketSteel02_cR2 = m_lstSections[i].m_dbJacketSteel02_cR2;
+            m_dbJacketSteel02_a1 = m_lstSections[i].m_dbJacketSteel02_a1;
+            m_dbJacketSteel02_a2 = m_lstSections[i].m_dbJacketSteel02_a2;
+            m_dbJacketSteel02_a3 = m_lstSections[i].m_dbJacketSteel02_a3;
+            m_dbJacketSteel02_a4 = m_lstSections[i].m_dbJacketSteel02_a4;
+            m_dbJacketSteel02_sigInit = m_lstSections[i].m_dbJacketSteel02_sigInit;
+            m_dbJacketSteelStrainLimit = m_lstSections[i].m_dbJacketSteelStrainLimit;
+            m_dbJacketReinforcingSteelUltimateStress = m_lstSections[i].m_dbJacketReinforcingSteelUltimateStress;
+            m_dbJacketReinforcingSteelYoungModulus = m_lstSections[i].m_dbJacketReinforcingSteelYoungModulus;
+            m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening = m_lstSections[i].m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening;
+            m_dbJacketReinforcingSteelStrainAtInitStrainHardening = m_lstSections[i].m_dbJacketReinforcingSteelStrainAtInitStrainHardening;
+            m_dbJacketReinforcingSteelStrainAtPeakStress = m_lstSections[i].m_dbJacketReinforcingSteelStrainAtPeakStress;
+            m_intLongitudinalBarSizeNumber = m_lstSections[i].m_intLongitudinalBarSizeNumber;
+            m_intNumLongitudinalBars = m_lstSections[i].m_intNumLongitudinalBars;
+            m_intTransverseBarSizeNumber = m_lstSections[i].m_intTransverseBarSizeNumber;
+            m_intSteelMaterialType = m_lstSections[i].m_intSteelMaterialType;
+            m_intCoverMaterialType = m_lstSections[i].m_intCoverMaterialType;
+            m_intCoreMaterialType = m_lstSections[i].m_intCoreMaterialType;
+            m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection = m_lstSections[i].m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection;
+            m_intCircularCoreNumOfSubdivisionsInRadialDirection = m_lstSections[i].m_intCircularCoreNumOfSubdivisionsInRadialDirection;
+            m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection = m_lstSections[i].m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection;
+            m_intCircularCoverNumOfSubdivisionsInRadialDirection = m_lstSections[i].m_intCircularCoverNumOfSubdivisionsInRadialDirection;
+            m_intCircularNumOfReinforcingBars = m_lstSections[i].m_intCircularNumOfReinforcingBars;
+            m_intJacketSteelMaterialType = m_lstSections[i].m_intJacketSteelMaterialType;
+            m_blDiffUserDefinedMomentCurvatureAboutTrans = m_lstSections[i].m_blDiffUserDefinedMomentCurvatureAboutTrans;
+            m_blManuallyModifyConcreteProperties = m_lstSections[i].m_blManuallyModifyConcreteProperties;
+            m_strUserDefinedMomentCurvatureAboutLong = m_lstSections[i].m_strUserDefinedMomentCurvatureAboutLong;
+            m_strUserDefinedMomentCurvatureAboutTrans = m_lstSections[i].m_strUserDefinedMomentCurvatureAboutTrans;
 
             grpSectionProp.Header = "Section Properties for: " + m_lstSections[i].m_strName;
             rbtLinear.IsChecked = m_lstSections[i].m_blLinearColumn;
@@ -128,7 +192,101 @@ namespace DormeRex
             if (i < 0 || i >= m_lstSections.Count)
                 return;
 
-            CopySectionValues(this, m_lstSections[i]);
+            m_lstSections[i].m_dbColumnE = m_dbColumnE;
+            m_lstSections[i].m_dbColumnG = m_dbColumnG;
+            m_lstSections[i].m_dbColumnRou = m_dbColumnRou;
+            m_lstSections[i].m_dbColumnA = m_dbColumnA;
+            m_lstSections[i].m_dbColumnIy = m_dbColumnIy;
+            m_lstSections[i].m_dbColumnIz = m_dbColumnIz;
+            m_lstSections[i].m_dbColumnJx = m_dbColumnJx;
+            m_lstSections[i].m_dbColumnCrackedAFactor = m_dbColumnCrackedAFactor;
+            m_lstSections[i].m_dbColumnCrackedIyFactor = m_dbColumnCrackedIyFactor;
+            m_lstSections[i].m_dbColumnCrackedIzFactor = m_dbColumnCrackedIzFactor;
+            m_lstSections[i].m_dbColumnCrackedJxFactor = m_dbColumnCrackedJxFactor;
+            m_lstSections[i].m_dbColumnDiameter = m_dbColumnDiameter;
+            m_lstSections[i].m_dbTransverseBarSpacing = m_dbTransverseBarSpacing;
+            m_lstSections[i].m_dbUserDefinedShearRigidityAboutLong = m_dbUserDefinedShearRigidityAboutLong;
+            m_lstSections[i].m_dbUserDefinedShearRigidityAboutTrans = m_dbUserDefinedShearRigidityAboutTrans;
+            m_lstSections[i].m_dbUserDefinedTorsionalRigidity = m_dbUserDefinedTorsionalRigidity;
+            m_lstSections[i].m_dbUserDefinedAxialRigidity = m_dbUserDefinedAxialRigidity;
+            m_lstSections[i].m_dbLongitudinalSteelPercentage = m_dbLongitudinalSteelPercentage;
+            m_lstSections[i].m_dbTransverseSteelPercentage = m_dbTransverseSteelPercentage;
+            m_lstSections[i].m_dbSteelUnitWeight = m_dbSteelUnitWeight;
+            m_lstSections[i].m_dbSteelYieldStrength = m_dbSteelYieldStrength;
+            m_lstSections[i].m_dbSteelStrainLimit = m_dbSteelStrainLimit;
+            m_lstSections[i].m_dbConcreteUnitWeight = m_dbConcreteUnitWeight;
+            m_lstSections[i].m_dbConcreteUnconfinedStrength = m_dbConcreteUnconfinedStrength;
+            m_lstSections[i].m_dbSteelYoungsModulus = m_dbSteelYoungsModulus;
+            m_lstSections[i].m_dbSteelStrainHardeningRatio = m_dbSteelStrainHardeningRatio;
+            m_lstSections[i].m_dbSteel02_R0 = m_dbSteel02_R0;
+            m_lstSections[i].m_dbSteel02_cR1 = m_dbSteel02_cR1;
+            m_lstSections[i].m_dbSteel02_cR2 = m_dbSteel02_cR2;
+            m_lstSections[i].m_dbSteel02_a1 = m_dbSteel02_a1;
+            m_lstSections[i].m_dbSteel02_a2 = m_dbSteel02_a2;
+            m_lstSections[i].m_dbSteel02_a3 = m_dbSteel02_a3;
+            m_lstSections[i].m_dbSteel02_a4 = m_dbSteel02_a4;
+            m_lstSections[i].m_dbSteel02_sigInit = m_dbSteel02_sigInit;
+            m_lstSections[i].m_dbReinforcingSteelUltimateStress = m_dbReinforcingSteelUltimateStress;
+            m_lstSections[i].m_dbReinforcingSteelYoungModulus = m_dbReinforcingSteelYoungModulus;
+            m_lstSections[i].m_dbReinforcingSteelYoungModulusAtInitStrainHardening = m_dbReinforcingSteelYoungModulusAtInitStrainHardening;
+            m_lstSections[i].m_dbReinforcingSteelStrainAtInitStrainHardening = m_dbReinforcingSteelStrainAtInitStrainHardening;
+            m_lstSections[i].m_dbReinforcingSteelStrainAtPeakStress = m_dbReinforcingSteelStrainAtPeakStress;
+            m_lstSections[i].m_dbCoreConcreteCrushingStrain = m_dbCoreConcreteCrushingStrain;
+            m_lstSections[i].m_dbCoreConcreteUnloadingRatio = m_dbCoreConcreteUnloadingRatio;
+            m_lstSections[i].m_dbCoreConcreteTensileStrength = m_dbCoreConcreteTensileStrength;
+            m_lstSections[i].m_dbCoreConcreteTensileSofteningStiffness = m_dbCoreConcreteTensileSofteningStiffness;
+            m_lstSections[i].m_dbCoverConcreteStrain = m_dbCoverConcreteStrain;
+            m_lstSections[i].m_dbCoverConcreteCrushingStrain = m_dbCoverConcreteCrushingStrain;
+            m_lstSections[i].m_dbCoverConcreteUnloadingRatio = m_dbCoverConcreteUnloadingRatio;
+            m_lstSections[i].m_dbCoverConcreteTensileStrength = m_dbCoverConcreteTensileStrength;
+            m_lstSections[i].m_dbCoverConcreteTensileSofteningStiffness = m_dbCoverConcreteTensileSofteningStiffness;
+            m_lstSections[i].m_dbCircularAreaOfIndividualBar = m_dbCircularAreaOfIndividualBar;
+            m_lstSections[i].m_dbCircularCoreExternalRadius = m_dbCircularCoreExternalRadius;
+            m_lstSections[i].m_dbCircularCoreInternalRadius = m_dbCircularCoreInternalRadius;
+            m_lstSections[i].m_dbCircularCoverExternalRadius = m_dbCircularCoverExternalRadius;
+            m_lstSections[i].m_dbCircularCoverInternalRadius = m_dbCircularCoverInternalRadius;
+            m_lstSections[i].m_dbCircularReinforcingRadius = m_dbCircularReinforcingRadius;
+            m_lstSections[i].m_dbCoreConcreteYoungsModulus = m_dbCoreConcreteYoungsModulus;
+            m_lstSections[i].m_dbCoreConcreteCompressiveStrength = m_dbCoreConcreteCompressiveStrength;
+            m_lstSections[i].m_dbCoreConcreteStrain = m_dbCoreConcreteStrain;
+            m_lstSections[i].m_dbCoreConcreteCrushingStrength = m_dbCoreConcreteCrushingStrength;
+            m_lstSections[i].m_dbCoverConcreteYoungsModulus = m_dbCoverConcreteYoungsModulus;
+            m_lstSections[i].m_dbCoverConcreteCompressiveStrength = m_dbCoverConcreteCompressiveStrength;
+            m_lstSections[i].m_dbCoverConcreteCrushingStrength = m_dbCoverConcreteCrushingStrength;
+            m_lstSections[i].m_dbJacketSteelUnitWeight = m_dbJacketSteelUnitWeight;
+            m_lstSections[i].m_dbJacketSteelYieldStrength = m_dbJacketSteelYieldStrength;
+            m_lstSections[i].m_dbJacketSteelYoungsModulus = m_dbJacketSteelYoungsModulus;
+            m_lstSections[i].m_dbJacketSteelStrainHardeningRatio = m_dbJacketSteelStrainHardeningRatio;
+            m_lstSections[i].m_dbJacketSteel02_R0 = m_dbJacketSteel02_R0;
+            m_lstSections[i].m_dbJacketSteel02_cR1 = m_dbJacketSteel02_cR1;
+            m_lstSections[i].m_dbJacketSteel02_cR2 = m_dbJacketSteel02_cR2;
+            m_lstSections[i].m_dbJacketSteel02_a1 = m_dbJacketSteel02_a1;
+            m_lstSections[i].m_dbJacketSteel02_a2 = m_dbJacketSteel02_a2;
+            m_lstSections[i].m_dbJacketSteel02_a3 = m_dbJacketSteel02_a3;
+            m_lstSections[i].m_dbJacketSteel02_a4 = m_dbJacketSteel02_a4;
+            m_lstSections[i].m_dbJacketSteel02_sigInit = m_dbJacketSteel02_sigInit;
+            m_lstSections[i].m_dbJacketSteelStrainLimit = m_dbJacketSteelStrainLimit;
+            m_lstSections[i].m_dbJacketReinforcingSteelUltimateStress = m_dbJacketReinforcingSteelUltimateStress;
+            m_lstSections[i].m_dbJacketReinforcingSteelYoungModulus = m_dbJacketReinforcingSteelYoungModulus;
+            m_lstSections[i].m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening = m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening;
+            m_lstSections[i].m_dbJacketReinforcingSteelStrainAtInitStrainHardening = m_dbJacketReinforcingSteelStrainAtInitStrainHardening;
+            m_lstSections[i].m_dbJacketReinforcingSteelStrainAtPeakStress = m_dbJacketReinforcingSteelStrainAtPeakStress;
+            m_lstSections[i].m_intLongitudinalBarSizeNumber = m_intLongitudinalBarSizeNumber;
+            m_lstSections[i].m_intNumLongitudinalBars = m_intNumLongitudinalBars;
+            m_lstSections[i].m_intTransverseBarSizeNumber = m_intTransverseBarSizeNumber;
+            m_lstSections[i].m_intSteelMaterialType = m_intSteelMaterialType;
+            m_lstSections[i].m_intCoverMaterialType = m_intCoverMaterialType;
+            m_lstSections[i].m_intCoreMaterialType = m_intCoreMaterialType;
+            m_lstSections[i].m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection = m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection;
+            m_lstSections[i].m_intCircularCoreNumOfSubdivisionsInRadialDirection = m_intCircularCoreNumOfSubdivisionsInRadialDirection;
+            m_lstSections[i].m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection = m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection;
+            m_lstSections[i].m_intCircularCoverNumOfSubdivisionsInRadialDirection = m_intCircularCoverNumOfSubdivisionsInRadialDirection;
+            m_lstSections[i].m_intCircularNumOfReinforcingBars = m_intCircularNumOfReinforcingBars;
+            m_lstSections[i].m_intJacketSteelMaterialType = m_intJacketSteelMaterialType;
+            m_lstSections[i].m_blDiffUserDefinedMomentCurvatureAboutTrans = m_blDiffUserDefinedMomentCurvatureAboutTrans;
+            m_lstSections[i].m_blManuallyModifyConcreteProperties = m_blManuallyModifyConcreteProperties;
+            m_lstSections[i].m_strUserDefinedMomentCurvatureAboutLong = m_strUserDefinedMomentCurvatureAboutLong;
+            m_lstSections[i].m_strUserDefinedMomentCurvatureAboutTrans = m_strUserDefinedMomentCurvatureAboutTrans;
 
             m_lstSections[i].m_blLinearColumn = (rbtLinear.IsChecked == true);
             m_lstSections[i].m_blUserDefinedMomentCurvature = (rbtUserDefined.IsChecked == true);
@@ -167,7 +325,101 @@ namespace DormeRex
             msbDoc.m_lstSections = m_lstSections;
 
             // the selected section is also the document's current column section, as BridgeDeck does for the deck
-            CopySectionValues(this, msbDoc);
+            msbDoc.m_dbColumnE = m_dbColumnE;
+            msbDoc.m_dbColumnG = m_dbColumnG;
+            msbDoc.m_dbColumnRou = m_dbColumnRou;
+            msbDoc.m_dbColumnA = m_dbColumnA;
+            msbDoc.m_dbColumnIy = m_dbColumnIy;
+            msbDoc.m_dbColumnIz = m_dbColumnIz;
+            msbDoc.m_dbColumnJx = m_dbColumnJx;
+            msbDoc.m_dbColumnCrackedAFactor = m_dbColumnCrackedAFactor;
+            msbDoc.m_dbColumnCrackedIyFactor = m_dbColumnCrackedIyFactor;
+            msbDoc.m_dbColumnCrackedIzFactor = m_dbColumnCrackedIzFactor;
+            msbDoc.m_dbColumnCrackedJxFactor = m_dbColumnCrackedJxFactor;
+            msbDoc.m_dbColumnDiameter = m_dbColumnDiameter;
+            msbDoc.m_dbTransverseBarSpacing = m_dbTransverseBarSpacing;
+            msbDoc.m_dbUserDefinedShearRigidityAboutLong = m_dbUserDefinedShearRigidityAboutLong;
+            msbDoc.m_dbUserDefinedShearRigidityAboutTrans = m_dbUserDefinedShearRigidityAboutTrans;
+            msbDoc.m_dbUserDefinedTorsionalRigidity = m_dbUserDefinedTorsionalRigidity;
+            msbDoc.m_dbUserDefinedAxialRigidity = m_dbUserDefinedAxialRigidity;
+            msbDoc.m_dbLongitudinalSteelPercentage = m_dbLongitudinalSteelPercentage;
+            msbDoc.m_dbTransverseSteelPercentage = m_dbTransverseSteelPercentage;
+            msbDoc.m_dbSteelUnitWeight = m_dbSteelUnitWeight;
+            msbDoc.m_dbSteelYieldStrength = m_dbSteelYieldStrength;
+            msbDoc.m_dbSteelStrainLimit = m_dbSteelStrainLimit;
+            msbDoc.m_dbConcreteUnitWeight = m_dbConcreteUnitWeight;
+            msbDoc.m_dbConcreteUnconfinedStrength = m_dbConcreteUnconfinedStrength;
+            msbDoc.m_dbSteelYoungsModulus = m_dbSteelYoungsModulus;
+            msbDoc.m_dbSteelStrainHardeningRatio = m_dbSteelStrainHardeningRatio;
+            msbDoc.m_dbSteel02_R0 = m_dbSteel02_R0;
+            msbDoc.m_dbSteel02_cR1 = m_dbSteel02_cR1;
+            msbDoc.m_dbSteel02_cR2 = m_dbSteel02_cR2;
+            msbDoc.m_dbSteel02_a1 = m_dbSteel02_a1;
+            msbDoc.m_dbSteel02_a2 = m_dbSteel02_a2;
+            msbDoc.m_dbSteel02_a3 = m_dbSteel02_a3;
+            msbDoc.m_dbSteel02_a4 = m_dbSteel02_a4;
+            msbDoc.m_dbSteel02_sigInit = m_dbSteel02_sigInit;
+            msbDoc.m_dbReinforcingSteelUltimateStress = m_dbReinforcingSteelUltimateStress;
+            msbDoc.m_dbReinforcingSteelYoungModulus = m_dbReinforcingSteelYoungModulus;
+            msbDoc.m_dbReinforcingSteelYoungModulusAtInitStrainHardening = m_dbReinforcingSteelYoungModulusAtInitStrainHardening;
+            msbDoc.m_dbReinforcingSteelStrainAtInitStrainHardening = m_dbReinforcingSteelStrainAtInitStrainHardening;
+            msbDoc.m_dbReinforcingSteelStrainAtPeakStress = m_dbReinforcingSteelStrainAtPeakStress;
+            msbDoc.m_dbCoreConcreteCrushingStrain = m_dbCoreConcreteCrushingStrain;
+            msbDoc.m_dbCoreConcreteUnloadingRatio = m_dbCoreConcreteUnloadingRatio;
+            msbDoc.m_dbCoreConcreteTensileStrength = m_dbCoreConcreteTensileStrength;
+            msbDoc.m_dbCoreConcreteTensileSofteningStiffness = m_dbCoreConcreteTensileSofteningStiffness;
+            msbDoc.m_dbCoverConcreteStrain = m_dbCoverConcreteStrain;
+            msbDoc.m_dbCoverConcreteCrushingStrain = m_dbCoverConcreteCrushingStrain;
+            msbDoc.m_dbCoverConcreteUnloadingRatio = m_dbCoverConcreteUnloadingRatio;
+            msbDoc.m_dbCoverConcreteTensileStrength = m_dbCoverConcreteTensileStrength;
+            msbDoc.m_dbCoverConcreteTensileSofteningStiffness = m_dbCoverConcreteTensileSofteningStiffness;
+            msbDoc.m_dbCircularAreaOfIndividualBar = m_dbCircularAreaOfIndividualBar;
+            msbDoc.m_dbCircularCoreExternalRadius = m_dbCircularCoreExternalRadius;
+            msbDoc.m_dbCircularCoreInternalRadius = m_dbCircularCoreInternalRadius;
+            msbDoc.m_dbCircularCoverExternalRadius = m_dbCircularCoverExternalRadius;
+            msbDoc.m_dbCircularCoverInternalRadius = m_dbCircularCoverInternalRadius;
+            msbDoc.m_dbCircularReinforcingRadius = m_dbCircularReinforcingRadius;
+            msbDoc.m_dbCoreConcreteYoungsModulus = m_dbCoreConcreteYoungsModulus;
+            msbDoc.m_dbCoreConcreteCompressiveStrength = m_dbCoreConcreteCompressiveStrength;
+            msbDoc.m_dbCoreConcreteStrain = m_dbCoreConcreteStrain;
+            msbDoc.m_dbCoreConcreteCrushingStrength = m_dbCoreConcreteCrushingStrength;
+            msbDoc.m_dbCoverConcreteYoungsModulus = m_dbCoverConcreteYoungsModulus;
+            msbDoc.m_dbCoverConcreteCompressiveStrength = m_dbCoverConcreteCompressiveStrength;
+            msbDoc.m_dbCoverConcreteCrushingStrength = m_dbCoverConcreteCrushingStrength;
+            msbDoc.m_dbJacketSteelUnitWeight = m_dbJacketSteelUnitWeight;
+            msbDoc.m_dbJacketSteelYieldStrength = m_dbJacketSteelYieldStrength;
+            msbDoc.m_dbJacketSteelYoungsModulus = m_dbJacketSteelYoungsModulus;
+            msbDoc.m_dbJacketSteelStrainHardeningRatio = m_dbJacketSteelStrainHardeningRatio;
+            msbDoc.m_dbJacketSteel02_R0 = m_dbJacketSteel02_R0;
+            msbDoc.m_dbJacketSteel02_cR1 = m_dbJacketSteel02_cR1;
+            msbDoc.m_dbJacketSteel02_cR2 = m_dbJacketSteel02_cR2;
+            msbDoc.m_dbJacketSteel02_a1 = m_dbJacketSteel02_a1;
+            msbDoc.m_dbJacketSteel02_a2 = m_dbJacketSteel02_a2;
+            msbDoc.m_dbJacketSteel02_a3 = m_dbJacketSteel02_a3;
+            msbDoc.m_dbJacketSteel02_a4 = m_dbJacketSteel02_a4;
+            msbDoc.m_dbJacketSteel02_sigInit = m_dbJacketSteel02_sigInit;
+            msbDoc.m_dbJacketSteelStrainLimit = m_dbJacketSteelStrainLimit;
+            msbDoc.m_dbJacketReinforcingSteelUltimateStress = m_dbJacketReinforcingSteelUltimateStress;
+            msbDoc.m_dbJacketReinforcingSteelYoungModulus = m_dbJacketReinforcingSteelYoungModulus;
+            msbDoc.m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening = m_dbJacketReinforcingSteelYoungModulusAtInitStrainHardening;
+            msbDoc.m_dbJacketReinforcingSteelStrainAtInitStrainHardening = m_dbJacketReinforcingSteelStrainAtInitStrainHardening;
+            msbDoc.m_dbJacketReinforcingSteelStrainAtPeakStress = m_dbJacketReinforcingSteelStrainAtPeakStress;
+            msbDoc.m_intLongitudinalBarSizeNumber = m_intLongitudinalBarSizeNumber;
+            msbDoc.m_intNumLongitudinalBars = m_intNumLongitudinalBars;
+            msbDoc.m_intTransverseBarSizeNumber = m_intTransverseBarSizeNumber;
+            msbDoc.m_intSteelMaterialType = m_intSteelMaterialType;
+            msbDoc.m_intCoverMaterialType = m_intCoverMaterialType;
+            msbDoc.m_intCoreMaterialType = m_intCoreMaterialType;
+            msbDoc.m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection = m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection;
+            msbDoc.m_intCircularCoreNumOfSubdivisionsInRadialDirection = m_intCircularCoreNumOfSubdivisionsInRadialDirection;
+            msbDoc.m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection = m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection;
+            msbDoc.m_intCircularCoverNumOfSubdivisionsInRadialDirection = m_intCircularCoverNumOfSubdivisionsInRadialDirection;
+            msbDoc.m_intCircularNumOfReinforcingBars = m_intCircularNumOfReinforcingBars;
+            msbDoc.m_intJacketSteelMaterialType = m_intJacketSteelMaterialType;
+            msbDoc.m_blDiffUserDefinedMomentCurvatureAboutTrans = m_blDiffUserDefinedMomentCurvatureAboutTrans;
+            msbDoc.m_blManuallyModifyConcreteProperties = m_blManuallyModifyConcreteProperties;
+            msbDoc.m_strUserDefinedMomentCurvatureAboutLong = m_strUserDefinedMomentCurvatureAboutLong;
+            msbDoc.m_strUserDefinedMomentCurvatureAboutTrans = m_strUserDefinedMomentCurvatureAboutTrans;
             msbDoc.m_blIsModified = true;
 
             msbDoc.UpdateColumnSectionNames(lstNames);
@@ -199,8 +451,7 @@ namespace DormeRex
                 index = m_lstSections.Count - 1;
 
             DataToList(index);
-            SECTION section = new SECTION();
-            CopySectionValues(m_lstSections[index], section);
+            SECTION section = m_lstSections[index].Copy();
             section.m_blBeingUsed = false;
             section.m_strName = string.Format("{0} (2)", m_lstSections[index].m_strName);
             m_lstSections.Insert(index + 1, section);
