@@ -15,7 +15,6 @@ namespace DormeRex
     public partial class BridgeColumnProperties : Window
     {
         public DormeRexDoc msbDoc;
-        public DormeRexMainWindow dormerex;
         public AnalysisEngine analysisEngine;
 
         public List<SECTION> m_lstSections;
