@@ -166,9 +166,11 @@ namespace DormeRex
         {
             dbDisp = new double[numNodes];
             dbMoment = new double[numNodes];
-            double[] disp = ReadLastRow(fileName + ".pdisp", 1 + 3 * numNodes);
-            double[] force = ReadLastRow(fileName + ".pforce", 1 + 6 * (numNodes - 1));
-            if (disp == null || force == null)
+            double[][] dispRows = RecorderOutput.ReadRows(fileName + ".pdisp"), forceRows = RecorderOutput.ReadRows(fileName + ".pforce");
+            if (dispRows.Length == 0 || forceRows.Length == 0)
+                return false;
+            double[] disp = dispRows[dispRows.Length - 1], force = forceRows[forceRows.Length - 1];
+            if (disp.Length < 1 + 3 * numNodes || force.Length < 1 + 6 * (numNodes - 1))
                 return false;
             for (int i = 0; i < numNodes; i++)
             {
@@ -176,32 +178,6 @@ namespace DormeRex
                 dbMoment[i] = i < numNodes - 1 ? -force[1 + 6 * i + 2] : force[1 + 6 * (i - 1) + 5];
             }
             return true;
-        }
-
-        private static double[] ReadLastRow(string file, int width)
-        {
-            string last = null;
-            try
-            {
-                foreach (string line in File.ReadLines(file))
-                {
-                    if (line.Trim().Length > 0)
-                        last = line;
-                }
-            }
-            catch (Exception)
-            {
-                return null;
-            }
-            if (last == null)
-                return null;
-            string[] tokens = last.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-            if (tokens.Length < width)
-                return null;
-            double[] values = new double[width];
-            for (int i = 0; i < width; i++)
-                values[i] = Convert.ToDouble(tokens[i], System.Globalization.CultureInfo.InvariantCulture);
-            return values;
         }
     }
 }
