@@ -124,19 +124,7 @@ namespace DormeRex
 
         public void SetupViewport(float[] ortho)
         {
-            int w = glcDef.Width;
-            int h = glcDef.Height;
-
-            GL.MatrixMode(MatrixMode.Projection);
-            GL.LoadIdentity();
-            GL.Ortho((double)ortho[0], (double)ortho[1], (double)ortho[2], (double)ortho[3], (double)ortho[4], (double)ortho[5]);
-            if (w > h)
-                GL.Viewport(0, -(int)((w - h) / 2.0), w, w);
-            else
-                GL.Viewport((w - h) / 2, 0, h, h);
-
-            GL.MatrixMode(MatrixMode.Modelview);
-            glcDef.MakeCurrent();
+            new MeshView { glc = glcDef }.SetupViewport(ortho);
         }
 
         public void RecalcOrtho()
