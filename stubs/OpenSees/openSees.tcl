@@ -328,9 +328,6 @@ proc record {} { ::OS::recordAll; return "" }
 proc remove {what args} {
     switch -- $what {
         recorders { foreach id $::OS::recs { ::OS::closeRec $id } }
-        recorder { if {[lsearch -exact $::OS::recs [lindex $args 0]] >= 0} { ::OS::closeRec [lindex $args 0] } }
-        element - ele { array unset ::OS::eleInfo [lindex $args 0]; array unset ::OS::eleType [lindex $args 0] }
-        node { array unset ::OS::nodeNdf [lindex $args 0]; array unset ::OS::nodeXYZ [lindex $args 0] }
     }
     return ""
 }
@@ -382,17 +379,7 @@ proc loadConst {args} {
     if {[lindex $args 0] eq "-time"} { set ::OS::time [lindex $args 1] }
     return ""
 }
-proc setTime {t} { set ::OS::time $t; return "" }
 proc getTime {} { return $::OS::time }
-proc getLoadFactor {args} { return 0.0 }
-proc testIter {} { return 0 }
-proc testNorm {} { return 0.0 }
-proc testNorms {} { return 0.0 }
-proc getNDM {args} { return $::OS::ndm }
-proc getNDF {args} { return $::OS::ndf }
-proc getNodeTags {args} { ::OS::sorted [array names ::OS::nodeNdf] }
-proc getEleTags {args} { ::OS::sorted [array names ::OS::eleInfo] }
-proc version {} { return "stand-in" }
 
 proc eigen {args} {
     # eigenvalue of mode i = (2 pi i)^2, so frequency i Hz and period 1/i s
@@ -400,29 +387,6 @@ proc eigen {args} {
     set l {}
     for {set i 1} {$i <= $n} {incr i} { lappend l [expr {pow(2.0 * acos(-1) * $i, 2)}] }
     return $l
-}
-
-proc nodeEigenvector {tag mode {dof ""}} {
-    if {$dof ne ""} { return [::OS::eigvec $tag $dof $mode] }
-    set l {}
-    for {set d 1} {$d <= $::OS::nodeNdf($tag)} {incr d} { lappend l [::OS::eigvec $tag $d $mode] }
-    return $l
-}
-
-proc ::OS::zeros {tag dof} {
-    if {$dof ne ""} { return 0.0 }
-    lrepeat $::OS::nodeNdf($tag) 0.0
-}
-foreach cmd {nodeDisp nodeVel nodeAccel nodeReaction nodeUnbalance nodeResponse} {
-    proc $cmd {tag {dof ""} args} { ::OS::zeros $tag $dof }
-}
-proc eleResponse {tag args} {
-    set w [::OS::eleWidth $tag $args]
-    lrepeat $w 0.0
-}
-proc eleForce {tag {dof ""}} {
-    if {$dof ne ""} { return 0.0 }
-    lrepeat [lindex $::OS::eleInfo($tag) 2] 0.0
 }
 
 proc wipe {} {
