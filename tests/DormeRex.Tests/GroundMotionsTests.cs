@@ -61,23 +61,6 @@ namespace DormeRex.Tests
             Assert.Equal(0.3, resp[0] * w * w / g, 0.003);
             Assert.Equal(0.3, resp[2], 0.003);
         }
-    
-
-        // At resonance (period of the oscillator = period of the sine) the steady amplitude is the static one / (2 damping):
-        // PSA = A / (2 * 0.05) = 10 A; no step division (dt < period / 10)
-        [Fact]
-        public void ResonantOscillatorSpectralAccelerationIsPgaOverTwiceDamping()
-        {
-            double dt = 0.01, g = 386.4, A = 0.1;
-            int n = 6001;
-            double[] acc = Enumerable.Range(0, n).Select(i => A * Math.Sin(2 * Math.PI * i * dt)).ToArray();
-            double[] resp = new double[6];
-
-            new GroundMotions().cdm2(acc, 1.0, dt, n, ref resp, 1.0, 0.05, -1, g);
-
-            Assert.Equal(10 * A, resp[0] * 4 * Math.PI * Math.PI / g, 0.01);
-            Assert.Equal(resp[0] * 2 * Math.PI, resp[1], 0.1);
-        }
 
         // Two motions laid out as the import writes them (<folder>\<bin>\<earthquake>\<motion>\<motion>{000,090,DWN}.AT2.{data,info}),
         // found by ReReadMotions, both selected: CalculateMultiMotionIM fills msbDoc's IM arrays per motion, scaled

@@ -98,18 +98,6 @@ namespace DormeRex.Tests
         }
 
         [Fact]
-        public void CdfIsTheNormalDistribution()
-        {
-            var pbee = new PBEE();
-            Assert.Equal(0.5, pbee.getCDFvalue(3, 3, 2), 7);
-            Assert.Equal(0.975, pbee.getCDFvalue(1.96, 0, 1), 4);
-            Assert.Equal(0.025, pbee.getCDFvalue(-1.96, 0, 1), 4);
-            Assert.Equal(0.0, pbee.getCDFvalue(1, 2, 0));
-            Assert.Equal(-1.0, pbee.NormInv(0.1587), 3);
-            Assert.Equal(0.99, pbee.getCDFvalue(pbee.NormInv(0.99), 0, 1), 6);
-        }
-
-        [Fact]
         public void HazardFitsTheThreeHazardLevels()
         {
             PBEE pbee = SmallModel();

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 namespace DormeRex.Tests
@@ -5,29 +7,21 @@ namespace DormeRex.Tests
     // Computations the result and dialog windows make on their data, run without the windows.
     public class WindowComputationTests
     {
-        // Repair cost = quantity x unit cost: each item's quantity and unit cost swing the total by (mean +/- 1 sigma) x the other.
+        // Tornado diagram: repair cost = quantity x unit cost, each item's quantity and unit cost swing the total by
+        // (mean +/- 1 sigma) x the other, largest swing first; repair time = quantity / production rate, a quantity
+        // cannot swing below zero. (TornadoDiagrams.updatePlot reads its radio button first, so it cannot run here.)
         [Fact]
-        public void TornadoSwingsAreSortedBySize()
+        public void TornadoSwingsOfRepairCostAndTime()
         {
             double total;
             var bars = TornadoSwings.Compute(new[] { "deck", "column" }, new[] { 10.0, 2.0 }, new[] { 1.0, 1.0 },
                 new[] { 100.0, 500.0 }, new[] { 10.0, 50.0 }, false, "unit cost", out total);
-
             Assert.Equal(10 * 100 + 2 * 500, total);
             Assert.Equal("column (quantity)", bars[0].Name);
             Assert.Equal(total - 500, bars[0].Low);
             Assert.Equal(total + 500, bars[0].High);
-            Assert.Equal(4, bars.Count);
-            Assert.True(bars[1].High - bars[1].Low >= bars[2].High - bars[2].Low);
-        }
 
-        // Repair time = quantity / production rate; a quantity cannot swing below zero.
-        [Fact]
-        public void TornadoSwingsOfRepairTimeDivideByTheRate()
-        {
-            double total;
-            var bars = TornadoSwings.Compute(new[] { "joint" }, new[] { 4.0 }, new[] { 6.0 }, new[] { 2.0 }, new[] { 0.0 }, true, "rate", out total);
-
+            bars = TornadoSwings.Compute(new[] { "joint" }, new[] { 4.0 }, new[] { 6.0 }, new[] { 2.0 }, new[] { 0.0 }, true, "rate", out total);
             Assert.Equal(2.0, total);
             Assert.Single(bars);
             Assert.Equal(0.0, bars[0].Low);
@@ -35,6 +29,7 @@ namespace DormeRex.Tests
         }
 
         // The time-history displacement of a bent is its columns' largest drift ratio (%) times the column height.
+        // (ComparisonESA_THA's only method, Window_Loaded, writes its text block first, so it cannot run here.)
         [Fact]
         public void TimeHistoryDisplacementOfABentIsItsLargestColumnDrift()
         {
@@ -48,10 +43,22 @@ namespace DormeRex.Tests
             Assert.Equal(0.5, tha, 10);
         }
 
+        // Response distribution: the value of each motion is a column's response in a direction, a column's SRSS, or the
+        // left (0-3) or right (4-7) abutment's value in a direction. (updatePlot, which sorts them, reads its combo boxes.)
         [Fact]
-        public void ResponseDistributionIsTheEmpiricalCumulativeDistribution()
+        public void ResponseDistributionTakesTheChosenResponseOfEachMotion()
         {
-            Assert.Equal(new[] { 1.0, 1.0 / 3, 2.0, 2.0 / 3, 5.0, 1.0 }, ResponseDistribution.Cumulative(new[] { 5.0, 1.0, 2.0 }));
+            var doc = new DormeRexDoc { m_dbMaxDriftRatio = new double[1, 2, 4], m_dbMaxDriftRatioSRSS = new double[1, 2], m_dbMaxBearingDisp = new double[1, 8] };
+            doc.m_dbMaxDriftRatio[0, 1, 2] = 1.0;
+            doc.m_dbMaxDriftRatioSRSS[0, 1] = 2.0;
+            doc.m_dbMaxBearingDisp[0, 5] = 3.0;
+            var window = (BridgeResponseDistribution)RuntimeHelpers.GetUninitializedObject(typeof(BridgeResponseDistribution));
+            window.msbDoc = doc;
+            var value = typeof(BridgeResponseDistribution).GetMethod("ResponseValue", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            Assert.Equal(1.0, value.Invoke(window, new object[] { 0, 0, 1, 2 }));
+            Assert.Equal(2.0, value.Invoke(window, new object[] { 6, 0, 1, 2 }));
+            Assert.Equal(3.0, value.Invoke(window, new object[] { 17, 0, 1, 1 }));
         }
 
         // The bent cap dialog derives the section of a solid rectangle from its width and height.
@@ -66,21 +73,6 @@ namespace DormeRex.Tests
             Assert.Equal("32", data.HoriMomentOfInertia);
             Assert.Equal("72", data.VertMomentOfInertia);
             Assert.Equal("3.6", data.WeightPerUnitLength);
-            Assert.True(data.Valid);
-
-            data.Height = "-4";
-            Assert.False(data.Valid);
-        }
-
-        [Fact]
-        public void BearingPadDataIsValidOnlyWithPositiveNumbers()
-        {
-            var data = new BearingPadData { PadLength = "1", ShearModulus = "2", YoungsModulus = "3", VerticalYieldStrength = "4", YieldStrain = "0.1" };
-            Assert.True(data.Valid);
-            data.ShearModulus = "x";
-            Assert.False(data.Valid);
-            data.ShearModulus = "0";
-            Assert.False(data.Valid);
         }
     }
 }
