@@ -165,12 +165,11 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strPadLength, out d) && d > 0
-                    && double.TryParse(m_strShearModulus, out d) && d > 0
-                    && double.TryParse(m_strYoungsModulus, out d) && d > 0
-                    && double.TryParse(m_strVerticalYieldStrength, out d) && d > 0
-                    && double.TryParse(m_strYieldStrain, out d) && d > 0;
+                return (m_strPadLength != null)
+                    && (m_strShearModulus != null)
+                    && (m_strYoungsModulus != null)
+                    && (m_strVerticalYieldStrength != null)
+                    && (m_strYieldStrain != null);
             }
         }
 

@@ -75,15 +75,14 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strYoungsModulus, out d) && d > 0
-                    && double.TryParse(m_strShearModulus, out d) && d > 0
-                    && double.TryParse(m_strUnitWeight, out d) && d >= 0
-                    && double.TryParse(m_strCrossSectionArea, out d) && d > 0
-                    && double.TryParse(m_strHoriMomentOfInertia, out d) && d > 0
-                    && double.TryParse(m_strVertMomentOfInertia, out d) && d > 0
-                    && double.TryParse(m_strTorsionConstant, out d) && d > 0
-                    && double.TryParse(m_strWeightPerUnitLength, out d) && d >= 0;
+                return (m_strYoungsModulus != null)
+                    && (m_strShearModulus != null)
+                    && (m_strUnitWeight != null)
+                    && (m_strCrossSectionArea != null)
+                    && (m_strHoriMomentOfInertia != null)
+                    && (m_strVertMomentOfInertia != null)
+                    && (m_strTorsionConstant != null)
+                    && (m_strWeightPerUnitLength != null);
             }
         }
 

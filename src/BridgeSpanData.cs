@@ -30,13 +30,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                int i;
-                return int.TryParse(m_strNumberOfSpans, out i) && i > 0
-                    && double.TryParse(m_strSpanLength, out d) && d > 0;
-            }
+            get { return ((m_strNumberOfSpans != null) && (m_strSpanLength != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -348,15 +348,14 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strDS1Lamda, out d) && d > 0
-                    && double.TryParse(m_strDS1Beta, out d) && d > 0
-                    && double.TryParse(m_strDS2Lamda, out d) && d > 0
-                    && double.TryParse(m_strDS2Beta, out d) && d > 0
-                    && double.TryParse(m_strDS3Lamda, out d) && d > 0
-                    && double.TryParse(m_strDS3Beta, out d) && d > 0
-                    && double.TryParse(m_strDS4Lamda, out d) && d > 0
-                    && double.TryParse(m_strDS4Beta, out d) && d > 0;
+                return (m_strDS1Lamda != null)
+                    && (m_strDS1Beta != null)
+                    && (m_strDS2Lamda != null)
+                    && (m_strDS2Beta != null)
+                    && (m_strDS3Lamda != null)
+                    && (m_strDS3Beta != null)
+                    && (m_strDS4Lamda != null)
+                    && (m_strDS4Beta != null);
             }
         }
 

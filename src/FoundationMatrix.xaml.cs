@@ -869,15 +869,14 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strK1, out d)
-                    && double.TryParse(m_strK2, out d)
-                    && double.TryParse(m_strK3, out d)
-                    && double.TryParse(m_strK4, out d)
-                    && double.TryParse(m_strK5, out d)
-                    && double.TryParse(m_strK6, out d)
-                    && double.TryParse(m_strK7, out d)
-                    && double.TryParse(m_strK8, out d);
+                return (m_strK1 != null)
+                    && (m_strK2 != null)
+                    && (m_strK3 != null)
+                    && (m_strK4 != null)
+                    && (m_strK5 != null)
+                    && (m_strK6 != null)
+                    && (m_strK7 != null)
+                    && (m_strK8 != null);
             }
         }
 

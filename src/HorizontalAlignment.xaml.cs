@@ -379,13 +379,7 @@ namespace DormeRex
 
 		public bool Valid
 		{
-			get
-			{
-				double d;
-				return double.TryParse(m_strHoriBeginLength, out d) && d >= 0
-					&& double.TryParse(m_strRadius, out d) && d > 0
-					&& double.TryParse(m_strHoriCurveLength, out d) && d >= 0;
-			}
+			get { return ((m_strHoriBeginLength != null) && (m_strRadius != null) && (m_strHoriCurveLength != null)); }
 		}
 
 		private void OnPropertyChanged(string propertyName)

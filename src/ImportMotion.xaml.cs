@@ -448,13 +448,11 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                int i;
-                return !string.IsNullOrWhiteSpace(m_strBinName)
-                    && !string.IsNullOrWhiteSpace(m_strEarthquakeName)
-                    && !string.IsNullOrWhiteSpace(m_strMotionName)
-                    && double.TryParse(m_strTimeStep, out d) && d > 0
-                    && int.TryParse(m_strNumHeaderLines, out i) && i >= 0;
+                return (m_strBinName != null)
+                    && (m_strEarthquakeName != null)
+                    && (m_strMotionName != null)
+                    && (m_strTimeStep != null)
+                    && (m_strNumHeaderLines != null);
             }
         }
 

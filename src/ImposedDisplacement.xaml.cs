@@ -135,13 +135,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strYoungsModulus, out d)
-                    && double.TryParse(m_strShearModulus, out d)
-                    && double.TryParse(m_strUnitWeight, out d) && d >= 0;
-            }
+            get { return ((m_strYoungsModulus != null) && (m_strShearModulus != null) && (m_strUnitWeight != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -9,7 +9,6 @@ namespace DormeRex
         private string m_strNumModes;
         private bool m_blIsModified;
         private bool m_blIsGoodFileName;
-        private bool m_blValid = true;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -21,20 +20,7 @@ namespace DormeRex
         public string NumModes
         {
             get { return m_strNumModes; }
-            set
-            {
-                try
-                {
-                    Convert.ToInt32(value);
-                    m_blValid = true;
-                }
-                catch (Exception)
-                {
-                    m_blValid = false;
-                }
-                m_strNumModes = value;
-                OnPropertyChanged("NumModes");
-            }
+            set { m_strNumModes = value; OnPropertyChanged("NumModes"); }
         }
 
         public bool IsModified
@@ -51,7 +37,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get { return m_blValid; }
+            get { return (m_strNumModes != null); }
         }
 
         private void OnPropertyChanged(string propertyName)

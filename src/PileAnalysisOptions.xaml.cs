@@ -88,11 +88,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                int i;
-                return int.TryParse(m_strYoungsModulus, out i) && i > 0;
-            }
+            get { return (m_strYoungsModulus != null); }
         }
 
         private void OnPropertyChanged(string propertyName)

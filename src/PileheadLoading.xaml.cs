@@ -150,11 +150,10 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strYoungsModulus, out d)
-                    && double.TryParse(m_strShearModulus, out d)
-                    && double.TryParse(m_strUnitWeight, out d)
-                    && double.TryParse(m_strRotationalStiffness, out d) && d >= 0;
+                return (m_strYoungsModulus != null)
+                    && (m_strShearModulus != null)
+                    && (m_strUnitWeight != null)
+                    && (m_strRotationalStiffness != null);
             }
         }
 

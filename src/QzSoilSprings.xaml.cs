@@ -205,12 +205,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strDisplacement, out d)
-                    && double.TryParse(m_strForce, out d);
-            }
+            get { return ((m_strDisplacement != null) && (m_strForce != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -198,14 +198,13 @@ namespace DormeRex
 		{
 			get
 			{
-				double d;
-				return double.TryParse(m_strWidth, out d) && d > 0
-					&& double.TryParse(m_strHeight, out d) && d > 0
-					&& double.TryParse(m_strCrossSectionArea, out d) && d > 0
-					&& double.TryParse(m_strHoriMomentOfInertia, out d) && d > 0
-					&& double.TryParse(m_strVertMomentOfInertia, out d) && d > 0
-					&& double.TryParse(m_strTorsionConstant, out d) && d > 0
-					&& double.TryParse(m_strWeightPerUnitLength, out d) && d >= 0;
+				return (m_strWidth != null)
+					&& (m_strHeight != null)
+					&& (m_strCrossSectionArea != null)
+					&& (m_strHoriMomentOfInertia != null)
+					&& (m_strVertMomentOfInertia != null)
+					&& (m_strTorsionConstant != null)
+					&& (m_strWeightPerUnitLength != null);
 			}
 		}
 

@@ -113,12 +113,7 @@ namespace DormeRex
 
 		public bool Valid
 		{
-			get
-			{
-				double d;
-				return double.TryParse(m_strXAxisSize, out d) && d > 0
-					&& double.TryParse(m_strYAxisSize, out d) && d > 0;
-			}
+			get { return ((m_strXAxisSize != null) && (m_strYAxisSize != null)); }
 		}
 
 		private void OnPropertyChanged(string propertyName)

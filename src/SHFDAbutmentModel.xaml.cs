@@ -612,15 +612,14 @@ namespace DormeRex
 		{
 			get
 			{
-				double d;
-				return double.TryParse(m_strBeta, out d)
-					&& double.TryParse(m_strXee, out d)
-					&& double.TryParse(m_strPsi, out d)
-					&& double.TryParse(m_strMu, out d)
-					&& double.TryParse(m_strKappa, out d)
-					&& double.TryParse(m_strYmax, out d) && d > 0
-					&& double.TryParse(m_strK50, out d) && d > 0
-					&& double.TryParse(m_strMaxPassivePressure, out d) && d > 0;
+				return (m_strBeta != null)
+					&& (m_strXee != null)
+					&& (m_strPsi != null)
+					&& (m_strMu != null)
+					&& (m_strKappa != null)
+					&& (m_strYmax != null)
+					&& (m_strK50 != null)
+					&& (m_strMaxPassivePressure != null);
 			}
 		}
 

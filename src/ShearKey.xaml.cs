@@ -181,11 +181,10 @@ namespace DormeRex
 		{
 			get
 			{
-				double d;
-				return double.TryParse(m_strInitialElasticStiffness, out d) && d > 0
-					&& double.TryParse(m_strUltimateCapacity, out d)
-					&& double.TryParse(m_strYieldForce, out d)
-					&& double.TryParse(m_strGap, out d) && d >= 0;
+				return (m_strInitialElasticStiffness != null)
+					&& (m_strUltimateCapacity != null)
+					&& (m_strYieldForce != null)
+					&& (m_strGap != null);
 			}
 		}
 

@@ -1187,16 +1187,14 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                int i;
-                return double.TryParse(m_strPileWidth, out d) && d > 0
-                    && double.TryParse(m_strSubmergedUnitWeight, out d)
-                    && double.TryParse(m_strFrictionAngle, out d)
-                    && double.TryParse(m_strE50, out d)
-                    && double.TryParse(m_strKpy, out d)
-                    && int.TryParse(m_strNumberOfLoadingCycles, out i) && i > 0
-                    && int.TryParse(m_strNumberOfLineSegments, out i) && i > 0
-                    && int.TryParse(m_strNumOfDepthSegments, out i) && i > 0;
+                return (m_strPileWidth != null)
+                    && (m_strSubmergedUnitWeight != null)
+                    && (m_strFrictionAngle != null)
+                    && (m_strE50 != null)
+                    && (m_strKpy != null)
+                    && (m_strNumberOfLoadingCycles != null)
+                    && (m_strNumberOfLineSegments != null)
+                    && (m_strNumOfDepthSegments != null);
             }
         }
 

@@ -261,13 +261,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strLength, out d) && d >= 0
-                    && double.TryParse(m_strThickness, out d) && d >= 0
-                    && double.TryParse(m_strLocation, out d) && d >= 0;
-            }
+            get { return ((m_strLength != null) && (m_strThickness != null) && (m_strLocation != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -173,11 +173,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strDisplacementFactor, out d);
-            }
+            get { return (m_strDisplacementFactor != null); }
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -181,13 +181,12 @@ namespace DormeRex
         {
             get
             {
-                int i;
-                return int.TryParse(m_strNumSubdivCirc_CoreInnerLayer, out i) && i > 0
-                    && int.TryParse(m_strNnumSubdivRad_CoreInnerLayer, out i) && i > 0
-                    && int.TryParse(m_strNumSubdivCirc_CoreOuterLayer, out i) && i > 0
-                    && int.TryParse(m_strNnumSubdivRad_CoreOuterLayer, out i) && i > 0
-                    && int.TryParse(m_strNumSubdivCirc_Cover, out i) && i > 0
-                    && int.TryParse(m_strNnumSubdivRad_Cover, out i) && i > 0;
+                return (m_strNumSubdivCirc_CoreInnerLayer != null)
+                    && (m_strNnumSubdivRad_CoreInnerLayer != null)
+                    && (m_strNumSubdivCirc_CoreOuterLayer != null)
+                    && (m_strNnumSubdivRad_CoreOuterLayer != null)
+                    && (m_strNumSubdivCirc_Cover != null)
+                    && (m_strNnumSubdivRad_Cover != null);
             }
         }
 

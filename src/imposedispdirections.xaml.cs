@@ -136,12 +136,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strScaleFactorY, out d)
-                    && double.TryParse(m_strScaleFactorZ, out d);
-            }
+            get { return ((m_strScaleFactorY != null) && (m_strScaleFactorZ != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

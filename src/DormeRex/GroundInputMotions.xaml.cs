@@ -1101,15 +1101,14 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strScaleFactorX, out d)
-                    && double.TryParse(m_strScaleFactorY, out d)
-                    && double.TryParse(m_strScaleFactorZ, out d)
-                    && double.TryParse(m_strFreeVibrationDuration, out d) && d >= 0
-                    && double.TryParse(m_strStartTime, out d) && d >= 0
-                    && double.TryParse(m_strEndTime, out d) && d > 0
-                    && double.TryParse(m_strTimeStep, out d) && d > 0
-                    && double.TryParse(m_strOutputInterval, out d) && d > 0;
+                return (m_strScaleFactorX != null)
+                    && (m_strScaleFactorY != null)
+                    && (m_strScaleFactorZ != null)
+                    && (m_strFreeVibrationDuration != null)
+                    && (m_strStartTime != null)
+                    && (m_strEndTime != null)
+                    && (m_strTimeStep != null)
+                    && (m_strOutputInterval != null);
             }
         }
 

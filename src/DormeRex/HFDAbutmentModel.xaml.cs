@@ -563,13 +563,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strYmax, out d) && d > 0
-                    && double.TryParse(m_strK50, out d) && d > 0
-                    && double.TryParse(m_strMaxPassivePressure, out d) && d > 0;
-            }
+            get { return ((m_strYmax != null) && (m_strK50 != null) && (m_strMaxPassivePressure != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

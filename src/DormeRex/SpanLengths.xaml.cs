@@ -168,11 +168,7 @@ namespace DormeRex
 
 		public bool Valid
 		{
-			get
-			{
-				double d;
-				return double.TryParse(m_strSpanLength, out d) && d > 0;
-			}
+			get { return (m_strSpanLength != null); }
 		}
 
 		private void OnPropertyChanged(string propertyName)

@@ -335,13 +335,7 @@ namespace DormeRex
 
 		public bool Valid
 		{
-			get
-			{
-				double d;
-				return double.TryParse(m_strVertBeginLength, out d) && d >= 0
-					&& double.TryParse(m_strVertEndCurveSlope, out d)
-					&& double.TryParse(m_strVertCurveLength, out d) && d >= 0;
-			}
+			get { return ((m_strVertBeginLength != null) && (m_strVertEndCurveSlope != null) && (m_strVertCurveLength != null)); }
 		}
 
 		private void OnPropertyChanged(string propertyName)

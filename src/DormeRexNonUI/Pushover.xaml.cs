@@ -596,22 +596,21 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strTotalNumberOfSteps, out d) && d > 0
-                    && double.TryParse(m_strForceX, out d)
-                    && double.TryParse(m_strForceY, out d)
-                    && double.TryParse(m_strForceZ, out d)
-                    && double.TryParse(m_strMomentX, out d)
-                    && double.TryParse(m_strMomentY, out d)
-                    && double.TryParse(m_strMomentZ, out d)
-                    && double.TryParse(m_strDisplacementX, out d)
-                    && double.TryParse(m_strDisplacementY, out d)
-                    && double.TryParse(m_strDisplacementZ, out d)
-                    && double.TryParse(m_strRotationX, out d)
-                    && double.TryParse(m_strRotationY, out d)
-                    && double.TryParse(m_strRotationZ, out d)
-                    && double.TryParse(m_strGravityNodalMass, out d) && d >= 0
-                    && double.TryParse(m_strPilecapGravityNodalMass, out d) && d >= 0;
+                return (m_strTotalNumberOfSteps != null)
+                    && (m_strForceX != null)
+                    && (m_strForceY != null)
+                    && (m_strForceZ != null)
+                    && (m_strMomentX != null)
+                    && (m_strMomentY != null)
+                    && (m_strMomentZ != null)
+                    && (m_strDisplacementX != null)
+                    && (m_strDisplacementY != null)
+                    && (m_strDisplacementZ != null)
+                    && (m_strRotationX != null)
+                    && (m_strRotationY != null)
+                    && (m_strRotationZ != null)
+                    && (m_strGravityNodalMass != null)
+                    && (m_strPilecapGravityNodalMass != null);
             }
         }
 

@@ -240,13 +240,7 @@ namespace DormeRex {
 
 		public bool Valid
 		{
-			get
-			{
-				double d;
-				return double.TryParse(m_strESAPushoverLoad, out d)
-					&& double.TryParse(m_strESAPushoverDisplacement, out d)
-					&& double.TryParse(m_strYieldCurvature, out d);
-			}
+			get { return ((m_strESAPushoverLoad != null) && (m_strESAPushoverDisplacement != null) && (m_strYieldCurvature != null)); }
 		}
 
 		private void OnPropertyChanged(string propertyName)

@@ -320,15 +320,14 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strCrackedAFactor, out d) && d > 0
-                    && double.TryParse(m_strCrackedIyFactor, out d) && d > 0
-                    && double.TryParse(m_strCrackedIzFactor, out d) && d > 0
-                    && double.TryParse(m_strCrackedJxFactor, out d) && d > 0
-                    && double.TryParse(m_strCrackedA, out d)
-                    && double.TryParse(m_strCrackedIy, out d)
-                    && double.TryParse(m_strCrackedIz, out d)
-                    && double.TryParse(m_strCrackedJx, out d);
+                return (m_strCrackedAFactor != null)
+                    && (m_strCrackedIyFactor != null)
+                    && (m_strCrackedIzFactor != null)
+                    && (m_strCrackedJxFactor != null)
+                    && (m_strCrackedA != null)
+                    && (m_strCrackedIy != null)
+                    && (m_strCrackedIz != null)
+                    && (m_strCrackedJx != null);
             }
         }
 

@@ -565,13 +565,11 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                int i;
-                foreach (string s in new string[] { m_strPilecapDimension1, m_strPilecapDimension2, m_strPilecapDepth, m_strPilecapSteelReinforcement, m_strPilecapVolume, m_strPileDiameter, m_strPileThickness, m_strPilefye, m_strPileSpacing, m_strPileLength, m_strEnlargedPilecapDimension1, m_strEnlargedPilecapDimension2, m_strPilecapEmbedmentDepth, m_strSteelWeightEstimateFooting, m_strAxialForce, m_strYoungsModulus, m_strMomentOfInertia, m_strCriticalLiquefactionLayerThickness, m_strAreaOfLongitudinalReinforcingSteel })
+                foreach (string s in new string[] { m_strPilecapDimension1, m_strPilecapDimension2, m_strPilecapDepth, m_strPilecapSteelReinforcement, m_strPilecapVolume, m_strPileDiameter, m_strPileThickness, m_strPilefye, m_strPileSpacing, m_strPileLength, m_strEnlargedPilecapDimension1, m_strEnlargedPilecapDimension2, m_strPilecapEmbedmentDepth, m_strSteelWeightEstimateFooting, m_strAxialForce, m_strYoungsModulus, m_strMomentOfInertia, m_strCriticalLiquefactionLayerThickness, m_strAreaOfLongitudinalReinforcingSteel, m_strNumberOfPiles })
                 {
-                    if (!double.TryParse(s, out d)) return false;
+                    if (s == null) return false;
                 }
-                return m_blValid && int.TryParse(m_strNumberOfPiles, out i) && i > 0;
+                return m_blValid;
             }
             set { m_blValid = value; }
         }

@@ -1333,11 +1333,7 @@ namespace DormeRex {
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strDepth, out d);
-            }
+            get { return (m_strDepth != null); }
         }
 
         private void OnPropertyChanged(string propertyName)

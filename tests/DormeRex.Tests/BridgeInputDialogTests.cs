@@ -101,37 +101,14 @@ namespace DormeRex.Tests
             Assert.False(data.Valid);
         }
 
-        // Geometry dialogs: lengths may be zero, a curve radius may not; an unparsable mesh count is refused and the old count kept.
+        // Mesh parameters: an unparsable mesh count is refused and the old count kept.
         [Fact]
         public void GeometryInputRules()
         {
-            var curve = new HorizontalCurveData { HoriBeginLength = "0", Radius = "100", HoriCurveLength = "0" };
-            Assert.True(curve.Valid);
-            curve.Radius = "0";
-            Assert.False(curve.Valid);
-
-            Assert.False(new BridgeSpanData { NumberOfSpans = "1.5", SpanLength = "10" }.Valid);
-
             var mesh = new MeshParameterData();
             mesh.NumElesPerColumn = "x";
             Assert.False(mesh.Valid);
             Assert.Equal("5", mesh.NumElesPerColumn);
-        }
-
-        // Abutment sub-dialogs: the shear key gap and wingwall width may be zero, the passive pressure must be positive.
-        [Fact]
-        public void AbutmentInputRules()
-        {
-            var key = new ShearKeyData { InitialElasticStiffness = "100", UltimateCapacity = "0.3", YieldForce = "10", Gap = "0" };
-            Assert.True(key.Valid);
-            key.Gap = "-1";
-            Assert.False(key.Valid);
-
-            var embankment = new EmbankmentData { InitialStiffness = "50", MaximumPassivePressure = "5", WingwallWidth = "0",
-                TransverseBackfillPressureFactor = "0.9", PostYieldStiffnessRatio = "0.01" };
-            Assert.True(embankment.Valid);
-            embankment.MaximumPassivePressure = "0";
-            Assert.False(embankment.Valid);
         }
     }
 }

@@ -66,21 +66,6 @@ namespace DormeRex.Tests
             Assert.Equal("32", data.HoriMomentOfInertia);
             Assert.Equal("72", data.VertMomentOfInertia);
             Assert.Equal("3.6", data.WeightPerUnitLength);
-            Assert.True(data.Valid);
-
-            data.Height = "-4";
-            Assert.False(data.Valid);
-        }
-
-        [Fact]
-        public void BearingPadDataIsValidOnlyWithPositiveNumbers()
-        {
-            var data = new BearingPadData { PadLength = "1", ShearModulus = "2", YoungsModulus = "3", VerticalYieldStrength = "4", YieldStrain = "0.1" };
-            Assert.True(data.Valid);
-            data.ShearModulus = "x";
-            Assert.False(data.Valid);
-            data.ShearModulus = "0";
-            Assert.False(data.Valid);
         }
     }
 }

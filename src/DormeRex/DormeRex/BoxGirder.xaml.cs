@@ -925,28 +925,27 @@ namespace DormeRex
         {
             get
             {
-                double d;
                 int i;
-                return double.TryParse(m_strBoxWidth, out d) && d > 0
-                    && double.TryParse(m_strBoxDepth, out d) && d > 0
-                    && double.TryParse(m_strTopSlabThickness, out d) && d > 0
-                    && double.TryParse(m_strBottomSlabThickness, out d) && d > 0
-                    && int.TryParse(m_strNumberOfInteriorWebs, out i) && i >= 0 && i <= 18
-                    && double.TryParse(m_strInteriorWebThickness, out d) && d > 0
-                    && double.TryParse(m_strExteriorWebThickness, out d) && d > 0
-                    && double.TryParse(m_strExteriorWebOffset, out d) && d >= 0
-                    && double.TryParse(m_strOverhangWidth, out d) && d >= 0
-                    && double.TryParse(m_strOutsideThickness, out d) && d >= 0
-                    && double.TryParse(m_strInsideThickness, out d) && d >= 0
-                    && double.TryParse(m_strTopFilletWidth, out d) && d >= 0
-                    && double.TryParse(m_strTopFilletDepth, out d) && d >= 0
-                    && double.TryParse(m_strBottomFilletWidth, out d) && d >= 0
-                    && double.TryParse(m_strBottomFilletDepth, out d) && d >= 0
-                    && double.TryParse(m_strCrossSectionArea, out d) && d > 0
-                    && double.TryParse(m_strHoriMomentOfInertia, out d) && d > 0
-                    && double.TryParse(m_strVertMomentOfInertia, out d) && d > 0
-                    && double.TryParse(m_strTorsionConstant, out d) && d > 0
-                    && double.TryParse(m_strWeightPerUnitLength, out d) && d >= 0;
+                return (m_strBoxWidth != null)
+                    && (m_strBoxDepth != null)
+                    && (m_strTopSlabThickness != null)
+                    && (m_strBottomSlabThickness != null)
+                    && int.TryParse(m_strNumberOfInteriorWebs, out i) && i <= 18
+                    && (m_strInteriorWebThickness != null)
+                    && (m_strExteriorWebThickness != null)
+                    && (m_strExteriorWebOffset != null)
+                    && (m_strOverhangWidth != null)
+                    && (m_strOutsideThickness != null)
+                    && (m_strInsideThickness != null)
+                    && (m_strTopFilletWidth != null)
+                    && (m_strTopFilletDepth != null)
+                    && (m_strBottomFilletWidth != null)
+                    && (m_strBottomFilletDepth != null)
+                    && (m_strCrossSectionArea != null)
+                    && (m_strHoriMomentOfInertia != null)
+                    && (m_strVertMomentOfInertia != null)
+                    && (m_strTorsionConstant != null)
+                    && (m_strWeightPerUnitLength != null);
             }
         }
 

@@ -209,12 +209,11 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strYoungsModulus, out d) && d > 0
-                    && double.TryParse(m_strUltimateStress, out d) && d > 0
-                    && double.TryParse(m_strInitialHardeningE, out d)
-                    && double.TryParse(m_strInitialHardeningStrain, out d)
-                    && double.TryParse(m_strPeakStrain, out d);
+                return (m_strYoungsModulus != null)
+                    && (m_strUltimateStress != null)
+                    && (m_strInitialHardeningE != null)
+                    && (m_strInitialHardeningStrain != null)
+                    && (m_strPeakStrain != null);
             }
         }
 

@@ -227,13 +227,11 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                int i;
-                return double.TryParse(m_strGamma, out d)
-                    && double.TryParse(m_strTolerance, out d) && d > 0
-                    && int.TryParse(m_strNumLoadingStepsForGravity, out i) && i > 0
-                    && int.TryParse(m_strNumLoadingStepsForLongESA, out i) && i > 0
-                    && int.TryParse(m_strNumLoadingStepsForTranESA, out i) && i > 0;
+                return (m_strGamma != null)
+                    && (m_strTolerance != null)
+                    && (m_strNumLoadingStepsForGravity != null)
+                    && (m_strNumLoadingStepsForLongESA != null)
+                    && (m_strNumLoadingStepsForTranESA != null);
             }
         }
 

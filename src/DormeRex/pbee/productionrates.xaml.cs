@@ -335,12 +335,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strPRmean, out d) && d >= 0
-                    && double.TryParse(m_strPRstddev, out d) && d >= 0;
-            }
+            get { return ((m_strPRmean != null) && (m_strPRstddev != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

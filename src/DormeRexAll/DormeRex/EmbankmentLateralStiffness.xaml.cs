@@ -322,12 +322,11 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strInitialStiffness, out d) && d > 0
-                    && double.TryParse(m_strMaximumPassivePressure, out d) && d > 0
-                    && double.TryParse(m_strWingwallWidth, out d) && d >= 0
-                    && double.TryParse(m_strTransverseBackfillPressureFactor, out d)
-                    && double.TryParse(m_strPostYieldStiffnessRatio, out d);
+                return (m_strInitialStiffness != null)
+                    && (m_strMaximumPassivePressure != null)
+                    && (m_strWingwallWidth != null)
+                    && (m_strTransverseBackfillPressureFactor != null)
+                    && (m_strPostYieldStiffnessRatio != null);
             }
         }
 

@@ -383,13 +383,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strYieldStrength, out d) && d > 0
-                    && double.TryParse(m_strInitialElasticStiffness, out d) && d > 0
-                    && double.TryParse(m_strPostYieldStiffnessRatio, out d);
-            }
+            get { return ((m_strYieldStrength != null) && (m_strInitialElasticStiffness != null) && (m_strPostYieldStiffnessRatio != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)
@@ -435,13 +429,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                int i;
-                return int.TryParse(m_strNumberOfBearings, out i) && i >= 0
-                    && double.TryParse(m_strSpacing, out d) && d >= 0;
-            }
+            get { return ((m_strNumberOfBearings != null) && (m_strSpacing != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

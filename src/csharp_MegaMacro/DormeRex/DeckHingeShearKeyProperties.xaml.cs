@@ -192,13 +192,12 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strDisplacement1, out d)
-                    && double.TryParse(m_strForce1, out d)
-                    && double.TryParse(m_strDisplacement2, out d)
-                    && double.TryParse(m_strForce2, out d)
-                    && double.TryParse(m_strDisplacement3, out d)
-                    && double.TryParse(m_strForce3, out d);
+                return (m_strDisplacement1 != null)
+                    && (m_strForce1 != null)
+                    && (m_strDisplacement2 != null)
+                    && (m_strForce2 != null)
+                    && (m_strDisplacement3 != null)
+                    && (m_strForce3 != null);
             }
         }
 

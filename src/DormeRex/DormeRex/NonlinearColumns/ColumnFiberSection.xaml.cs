@@ -972,17 +972,16 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return double.TryParse(m_strLongitudinalSteelPercentage, out d) && d > 0
-                    && double.TryParse(m_strTransverseSteelPercentage, out d) && d > 0
-                    && double.TryParse(m_strSteelUnitWeight, out d) && d > 0
-                    && double.TryParse(m_strSteelYieldStrength, out d) && d > 0
-                    && double.TryParse(m_strSteelStrainLimit, out d) && d > 0
-                    && double.TryParse(m_strConcreteUnitWeight, out d) && d > 0
-                    && double.TryParse(m_strConcreteUnconfinedStrength, out d) && d > 0
-                    && double.TryParse(m_strJacketSteelUnitWeight, out d) && d > 0
-                    && double.TryParse(m_strJacketSteelYieldStrength, out d) && d > 0
-                    && double.TryParse(m_strJacketSteelStrainLimit, out d) && d > 0;
+                return (m_strLongitudinalSteelPercentage != null)
+                    && (m_strTransverseSteelPercentage != null)
+                    && (m_strSteelUnitWeight != null)
+                    && (m_strSteelYieldStrength != null)
+                    && (m_strSteelStrainLimit != null)
+                    && (m_strConcreteUnitWeight != null)
+                    && (m_strConcreteUnconfinedStrength != null)
+                    && (m_strJacketSteelUnitWeight != null)
+                    && (m_strJacketSteelYieldStrength != null)
+                    && (m_strJacketSteelStrainLimit != null);
             }
         }
 

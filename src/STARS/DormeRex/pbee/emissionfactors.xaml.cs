@@ -320,12 +320,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strEFmean, out d) && d >= 0
-                    && double.TryParse(m_strEFstddev, out d) && d >= 0;
-            }
+            get { return ((m_strEFmean != null) && (m_strEFstddev != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

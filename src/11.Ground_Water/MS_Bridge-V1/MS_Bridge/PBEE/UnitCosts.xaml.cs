@@ -280,12 +280,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                double d;
-                return double.TryParse(m_strUCmean, out d) && d >= 0
-                    && double.TryParse(m_strUCstddev, out d) && d >= 0;
-            }
+            get { return ((m_strUCmean != null) && (m_strUCstddev != null)); }
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -332,10 +332,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get
-            {
-                return !string.IsNullOrWhiteSpace(m_strFunction);
-            }
+            get { return (m_strFunction != null); }
         }
 
         private void OnPropertyChanged(string propertyName)

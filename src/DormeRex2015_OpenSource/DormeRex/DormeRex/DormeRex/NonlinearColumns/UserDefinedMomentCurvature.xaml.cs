@@ -237,11 +237,10 @@ namespace DormeRex
         {
             get
             {
-                double d;
-                return !string.IsNullOrWhiteSpace(m_strLongMomentCurvature)
-                    && double.TryParse(m_strShearRigidityAboutLong, out d) && d > 0
-                    && double.TryParse(m_strTorsionalRigidity, out d) && d > 0
-                    && double.TryParse(m_strAxialRigidity, out d) && d > 0;
+                return (m_strLongMomentCurvature != null)
+                    && (m_strShearRigidityAboutLong != null)
+                    && (m_strTorsionalRigidity != null)
+                    && (m_strAxialRigidity != null);
             }
         }
 
