@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace DormeRex.Tests
+{
+    // The bridge that CreateOpenSeesInputFiles writes is the one the dialogs describe: column bases and connections,
+    // deck-bentcap springs, bearings and abutments reach the .tcl, the solver stand-in runs it and the readers read it back.
+    public class WriterModelTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("writer").FullName;
+        private readonly string previous = Directory.GetCurrentDirectory();
+
+        public WriterModelTests() { Directory.SetCurrentDirectory(folder); }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(folder, true);
+        }
+
+        // a short pushover run (FEAType 0) of the bridge the dialogs' values describe, written, solved and read back
+        private static string[] WriteSolveRead(Action<DormeRexDoc> set)
+        {
+            var doc = new DormeRexDoc { m_intNumberOfSpans = 3, m_intNumberOfColumns = 2, m_intFEAType = 0, m_strFileName = "Model" };
+            doc.m_dbTotalLoadingTime = 5 * doc.m_dbOutputInterval;
+            set(doc);
+            Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
+            var engine = new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
+            Assert.True(engine.CreateOpenSeesInputFiles(0, "Model"));
+            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "openSees.exe"), "Model.tcl")
+            {
+                UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
+            };
+            using (var solver = Process.Start(start))
+            {
+                string errors = solver.StandardError.ReadToEnd();
+                solver.WaitForExit();
+                Assert.True(solver.ExitCode == 0, errors);
+            }
+            var tcl = File.ReadAllLines("Model.tcl");
+            // the files under the names the readers open: Model_brfiles\Model.<ext>
+            foreach (string f in Directory.GetFiles(".", "Model.*"))
+                File.Move(f, "Model" + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+            doc.m_strModelWorkingFolder = doc.m_strWorkingFilename = "Model";
+            Assert.True(engine.ReadOpenSeesOutputFiles());
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadAbutmentOutput());
+            return tcl;
+        }
+
+        // item 1: with piles in soil each column base stands on its pile head; without, it is fixed
+        [Theory]
+        [InlineData(1)]
+        [InlineData(0)]
+        public void ColumnBasesStandOnTheirPilesOrAreFixed(int foundationType)
+        {
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d => { doc = d; d.m_intFoundationType = foundationType; });
+            for (int i = 0; i < doc.m_intNumMultiSpanBaseNodes; i++)
+            {
+                int pile = doc.m_intMultiSpanPileHeadColumnBaseNodes[i, 0];
+                Assert.Single(tcl, l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries).SequenceEqual(foundationType == 1
+                    ? new[] { "equalDOF", doc.m_intMultiSpanBaseNodes[i].ToString(), pile.ToString(), "1", "2", "3", "4", "5", "6" }
+                    : new[] { "fix", doc.m_intMultiSpanBaseNodes[i].ToString(), "1", "1", "1", "1", "1", "1" }));
+            }
+        }
+    }
+}
