@@ -50,20 +50,30 @@ namespace DormeRex.Tests
             return tcl;
         }
 
-        // item 1: with piles in soil each column base stands on its pile head; without, it is fixed
+        private static string[] Words(string line) => line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+
+        // items 1 and 2: with piles in soil each column base stands on its pile head; without, it is fixed. The column
+        // connection (0 fixed top, pinned base; 1 pinned top, fixed base; 2 fixed both) releases the base or top rotations.
         [Theory]
-        [InlineData(1)]
-        [InlineData(0)]
-        public void ColumnBasesStandOnTheirPilesOrAreFixed(int foundationType)
+        [InlineData(1, 2)]
+        [InlineData(0, 0)]
+        [InlineData(0, 1)]
+        [InlineData(0, 2)]
+        public void ColumnBasesAndTopsFollowTheFoundationAndTheColumnConnection(int foundationType, int connection)
         {
             DormeRexDoc doc = null;
-            var tcl = WriteSolveRead(d => { doc = d; d.m_intFoundationType = foundationType; });
+            var tcl = WriteSolveRead(d => { doc = d; d.m_intFoundationType = foundationType; d.m_intColumnTopConnection = connection; });
+            string rotations = connection == 0 ? "0 0 0" : "1 1 1";
             for (int i = 0; i < doc.m_intNumMultiSpanBaseNodes; i++)
             {
                 int pile = doc.m_intMultiSpanPileHeadColumnBaseNodes[i, 0];
-                Assert.Single(tcl, l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries).SequenceEqual(foundationType == 1
-                    ? new[] { "equalDOF", doc.m_intMultiSpanBaseNodes[i].ToString(), pile.ToString(), "1", "2", "3", "4", "5", "6" }
-                    : new[] { "fix", doc.m_intMultiSpanBaseNodes[i].ToString(), "1", "1", "1", "1", "1", "1" }));
+                Assert.Single(tcl, l => Words(l).SequenceEqual(Words(foundationType == 1 ? $"equalDOF {doc.m_intMultiSpanBaseNodes[i]} {pile} 1 2 3 4 5 6"
+                    : $"fix {doc.m_intMultiSpanBaseNodes[i]} 1 1 1 {rotations}")));
+            }
+            for (int i = 0; i < doc.m_intNumMultiSpanTiedNodes; i++)
+            {
+                if (doc.m_intMultiSpanTiedNodes[i, 2] == 1)
+                    Assert.Contains($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} " + (connection == 1 ? "1 2 3" : "1 2 3 4 5 6"), tcl);
             }
         }
     }
