@@ -76,5 +76,32 @@ namespace DormeRex.Tests
                     Assert.Contains($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} " + (connection == 1 ? "1 2 3" : "1 2 3 4 5 6"), tcl);
             }
         }
+
+        // item 3: with the deck-bentcap springs on, the deck hangs on each bentcap through a zeroLength spring of the
+        // dialog's six stiffnesses, not through a tie of the deck to the bentcap
+        [Fact]
+        public void DeckBentcapSpringsCarryTheDeck()
+        {
+            double[] k = { 1.5e6, 2.5e6, 3.5e6, 4.5e9, 5.5e9, 6.5e9 };
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d =>
+            {
+                doc = d;
+                d.m_intMultiSpanDeckCapConnection = (int)DormeRexDoc.MultiDeckCapConnection.Spring;
+                d.m_dbMultiSpanDeckCapSpringDOF1 = k[0]; d.m_dbMultiSpanDeckCapSpringDOF2 = k[1]; d.m_dbMultiSpanDeckCapSpringDOF3 = k[2];
+                d.m_dbMultiSpanDeckCapSpringDOF4 = k[3]; d.m_dbMultiSpanDeckCapSpringDOF5 = k[4]; d.m_dbMultiSpanDeckCapSpringDOF6 = k[5];
+            });
+            Assert.Equal(doc.m_intNumberOfSpans - 1, doc.m_intNumMultiSpanBentcapConnectionSpringElements);
+            for (int i = 0; i < doc.m_intNumMultiSpanBentcapConnectionSpringElements; i++)
+            {
+                string[] w = Words(tcl.Single(l => l.StartsWith("element zeroLength") && Words(l)[3] == doc.m_intMultiSpanBentcapConnectionSpringElementNodes[i, 0].ToString()
+                    && Words(l)[4] == doc.m_intMultiSpanBentcapConnectionSpringElementNodes[i, 1].ToString()));
+                Assert.Equal("-dir 1 2 3 4 5 6", string.Join(" ", w.Skip(12)));
+                for (int j = 0; j < 6; j++)
+                    Assert.Contains(tcl, l => l.StartsWith($"uniaxialMaterial Elastic {w[6 + j]} [expr {k[j]:g}*"));
+            }
+            for (int i = 0; i < doc.m_intNumMultiSpanTiedNodes; i++)
+                Assert.DoesNotContain(tcl, l => doc.m_intMultiSpanTiedNodes[i, 2] != 1 && l.StartsWith($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} "));
+        }
     }
 }
