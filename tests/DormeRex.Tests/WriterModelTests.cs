@@ -103,5 +103,33 @@ namespace DormeRex.Tests
             for (int i = 0; i < doc.m_intNumMultiSpanTiedNodes; i++)
                 Assert.DoesNotContain(tcl, l => doc.m_intMultiSpanTiedNodes[i, 2] != 1 && l.StartsWith($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} "));
         }
+
+        // item 4: isolation bearings on two bents with different values: each bearing is of its own bent's material
+        [Fact]
+        public void EachBentsBearingsHaveThatBentsProperties()
+        {
+            double[] fy = { 111, 222 }, kinit = { 333, 444 }, alpha = { 0.05, 0.15 };
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d =>
+            {
+                doc = d;
+                for (int b = 0; b < 2; b++)
+                {
+                    d.m_intMultiSpanActivateBearing[b] = 1;
+                    d.m_dbMultiSpanBearingFy[b] = fy[b]; d.m_dbMultiSpanBearingKinit[b] = kinit[b]; d.m_dbMultiSpanBearingAlpha[b] = alpha[b];
+                }
+            });
+            Assert.Equal(doc.m_intMultiSpanNumberOfBearings[0] + doc.m_intMultiSpanNumberOfBearings[1], doc.m_intNumMultiSpanIsolationBearingElement);
+            for (int i = 0; i < doc.m_intNumMultiSpanIsolationBearingElement; i++)
+            {
+                int b = i < doc.m_intMultiSpanNumberOfBearings[0] ? 0 : 1;
+                string[] w = Words(tcl.Single(l => l.StartsWith("element zeroLength") && l.EndsWith("-dir 1 2")
+                    && Words(l)[3] == doc.m_intNumMultiSpanIsolationBearingElementNodes[i, 0].ToString() && Words(l)[4] == doc.m_intNumMultiSpanIsolationBearingElementNodes[i, 1].ToString()));
+                string material = tcl.Single(l => l.StartsWith("uniaxialMaterial Steel01 " + w[6] + " "));
+                Assert.Contains($"[expr {fy[b]:g}*", material);
+                Assert.Contains($"[expr {kinit[b]:g}*", material);
+                Assert.EndsWith($" {alpha[b]:g}", material);
+            }
+        }
     }
 }
