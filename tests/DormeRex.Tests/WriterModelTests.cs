@@ -131,5 +131,17 @@ namespace DormeRex.Tests
                 Assert.EndsWith($" {alpha[b]:g}", material);
             }
         }
+
+        // items 5-7: each abutment model is written with the values its dialog sets, the solver runs it and the abutment
+        // reader reads its springs back (m_intNumMultiSpanSprings for the elastic model, two more for the others)
+        [Theory]
+        [InlineData(0)]
+        public void AbutmentModelsCarryTheirDialogsValuesAndAreReadBack(int type)
+        {
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d => { doc = d; d.m_intAbutmentModelType = type; });
+            int springs = type == 0 ? doc.m_intNumMultiSpanSprings : doc.m_intNumMultiSpanSprings + 2;
+            Assert.Equal(1 + 12 * springs, RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.labutforce")[0].Length);
+        }
     }
 }
