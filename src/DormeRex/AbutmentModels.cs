@@ -327,17 +327,33 @@ namespace DormeRex
             }
             else if (AbutModelType == 6)
             {
+                // the values of the soil type chosen in the HFD dialog (sand, clay, user soil)
+                Fult = msbDoc.m_dbHyperbolicGapAbutModelSandFult;
+                K50 = msbDoc.m_dbHyperbolicGapAbutModelSandK50;
+                ymax = msbDoc.m_dbHyperbolicGapAbutModelSandymax;
+                if (msbDoc.m_intHyperbolicGapAbutModelSoilType == 1)
+                {
+                    Fult = msbDoc.m_dbHyperbolicGapAbutModelClayFult;
+                    K50 = msbDoc.m_dbHyperbolicGapAbutModelClayK50;
+                    ymax = msbDoc.m_dbHyperbolicGapAbutModelClayymax;
+                }
+                else if (msbDoc.m_intHyperbolicGapAbutModelSoilType == 2)
+                {
+                    Fult = msbDoc.m_dbHyperbolicGapAbutModelUSoilFult;
+                    K50 = msbDoc.m_dbHyperbolicGapAbutModelUSoilK50;
+                    ymax = msbDoc.m_dbHyperbolicGapAbutModelUSoilmax;
+                }
                 if (msbDoc.m_intUnit == 1)
                 {
-                    ofs.Write("\tset Pabut [expr {0:g}*47.88]\n", msbDoc.m_dbHyperbolicGapAbutModelFult);
-                    ofs.Write("\tset K50 [expr {0:g}*574.56]\n", msbDoc.m_dbHyperbolicGapAbutModelK50);
-                    ofs.Write("\tset ymax [expr {0:g}*$in_m]\n", msbDoc.m_dbHyperbolicGapAbutModelymax);
+                    ofs.Write("\tset Pabut [expr {0:g}*47.88]\n", Fult);
+                    ofs.Write("\tset K50 [expr {0:g}*574.56]\n", K50);
+                    ofs.Write("\tset ymax [expr {0:g}*$in_m]\n", ymax);
                 }
                 else
                 {
-                    ofs.Write("\tset Pabut [expr {0:g}]\n", msbDoc.m_dbHyperbolicGapAbutModelFult);
-                    ofs.Write("\tset K50 [expr {0:g}]\n", msbDoc.m_dbHyperbolicGapAbutModelK50);
-                    ofs.Write("\tset ymax [expr {0:g}]\n", msbDoc.m_dbHyperbolicGapAbutModelymax);
+                    ofs.Write("\tset Pabut [expr {0:g}]\n", Fult);
+                    ofs.Write("\tset K50 [expr {0:g}]\n", K50);
+                    ofs.Write("\tset ymax [expr {0:g}]\n", ymax);
                 }
                 ofs.Write("\tset Fult [expr $Pabut*$hbw]\n");
                 ofs.Write("\tset Ki [expr 2*$K50-$Fult/$ymax]\n");

@@ -136,10 +136,24 @@ namespace DormeRex.Tests
         // reader reads its springs back (m_intNumMultiSpanSprings for the elastic model, two more for the others)
         [Theory]
         [InlineData(0)]
+        [InlineData(6)]
         public void AbutmentModelsCarryTheirDialogsValuesAndAreReadBack(int type)
         {
             DormeRexDoc doc = null;
-            var tcl = WriteSolveRead(d => { doc = d; d.m_intAbutmentModelType = type; });
+            var tcl = WriteSolveRead(d =>
+            {
+                doc = d;
+                d.m_intAbutmentModelType = type;
+                d.m_intHyperbolicGapAbutModelSoilType = 1;   // clay
+                d.m_dbHyperbolicGapAbutModelClayFult = 4.25; d.m_dbHyperbolicGapAbutModelClayK50 = 35.5; d.m_dbHyperbolicGapAbutModelClayymax = 6.75;
+            });
+            if (type == 6)
+            {
+                string model = File.ReadAllText("AbutmentModel.tcl");
+                Assert.Contains("set Pabut [expr 4.25", model);
+                Assert.Contains("set K50 [expr 35.5", model);
+                Assert.Contains("set ymax [expr 6.75", model);
+            }
             int springs = type == 0 ? doc.m_intNumMultiSpanSprings : doc.m_intNumMultiSpanSprings + 2;
             Assert.Equal(1 + 12 * springs, RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.labutforce")[0].Length);
         }
