@@ -136,6 +136,10 @@ namespace DormeRex.Tests
         // reader reads its springs back (m_intNumMultiSpanSprings for the elastic model, two more for the others)
         [Theory]
         [InlineData(0)]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        [InlineData(5)]
         [InlineData(6)]
         public void AbutmentModelsCarryTheirDialogsValuesAndAreReadBack(int type)
         {
@@ -144,9 +148,18 @@ namespace DormeRex.Tests
             {
                 doc = d;
                 d.m_intAbutmentModelType = type;
+                // embankment stiffness and strength of types 2-5 (SDC 2004, SDC 2010 sand and clay, elastic-perfectly-plastic gap)
+                d.m_dbSDC2004ModelInitialStiffness = 21; d.m_dbSDC2010SandModelInitialStiffness = 22; d.m_dbSDC2010ClayModelInitialStiffness = 23; d.m_dbElasticPPGapModelInitialStiffness = 24;
+                d.m_dbSDC2004ModelUltimateStrength = 31; d.m_dbSDC2010SandModelUltimateStrength = 32; d.m_dbSDC2010ClayModelUltimateStrength = 33; d.m_dbElasticPPGapModelUltimateStrength = 34;
                 d.m_intHyperbolicGapAbutModelSoilType = 1;   // clay
                 d.m_dbHyperbolicGapAbutModelClayFult = 4.25; d.m_dbHyperbolicGapAbutModelClayK50 = 35.5; d.m_dbHyperbolicGapAbutModelClayymax = 6.75;
             });
+            if (type >= 2 && type <= 5)
+            {
+                string[] w = Words(tcl.First(l => l.StartsWith("Abutment create")));
+                Assert.StartsWith($"{19 + type:e}*", w[11]);   // Ki
+                Assert.StartsWith($"{29 + type:e}*", w[13]);   // Pabut
+            }
             if (type == 6)
             {
                 string model = File.ReadAllText("AbutmentModel.tcl");
