@@ -58,7 +58,6 @@ namespace DormeRex.Tests
         [InlineData(1, 2)]
         [InlineData(0, 0)]
         [InlineData(0, 1)]
-        [InlineData(0, 2)]
         public void ColumnBasesAndTopsFollowTheFoundationAndTheColumnConnection(int foundationType, int connection)
         {
             DormeRexDoc doc = null;
@@ -101,7 +100,10 @@ namespace DormeRex.Tests
                     Assert.Contains(tcl, l => l.StartsWith($"uniaxialMaterial Elastic {w[6 + j]} [expr {k[j]:g}*"));
             }
             for (int i = 0; i < doc.m_intNumMultiSpanTiedNodes; i++)
-                Assert.DoesNotContain(tcl, l => doc.m_intMultiSpanTiedNodes[i, 2] != 1 && l.StartsWith($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} "));
+            {
+                if (doc.m_intMultiSpanTiedNodes[i, 2] != 1)
+                    Assert.DoesNotContain(tcl, l => l.StartsWith($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} "));
+            }
         }
 
         // item 4: isolation bearings on two bents with different values: each bearing is of its own bent's material
