@@ -1,0 +1,176 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace DormeRex.Tests
+{
+    // The bridge that CreateOpenSeesInputFiles writes is the one the dialogs describe: column bases and connections,
+    // deck-bentcap springs, bearings and abutments reach the .tcl, the solver stand-in runs it and the readers read it back.
+    public class WriterModelTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("writer").FullName;
+        private readonly string previous = Directory.GetCurrentDirectory();
+
+        public WriterModelTests() { Directory.SetCurrentDirectory(folder); }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(folder, true);
+        }
+
+        // a short pushover run (FEAType 0) of the bridge the dialogs' values describe, written, solved and read back
+        private static string[] WriteSolveRead(Action<DormeRexDoc> set)
+        {
+            var doc = new DormeRexDoc { m_intNumberOfSpans = 3, m_intNumberOfColumns = 2, m_intFEAType = 0, m_strFileName = "Model" };
+            doc.m_dbTotalLoadingTime = 5 * doc.m_dbOutputInterval;
+            set(doc);
+            Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
+            var engine = new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
+            Assert.True(engine.CreateOpenSeesInputFiles(0, "Model"));
+            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "openSees.exe"), "Model.tcl")
+            {
+                UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
+            };
+            using (var solver = Process.Start(start))
+            {
+                string errors = solver.StandardError.ReadToEnd();
+                solver.WaitForExit();
+                Assert.True(solver.ExitCode == 0, errors);
+            }
+            var tcl = File.ReadAllLines("Model.tcl");
+            // the files under the names the readers open: Model_brfiles\Model.<ext>
+            foreach (string f in Directory.GetFiles(".", "Model.*"))
+                File.Move(f, "Model" + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+            doc.m_strModelWorkingFolder = doc.m_strWorkingFilename = "Model";
+            Assert.True(engine.ReadOpenSeesOutputFiles());
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadAbutmentOutput());
+            return tcl;
+        }
+
+        private static string[] Words(string line) => line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+
+        // items 1 and 2: with piles in soil each column base stands on its pile head; without, it is fixed. The column
+        // connection (0 fixed top, pinned base; 1 pinned top, fixed base; 2 fixed both) releases the base or top rotations.
+        [Theory]
+        [InlineData(1, 2)]
+        [InlineData(0, 0)]
+        [InlineData(0, 1)]
+        public void ColumnBasesAndTopsFollowTheFoundationAndTheColumnConnection(int foundationType, int connection)
+        {
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d => { doc = d; d.m_intFoundationType = foundationType; d.m_intColumnTopConnection = connection; });
+            string rotations = connection == 0 ? "0 0 0" : "1 1 1";
+            for (int i = 0; i < doc.m_intNumMultiSpanBaseNodes; i++)
+            {
+                int pile = doc.m_intMultiSpanPileHeadColumnBaseNodes[i, 0];
+                Assert.Single(tcl, l => Words(l).SequenceEqual(Words(foundationType == 1 ? $"equalDOF {doc.m_intMultiSpanBaseNodes[i]} {pile} 1 2 3 4 5 6"
+                    : $"fix {doc.m_intMultiSpanBaseNodes[i]} 1 1 1 {rotations}")));
+            }
+            for (int i = 0; i < doc.m_intNumMultiSpanTiedNodes; i++)
+            {
+                if (doc.m_intMultiSpanTiedNodes[i, 2] == 1)
+                    Assert.Contains($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} " + (connection == 1 ? "1 2 3" : "1 2 3 4 5 6"), tcl);
+            }
+        }
+
+        // item 3: with the deck-bentcap springs on, the deck hangs on each bentcap through a zeroLength spring of the
+        // dialog's six stiffnesses, not through a tie of the deck to the bentcap
+        [Fact]
+        public void DeckBentcapSpringsCarryTheDeck()
+        {
+            double[] k = { 1.5e6, 2.5e6, 3.5e6, 4.5e9, 5.5e9, 6.5e9 };
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d =>
+            {
+                doc = d;
+                d.m_intMultiSpanDeckCapConnection = (int)DormeRexDoc.MultiDeckCapConnection.Spring;
+                d.m_dbMultiSpanDeckCapSpringDOF1 = k[0]; d.m_dbMultiSpanDeckCapSpringDOF2 = k[1]; d.m_dbMultiSpanDeckCapSpringDOF3 = k[2];
+                d.m_dbMultiSpanDeckCapSpringDOF4 = k[3]; d.m_dbMultiSpanDeckCapSpringDOF5 = k[4]; d.m_dbMultiSpanDeckCapSpringDOF6 = k[5];
+            });
+            Assert.Equal(doc.m_intNumberOfSpans - 1, doc.m_intNumMultiSpanBentcapConnectionSpringElements);
+            for (int i = 0; i < doc.m_intNumMultiSpanBentcapConnectionSpringElements; i++)
+            {
+                string[] w = Words(tcl.Single(l => l.StartsWith("element zeroLength") && Words(l)[3] == doc.m_intMultiSpanBentcapConnectionSpringElementNodes[i, 0].ToString()
+                    && Words(l)[4] == doc.m_intMultiSpanBentcapConnectionSpringElementNodes[i, 1].ToString()));
+                Assert.Equal("-dir 1 2 3 4 5 6", string.Join(" ", w.Skip(12)));
+                for (int j = 0; j < 6; j++)
+                    Assert.Contains(tcl, l => l.StartsWith($"uniaxialMaterial Elastic {w[6 + j]} [expr {k[j]:g}*"));
+            }
+            for (int i = 0; i < doc.m_intNumMultiSpanTiedNodes; i++)
+            {
+                if (doc.m_intMultiSpanTiedNodes[i, 2] != 1)
+                    Assert.DoesNotContain(tcl, l => l.StartsWith($"equalDOF {doc.m_intMultiSpanTiedNodes[i, 0]} {doc.m_intMultiSpanTiedNodes[i, 1]} "));
+            }
+        }
+
+        // item 4: isolation bearings on two bents with different values: each bearing is of its own bent's material
+        [Fact]
+        public void EachBentsBearingsHaveThatBentsProperties()
+        {
+            double[] fy = { 111, 222 }, kinit = { 333, 444 }, alpha = { 0.05, 0.15 };
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d =>
+            {
+                doc = d;
+                for (int b = 0; b < 2; b++)
+                {
+                    d.m_intMultiSpanActivateBearing[b] = 1;
+                    d.m_dbMultiSpanBearingFy[b] = fy[b]; d.m_dbMultiSpanBearingKinit[b] = kinit[b]; d.m_dbMultiSpanBearingAlpha[b] = alpha[b];
+                }
+            });
+            Assert.Equal(doc.m_intMultiSpanNumberOfBearings[0] + doc.m_intMultiSpanNumberOfBearings[1], doc.m_intNumMultiSpanIsolationBearingElement);
+            for (int i = 0; i < doc.m_intNumMultiSpanIsolationBearingElement; i++)
+            {
+                int b = i < doc.m_intMultiSpanNumberOfBearings[0] ? 0 : 1;
+                string[] w = Words(tcl.Single(l => l.StartsWith("element zeroLength") && l.EndsWith("-dir 1 2")
+                    && Words(l)[3] == doc.m_intNumMultiSpanIsolationBearingElementNodes[i, 0].ToString() && Words(l)[4] == doc.m_intNumMultiSpanIsolationBearingElementNodes[i, 1].ToString()));
+                string material = tcl.Single(l => l.StartsWith("uniaxialMaterial Steel01 " + w[6] + " "));
+                Assert.Contains($"[expr {fy[b]:g}*", material);
+                Assert.Contains($"[expr {kinit[b]:g}*", material);
+                Assert.EndsWith($" {alpha[b]:g}", material);
+            }
+        }
+
+        // items 5-7: each abutment model is written with the values its dialog sets, the solver runs it and the abutment
+        // reader reads its springs back (m_intNumMultiSpanSprings for the elastic model, two more for the others)
+        [Theory]
+        [InlineData(0)]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        [InlineData(5)]
+        [InlineData(6)]
+        public void AbutmentModelsCarryTheirDialogsValuesAndAreReadBack(int type)
+        {
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d =>
+            {
+                doc = d;
+                d.m_intAbutmentModelType = type;
+                // embankment stiffness and strength of types 2-5 (SDC 2004, SDC 2010 sand and clay, elastic-perfectly-plastic gap)
+                d.m_dbSDC2004ModelInitialStiffness = 21; d.m_dbSDC2010SandModelInitialStiffness = 22; d.m_dbSDC2010ClayModelInitialStiffness = 23; d.m_dbElasticPPGapModelInitialStiffness = 24;
+                d.m_dbSDC2004ModelUltimateStrength = 31; d.m_dbSDC2010SandModelUltimateStrength = 32; d.m_dbSDC2010ClayModelUltimateStrength = 33; d.m_dbElasticPPGapModelUltimateStrength = 34;
+                d.m_intHyperbolicGapAbutModelSoilType = 1;   // clay
+                d.m_dbHyperbolicGapAbutModelClayFult = 4.25; d.m_dbHyperbolicGapAbutModelClayK50 = 35.5; d.m_dbHyperbolicGapAbutModelClayymax = 6.75;
+            });
+            if (type >= 2 && type <= 5)
+            {
+                string[] w = Words(tcl.First(l => l.StartsWith("Abutment create")));
+                Assert.StartsWith($"{19 + type:e}*", w[11]);   // Ki
+                Assert.StartsWith($"{29 + type:e}*", w[13]);   // Pabut
+            }
+            if (type == 6)
+            {
+                string model = File.ReadAllText("AbutmentModel.tcl");
+                Assert.Contains("set Pabut [expr 4.25", model);
+                Assert.Contains("set K50 [expr 35.5", model);
+                Assert.Contains("set ymax [expr 6.75", model);
+            }
+            int springs = type == 0 ? doc.m_intNumMultiSpanSprings : doc.m_intNumMultiSpanSprings + 2;
+            Assert.Equal(1 + 12 * springs, RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.labutforce")[0].Length);
+        }
+    }
+}
