@@ -125,9 +125,10 @@ namespace DormeRex
         L_M_Bilin_Spring_Linear_Bearing_N_PP_Gap = 5
     }
 
-    // m_intMultiMotion_ComputeResponseType (GroundInputMotions: 0 entire record, 1 partial record).
+    // m_intMultiMotion_ComputeResponseType (GroundInputMotions: 0 entire record, 1 partial record, which runs up to the end time
+    // m_dbMultiMotion_TotalTime that ReadMiscOutput compares Full_Time_History runs with).
     public enum MSBMultiMotion_ComputeResponseType
     {
-        Full_Time_History = 0
+        Full_Time_History = 1
     }
 }

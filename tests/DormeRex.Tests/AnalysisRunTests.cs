@@ -228,21 +228,6 @@ namespace DormeRex.Tests
                 + doc.m_intNumMultiSpanRightAbutSoilSpringElements), doc.m_intTotalNumberOfSoilSprings);
         }
 
-        // NLTH with a time-history function: the function files CreateTimeHistoryInputFiles writes drive the run
-        [Fact]
-        public void TimeHistoryRunUsesTheFunctionFiles()
-        {
-            var engine = SmallBridge(3);
-            var doc = engine.msbDoc;
-            doc.m_lstTimeHistoryFunctions = new System.Collections.Generic.List<TIMEHISTORYFUNCTION> { new TIMEHISTORYFUNCTION { Function = "0 0 0 0\n1 0.1 0.1 0" } };
-            doc.m_dbTimeHistoryInputTimeStep = 0.1;
-            doc.m_dbTimeHistoryInputComputationTime = 1.0;
-            var tcl = WriteAndSolve(engine, 0, "Bridge");
-            Assert.Equal(3, Count(tcl, "timeSeries Path"));
-            Assert.True(File.Exists("TimeHistFunc0_x.txt"));
-            Assert.Equal(doc.m_dbTimeHistoryInputComputationTime, RecorderOutput.ReadRows("Bridge.tim").Last()[0], 6);
-        }
-
         // transverse ESA: the bent's own writer through the stand-in, one .esadsp row per load step
         [Fact]
         public void TransverseEsaOfABentWritesOneRowPerLoadStep()

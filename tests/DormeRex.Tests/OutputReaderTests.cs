@@ -99,7 +99,7 @@ namespace DormeRex.Tests
                 m_intMultiMotion_numMotions = 2, m_intMultiMotionMotion_Selected = new[] { 1, 1 }, m_intMultiMotion_runDone = new int[2],
                 m_strArrMultiMotion_binNames = new StringCollection { "Bin", "Bin" }, m_strArrMultiMotion_earthquakeNames = new StringCollection { "EQ", "EQ" },
                 m_strArrMultiMotion_motionNames = new StringCollection { "M1", "M2" }, m_strArrMultiMotion_motionDirs = new StringCollection { "C:\\m\\M1", "C:\\m\\M2" },
-                m_intMultiMotion_ComputeResponseType = 0, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1, m_strUserDefinedDisplacement = "0",
+                m_intMultiMotion_ComputeResponseType = 1, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1, m_strUserDefinedDisplacement = "0",
                 m_intTotalNumberOfColumns = 1, m_intNumColumnElesAboveGrade = 1, m_intNumMultiSpanColumnNodes = 3, m_dbEachColumnHeight = new[] { 10.0 } };
             Write("B_brfiles\\B.IM", Enumerable.Repeat(Row(1, 10, j => j + 2), 8).ToArray());
             string m1 = "B_brfiles\\Bin\\EQ\\M1_brfiles\\M1", m2 = "B_brfiles\\Bin\\EQ\\M2_brfiles\\M2";

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Xunit;
+
+namespace DormeRex.Tests
+{
+    // The analysis settings of the dialogs (damping, loading pattern, motion run length, imposed and multi-support displacements,
+    // time integration) as CreateOpenSeesInputFiles writes them, run through the solver stand-in and read back; the run set-up
+    // and progress windows around them.
+    public class WriterRunTests : IDisposable
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory("wrun").FullName;
+        private readonly string previous = Directory.GetCurrentDirectory();
+
+        public WriterRunTests() { Directory.SetCurrentDirectory(folder); }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(folder, true);
+        }
+
+        // as AnalysisRunTests
+        private static AnalysisEngine SmallBridge(int feaType)
+        {
+            var doc = new DormeRexDoc { m_intNumberOfSpans = 2, m_intNumberOfColumns = 1, m_intFEAType = feaType };
+            Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
+            return new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
+        }
+
+        private string[] WriteAndSolve(AnalysisEngine engine, int flag, string name)
+        {
+            Assert.True(engine.CreateOpenSeesInputFiles(flag, name));
+            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "openSees.exe"), name + ".tcl")
+            {
+                WorkingDirectory = folder, UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
+            };
+            using var solver = Process.Start(start);
+            string errors = solver.StandardError.ReadToEnd();
+            solver.WaitForExit();
+            Assert.True(solver.ExitCode == 0, errors + File.ReadAllText(name + ".log"));
+            return File.ReadAllLines(name + ".tcl");
+        }
+
+        // Ground shaking of one 3 s motion (FEAType 2): the run lasts the entire record and 1 s of free vibration, or up to the
+        // end time of 2 s, and ReadMultiMotionOutput reads it as done; Rayleigh damping from the Damping dialog's Am and Ak;
+        // with the automatic switch of time integration the run writes traceCurrAuto.txt, which the progress windows read
+        [Theory]
+        [InlineData(0, 4.0)]
+        [InlineData(1, 2.0)]
+        public void GroundShakingRunFollowsTheMotionDampingAndIntegrationSettings(int responseType, double runLength)
+        {
+            var engine = SmallBridge(2);
+            var doc = engine.msbDoc;
+            const int n = 300;
+            const double dt = 0.01;
+            Directory.CreateDirectory("Sine");
+            string[] acc = Enumerable.Range(0, n).Select(i => (0.1 * Math.Sin(2 * Math.PI * i * dt)).ToString("R")).ToArray();
+            foreach (string c in new[] { "000", "090", "-UP" })
+            {
+                File.WriteAllLines(Path.Combine("Sine", "Sine" + c + ".AT2.data"), acc);
+                File.WriteAllText(Path.Combine("Sine", "Sine" + c + ".AT2.info"), "");
+            }
+            doc.m_strModelFolder = folder;
+            doc.m_strFileName = "Model";
+            doc.m_intMultiMotion_numMotions = 1;
+            doc.m_strArrMultiMotion_motionDirs = new StringCollection { "Sine" };
+            doc.m_strArrMultiMotion_motionNames = new StringCollection { "Sine" };
+            doc.m_strArrMultiMotion_binNames = new StringCollection { "bin" };
+            doc.m_strArrMultiMotion_earthquakeNames = new StringCollection { "eq" };
+            doc.m_intMultiMotionMotion_numOfPoints = new[] { n };
+            doc.m_dbMultiMotionMotion_timeStep = new[] { dt };
+            doc.m_intMultiMotionMotion_Selected = new[] { 1 };
+            doc.m_intMultiMotion_runDone = new int[1];
+            doc.m_intMultiMotion_currDisplayedMotion = 0;
+            doc.m_intMultiMotion_ComputeResponseType = responseType;
+            doc.m_dbMultiMotion_FreeVibrationDuration = 1.0;
+            doc.m_dbMultiMotion_TotalTime = 2.0;
+            doc.m_dbOutputInterval = 0.02;
+            Assert.True(engine.CreateMotionFiles(0));
+
+            var tcl = WriteAndSolve(engine, 0, "Sine");
+            Assert.Contains(string.Format("rayleigh {0:g} 0.0 {1:g} 0.0", doc.m_dbAm, doc.m_dbAk), tcl);
+            Assert.Equal(runLength, RecorderOutput.ReadRows("Sine.tim").Last()[0], 1);
+
+            Assert.True(engine.GetWorkingFolder());
+            foreach (string f in Directory.GetFiles(".", "Sine.*").Concat(Directory.GetFiles(".", "acc_*.txt")))
+                File.Move(f, doc.m_strModelWorkingFolder + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+            File.WriteAllLines("Model" + doc.m_strFileNameSfx + "\\Model.IM", Enumerable.Repeat(string.Join(" ", Enumerable.Repeat("1", 11)), 4));
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutput());
+            Assert.Equal(1, doc.m_intNumActual);
+        }
+
+        // Imposed soil displacement (FEAType 3, soil springs; SoilSpringTimeHistoryInputLayout): with the default layout within
+        // defined zones the left abutment's ground nodes follow "Function 1" and the others "Zero Displacement", in the directions
+        // switched on times their factors (length units); pseudo-static is a static run over the computation time
+        [Fact]
+        public void ImposedDisplacementFollowsTheLayoutFunctionsAndDirections()
+        {
+            var engine = SmallBridge(3);
+            var doc = engine.msbDoc;
+            doc.InitSoilSpringTimeHistoryInputLayoutData();
+            doc.m_blSoilSpringTimeHistoryInputDirectionY = true;
+            doc.m_dbSoilSpringTimeHistoryInputFactorY = 0.5;
+            doc.m_blTimeHistoryInputPseudoStaticAnalysis = true;
+            var tcl = WriteAndSolve(engine, 0, "Bridge");
+            var motions = tcl.Where(l => l.StartsWith("  groundMotion")).ToArray();
+            int left = doc.m_intNumMultiSpanLeftAbutSoilSpringElements;
+            int all = left + doc.m_intNumMultiSpanSoilSpringElements + doc.m_intNumMultiSpanRightAbutSoilSpringElements;
+            Assert.Equal(2 * all, motions.Length);
+            Assert.Equal(2 * left, motions.Count(l => l.Contains("-filePath TimeHistFunc1_")));
+            Assert.Equal(all, motions.Count(l => l.Contains("_y.txt -factor [expr 0.5*$inTom]")));
+            Assert.Contains("analysis Static", tcl);
+            Assert.Equal(doc.m_dbTimeHistoryInputComputationTime, RecorderOutput.ReadRows("Bridge.tim").Last()[0], 6);
+        }
+
+        // Multi-support (NLTH) of a US model with two displacement sets and one motion: the displacement files are in inches; the
+        // second set runs, and the progress window's second process follows it in its Set folder
+        [Fact]
+        public void MultiSupportSetBeyondTheMotionsRunsInInchesAndIsFollowed()
+        {
+            var engine = SmallBridge(3);
+            var doc = engine.msbDoc;
+            doc.m_blMultiSupport = true;
+            doc.m_strModelFolder = ".";
+            doc.m_strFileName = "Model";
+            doc.m_strArrMultiMotion_binNames = new StringCollection { "bin" };
+            doc.m_strArrMultiMotion_earthquakeNames = new StringCollection { "eq" };
+            doc.m_strArrMultiMotion_motionNames = new StringCollection { "Sine" };
+            doc.CreateDispHistFilenameFormat();
+            File.WriteAllText(".\\Model" + doc.m_strFileNameSfx + "\\Model" + doc.m_strDispHistFolderExt + "\\" + doc.m_strDispHistInfoFile, "1 0.01 50\n2 0.01 40\n");
+            Assert.True(doc.ReadDispHistInfoFile());
+            Assert.Equal(1, doc.m_intUnit);
+
+            var tcl = WriteAndSolve(engine, 1, "Set2");
+            Assert.All(tcl.Where(l => l.StartsWith("  groundMotion")), l => Assert.EndsWith("-factor [expr 1.0*$inTom]\"", l));
+            Assert.Equal(0.4, RecorderOutput.ReadRows("Set2.tim").Last()[0], 1);
+
+        }
+    }
+}
