@@ -47,6 +47,35 @@ namespace DormeRex.Tests
             return File.ReadAllLines(name + ".tcl");
         }
 
+        // Pushover (FEAType 0) as the Loading Pattern dialog sets it: the total number of steps, the increments per step
+        // (displacement or force), and the cyclic loading's factors 0, a, -a, 0 with a = steps per cycle / 4 growing each cycle
+        [Theory]
+        [InlineData(0, false, "  sp ")]
+        [InlineData(0, true, "  load ")]
+        [InlineData(1, false, "timeSeries Path 2 -dt 1 -values {0 1 2 ")]
+        public void PushoverFollowsTheLoadingPatternDialog(int pushoverType, bool forceBased, string loading)
+        {
+            var engine = SmallBridge(0);
+            var doc = engine.msbDoc;
+            doc.m_intPushoverType = pushoverType;
+            doc.m_blForceBasedPushover = forceBased;
+            doc.m_intNumberOfStepsPerCycle = 8;
+            doc.m_intNumberOfIncreasingStepsPerCycle = 1;
+            var tcl = WriteAndSolve(engine, 0, "Bridge");
+            Assert.Contains(tcl, l => l.StartsWith(loading));
+            Assert.Contains("integrator LoadControl 1", tcl);
+            if (pushoverType == 1)
+                Assert.StartsWith("timeSeries Path 2 -dt 1 -values {0 1 2 1 0 -1 -2 -1 0 1 2 3 2 1 0 -1 -2 -3 -2 -1 0 1 ", tcl.Single(l => l.StartsWith("timeSeries Path 2")));
+
+            Assert.Equal((int)doc.m_dbTotalLoadingTime, RecorderOutput.ReadRows("Bridge.tim").Length);
+            doc.m_strModelWorkingFolder = "Model";
+            doc.m_strWorkingFilename = "Bridge";
+            foreach (string f in Directory.GetFiles(".", "Bridge.*"))
+                File.Move(f, "Model" + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
+            Assert.True(engine.ReadOpenSeesOutputFiles());
+            Assert.Equal((int)doc.m_dbTotalLoadingTime + 1, doc.m_intNumOutSteps);
+        }
+
         // Ground shaking of one 3 s motion (FEAType 2): the run lasts the entire record and 1 s of free vibration, or up to the
         // end time of 2 s, and ReadMultiMotionOutput reads it as done; Rayleigh damping from the Damping dialog's Am and Ak;
         // with the automatic switch of time integration the run writes traceCurrAuto.txt, which the progress windows read
