@@ -111,10 +111,12 @@ namespace DormeRex.Tests
             doc.m_dbMultiMotion_FreeVibrationDuration = 1.0;
             doc.m_dbMultiMotion_TotalTime = 2.0;
             doc.m_dbOutputInterval = 0.02;
+            doc.m_blAutomaticSwitchTimeIntegration = true;
             Assert.True(engine.CreateMotionFiles(0));
 
             var tcl = WriteAndSolve(engine, 0, "Sine");
             Assert.Contains(string.Format("rayleigh {0:g} 0.0 {1:g} 0.0", doc.m_dbAm, doc.m_dbAk), tcl);
+            Assert.Contains("  WriteTrace traceCurrAuto.txt [getTime]", tcl);
             Assert.Equal(runLength, RecorderOutput.ReadRows("Sine.tim").Last()[0], 1);
 
             Assert.True(engine.GetWorkingFolder());
