@@ -299,13 +299,9 @@ namespace DormeRex
                 return intMotionNum;
             }
 
-            string strWorkingFolder = msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" +
-                msbDoc.m_strArrMultiMotion_binNames[intMotionNum] + "\\" + msbDoc.m_strArrMultiMotion_earthquakeNames[intMotionNum]
-                + "\\" + msbDoc.m_strArrMultiMotion_motionNames[intMotionNum] + msbDoc.m_strFileNameSfx + "\\";
-            string strCurrentMotionName = msbDoc.m_strArrMultiMotion_binNames[intMotionNum] + "\\" +
-                msbDoc.m_strArrMultiMotion_earthquakeNames[intMotionNum] + "\\" + msbDoc.m_strArrMultiMotion_motionNames[intMotionNum];
-            string strTxtCurrentMotion = String.Format("Current Motion {0:d}: #{1:d} {2}",
-                threadNum + 1, intMotionNum + 1, strCurrentMotionName);
+            string strWorkingFolder;
+            string strCurrentMotionName;
+            string strTxtCurrentMotion;
 
             if (msbDoc.m_intFEAType == 3 && msbDoc.m_blMultiSupport)
             {
@@ -317,6 +313,16 @@ namespace DormeRex
                 strWorkingFolder = msbDoc.m_strModelWorkingFolder;
                 strCurrentMotionName = strSetFolder;
                 strTxtCurrentMotion = String.Format("Current Set {0:d}: #{1:d} {2}",
+                    threadNum + 1, intMotionNum + 1, strCurrentMotionName);
+            }
+            else
+            {
+                strWorkingFolder = msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" +
+                    msbDoc.m_strArrMultiMotion_binNames[intMotionNum] + "\\" + msbDoc.m_strArrMultiMotion_earthquakeNames[intMotionNum]
+                    + "\\" + msbDoc.m_strArrMultiMotion_motionNames[intMotionNum] + msbDoc.m_strFileNameSfx + "\\";
+                strCurrentMotionName = msbDoc.m_strArrMultiMotion_binNames[intMotionNum] + "\\" +
+                    msbDoc.m_strArrMultiMotion_earthquakeNames[intMotionNum] + "\\" + msbDoc.m_strArrMultiMotion_motionNames[intMotionNum];
+                strTxtCurrentMotion = String.Format("Current Motion {0:d}: #{1:d} {2}",
                     threadNum + 1, intMotionNum + 1, strCurrentMotionName);
             }
 
@@ -542,8 +548,7 @@ namespace DormeRex
                 return intMotionNum;
             }
 
-            string strWorkingFolder = msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strArrMultiMotion_binNames[intMotionNum] + "\\" + msbDoc.m_strArrMultiMotion_earthquakeNames[intMotionNum]
-                + "\\" + msbDoc.m_strArrMultiMotion_motionNames[intMotionNum] + msbDoc.m_strFileNameSfx + "\\";
+            string strWorkingFolder;
 
             if (msbDoc.m_intFEAType == 3 && msbDoc.m_blMultiSupport)
             {
@@ -551,6 +556,11 @@ namespace DormeRex
 
                 strWorkingFolder = msbDoc.m_strModelFolder + "\\" + msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" +
                     msbDoc.m_strFileName + msbDoc.m_strDispHistFolderExt + "\\" + strSetFolder + msbDoc.m_strFileNameSfx + "\\";
+            }
+            else
+            {
+                strWorkingFolder = msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strArrMultiMotion_binNames[intMotionNum] + "\\" + msbDoc.m_strArrMultiMotion_earthquakeNames[intMotionNum]
+                    + "\\" + msbDoc.m_strArrMultiMotion_motionNames[intMotionNum] + msbDoc.m_strFileNameSfx + "\\";
             }
 
             string strFilename = strWorkingFolder + "traceStop.txt";

@@ -172,6 +172,11 @@ namespace DormeRex.Tests
             Assert.All(tcl.Where(l => l.StartsWith("  groundMotion")), l => Assert.EndsWith("-factor [expr 1.0*$inTom]\"", l));
             Assert.Equal(0.4, RecorderOutput.ReadRows("Set2.tim").Last()[0], 1);
 
+            var window = (MultiProcessProgress)RuntimeHelpers.GetUninitializedObject(typeof(MultiProcessProgress));
+            window.msbDoc = doc;
+            doc.m_intMultiMotion_currRunningNum = new[] { 0, 1 };
+            Record.Exception(() => typeof(MultiProcessProgress).GetMethod("TrackProgress").Invoke(window, new object[] { 1 }));   // it goes on to its labels (WPF)
+            Assert.EndsWith("\\Set2" + doc.m_strFileNameSfx + "\\", doc.m_strModelWorkingFolder);
         }
     }
 }
