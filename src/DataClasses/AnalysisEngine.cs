@@ -132,7 +132,7 @@ namespace DormeRex
             // Assign running number for selected ground motions.
             msbDoc.m_intMotionNetIndex = new int[msbDoc.m_intMultiMotion_numMotions];
             int num_net = -1;
-            for (iIndex = 0; iIndex < numMotions; iIndex++)
+            for (iIndex = 0; iIndex < msbDoc.m_intMultiMotion_numMotions; iIndex++)
             {
                 if (msbDoc.m_intMultiMotionMotion_Selected[iIndex] == 1)
                 {

@@ -178,5 +178,25 @@ namespace DormeRex.Tests
             Record.Exception(() => typeof(MultiProcessProgress).GetMethod("TrackProgress").Invoke(window, new object[] { 1 }));   // it goes on to its labels (WPF)
             Assert.EndsWith("\\Set2" + doc.m_strFileNameSfx + "\\", doc.m_strModelWorkingFolder);
         }
+
+        // A pushover run when the program has no Motions folder (ReReadMotions leaves the motion arrays unset): the run set-up numbers
+        // no motions and goes on to its splash window, the first window it opens
+        [Fact]
+        public void PushoverRunWithoutMotionsFolderGoesOnToItsWindows()
+        {
+            var engine = SmallBridge(0);
+            var doc = engine.msbDoc;
+            doc.m_strFileName = "Model";
+            doc.m_strModelFolder = folder;
+            doc.m_blGoodFileName = true;
+            doc.m_blMeshGenerated = true;
+            doc.m_blIsModified = false;
+            doc.ReReadMotions();
+            Assert.Null(doc.m_intMultiMotionMotion_Selected);
+            engine.mainWindow = (DormeRexMainWindow)RuntimeHelpers.GetUninitializedObject(typeof(DormeRexMainWindow));
+            engine.mainWindow.msbDoc = doc;
+            var e = Record.Exception(() => engine.SaveModelAndRunAnalysis());
+            Assert.Contains("Splash.BeginDisplayOwner", e.StackTrace);
+        }
     }
 }
