@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
@@ -52,7 +51,7 @@ namespace DormeRex.Tests
         [Theory]
         [InlineData(0, false, "  sp ")]
         [InlineData(0, true, "  load ")]
-        [InlineData(1, false, "timeSeries Path 2 -dt 1 -values {0 1 2 ")]
+        [InlineData(1, false, "timeSeries Path 2 -dt 1 -values {0 1 2 1 0 -1 -2 -1 0 1 2 3 2 1 0 -1 -2 -3 -2 -1 0 1 ")]
         public void PushoverFollowsTheLoadingPatternDialog(int pushoverType, bool forceBased, string loading)
         {
             var engine = SmallBridge(0);
@@ -64,8 +63,6 @@ namespace DormeRex.Tests
             var tcl = WriteAndSolve(engine, 0, "Bridge");
             Assert.Contains(tcl, l => l.StartsWith(loading));
             Assert.Contains("integrator LoadControl 1", tcl);
-            if (pushoverType == 1)
-                Assert.StartsWith("timeSeries Path 2 -dt 1 -values {0 1 2 1 0 -1 -2 -1 0 1 2 3 2 1 0 -1 -2 -3 -2 -1 0 1 ", tcl.Single(l => l.StartsWith("timeSeries Path 2")));
 
             Assert.Equal((int)doc.m_dbTotalLoadingTime, RecorderOutput.ReadRows("Bridge.tim").Length);
             doc.m_strModelWorkingFolder = "Model";
