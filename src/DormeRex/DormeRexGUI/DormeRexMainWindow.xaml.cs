@@ -483,7 +483,8 @@ namespace DormeRex
             columnPropWin.msbDoc = msbDoc;
             columnPropWin.analysisEngine = analysisEngine;
 
-            columnPropWin.ShowDialog();
+            if (columnPropWin.ShowDialog() == true)
+                RedrawFEMesh();
             msbDoc.m_blIsModified = true;
         }
 
