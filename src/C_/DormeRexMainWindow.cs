@@ -473,6 +473,7 @@ namespace DormeRex
 
             if (blDialogResult == true)
             {
+                RedrawFEMesh();
             }
         }
 
