@@ -43,7 +43,7 @@ namespace DormeRex
         public int m_intLongitudinalBarSizeNumber, m_intNumLongitudinalBars, m_intTransverseBarSizeNumber, m_intSteelMaterialType, m_intCoverMaterialType;
         public int m_intCoreMaterialType, m_intCircularCoreNumOfSubdivisionsInCircumferentialDirection, m_intCircularCoreNumOfSubdivisionsInRadialDirection;
         public int m_intCircularCoverNumOfSubdivisionsInCircumferentialDirection, m_intCircularCoverNumOfSubdivisionsInRadialDirection;
-        public int m_intCircularNumOfReinforcingBars, m_intJacketSteelMaterialType;
+        public int m_intCircularNumOfReinforcingBars, m_intJacketSteelMaterialType, m_intColumnCrossSectionType;
         public bool m_blDiffUserDefinedMomentCurvatureAboutTrans, m_blManuallyModifyConcreteProperties;
         public string m_strUserDefinedMomentCurvatureAboutLong, m_strUserDefinedMomentCurvatureAboutTrans;
 
@@ -61,6 +61,7 @@ namespace DormeRex
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             btnOK.IsEnabled = !msbDoc.m_blModelLocked;
+            lblColumnDiameterUnit.Content = lblTransverseBarSpacingUnit.Content = (msbDoc.m_intUnit == 0) ? "[m]" : "[in]";
 
             // copy from msbDoc
             m_lstSections.Clear();
@@ -177,6 +178,14 @@ namespace DormeRex
             m_blManuallyModifyConcreteProperties = m_lstSections[i].m_blManuallyModifyConcreteProperties;
             m_strUserDefinedMomentCurvatureAboutLong = m_lstSections[i].m_strUserDefinedMomentCurvatureAboutLong;
             m_strUserDefinedMomentCurvatureAboutTrans = m_lstSections[i].m_strUserDefinedMomentCurvatureAboutTrans;
+            m_intColumnCrossSectionType = m_lstSections[i].m_intColumnCrossSectionType;
+
+            cboColumnCrossSectionType.SelectedIndex = m_intColumnCrossSectionType;
+            txtColumnDiameter.Text = m_dbColumnDiameter.ToString();
+            txtLongitudinalBarSizeNumber.Text = m_intLongitudinalBarSizeNumber.ToString();
+            txtNumLongitudinalBars.Text = m_intNumLongitudinalBars.ToString();
+            txtTransverseBarSizeNumber.Text = m_intTransverseBarSizeNumber.ToString();
+            txtTransverseBarSpacing.Text = m_dbTransverseBarSpacing.ToString();
 
             grpSectionProp.Header = "Section Properties for: " + m_lstSections[i].m_strName;
             rbtLinear.IsChecked = m_lstSections[i].m_blLinearColumn;
@@ -190,6 +199,13 @@ namespace DormeRex
         {
             if (i < 0 || i >= m_lstSections.Count)
                 return;
+
+            m_intColumnCrossSectionType = cboColumnCrossSectionType.SelectedIndex;
+            m_dbColumnDiameter = Convert.ToDouble(txtColumnDiameter.Text);
+            m_intLongitudinalBarSizeNumber = Convert.ToInt32(txtLongitudinalBarSizeNumber.Text);
+            m_intNumLongitudinalBars = Convert.ToInt32(txtNumLongitudinalBars.Text);
+            m_intTransverseBarSizeNumber = Convert.ToInt32(txtTransverseBarSizeNumber.Text);
+            m_dbTransverseBarSpacing = Convert.ToDouble(txtTransverseBarSpacing.Text);
 
             m_lstSections[i].m_dbColumnE = m_dbColumnE;
             m_lstSections[i].m_dbColumnG = m_dbColumnG;
@@ -286,6 +302,7 @@ namespace DormeRex
             m_lstSections[i].m_blManuallyModifyConcreteProperties = m_blManuallyModifyConcreteProperties;
             m_lstSections[i].m_strUserDefinedMomentCurvatureAboutLong = m_strUserDefinedMomentCurvatureAboutLong;
             m_lstSections[i].m_strUserDefinedMomentCurvatureAboutTrans = m_strUserDefinedMomentCurvatureAboutTrans;
+            m_lstSections[i].m_intColumnCrossSectionType = m_intColumnCrossSectionType;
 
             m_lstSections[i].m_blLinearColumn = (rbtLinear.IsChecked == true);
             m_lstSections[i].m_blUserDefinedMomentCurvature = (rbtUserDefined.IsChecked == true);
@@ -306,8 +323,21 @@ namespace DormeRex
             ShowControls();
         }
 
+        private bool CheckValid()
+        {
+            return Double.TryParse(txtColumnDiameter.Text, out var _) && Int32.TryParse(txtLongitudinalBarSizeNumber.Text, out var _)
+                && Int32.TryParse(txtNumLongitudinalBars.Text, out var _) && Int32.TryParse(txtTransverseBarSizeNumber.Text, out var _)
+                && Double.TryParse(txtTransverseBarSpacing.Text, out var _);
+        }
+
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
+            if (!CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
             string[] strNames = new string[sectionNames.Count];
             for (int i = 0; i < sectionNames.Count; i++)
             {
@@ -321,14 +351,25 @@ namespace DormeRex
             }
 
             DataToList(lbxSectionNames.SelectedIndex);
+            StoreSections();
+
+            DialogResult = true;
+            Close();
+        }
+
+        // the sections into msbDoc, each one's section properties and concrete values recomputed as TransferParams does after reading a model
+        private void StoreSections()
+        {
             msbDoc.m_lstSections = m_lstSections;
+            for (int j = 0; j < msbDoc.m_lstSections.Count; j++)
+            {
+                msbDoc.CalculateSectionListConcreteProperties(j);
+                msbDoc.CalculateSectionListSectionProperties(j);
+            }
 
             msbDoc.m_blIsModified = true;
 
             msbDoc.UpdateColumnSectionNames(lstNames);
-
-            DialogResult = true;
-            Close();
         }
 
         private void lbxSectionNames_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -346,6 +387,12 @@ namespace DormeRex
 
         private void btnAddSection_Click(object sender, RoutedEventArgs e)
         {
+            if (!CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input before adding a new column section.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
             if (MessageBox.Show("Do you want to add a column section?", "DormeRex", MessageBoxButton.YesNoCancel, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;
 
@@ -435,6 +482,13 @@ namespace DormeRex
 
         private void btnFiberSection_Click(object sender, RoutedEventArgs e)
         {
+            if (!CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
+            DataToList(lbxSectionNames.SelectedIndex); // the fiber section computes its concrete from the geometry entered here
             new ColumnFiberSection { msbDoc = msbDoc, bridgeColumnProperties = this, analysisEngine = analysisEngine,
                 m_blSteelJacket = (chkSteelJacket.IsChecked == true), Owner = this }.ShowDialog();
         }

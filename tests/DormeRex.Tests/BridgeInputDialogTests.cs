@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 namespace DormeRex.Tests
@@ -99,6 +101,32 @@ namespace DormeRex.Tests
 
             data.NumberOfInteriorWebs = "19";
             Assert.False(data.Valid);
+        }
+
+        // Column Cross Sections' OK: a section given a larger diameter and f'c gets at once the area and confined concrete
+        // that reopening the model gives (TransferParams recomputes them after reading).
+        [Fact]
+        public void ColumnSectionsOKRecomputesSectionAndConcrete()
+        {
+            var doc = new DormeRexDoc();
+            SECTION section = doc.m_lstSections[1].Copy();
+            double area = section.m_dbColumnA, core = section.m_dbCoreConcreteCompressiveStrength;
+            section.m_dbColumnDiameter *= 1.5;
+            section.m_dbConcreteUnconfinedStrength *= 1.25;
+            var window = (BridgeColumnProperties)RuntimeHelpers.GetUninitializedObject(typeof(BridgeColumnProperties));
+            window.msbDoc = doc;
+            window.m_lstSections = new List<SECTION> { doc.m_lstSections[0], section, doc.m_lstSections[2] };
+            typeof(BridgeColumnProperties).GetField("lstNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, new List<NAME>());
+            typeof(BridgeColumnProperties).GetMethod("StoreSections", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
+
+            new TransferParams { msbDoc = doc }.TransferToParam();
+            var reopened = new DormeRexDoc();
+            Array.Copy(doc.m_strParam, reopened.m_strParam, doc.m_strParam.Length);
+            new TransferParams { msbDoc = reopened }.TransferFromParam();
+            Assert.Equal(reopened.m_lstSections[1].m_dbColumnA, doc.m_lstSections[1].m_dbColumnA);
+            Assert.Equal(reopened.m_lstSections[1].m_dbCoreConcreteCompressiveStrength, doc.m_lstSections[1].m_dbCoreConcreteCompressiveStrength);
+            Assert.Equal(2.25, doc.m_lstSections[1].m_dbColumnA / area, 5);
+            Assert.NotEqual(core, doc.m_lstSections[1].m_dbCoreConcreteCompressiveStrength);
         }
 
         // Mesh parameters: an unparsable mesh count is refused and the old count kept.

@@ -233,6 +233,7 @@ namespace DormeRex
             m_dbSteelStrainLimit = bridgeColumnProperties.m_dbSteelStrainLimit;
             m_dbConcreteUnitWeight = bridgeColumnProperties.m_dbConcreteUnitWeight;
             m_dbConcreteUnconfinedStrength = bridgeColumnProperties.m_dbConcreteUnconfinedStrength;
+            RecalculateConcreteProperties(m_blManuallyModifyConcreteProperties);
 
             bridgeColumnProperties.m_intSteelMaterialType = m_intSteelMaterialType;
             bridgeColumnProperties.m_intCoverMaterialType = m_intCoverMaterialType;
@@ -312,7 +313,6 @@ namespace DormeRex
             bridgeColumnProperties.m_dbJacketReinforcingSteelStrainAtPeakStress = m_dbJacketReinforcingSteelStrainAtPeakStress;
 
 
-            RecalculateConcreteProperties(m_blManuallyModifyConcreteProperties);
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
