@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xunit;
@@ -127,6 +130,41 @@ namespace DormeRex.Tests
             Assert.Equal(reopened.m_lstSections[1].m_dbCoreConcreteCompressiveStrength, doc.m_lstSections[1].m_dbCoreConcreteCompressiveStrength);
             Assert.Equal(2.25, doc.m_lstSections[1].m_dbColumnA / area, 5);
             Assert.NotEqual(core, doc.m_lstSections[1].m_dbCoreConcreteCompressiveStrength);
+        }
+
+        // Mesh Parameters' element types written as ESA.cs writes a bent: column type 0 force-based with plastic hinges
+        // (HingeRadau at the column's ends, its end points 1 and 6 recorded), 1 force-based (Lobatto), 2 displacement-based;
+        // piles by the pile element type (0 force-based, 1 displacement-based).
+        [Fact]
+        public void ColumnAndPileElementTypesAreWrittenAsChosen()
+        {
+            string previous = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory("eletype").FullName);
+            try
+            {
+                var doc = new DormeRexDoc { m_intNumberOfSpans = 2, m_intNumberOfColumns = 1, m_intNumColumnElesAboveGrade = 3 };
+                Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
+                var engine = new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
+                foreach (var (column, pile, columnElement, pileElement) in new[] { (1, 1, "Lobatto", "dispBeamColumn"),
+                    (2, 0, "dispBeamColumn", "Lobatto"), (0, 1, "HingeRadau", "dispBeamColumn") })
+                {
+                    doc.m_intNonlinearColumnElementType = column;
+                    doc.m_intPileElementType = pile;
+                    Assert.True(engine.CreateOpenSeesInputFiles(doc.QuickCheckLongitudinalPushoverFlag, "Push"));
+                    string[] elements = File.ReadAllLines("Push.tcl").Where(l => l.StartsWith("element forceBeamColumn") || l.StartsWith("element dispBeamColumn")).ToArray();
+                    Assert.All(elements.Take(3), l => Assert.Contains(columnElement, l));
+                    Assert.All(elements.Skip(3), l => Assert.Contains(pileElement, l));
+                    Assert.True(elements.Length > 3);
+                }
+                Assert.Contains("\"HingeRadau  $Sec1Tag3D [lindex $phL 0] $Sec1Tag3D 0 $sec1TagInterior\"", File.ReadAllText("Push.tcl"));
+                using (var solver = Process.Start(new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "openSees.exe"), "Push.tcl") { UseShellExecute = false }))
+                    solver.WaitForExit();
+                Assert.True(RecorderOutput.ReadRows("Push.cfor2").Last().Length > 1);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(previous);
+            }
         }
 
         // Mesh parameters: an unparsable mesh count is refused and the old count kept.
