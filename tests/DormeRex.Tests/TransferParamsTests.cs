@@ -36,8 +36,11 @@ namespace DormeRex.Tests
             Assert.Equal(source.m_dbMultiSpanLengths, target.m_dbMultiSpanLengths);
             Assert.Equal(3, target.m_intNumberOfColumns);
 
-            // Values derived on reading (a section's area from its diameter) settle after one pass: every parameter then survives.
-            string[] once = Write(target);
+            // Every parameter of the model as it was before its first save survives (a section's area, which reading derives
+            // from its diameter, derived first as reading does).
+            for (int j = 0; j < source.m_lstSections.Count; j++)
+                source.CalculateSectionListSectionProperties(j);
+            string[] once = Write(source);
             string[] twice = Write(ReadBack(once));
             for (int i = 0; i < once.Length; i++)
                 Assert.True(once[i] == twice[i], $"parameter {i}: wrote '{once[i]}', read back '{twice[i]}'");

@@ -915,7 +915,7 @@ namespace DormeRex
                 msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].EnlargedPilecapDimension2.ToString();
                 msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].PilecapEmbedmentDepth.ToString();
                 msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].SteelWeightEstimateFooting.ToString();
-                msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].IsPipePile.ToString();
+                msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].IsPipePile == false ? "0" : "1";
                 msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].AxialForce.ToString();
                 msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].YoungsModulus.ToString();
                 msbDoc.m_strParam[m_intTempNumber++] = msbDoc.m_lstPileFoundation[i].MomentOfInertia.ToString();
