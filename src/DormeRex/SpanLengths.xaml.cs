@@ -19,8 +19,8 @@ namespace DormeRex
 		public SpanLengths()
 		{
 			InitializeComponent();
-			this.DataContext = this;
 			spanLengthsData = new System.Collections.ObjectModel.ObservableCollection<SpanLengthsData>();
+			this.DataContext = this;
 		}
 		public ObservableCollection<SpanLengthsData> spanLengthsData { get; set; }
 
