@@ -138,8 +138,8 @@ namespace DormeRex.Tests
         [Fact]
         public void ColumnAndPileElementTypesAreWrittenAsChosen()
         {
-            string previous = Directory.GetCurrentDirectory();
-            Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory("eletype").FullName);
+            string previous = Directory.GetCurrentDirectory(), folder = Directory.CreateTempSubdirectory("eletype").FullName;
+            Directory.SetCurrentDirectory(folder);
             try
             {
                 var doc = new DormeRexDoc { m_intNumberOfSpans = 2, m_intNumberOfColumns = 1, m_intNumColumnElesAboveGrade = 3 };
@@ -164,6 +164,7 @@ namespace DormeRex.Tests
             finally
             {
                 Directory.SetCurrentDirectory(previous);
+                Directory.Delete(folder, true);
             }
         }
 
