@@ -443,17 +443,23 @@ namespace DormeRex
         private void RemoveMotion(int MotionNum)
         {
             var iRow = MotionNum;
-            var binFolder = m_strMultiMotion_motionFolder + "\\" + groundInputMotionsData.motionsData[iRow].BinName;
+            var binFolder = m_strMultiMotion_motionFolder + "\\" + groundInputMotionsData.motionsData[iRow].BinName +
+                "\\" + groundInputMotionsData.motionsData[iRow].MotionName;
             if (System.IO.Directory.Exists(binFolder))
             {
                 System.IO.Directory.Delete(binFolder, true);
             }
             groundInputMotionsData.motionsData.RemoveAt(iRow);
+            binNames.RemoveAt(iRow);
+            earthquakeNames.RemoveAt(iRow);
+            motionNames.RemoveAt(iRow);
 
             m_intMultiMotion_numMotions = groundInputMotionsData.motionsData.Count;
             var selNum = 0;
             for (var i = 0; i < m_intMultiMotion_numMotions; i++)
             {
+                m_intMultiMotionMotion_numOfPoints[i] = Convert.ToInt32(groundInputMotionsData.motionsData[i].NumberOfPoints);
+                m_dbMultiMotionMotion_timeStep[i] = Convert.ToDouble(groundInputMotionsData.motionsData[i].TimeStep);
                 if (groundInputMotionsData.motionsData[i].Selected)
                 {
                     m_intMultiMotionMotion_Selected[i] = 1;

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 namespace DormeRex.Tests
@@ -101,6 +105,46 @@ namespace DormeRex.Tests
                 Assert.Equal(Math.Sqrt(10) * amp, doc.m_dbPGA[i, 3], 6);
                 Assert.True(doc.m_dbPSa[i, 0] > amp);   // near resonance at 1 sec
             }
+        }
+
+        // Two motions imported into the import's default bin "TB", as the motions dialog lists them (the folders under
+        // the names the code builds: <folder>\<bin>\<earthquake>\<motion>). Delete on the first removes that motion's
+        // folder only, and the dialog's per-row arrays and names then describe the motion left.
+        [Fact]
+        public void DeletingOneMotionKeepsTheOtherMotionsOfItsBin()
+        {
+            string root = Directory.CreateTempSubdirectory("gmd").FullName, folder = Path.Combine(root, "Motions");
+            var window = (GroundInputMotions)RuntimeHelpers.GetUninitializedObject(typeof(GroundInputMotions));
+            window.m_strMultiMotion_motionFolder = folder;
+            window.groundInputMotionsData = new GroundInputMotionsData { motionsData = new ObservableCollection<Motions>() };
+            window.binNames = new StringCollection();
+            window.earthquakeNames = new StringCollection();
+            window.motionNames = new StringCollection();
+            Directory.CreateDirectory(folder + "\\TB");
+            foreach (var (name, n, dt) in new[] { ("A", 1001, 0.01), ("B", 2001, 0.005) })
+            {
+                Directory.CreateDirectory(folder + "\\TB\\EQ" + name + "\\" + name);
+                window.groundInputMotionsData.motionsData.Add(new Motions { Selected = true, BinName = "TB", EarthquakeName = "EQ" + name,
+                    MotionName = "EQ" + name + "\\" + name, NumberOfPoints = n.ToString(), TimeStep = dt.ToString() });
+                window.binNames.Add("TB");
+                window.earthquakeNames.Add("EQ" + name);
+                window.motionNames.Add(name);
+            }
+            window.m_intMultiMotion_numMotions = 2;
+            window.m_intMultiMotionMotion_numOfPoints = new[] { 1001, 2001, 0 };
+            window.m_dbMultiMotionMotion_timeStep = new[] { 0.01, 0.005, 0 };
+            window.m_intMultiMotionMotion_Selected = new[] { 1, 1, 0 };
+
+            typeof(GroundInputMotions).GetMethod("RemoveMotion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { 0 });
+            bool aLeft = Directory.Exists(folder + "\\TB\\EQA\\A"), bLeft = Directory.Exists(folder + "\\TB\\EQB\\B"), binLeft = Directory.Exists(folder + "\\TB");
+            Directory.Delete(root, true);
+
+            Assert.False(aLeft);
+            Assert.True(bLeft && binLeft);
+            Assert.Equal(1, window.m_intMultiMotion_numMotions);
+            Assert.Equal(2001, window.m_intMultiMotionMotion_numOfPoints[0]);
+            Assert.Equal(0.005, window.m_dbMultiMotionMotion_timeStep[0]);
+            Assert.Equal("B", window.motionNames[0]);
         }
 
         // The sample displacement-history info file as SoilSpringTimeHistoryInputLayout writes it ("<set>  <dt> <npts>"),
