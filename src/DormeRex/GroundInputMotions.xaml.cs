@@ -36,6 +36,7 @@ namespace DormeRex
         public String m_strMultiMotion_motionFolderOld;
 
         private int[] m_intSelected;
+        private bool m_blMotionsChanged;
 
         private String[] m_strMotionList;
 
@@ -450,6 +451,7 @@ namespace DormeRex
                 System.IO.Directory.Delete(binFolder, true);
             }
             groundInputMotionsData.motionsData.RemoveAt(iRow);
+            m_blMotionsChanged = true;
             binNames.RemoveAt(iRow);
             earthquakeNames.RemoveAt(iRow);
             motionNames.RemoveAt(iRow);
@@ -648,6 +650,7 @@ namespace DormeRex
             }
             System.IO.Directory.SetCurrentDirectory(msbDoc.m_strModelFolder);
 
+            m_blMotionsChanged = true;
             UpdateMotionDataGrid();
             strOut = string.Format("Motion {0}\\{1}\\{2} has been successfully added.", dlg.m_strBinName,
                 dlg.m_strEarthquakeName, dlg.m_strMotionName);
@@ -838,7 +841,7 @@ namespace DormeRex
 
             msbDoc.m_strMultiMotion_motionFolder = m_strMultiMotion_motionFolder;
             if (m_strMultiMotion_motionFolderOld != m_strMultiMotion_motionFolder ||
-                m_intMultiMotion_numMotionsOrg != m_intMultiMotion_numMotions)
+                m_intMultiMotion_numMotionsOrg != m_intMultiMotion_numMotions || m_blMotionsChanged)
             {
                 msbDoc.ReReadMotions();
             }
