@@ -238,6 +238,12 @@ namespace DormeRex
                     return;
                 }
                 m_strMultiMotion_motionFolder = dir;
+                motionDirs = motionDirs1;
+                motionNames = motionNames1;
+                earthquakeDirs = earthquakeDirs1;
+                earthquakeNames = earthquakeNames1;
+                binDirs = binDirs1;
+                binNames = binNames1;
                 txtInputMotionFolder.Text = m_strMultiMotion_motionFolder;
                 m_intMultiMotion_numMotions = motionDirs1.Count;
                 m_intMultiMotionMotion_numOfPoints = new int[m_intMultiMotion_numMotions + 1];
