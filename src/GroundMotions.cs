@@ -30,6 +30,13 @@ namespace DormeRex
             double[] resp = new double[6];
             int i, j, k;
 
+            for (j = 0; j < numPoints; j++)
+            {
+                acc[3, j] = Math.Sqrt(acc[0, j] * acc[0, j] + acc[1, j] * acc[1, j]);
+                vel[3, j] = Math.Sqrt(vel[0, j] * vel[0, j] + vel[1, j] * vel[1, j]);
+                disp[3, j] = Math.Sqrt(disp[0, j] * disp[0, j] + disp[1, j] * disp[1, j]);
+            }
+
             for (i = 0; i < 3; i++)
             {
                 double pga = 0.0, pgv = 0.0, pgd = 0.0, cav = 0.0;

@@ -44,6 +44,10 @@ namespace DormeRex.Tests
             Assert.Equal(A * g / Math.PI, IM[0, 1], 0.1);
             Assert.Equal(3 * A * g / (2 * Math.PI), IM[0, 2], 0.5);
             Assert.Equal(Math.Sqrt(5) * A, IM[3, 0], 6);
+            // the horizontal SRSS histories (row 3) that the motion view plots
+            Assert.Equal(Math.Sqrt(5) * A, acc[3, 250], 6);
+            Assert.Equal(Math.Sqrt(5) * vel[0, 500], vel[3, 500], 6);
+            Assert.Equal(Math.Sqrt(5) * disp[0, 700], disp[3, 700], 6);
             // Arias intensity = pi g / 2 * A^2 * duration / 2, reached 5% at t = 0.198 sec and 95% at t = 2.802 sec
             Assert.Equal(Math.PI * g / 2 * A * A * 1.5, IM[0, 5], 0.5);
             Assert.Equal(2.604, IM[0, 3], 0.01);
