@@ -1034,6 +1034,10 @@ namespace DormeRex
 
             m_intMultiMotionMotion_numOfSelected = selNum;
 
+            m_dbScaleFactors[0] = Convert.ToDouble(groundInputMotionsData.ScaleFactorX);
+            m_dbScaleFactors[1] = Convert.ToDouble(groundInputMotionsData.ScaleFactorY);
+            m_dbScaleFactors[2] = Convert.ToDouble(groundInputMotionsData.ScaleFactorZ);
+
             var dlg = new MotionHistograms();
             dlg.msbDoc = msbDoc;
             dlg.groundInputMotions = this;
