@@ -154,6 +154,7 @@ namespace DormeRex
                     return false;
                 }
                 numMotions = msbDoc.m_lstDispHistInfo.Count;
+                msbDoc.m_intMultiMotion_currDisplayedMotion = 0;
             }
 
             Directory.SetCurrentDirectory(m_oldWorkingFolder);
