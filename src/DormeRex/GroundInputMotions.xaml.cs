@@ -36,6 +36,7 @@ namespace DormeRex
         public String m_strMultiMotion_motionFolderOld;
 
         private int[] m_intSelected;
+        private bool m_blMotionsChanged;
 
         private String[] m_strMotionList;
 
@@ -237,6 +238,12 @@ namespace DormeRex
                     return;
                 }
                 m_strMultiMotion_motionFolder = dir;
+                motionDirs = motionDirs1;
+                motionNames = motionNames1;
+                earthquakeDirs = earthquakeDirs1;
+                earthquakeNames = earthquakeNames1;
+                binDirs = binDirs1;
+                binNames = binNames1;
                 txtInputMotionFolder.Text = m_strMultiMotion_motionFolder;
                 m_intMultiMotion_numMotions = motionDirs1.Count;
                 m_intMultiMotionMotion_numOfPoints = new int[m_intMultiMotion_numMotions + 1];
@@ -443,17 +450,24 @@ namespace DormeRex
         private void RemoveMotion(int MotionNum)
         {
             var iRow = MotionNum;
-            var binFolder = m_strMultiMotion_motionFolder + "\\" + groundInputMotionsData.motionsData[iRow].BinName;
+            var binFolder = m_strMultiMotion_motionFolder + "\\" + groundInputMotionsData.motionsData[iRow].BinName +
+                "\\" + groundInputMotionsData.motionsData[iRow].MotionName;
             if (System.IO.Directory.Exists(binFolder))
             {
                 System.IO.Directory.Delete(binFolder, true);
             }
             groundInputMotionsData.motionsData.RemoveAt(iRow);
+            m_blMotionsChanged = true;
+            binNames.RemoveAt(iRow);
+            earthquakeNames.RemoveAt(iRow);
+            motionNames.RemoveAt(iRow);
 
             m_intMultiMotion_numMotions = groundInputMotionsData.motionsData.Count;
             var selNum = 0;
             for (var i = 0; i < m_intMultiMotion_numMotions; i++)
             {
+                m_intMultiMotionMotion_numOfPoints[i] = Convert.ToInt32(groundInputMotionsData.motionsData[i].NumberOfPoints);
+                m_dbMultiMotionMotion_timeStep[i] = Convert.ToDouble(groundInputMotionsData.motionsData[i].TimeStep);
                 if (groundInputMotionsData.motionsData[i].Selected)
                 {
                     m_intMultiMotionMotion_Selected[i] = 1;
@@ -642,6 +656,7 @@ namespace DormeRex
             }
             System.IO.Directory.SetCurrentDirectory(msbDoc.m_strModelFolder);
 
+            m_blMotionsChanged = true;
             UpdateMotionDataGrid();
             strOut = string.Format("Motion {0}\\{1}\\{2} has been successfully added.", dlg.m_strBinName,
                 dlg.m_strEarthquakeName, dlg.m_strMotionName);
@@ -832,7 +847,7 @@ namespace DormeRex
 
             msbDoc.m_strMultiMotion_motionFolder = m_strMultiMotion_motionFolder;
             if (m_strMultiMotion_motionFolderOld != m_strMultiMotion_motionFolder ||
-                m_intMultiMotion_numMotionsOrg != m_intMultiMotion_numMotions)
+                m_intMultiMotion_numMotionsOrg != m_intMultiMotion_numMotions || m_blMotionsChanged)
             {
                 msbDoc.ReReadMotions();
             }
@@ -1018,6 +1033,10 @@ namespace DormeRex
             }
 
             m_intMultiMotionMotion_numOfSelected = selNum;
+
+            m_dbScaleFactors[0] = Convert.ToDouble(groundInputMotionsData.ScaleFactorX);
+            m_dbScaleFactors[1] = Convert.ToDouble(groundInputMotionsData.ScaleFactorY);
+            m_dbScaleFactors[2] = Convert.ToDouble(groundInputMotionsData.ScaleFactorZ);
 
             var dlg = new MotionHistograms();
             dlg.msbDoc = msbDoc;
