@@ -15,6 +15,11 @@ namespace DormeRex
     {
         private void btnPBEEAnalysis_Click(object sender, RoutedEventArgs e)
         {
+            if (!ReadMultiMotion())
+            {
+                return;
+            }
+
             var dlg = new PBEEAnalysis {msbDoc = msbDoc, Owner = this};
             dlg.ShowDialog();
         }

@@ -97,6 +97,61 @@ namespace DormeRex.Tests
             Assert.Equal(77.0, again.m_dbPBEEUnitCosts_Mean[3]);
         }
 
+        // PBEE right after a run (btnPBEEAnalysis_Click reads the multi-motion results first, as the Response Distribution
+        // menu does): the read replaces the old run's .EDP/.RD with this run's, and ComputeRepair leaves out the unselected motion
+        // M2 and the unfinished M4 (PGV 5). Drift = the column's DS1 median (set to 1 %) x PGV / 10, so at the first IM (PGV 10) P(DS >= 1) of the column is 1/2.
+        // A model saved but never run stops at OutputReady, the check ReadMultiMotion makes before reading.
+        [Fact]
+        public void PBEEReadsTheEDPsOfTheRunItFollows()
+        {
+            PBEE pbee = SmallModel();
+            DormeRexDoc doc = pbee.msbDoc;
+            string[] names = { "M1", "M2", "M3", "M4", "M5" };
+            double[] pgv = { 10, 0, 20, 5, 40 };
+            doc.m_intMultiMotion_numMotions = 5;
+            doc.m_intMultiMotionMotion_Selected = new[] { 1, 0, 1, 1, 1 };
+            doc.m_intMultiMotion_runDone = new int[5];
+            doc.m_strArrMultiMotion_motionNames = new StringCollection(); doc.m_strArrMultiMotion_motionNames.AddRange(names);
+            doc.m_strArrMultiMotion_motionDirs = new StringCollection(); doc.m_strArrMultiMotion_motionDirs.AddRange(names.Select(m => "C:\\motions\\" + m).ToArray());
+            doc.m_strArrMultiMotion_binNames = Strings("Bin"); doc.m_strArrMultiMotion_binNames.Add("Bin");
+            doc.m_strArrMultiMotion_earthquakeNames = Strings("EQ"); doc.m_strArrMultiMotion_earthquakeNames.Add("EQ");
+            doc.m_intFEAType = 2; doc.m_strModelFolder = Directory.GetCurrentDirectory(); doc.m_dbMultiMotion_TotalTime = 1.0;
+            doc.m_dbOutputInterval = 0.1; doc.m_strUserDefinedDisplacement = "0"; doc.m_intNumColumnElesAboveGrade = 1;
+            doc.m_intNumMultiSpanColumnNodes = 3; doc.m_dbEachColumnHeight = new[] { 20.0 };
+            double median = 1.0;
+            string res = doc.m_strFileName + "_brfiles\\" + doc.m_strFileName;
+            Write(res + ".IM", string.Concat(pgv.Where((v, i) => i != 1).Select(v => string.Concat(Enumerable.Repeat("1 " + v + " 1 1 1 1 1 1 1 1 1\n", 4)))));
+            for (int i = 0; i < 5; i++)
+            {
+                string m = doc.m_strFileName + "_brfiles\\Bin\\EQ\\" + names[i] + "_brfiles\\" + names[i];
+                string top = (median * pgv[i] / 10 / 100 * 20 * doc.ftTom).ToString("R"); // the run in SI, the 20 ft column
+                Write(m + ".tim", i == 3 ? "0.5\n" : "0.5\n1.0\n");
+                Write(m + ".coldispg", string.Join(" ", Enumerable.Repeat("0", 19)) + "\n");
+                Write(m + ".coldisp", "0.5 " + string.Join(" ", Enumerable.Range(0, 18).Select(j => j == 12 ? top : "0")) + "\n1.0 " + string.Join(" ", Enumerable.Repeat("0", 18)) + "\n");
+                Write(m + ".abutdg", string.Join(" ", Enumerable.Repeat("0", 19)) + "\n");
+                Write(m + ".abutdsp", "1.0 " + string.Join(" ", Enumerable.Repeat("0", 18)) + "\n");
+            }
+            for (int k = 0; k < 4; k++)
+            {
+                pbee.m_dbDS_Lambda[0, k] = median * Math.Pow(2, k);
+                pbee.m_dbPBEERepair_DS[k, 0] = 1;
+            }
+
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutput());
+            Assert.Equal(new[] { "5", "0", "0", "0", "-1", "0" }, File.ReadAllLines(res + ".RD"));
+            Assert.Equal(4, File.ReadAllLines(res + ".EDP").Length);
+            Assert.True(pbee.ComputeRepair(1));
+            Assert.Equal(10.0, pbee.m_dbIM[0]);
+            Assert.Equal(40.0, pbee.m_dbIM[pbee.m_intNumIM - 1], 10);
+            Assert.Equal(0.5, pbee.m_dbE_Q[0, 0, 0], 6);
+
+            var never = new DormeRexDoc { m_strFileName = "Never", m_strModelFolder = Directory.GetCurrentDirectory(), m_intFEAType = 2,
+                m_intMultiMotion_numMotions = 1, m_intMultiMotionMotion_Selected = new[] { 1 }, m_intMultiMotionMotion_numOfSelected = 1,
+                m_strArrMultiMotion_binNames = new StringCollection { "Bin" }, m_strArrMultiMotion_earthquakeNames = new StringCollection { "EQ" },
+                m_strArrMultiMotion_motionNames = new StringCollection { "M1" }, m_strArrMultiMotion_motionDirs = new StringCollection { "C:\\motions\\M1" } };
+            Assert.False(new AnalysisEngine { msbDoc = never }.OutputReady(true));
+        }
+
         [Fact]
         public void HazardFitsTheThreeHazardLevels()
         {
