@@ -38,7 +38,7 @@ namespace DormeRex
                         continue;
                 }
                 double esa = ESA.m_dbElasticDispDemand[i];
-                double tha = ESA_THAComparison.THADisplacement(msbDoc.m_dbMaxDriftRatio, msbDoc.m_dbEachColumnHeight, firstColumn, numColumns, i, dir);
+                double tha = ESA_THAComparison.THADisplacement(msbDoc.m_dbMaxDriftRatio, msbDoc.m_dbEachColumnHeight, firstColumn, numColumns, i, dir, msbDoc.m_intUnit);
                 dataSource.Add(new ComparisonESA_THAData
                 {
                     MotionNo = (i + 1).ToString(),
@@ -54,12 +54,15 @@ namespace DormeRex
 
     public static class ESA_THAComparison
     {
-        // largest displacement of a bent's columns in a motion: drift ratio (%) [motion, 1 + column, dir] times the column height
-        public static double THADisplacement(double[,,] maxDriftRatio, double[] columnHeights, int firstColumn, int numColumns, int motion, int dir)
+        // largest displacement of a bent's columns in a motion: drift ratio (%) [motion, 1 + column, dir] times the column height,
+        // in the ESA demand's unit (m, or in: the height is in ft in US models)
+        public static double THADisplacement(double[,,] maxDriftRatio, double[] columnHeights, int firstColumn, int numColumns, int motion, int dir, int unit)
         {
             double disp = 0.0;
             for (int j = firstColumn; j < firstColumn + numColumns; j++)
                 disp = Math.Max(disp, maxDriftRatio[motion, j + 1, dir] / 100.0 * columnHeights[j]);
+            if (unit == 1)
+                disp *= 12.0;
             return disp;
         }
 

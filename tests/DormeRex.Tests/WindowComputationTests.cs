@@ -28,7 +28,8 @@ namespace DormeRex.Tests
             Assert.Equal(5.0, bars[0].High);
         }
 
-        // The time-history displacement of a bent is its columns' largest drift ratio (%) times the column height.
+        // The time-history displacement of a bent is its columns' largest drift ratio (%) times the column height, in the ESA
+        // demand's unit: m in SI models, inches in US models (heights in ft).
         // (ComparisonESA_THA's only method, Window_Loaded, writes its text block first, so it cannot run here.)
         [Fact]
         public void TimeHistoryDisplacementOfABentIsItsLargestColumnDrift()
@@ -37,10 +38,10 @@ namespace DormeRex.Tests
             drift[0, 2, 1] = 2.0;
             drift[0, 3, 1] = 1.0;
             drift[0, 1, 1] = 9.0;
+            double[] heights = { 10.0, 20.0, 50.0 };
 
-            double tha = ESA_THAComparison.THADisplacement(drift, new[] { 10.0, 20.0, 50.0 }, 1, 2, 0, 1);
-
-            Assert.Equal(0.5, tha, 10);
+            Assert.Equal(0.5, ESA_THAComparison.THADisplacement(drift, heights, 1, 2, 0, 1, 0), 10);
+            Assert.Equal(6.0, ESA_THAComparison.THADisplacement(drift, heights, 1, 2, 0, 1, 1), 10);
         }
 
         // Response distribution: the value of each motion is a column's response in a direction, a column's SRSS, or the
