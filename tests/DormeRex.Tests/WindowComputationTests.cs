@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using OxyPlot;
 using Xunit;
 
 namespace DormeRex.Tests
@@ -60,6 +62,32 @@ namespace DormeRex.Tests
             Assert.Equal(1.0, value.Invoke(window, new object[] { 0, 0, 1, 2 }));
             Assert.Equal(2.0, value.Invoke(window, new object[] { 6, 0, 1, 2 }));
             Assert.Equal(3.0, value.Invoke(window, new object[] { 17, 0, 1, 1 }));
+        }
+
+        // Peak accelerations, maximum forces and response distribution plot only the motions run: of three motions, the second
+        // is unselected and the third unfinished (runDone -1), so one point each, and the distribution is (2, 1) with no (0, p).
+        [Fact]
+        public void SummaryWindowsPlotOnlyTheMotionsRun()
+        {
+            var doc = new DormeRexDoc { m_intMultiMotionMotion_Selected = new[] { 1, 0, 1 }, m_intMultiMotion_runDone = new[] { 0, 0, -1 },
+                m_dbMaxBridgeAcc = new double[3, 4], m_dbMaxColForces = new double[3, 1, 4], m_dbMaxDriftRatio = new double[3, 1, 4] };
+            var pga = new double[3, 4];
+            pga[0, 3] = 0.3;
+            doc.m_dbMaxBridgeAcc[0, 3] = 1.0;
+            doc.m_dbMaxColForces[0, 0, 3] = 50.0;
+            doc.m_dbMaxDriftRatio[0, 0, 3] = 2.0;
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var peak = (BridgePeakAcc)RuntimeHelpers.GetUninitializedObject(typeof(BridgePeakAcc));
+            var forces = (BridgeMaxForces)RuntimeHelpers.GetUninitializedObject(typeof(BridgeMaxForces));
+            var distribution = (BridgeResponseDistribution)RuntimeHelpers.GetUninitializedObject(typeof(BridgeResponseDistribution));
+            peak.msbDoc = forces.msbDoc = distribution.msbDoc = doc;
+
+            var points = (List<DataPoint>)typeof(BridgePeakAcc).GetMethod("MotionPoints", flags).Invoke(peak, new object[] { pga, 0, 3 });
+            Assert.Equal(new[] { new DataPoint(0.3, 1.0) }, points);
+            points = (List<DataPoint>)typeof(BridgeMaxForces).GetMethod("MotionPoints", flags).Invoke(forces, new object[] { pga, 0, 0, 3 });
+            Assert.Equal(new[] { new DataPoint(0.3, 50.0) }, points);
+            var values = (double[])typeof(BridgeResponseDistribution).GetMethod("MotionValues", flags).Invoke(distribution, new object[] { 0, 0, 3 });
+            Assert.Equal(new[] { 2.0, 1.0 }, ResponseDistribution.Cumulative(values));
         }
 
         // The bent cap dialog derives the section of a solid rectangle from its width and height.

@@ -68,20 +68,27 @@ namespace DormeRex
                 msbDoc.m_dbSa, msbDoc.m_dbSv, msbDoc.m_dbSd, msbDoc.m_dbPSa, msbDoc.m_dbPSv };
             double[,] im = ims[cboIM.SelectedIndex];
 
-            // one point per motion: its intensity measure against its response
-            List<DataPoint> points = new List<DataPoint>();
+            List<DataPoint> points = MotionPoints(im, k, cboColumnNo.SelectedIndex, dir);
             m_strData = m_strIMs[cboIM.SelectedIndex] + "  " + m_strResponses[k] + "\r\n";
-            for (int i = 0; i < im.GetLength(0); i++)
-            {
-                double y = ResponseValue(k, i, cboColumnNo.SelectedIndex, dir);
-                points.Add(new DataPoint(im[i, dir], y));
-                m_strData += String.Format("{0:g}  {1:g}\r\n", im[i, dir], y);
-            }
+            foreach (DataPoint point in points)
+                m_strData += String.Format("{0:g}  {1:g}\r\n", point.X, point.Y);
             txtPlot.Text = m_strResponses[k] + " vs. " + m_strIMs[cboIM.SelectedIndex];
             oxyPlotData.XTitle = m_strIMs[cboIM.SelectedIndex];
             oxyPlotData.YTitle = m_strResponses[k];
             oxyPlotData.Points = points;
             oxyModel.InvalidatePlot(true);
+        }
+
+        // one point per motion run: its intensity measure against its response (unselected and unfinished motions skipped, as in BridgeEDP)
+        private List<DataPoint> MotionPoints(double[,] im, int k, int column, int dir)
+        {
+            List<DataPoint> points = new List<DataPoint>();
+            for (int i = 0; i < im.GetLength(0); i++)
+            {
+                if (msbDoc.m_intMultiMotionMotion_Selected[i] != 0 && msbDoc.m_intMultiMotion_runDone[i] != -1)
+                    points.Add(new DataPoint(im[i, dir], ResponseValue(k, i, column, dir)));
+            }
+            return points;
         }
 
         private double ResponseValue(int k, int motion, int column, int dir)
