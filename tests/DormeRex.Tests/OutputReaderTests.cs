@@ -90,6 +90,32 @@ namespace DormeRex.Tests
             Assert.Equal(4.0, doc.m_dbIsolationBearingForce[2, 1]);
             Assert.Equal(0.2, doc.m_dbTimeHist[2]);
         }
+        // A US model run in SI (the default), two columns, one motion: the summary readers' "All Columns" entry (index 0) is the
+        // largest column's, and the abutment forces are in kip as ReadAbutmentOutput gives them (kN x kNTokip).
+        [Fact]
+        public void SummaryReadersGiveAllColumnsTheLargestAndUSForcesInKip()
+        {
+            var doc = new DormeRexDoc { m_strFileName = "B", m_strFileNameSfx = "_brfiles", m_intFEAType = 2, m_intUnit = 1, m_strModelFolder = folder,
+                m_intMultiMotion_numMotions = 1, m_intMultiMotionMotion_Selected = new[] { 1 }, m_intMultiMotion_runDone = new int[1],
+                m_strArrMultiMotion_binNames = new StringCollection { "Bin" }, m_strArrMultiMotion_earthquakeNames = new StringCollection { "EQ" },
+                m_strArrMultiMotion_motionNames = new StringCollection { "M" }, m_strArrMultiMotion_motionDirs = new StringCollection { "C:\\m\\M" },
+                m_intMultiMotion_ComputeResponseType = 0, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1,
+                m_intTotalNumberOfColumns = 2, m_intNumColumnElesAboveGrade = 1, m_intAbutmentModelType = 2, m_intNumMultiSpanSprings = 0 };
+            Write("B_brfiles\\B.IM", Enumerable.Repeat(Row(1, 10, j => 1), 4).ToArray());
+            string m = "B_brfiles\\Bin\\EQ\\M_brfiles\\M";
+            Write(m + ".tim", "1.0");
+            // element forces of column 1 (10 kN) and column 2 (30 kN) at the base; springs of the left abutment 100 + 50 kN
+            Write(m + ".colforce", Row(1.0, 24, j => j < 3 ? 10 : j >= 12 && j < 15 ? 30 : 0));
+            Write(m + ".labutforce", Row(1.0, 24, j => j == 0 ? 100 : j == 12 ? 50 : 0));
+            Write(m + ".rabutforce", Row(1.0, 24, j => 0));
+
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutputMaxShearAndMoment());
+
+            Assert.Equal(30 * doc.kNTokip, doc.m_dbMaxColBaseForces[0, 2, 0], 10);
+            Assert.Equal(30 * doc.kNTokip, doc.m_dbMaxColBaseForces[0, 0, 0], 10);
+            Assert.Equal(150 * doc.kNTokip, doc.m_dbMaxAbutForces[0, 0], 10);
+        }
+
             // EDP summary of a multi-motion run, one column of height 10 (nodes base, middle, top): drift ratios relative to the gravity state,
         // deck-abutment closing, a motion that stopped early marked not done; the .EDP and .RD files PBEE reads are written.
         [Fact]

@@ -1783,6 +1783,7 @@ namespace DormeRex
                     {
                         MaxColForces[num, 0, k] = MaxColForces[num, colNo, k];
                         MaxColBendingMoments[num, 0, k] = MaxColBendingMoments[num, colNo, k];
+                        MaxColBaseForces[num, 0, k] = MaxColBaseForces[num, colNo, k];
                         MaxColBaseBendingMoments[num, 0, k] = MaxColBaseBendingMoments[num, colNo, k];
                     }
                     else
@@ -1791,6 +1792,8 @@ namespace DormeRex
                             MaxColForces[num, 0, k] = MaxColForces[num, colNo, k];
                         if (MaxColBendingMoments[num, 0, k] < MaxColBendingMoments[num, colNo, k])
                             MaxColBendingMoments[num, 0, k] = MaxColBendingMoments[num, colNo, k];
+                        if (MaxColBaseForces[num, 0, k] < MaxColBaseForces[num, colNo, k])
+                            MaxColBaseForces[num, 0, k] = MaxColBaseForces[num, colNo, k];
                         if (MaxColBaseBendingMoments[num, 0, k] < MaxColBaseBendingMoments[num, colNo, k])
                             MaxColBaseBendingMoments[num, 0, k] = MaxColBaseBendingMoments[num, colNo, k];
                     }
@@ -1798,6 +1801,13 @@ namespace DormeRex
             }
 
             double sum = 0.0;
+
+            // abutment forces of a run in SI in kip, as ReadAbutmentOutput gives them
+            double fact1 = 1.0;
+            if (msbDoc.m_intUnit == (int)MSBUnit.English && msbDoc.m_blTclUseSI == true)
+            {
+                fact1 = msbDoc.kNTokip;
+            }
 
             if (msbDoc.m_intAbutmentModelType != (int)MSBAbutmentModelType.Simple_Friction_Bearing)
             {
@@ -1820,6 +1830,8 @@ namespace DormeRex
                     for (k = 0; k < numSprings * vectorSize; k++)
                     {
                         itemp1[k] = Convert.ToDouble(result[k + 1]);
+
+                        itemp1[k] *= fact1;
                     }
 
                     for (j = 0; j < 3; j++)
@@ -1860,6 +1872,8 @@ namespace DormeRex
                     for (k = 0; k < numSprings * vectorSize; k++)
                     {
                         itemp1[k] = Convert.ToDouble(result[k + 1]);
+
+                        itemp1[k] *= fact1;
                     }
 
                     for (j = 0; j < 3; j++)
