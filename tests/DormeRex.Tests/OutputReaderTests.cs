@@ -90,30 +90,51 @@ namespace DormeRex.Tests
             Assert.Equal(4.0, doc.m_dbIsolationBearingForce[2, 1]);
             Assert.Equal(0.2, doc.m_dbTimeHist[2]);
         }
-        // A US model run in SI (the default), two columns, one motion: the summary readers' "All Columns" entry (index 0) is the
-        // largest column's, and the abutment forces are in kip as ReadAbutmentOutput gives them (kN x kNTokip).
-        [Fact]
-        public void SummaryReadersGiveAllColumnsTheLargestAndUSForcesInKip()
+        // A US model run in SI (the default), one motion: two 10 ft columns (nodes base, middle, top), one deck node. The top of
+        // column 1 moves 0.2 ft then 0.05 ft, that of column 2 0.1 ft (drift 2 %, 0.5 % and 1 %); the abutments and pile caps move.
+        private static DormeRexDoc UsRunOfTwoColumns(string folder)
         {
             var doc = new DormeRexDoc { m_strFileName = "B", m_strFileNameSfx = "_brfiles", m_intFEAType = 2, m_intUnit = 1, m_strModelFolder = folder,
                 m_intMultiMotion_numMotions = 1, m_intMultiMotionMotion_Selected = new[] { 1 }, m_intMultiMotion_runDone = new int[1],
                 m_strArrMultiMotion_binNames = new StringCollection { "Bin" }, m_strArrMultiMotion_earthquakeNames = new StringCollection { "EQ" },
                 m_strArrMultiMotion_motionNames = new StringCollection { "M" }, m_strArrMultiMotion_motionDirs = new StringCollection { "C:\\m\\M" },
-                m_intMultiMotion_ComputeResponseType = 0, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1,
-                m_intTotalNumberOfColumns = 2, m_intNumColumnElesAboveGrade = 1, m_intAbutmentModelType = 2, m_intNumMultiSpanSprings = 0 };
+                m_intMultiMotion_ComputeResponseType = 0, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1, m_strUserDefinedDisplacement = "0",
+                m_intTotalNumberOfColumns = 2, m_intNumColumnElesAboveGrade = 1, m_intNumMultiSpanColumnNodes = 6, m_dbEachColumnHeight = new[] { 10.0, 10.0 },
+                m_intNumMultiSpanBaseNodes = 2, m_intNumMultiSpanDeckNodes = 1, m_intNumOfDeckBeamElements = 0, m_dbMultiMotionMotion_timeStep = new[] { 0.5 },
+                m_intAbutmentModelType = 2, m_intNumMultiSpanSprings = 0 };
             Write("B_brfiles\\B.IM", Enumerable.Repeat(Row(1, 10, j => 1), 4).ToArray());
             string m = "B_brfiles\\Bin\\EQ\\M_brfiles\\M";
-            Write(m + ".tim", "1.0");
+            Write(m + ".tim", "0.5", "1.0");
+            Write(m + ".coldispg", Row(0, 36, j => 0));
+            Write(m + ".coldisp", Row(0.5, 36, j => j == 12 ? 0.2 * doc.ftTom : j == 30 ? 0.1 * doc.ftTom : 0),
+                Row(1.0, 36, j => j == 12 ? 0.05 * doc.ftTom : j == 30 ? 0.1 * doc.ftTom : 0));
+            Write(m + ".abutdg", Row(0, 18, j => 0));
+            Write(m + ".abutdsp", Row(1.0, 18, j => j < 2 ? -1 : j == 9 || j == 10 ? 1 : j == 6 || j == 7 || j == 15 || j == 16 ? 0.5 : 0));
+            Write(m + ".colbasedispg", Row(0, 6, j => 0));
+            Write(m + ".colbasedisp", Row(1.0, 6, j => 0.01));
+            return doc;
+        }
+
+        // The summary readers' "All Columns" entry (index 0) is the largest column's; the abutment forces are in kip as
+        // ReadAbutmentOutput gives them (kN x kNTokip).
+        [Fact]
+        public void SummaryReadersGiveAllColumnsTheLargestAndUSForcesInKip()
+        {
+            DormeRexDoc doc = UsRunOfTwoColumns(folder);
+            string m = "B_brfiles\\Bin\\EQ\\M_brfiles\\M";
             // element forces of column 1 (10 kN) and column 2 (30 kN) at the base; springs of the left abutment 100 + 50 kN
-            Write(m + ".colforce", Row(1.0, 24, j => j < 3 ? 10 : j >= 12 && j < 15 ? 30 : 0));
-            Write(m + ".labutforce", Row(1.0, 24, j => j == 0 ? 100 : j == 12 ? 50 : 0));
-            Write(m + ".rabutforce", Row(1.0, 24, j => 0));
+            Write(m + ".colforce", Row(0.5, 24, j => j < 3 ? 10 : j >= 12 && j < 15 ? 30 : 0), Row(1.0, 24, j => 0));
+            Write(m + ".labutforce", Row(0.5, 24, j => j == 0 ? 100 : j == 12 ? 50 : 0), Row(1.0, 24, j => 0));
+            Write(m + ".rabutforce", Row(0.5, 24, j => 0), Row(1.0, 24, j => 0));
 
             Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutputMaxShearAndMoment());
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutput());
 
             Assert.Equal(30 * doc.kNTokip, doc.m_dbMaxColBaseForces[0, 2, 0], 10);
             Assert.Equal(30 * doc.kNTokip, doc.m_dbMaxColBaseForces[0, 0, 0], 10);
             Assert.Equal(150 * doc.kNTokip, doc.m_dbMaxAbutForces[0, 0], 10);
+            Assert.Equal(2.0, doc.m_dbMaxDriftRatioSRSS[0, 0], 10);
+            Assert.Equal(1.0, doc.m_dbResidualDriftRatioSRSS[0, 0], 10);
         }
 
             // EDP summary of a multi-motion run, one column of height 10 (nodes base, middle, top): drift ratios relative to the gravity state,

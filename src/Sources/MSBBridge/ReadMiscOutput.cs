@@ -459,8 +459,10 @@ namespace DormeRex
                             for (j = 0; j < numCols; j++)
                             {
                                 countCurv = j + 1;
-                                this.msbDoc.m_dbMaxDriftRatioSRSS[n, 0] = this.msbDoc.m_dbMaxDriftRatio[n, countCurv, 3];
-                                this.msbDoc.m_dbResidualDriftRatioSRSS[n, 0] = this.msbDoc.m_dbResidualDriftRatio[n, countCurv, 3];
+                                if (j == 0 || this.msbDoc.m_dbMaxDriftRatioSRSS[n, 0] < this.msbDoc.m_dbMaxDriftRatio[n, countCurv, 3])
+                                    this.msbDoc.m_dbMaxDriftRatioSRSS[n, 0] = this.msbDoc.m_dbMaxDriftRatio[n, countCurv, 3];
+                                if (j == 0 || this.msbDoc.m_dbResidualDriftRatioSRSS[n, 0] < this.msbDoc.m_dbResidualDriftRatio[n, countCurv, 3])
+                                    this.msbDoc.m_dbResidualDriftRatioSRSS[n, 0] = this.msbDoc.m_dbResidualDriftRatio[n, countCurv, 3];
                             }
 
 
