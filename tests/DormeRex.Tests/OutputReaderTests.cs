@@ -2,6 +2,8 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 namespace DormeRex.Tests
@@ -135,6 +137,33 @@ namespace DormeRex.Tests
             Assert.Equal(150 * doc.kNTokip, doc.m_dbMaxAbutForces[0, 0], 10);
             Assert.Equal(2.0, doc.m_dbMaxDriftRatioSRSS[0, 0], 10);
             Assert.Equal(1.0, doc.m_dbResidualDriftRatioSRSS[0, 0], 10);
+        }
+
+        // Every response the Peak Acc. and Response Distribution windows offer is one their readers fill: none is 0 after a run
+        // whose recorders all moved (All Columns, SRSS direction).
+        [Fact]
+        public void SummaryWindowsOfferOnlyTheResponsesTheReadersFill()
+        {
+            DormeRexDoc doc = UsRunOfTwoColumns(folder);
+            string m = "B_brfiles\\Bin\\EQ\\M_brfiles\\";
+            foreach (string c in new[] { "", "Y", "Z" })
+                Write(m + "acc_value" + c + ".txt", "0.1", "0.2");
+            Write(m + "M.deckdispg", Row(0, 3, j => 0));
+            Write(m + "M.deckdisp", Row(0.5, 3, j => 0.01), Row(1.0, 3, j => 0));
+            Write(m + "M.deckacc", Row(0.5, 3, j => 1), Row(1.0, 3, j => 0));
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutput());
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutputMaxDispAndAcc());
+
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+            var peak = (BridgePeakAcc)RuntimeHelpers.GetUninitializedObject(typeof(BridgePeakAcc));
+            var distribution = (BridgeResponseDistribution)RuntimeHelpers.GetUninitializedObject(typeof(BridgeResponseDistribution));
+            peak.msbDoc = distribution.msbDoc = doc;
+            var responses = (string[])typeof(BridgePeakAcc).GetField("m_strResponses", flags).GetValue(null);
+            for (int k = 0; k < responses.Length; k++)
+                Assert.True((double)typeof(BridgePeakAcc).GetMethod("ResponseValue", flags).Invoke(peak, new object[] { k, 0, 3 }) > 0, responses[k]);
+            responses = (string[])typeof(BridgeResponseDistribution).GetField("m_strResponses", flags).GetValue(null);
+            for (int k = 0; k < responses.Length; k++)
+                Assert.True((double)typeof(BridgeResponseDistribution).GetMethod("ResponseValue", flags).Invoke(distribution, new object[] { k, 0, 0, 3 }) > 0, responses[k]);
         }
 
             // EDP summary of a multi-motion run, one column of height 10 (nodes base, middle, top): drift ratios relative to the gravity state,

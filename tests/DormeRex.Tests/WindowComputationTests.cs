@@ -60,8 +60,8 @@ namespace DormeRex.Tests
             var value = typeof(BridgeResponseDistribution).GetMethod("ResponseValue", BindingFlags.NonPublic | BindingFlags.Instance);
 
             Assert.Equal(1.0, value.Invoke(window, new object[] { 0, 0, 1, 2 }));
-            Assert.Equal(2.0, value.Invoke(window, new object[] { 6, 0, 1, 2 }));
-            Assert.Equal(3.0, value.Invoke(window, new object[] { 17, 0, 1, 1 }));
+            Assert.Equal(2.0, value.Invoke(window, new object[] { 3, 0, 1, 2 }));
+            Assert.Equal(3.0, value.Invoke(window, new object[] { 10, 0, 1, 1 }));
         }
 
         // Peak accelerations, maximum forces and response distribution plot only the motions run: of three motions, the second
