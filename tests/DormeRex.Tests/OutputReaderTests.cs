@@ -100,7 +100,7 @@ namespace DormeRex.Tests
                 m_intMultiMotion_numMotions = 1, m_intMultiMotionMotion_Selected = new[] { 1 }, m_intMultiMotion_runDone = new int[1],
                 m_strArrMultiMotion_binNames = new StringCollection { "Bin" }, m_strArrMultiMotion_earthquakeNames = new StringCollection { "EQ" },
                 m_strArrMultiMotion_motionNames = new StringCollection { "M" }, m_strArrMultiMotion_motionDirs = new StringCollection { "C:\\m\\M" },
-                m_intMultiMotion_ComputeResponseType = 0, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1, m_strUserDefinedDisplacement = "0",
+                m_intMultiMotion_ComputeResponseType = 1, m_dbMultiMotion_TotalTime = 1.0, m_dbOutputInterval = 0.1, m_strUserDefinedDisplacement = "0",
                 m_intTotalNumberOfColumns = 2, m_intNumColumnElesAboveGrade = 1, m_intNumMultiSpanColumnNodes = 6, m_dbEachColumnHeight = new[] { 10.0, 10.0 },
                 m_intNumMultiSpanBaseNodes = 2, m_intNumMultiSpanDeckNodes = 1, m_intNumOfDeckBeamElements = 0, m_dbMultiMotionMotion_timeStep = new[] { 0.5 },
                 m_intAbutmentModelType = 2, m_intNumMultiSpanSprings = 0 };

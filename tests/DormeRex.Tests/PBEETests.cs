@@ -115,7 +115,7 @@ namespace DormeRex.Tests
             doc.m_strArrMultiMotion_motionDirs = new StringCollection(); doc.m_strArrMultiMotion_motionDirs.AddRange(names.Select(m => "C:\\motions\\" + m).ToArray());
             doc.m_strArrMultiMotion_binNames = Strings("Bin"); doc.m_strArrMultiMotion_binNames.Add("Bin");
             doc.m_strArrMultiMotion_earthquakeNames = Strings("EQ"); doc.m_strArrMultiMotion_earthquakeNames.Add("EQ");
-            doc.m_intFEAType = 2; doc.m_strModelFolder = Directory.GetCurrentDirectory(); doc.m_dbMultiMotion_TotalTime = 1.0;
+            doc.m_intFEAType = 2; doc.m_strModelFolder = Directory.GetCurrentDirectory(); doc.m_dbMultiMotion_TotalTime = 1.0; doc.m_intMultiMotion_ComputeResponseType = 1;
             doc.m_dbOutputInterval = 0.1; doc.m_strUserDefinedDisplacement = "0"; doc.m_intNumColumnElesAboveGrade = 1;
             doc.m_intNumMultiSpanColumnNodes = 3; doc.m_dbEachColumnHeight = new[] { 20.0 };
             double median = 1.0;
