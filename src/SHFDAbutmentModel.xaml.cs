@@ -388,12 +388,12 @@ namespace DormeRex
 
 		private void btnViewHFDModel_Click(object sender, RoutedEventArgs e)
 		{
-			Process.Start("Help\\hfdmodel.html");
+			Process.Start(new ProcessStartInfo(msbDoc.m_appParentPath + "\\Help\\hfdmodel.html") { UseShellExecute = true });
 		}
 
 		private void btnViewHFDParameters_Click(object sender, RoutedEventArgs e)
 		{
-			Process.Start("Help\\hfdparameters.html");
+			Process.Start(new ProcessStartInfo(msbDoc.m_appParentPath + "\\Help\\hfdparameters.html") { UseShellExecute = true });
 		}
 
 		private void CalculateHyperbolicCurve()

@@ -347,14 +347,14 @@ namespace DormeRex
 
         private void btnViewHFDModel_Click(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.ProcessStartInfo pssi = new System.Diagnostics.ProcessStartInfo("Help\\hfdmodel.html");
+            System.Diagnostics.ProcessStartInfo pssi = new System.Diagnostics.ProcessStartInfo(msbDoc.m_appParentPath + "\\Help\\hfdmodel.html") { UseShellExecute = true };
 
             System.Diagnostics.Process.Start(pssi);
         }
 
         private void btnViewHFDParameters_Click(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.ProcessStartInfo pssi = new System.Diagnostics.ProcessStartInfo("Help\\hfdparameters.html");
+            System.Diagnostics.ProcessStartInfo pssi = new System.Diagnostics.ProcessStartInfo(msbDoc.m_appParentPath + "\\Help\\hfdparameters.html") { UseShellExecute = true };
 
             System.Diagnostics.Process.Start(pssi);
         }

@@ -327,7 +327,7 @@ namespace DormeRex
 
             if (File.Exists(msbDoc.m_strReportFileFullPath))
             {
-                System.Diagnostics.Process.Start(msbDoc.m_strReportFileFullPath);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(msbDoc.m_strReportFileFullPath) { UseShellExecute = true });
             }
             else
             {

@@ -911,12 +911,12 @@ namespace DormeRex
 
         private void ColumnLabel_Click(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start("Help\\columnlabels.html");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(msbDoc.m_appParentPath + "\\Help\\columnlabels.html") { UseShellExecute = true });
         }
 
         private void Website_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.bridgetool.example/dormerex/");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("http://www.bridgetool.example/dormerex/") { UseShellExecute = true });
         }
     }
 }
