@@ -346,8 +346,8 @@ namespace DormeRex
                 sb.Append("plot");
                 for (int l = 0; l < numLines; l++)
                 {
-                    sb.AppendFormat("{0} '{1}.dat' index {2} using 1:2 with lines lw 2 title '{3}'", l == 0 ? "" : ",",
-                        strBase.Replace("'", "''"), l, lineTitles[l].Replace("'", "''"));
+                    sb.AppendFormat("{0} '{1}.dat' index {2} using 1:2 with {4} lw 2 title '{3}'", l == 0 ? "" : ",",
+                        strBase.Replace("'", "''"), l, lineTitles[l].Replace("'", "''"), n == 1 ? "points pt 7 ps 2" : "lines");
                 }
                 sb.Append("\n");
                 File.WriteAllText(strBase + ".gp", sb.ToString());

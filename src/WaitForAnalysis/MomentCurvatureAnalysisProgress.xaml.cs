@@ -188,6 +188,7 @@ namespace DormeRex
                     {
                         BridgeLateralResponse latDisp = new BridgeLateralResponse();
                         latDisp.msbDoc = msbDoc;
+                        latDisp.mainWindow = mainWindow;
                         latDisp.m_intDirection = 0;
                         latDisp.Owner = mainWindow;
                         latDisp.ShowDialog();
@@ -196,6 +197,7 @@ namespace DormeRex
                     {
                         BridgeLateralResponse latDisp = new BridgeLateralResponse();
                         latDisp.msbDoc = msbDoc;
+                        latDisp.mainWindow = mainWindow;
                         latDisp.m_intDirection = 1;
                         latDisp.Owner = mainWindow;
                         latDisp.ShowDialog();

@@ -1,11 +1,47 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using Microsoft.Office.Interop.Word;
+using OxyPlot;
+using OxyPlot.Series;
 using Xunit;
 
 namespace DormeRex.Tests
 {
-    public class MainWindowTests
+    public class MainWindowTests : IDisposable
     {
+        private readonly string folder = Directory.CreateTempSubdirectory("main").FullName;
+        private readonly string previous = Directory.GetCurrentDirectory();
+
+        public MainWindowTests() { Directory.SetCurrentDirectory(folder); }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(folder, true);
+        }
+
+        // a Word session for the report: every member answers null
+        public class NoWord : DispatchProxy { protected override object Invoke(MethodInfo m, object[] a) => null; }
+
+        private static T Window<T>(DormeRexDoc doc, params (string, object)[] fields)
+        {
+            var window = (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
+            typeof(T).GetField("msbDoc").SetValue(window, doc);
+            foreach (var (name, value) in fields)
+                typeof(T).GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, value);
+            return window;
+        }
+
+        private static void Click(object window, string handler)
+        {
+            try { window.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null }); }
+            catch (TargetInvocationException) { } // the closing message box (a WPF call) throws here
+        }
         // The model as the .msb file holds it: the strings TransferToParam writes.
         private static string[] Saved(DormeRexDoc doc)
         {
@@ -64,6 +100,36 @@ namespace DormeRex.Tests
             Assert.True(engine.GetWorkingFolder());
             Assert.Equal("Bridge_brfiles\\Bin2\\Eq2\\M2", doc.m_strModelWorkingFolder);
             Assert.Equal("M2", doc.m_strWorkingFilename);
+        }
+
+        // Report figures (createGNUPLOTepsMultiLines writes <base>.dat and the gnuplot script <base>.gp before it runs gnuplot):
+        // the ESA figure's lines have one point each and are drawn as points; BridgeEDP's "Add Figure to Report" gives the
+        // lines it plots (bin scatter, fit, damage-state lines whose title may be unset), shorter lines padded.
+        [Fact]
+        public void ReportFiguresHoldWhatTheWindowsPlot()
+        {
+            var doc = new DormeRexDoc { m_strFileName = "Bridge", m_strModelFolder = ".", m_strReportFileFullPath = "Bridge.docx",
+                m_oWord = DispatchProxy.Create<_Application, NoWord>(), m_oDoc = DispatchProxy.Create<_Document, NoWord>() };
+            var main = Window<DormeRexMainWindow>(doc);
+            typeof(DormeRexMainWindow).GetMethod("createGNUPLOTepsMultiLines").Invoke(main,
+                new object[] { new double[2, 1, 2] { { { 1, 2 } }, { { 3, 4 } } }, new[] { "M1", "M2" }, 2, 1, new[] { "x", "y" }, "ESA", false, true });
+            string[] gp = Directory.GetFiles(".", "*.gp").Select(File.ReadAllText).ToArray();
+            Assert.Contains("with points", Assert.Single(gp));
+            Assert.DoesNotContain("with lines", gp[0]);
+
+            Directory.CreateDirectory(".\\Bridge" + doc.m_strFileNameSfx);
+            var lines = new[] { new LineSeries { Title = "Bin1" }, new LineSeries { Title = "Mean" }, new LineSeries() };
+            lines[0].Points.AddRange(new[] { new DataPoint(0.1, 0.2), new DataPoint(0.3, 0.4), new DataPoint(0.5, 0.6) });
+            lines[1].Points.AddRange(new[] { new DataPoint(0.1, 0.2), new DataPoint(0.5, 0.6) });
+            lines[2].Points.AddRange(new[] { new DataPoint(0.4, 0.6), new DataPoint(0.4, 0.2) });
+            Click(Window<BridgeEDP>(doc, ("mainWindow", main), ("binLines", lines), ("m_numLines", 3), ("m_lineTitle", new string[3]),
+                ("m_axisLabel", new[] { "Drift", "PGA (g)" }), ("m_figTitle", "EDP")), "btnAddFigureToReport_Click");
+            string script = Assert.Single(Directory.GetFiles(".", "*.gp"), f => !gp.Contains(File.ReadAllText(f)));
+            Assert.Contains("title 'Bin1'", File.ReadAllText(script));
+            Assert.Equal(3, Regex.Matches(File.ReadAllText(script), "with lines").Count);
+            var blocks = File.ReadAllText(Path.ChangeExtension(script, ".dat")).Split("\n\n\n");
+            Assert.Equal(new[] { "0.1 0.2", "0.3 0.4", "0.5 0.6" }, blocks[0].Split('\n'));
+            Assert.Equal(new[] { "0.1 0.2", "0.5 0.6", "NaN NaN" }, blocks[1].Split('\n'));
         }
     }
 }

@@ -863,6 +863,21 @@ namespace DormeRex
 
             Directory.SetCurrentDirectory(msbDoc.m_strModelFolder + "\\" + msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
+            // the figure holds the lines the window plots; a line with fewer points is padded with NaN, which gnuplot skips
+            m_N = 0;
+            foreach (LineSeries line in binLines)
+                m_N = Math.Max(m_N, line.Points.Count);
+            m_x = new double[m_numLines, m_N, 2];
+            for (int l = 0; l < m_numLines; l++)
+            {
+                m_lineTitle[l] = binLines[l].Title ?? "";
+                for (int i = 0; i < m_N; i++)
+                {
+                    m_x[l, i, 0] = i < binLines[l].Points.Count ? binLines[l].Points[i].X : double.NaN;
+                    m_x[l, i, 1] = i < binLines[l].Points.Count ? binLines[l].Points[i].Y : double.NaN;
+                }
+            }
+
             m_LogXAxis = false;
             bool LogYAxis = true;
 

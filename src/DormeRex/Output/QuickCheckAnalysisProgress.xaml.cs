@@ -163,6 +163,7 @@ namespace DormeRex
                     {
                         var win = new BridgeLateralResponse();
                         win.msbDoc = msbDoc;
+                        win.mainWindow = mainWindow;
                         win.m_intDirection = 0;
                         win.Owner = mainWindow;
 
@@ -172,6 +173,7 @@ namespace DormeRex
                     {
                         var win = new BridgeLateralResponse();
                         win.msbDoc = msbDoc;
+                        win.mainWindow = mainWindow;
                         win.m_intDirection = 1;
                         win.Owner = mainWindow;
 
