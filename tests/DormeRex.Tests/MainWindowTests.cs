@@ -131,5 +131,23 @@ namespace DormeRex.Tests
             Assert.Equal(new[] { "0.1 0.2", "0.3 0.4", "0.5 0.6" }, blocks[0].Split('\n'));
             Assert.Equal(new[] { "0.1 0.2", "0.5 0.6", "NaN NaN" }, blocks[1].Split('\n'));
         }
+
+        // File > Export on a saved model that was never run: each writer makes <name>_brfiles and writes <name>_brfiles\<name>.<ext>;
+        // SAP2000 is reached from its menu item.
+        [Fact]
+        public void ExportWritesIntoTheModelFolderOfAModelNeverRun()
+        {
+            // a model SAP2000 export accepts: mode shapes, linear columns, no soil springs, elastic abutments
+            var doc = new DormeRexDoc { m_strFileName = "Bridge", m_strModelFolder = folder, m_intNumberOfSpans = 2, m_intNumberOfColumns = 1,
+                m_intFEAType = 1, m_intFoundationType = 0, m_intAbutmentModelType = 0 };
+            doc.m_lstSections.ForEach(s => s.m_blLinearColumn = true);
+            Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
+            var main = Window<DormeRexMainWindow>(doc);
+            foreach (string menu in new[] { "AutoCAD", "GiD", "Matlab", "SAP2000" })
+                Click(main, "mnuExport" + menu + "_Click");
+            Assert.True(Directory.Exists("Bridge_brfiles"));
+            foreach (string ext in new[] { "dxf", "msh", "m", "s2k" })
+                Assert.NotEmpty(File.ReadAllText("Bridge_brfiles\\Bridge." + ext));
+        }
     }
 }

@@ -79,6 +79,7 @@ namespace DormeRex
 			string strFullPath = msbDoc.m_strModelFolder + "\\" + strPath;
 
 			StreamWriter swOutput = null;
+			Directory.CreateDirectory(msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 			try {
 				swOutput = new StreamWriter( strPath );
 			}

@@ -29,6 +29,7 @@ namespace DormeRex
             string strFullPathFilename = msbDoc.m_strModelFolder + "\\" + strFullFileName;
 
             System.IO.StreamWriter sw = null;
+            Directory.CreateDirectory(msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
             try
             {
@@ -195,6 +196,11 @@ namespace DormeRex
             MessageBox.Show(string.Format("AutoCAD file '{0}' has been successfully created.\n\nFile location:\n    {1}", strFileName, strFullPathFilename), "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
+        private void mnuExportSAP2000_Click(object sender, RoutedEventArgs e)
+        {
+            ExportSAP2000();
+        }
+
         private void mnuExportGiD_Click(object sender, RoutedEventArgs e)
         {
             string strModelLabel;
@@ -206,6 +212,7 @@ namespace DormeRex
             string strFullPathFilename = msbDoc.m_strModelFolder + "\\" + strFullFileName;
 
             System.IO.StreamWriter sw = null;
+            Directory.CreateDirectory(msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
             try
             {
@@ -328,6 +335,7 @@ namespace DormeRex
             string strFullPathFilename = msbDoc.m_strModelFolder + "\\" + strFullFileName;
 
             System.IO.StreamWriter sw = null;
+            Directory.CreateDirectory(msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
             try
             {
