@@ -51,7 +51,10 @@ namespace DormeRex
             {
                 if (msbDoc.m_lstDispHistInfo == null || msbDoc.m_lstDispHistInfo.Count <= 0)
                 {
-                    System.Windows.MessageBox.Show("Result not available. Please save file & run Time History Analysis first.", "DormeRex", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
+                    if (!blQuiet)
+                    {
+                        System.Windows.MessageBox.Show("Result not available. Please save file & run Time History Analysis first.", "DormeRex", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
+                    }
                     return false;
                 }
                 string firstSetName = "Set" + msbDoc.m_lstDispHistInfo[0].SetNumber.ToString();

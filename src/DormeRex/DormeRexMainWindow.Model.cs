@@ -62,7 +62,7 @@ namespace DormeRex
             string[] strParam = new string[msbDoc.m_intNUMBEROFSTRINGS];
             try
             {
-                BinaryReader br = new BinaryReader(File.Open(strFullPath, FileMode.Open, FileAccess.Read));
+                using BinaryReader br = new BinaryReader(File.Open(strFullPath, FileMode.Open, FileAccess.Read));
                 for (int ic = 0; ic < msbDoc.m_intNUMBEROFSTRINGS; ic++)
                 {
                     strParam[ic] = br.ReadString();
@@ -137,6 +137,7 @@ namespace DormeRex
         // the analysis and output code read the model as <m_strModelFolder>\<m_strFileName>.msb
         private void SetModelFileName(string strFullPath)
         {
+            strFullPath = Path.GetFullPath(strFullPath);
             msbDoc.m_strModelFullPath = strFullPath;
             msbDoc.m_strModelFolder = Path.GetDirectoryName(strFullPath);
             msbDoc.m_strFileName = Path.GetFileNameWithoutExtension(strFullPath);
@@ -210,6 +211,7 @@ namespace DormeRex
             msbDoc.m_blMeshGenerated = feMesh.CreateFiniteElementMesh();
             if (msbDoc.m_blMeshGenerated == false)
                 return false;
+            UpdateMenuDisplay();
             meshView.RecalcOrtho();
             return true;
         }

@@ -37,10 +37,10 @@ namespace DormeRex.Tests
             return window;
         }
 
-        private static void Click(object window, string handler)
+        private static void Call(object window, string method, params object[] args)
         {
-            try { window.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null }); }
-            catch (TargetInvocationException) { } // the closing message box (a WPF call) throws here
+            try { window.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, args); }
+            catch (TargetInvocationException) { } // a message box or control (a WPF call) throws here
         }
         // The model as the .msb file holds it: the strings TransferToParam writes.
         private static string[] Saved(DormeRexDoc doc)
@@ -122,8 +122,8 @@ namespace DormeRex.Tests
             lines[0].Points.AddRange(new[] { new DataPoint(0.1, 0.2), new DataPoint(0.3, 0.4), new DataPoint(0.5, 0.6) });
             lines[1].Points.AddRange(new[] { new DataPoint(0.1, 0.2), new DataPoint(0.5, 0.6) });
             lines[2].Points.AddRange(new[] { new DataPoint(0.4, 0.6), new DataPoint(0.4, 0.2) });
-            Click(Window<BridgeEDP>(doc, ("mainWindow", main), ("binLines", lines), ("m_numLines", 3), ("m_lineTitle", new string[3]),
-                ("m_axisLabel", new[] { "Drift", "PGA (g)" }), ("m_figTitle", "EDP")), "btnAddFigureToReport_Click");
+            Call(Window<BridgeEDP>(doc, ("mainWindow", main), ("binLines", lines), ("m_numLines", 3), ("m_lineTitle", new string[3]),
+                ("m_axisLabel", new[] { "Drift", "PGA (g)" }), ("m_figTitle", "EDP")), "btnAddFigureToReport_Click", null, null);
             string script = Assert.Single(Directory.GetFiles(".", "*.gp"), f => !gp.Contains(File.ReadAllText(f)));
             Assert.Contains("title 'Bin1'", File.ReadAllText(script));
             Assert.Equal(3, Regex.Matches(File.ReadAllText(script), "with lines").Count);
@@ -144,10 +144,35 @@ namespace DormeRex.Tests
             Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
             var main = Window<DormeRexMainWindow>(doc);
             foreach (string menu in new[] { "AutoCAD", "GiD", "Matlab", "SAP2000" })
-                Click(main, "mnuExport" + menu + "_Click");
+                Call(main, "mnuExport" + menu + "_Click", null, null);
             Assert.True(Directory.Exists("Bridge_brfiles"));
             foreach (string ext in new[] { "dxf", "msh", "m", "s2k" })
                 Assert.NotEmpty(File.ReadAllText("Bridge_brfiles\\Bridge." + ext));
+        }
+
+        // Opening a model (OpenFile -> SetModelFileName -> UpdateModelDisplay -> OutputReady(true)): a file that fails to
+        // read is not left locked; a relative path is stored in full and its folder made current; a multi-support model
+        // with no displacement set yet is quietly not ready (the message belongs to the non-quiet path).
+        [Fact]
+        public void OpeningAModelFromARelativePathOrAFailedRead()
+        {
+            var doc = new DormeRexDoc();
+            var main = Window<DormeRexMainWindow>(doc, ("mainWindowData", new MainWindowData()));
+            using (var w = new BinaryWriter(File.Create("Broken.msb")))
+                w.Write("one string of many");
+            Call(main, "OpenFile", "Broken.msb");
+            using (File.Open("Broken.msb", FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+
+            Directory.CreateDirectory("models");
+            Call(main, "SetModelFileName", "models/Bridge B.msb");
+            Assert.Equal(Path.Combine(folder, "models", "Bridge B.msb"), doc.m_strModelFullPath);
+            Call(main, "SetModelFileName", "Bridge B.msb");
+            Assert.Equal(Path.Combine(folder, "models"), doc.m_strModelFolder);
+            Assert.Equal(doc.m_strModelFolder, Directory.GetCurrentDirectory());
+
+            doc.m_intFEAType = 3;
+            doc.m_blMultiSupport = true;
+            Assert.False(new AnalysisEngine { msbDoc = doc }.OutputReady(true));
         }
     }
 }

@@ -139,7 +139,7 @@ namespace DormeRex
         {
             if (!loaded) return;
             if (txtNumberOfModes.Text != msbDoc.m_intNumberOfNaturalFrequencies.ToString())
-                mainWindowData.IsModified = true;
+                msbDoc.m_blIsModified = mainWindowData.IsModified = true;
         }
         #endregion
 
@@ -753,24 +753,13 @@ namespace DormeRex
         private void mnuAnalysisLog_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             ViewData dataWin = new ViewData();
-            string strSubFolder;
-            string strRootName;
-            int intMotion = msbDoc.m_intMultiMotion_currDisplayedMotion;
-
-            // this applies to msbDoc.m_blMultiMotions==true and/or timeHistory analysis
-            if ( (msbDoc.m_intFEAType == 2) || ((msbDoc.m_intFEAType == 3) && (msbDoc.m_blMultiSupport || msbDoc.m_blAdvancedSeismicAnalysis)))
+            // the run's folder, as Input Files finds it (the displacement set's folder for a multi-support run)
+            if (!analysisEngine.GetWorkingFolder())
             {
-                strSubFolder = msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strArrMultiMotion_binNames[intMotion] + "\\" + msbDoc.m_strArrMultiMotion_earthquakeNames[intMotion] + "\\"
-                    + msbDoc.m_strArrMultiMotion_motionNames[intMotion] + msbDoc.m_strFileNameSfx + "\\";
-                strRootName = msbDoc.m_strArrMultiMotion_motionNames[intMotion];
-            }
-            else
-            {
-                strSubFolder = msbDoc.m_strFileName + msbDoc.m_strFileNameSfx + "\\";
-                strRootName = msbDoc.m_strFileName;
+                return;
             }
 
-            string filename = msbDoc.m_strModelFolder + "\\" + strSubFolder + strRootName + ".log";
+            string filename = msbDoc.m_strModelWorkingFolder + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strWorkingFilename + ".log";
             string strData = "";
             try
             {

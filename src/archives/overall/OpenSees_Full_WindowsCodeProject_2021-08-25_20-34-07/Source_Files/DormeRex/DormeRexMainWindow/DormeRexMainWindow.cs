@@ -234,6 +234,9 @@ namespace DormeRex
 
             InitialUpdate();
 
+            Thread.CurrentThread.Name = "MainThread";
+            Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
+
             //Read Command Line Arguments
             m_strArgs = Environment.GetCommandLineArgs();
             if (m_strArgs.Length >= 2)
@@ -242,9 +245,6 @@ namespace DormeRex
                     return;
                 updateRecentFileList(m_strArgs[1]);
             }
-
-            Thread.CurrentThread.Name = "MainThread";
-            Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
         }
     }
 }
