@@ -759,7 +759,7 @@ namespace DormeRex
                 return;
             }
 
-            string filename = msbDoc.m_strModelWorkingFolder + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strWorkingFilename + ".log";
+            string filename = Path.Combine(msbDoc.m_strModelFolder, msbDoc.m_strModelWorkingFolder + msbDoc.m_strFileNameSfx + "\\" + msbDoc.m_strWorkingFilename + ".log");
             string strData = "";
             try
             {
