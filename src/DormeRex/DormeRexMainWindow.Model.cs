@@ -62,7 +62,7 @@ namespace DormeRex
             string[] strParam = new string[msbDoc.m_intNUMBEROFSTRINGS];
             try
             {
-                BinaryReader br = new BinaryReader(File.Open(strFullPath, FileMode.Open, FileAccess.Read));
+                using BinaryReader br = new BinaryReader(File.Open(strFullPath, FileMode.Open, FileAccess.Read));
                 for (int ic = 0; ic < msbDoc.m_intNUMBEROFSTRINGS; ic++)
                 {
                     strParam[ic] = br.ReadString();
@@ -137,6 +137,7 @@ namespace DormeRex
         // the analysis and output code read the model as <m_strModelFolder>\<m_strFileName>.msb
         private void SetModelFileName(string strFullPath)
         {
+            strFullPath = Path.GetFullPath(strFullPath);
             msbDoc.m_strModelFullPath = strFullPath;
             msbDoc.m_strModelFolder = Path.GetDirectoryName(strFullPath);
             msbDoc.m_strFileName = Path.GetFileNameWithoutExtension(strFullPath);
@@ -210,6 +211,7 @@ namespace DormeRex
             msbDoc.m_blMeshGenerated = feMesh.CreateFiniteElementMesh();
             if (msbDoc.m_blMeshGenerated == false)
                 return false;
+            UpdateMenuDisplay();
             meshView.RecalcOrtho();
             return true;
         }
@@ -346,8 +348,8 @@ namespace DormeRex
                 sb.Append("plot");
                 for (int l = 0; l < numLines; l++)
                 {
-                    sb.AppendFormat("{0} '{1}.dat' index {2} using 1:2 with lines lw 2 title '{3}'", l == 0 ? "" : ",",
-                        strBase.Replace("'", "''"), l, lineTitles[l].Replace("'", "''"));
+                    sb.AppendFormat("{0} '{1}.dat' index {2} using 1:2 with {4} lw 2 title '{3}'", l == 0 ? "" : ",",
+                        strBase.Replace("'", "''"), l, lineTitles[l].Replace("'", "''"), n == 1 ? "points pt 7 ps 2" : "lines");
                 }
                 sb.Append("\n");
                 File.WriteAllText(strBase + ".gp", sb.ToString());

@@ -29,6 +29,7 @@ namespace DormeRex
             string strFullPathFilename = msbDoc.m_strModelFolder + "\\" + strFullFileName;
 
             System.IO.StreamWriter sw = null;
+            Directory.CreateDirectory(msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
             try
             {
@@ -195,6 +196,11 @@ namespace DormeRex
             MessageBox.Show(string.Format("AutoCAD file '{0}' has been successfully created.\n\nFile location:\n    {1}", strFileName, strFullPathFilename), "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
+        private void mnuExportSAP2000_Click(object sender, RoutedEventArgs e)
+        {
+            ExportSAP2000();
+        }
+
         private void mnuExportGiD_Click(object sender, RoutedEventArgs e)
         {
             string strModelLabel;
@@ -206,6 +212,7 @@ namespace DormeRex
             string strFullPathFilename = msbDoc.m_strModelFolder + "\\" + strFullFileName;
 
             System.IO.StreamWriter sw = null;
+            Directory.CreateDirectory(msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
             try
             {
@@ -328,6 +335,7 @@ namespace DormeRex
             string strFullPathFilename = msbDoc.m_strModelFolder + "\\" + strFullFileName;
 
             System.IO.StreamWriter sw = null;
+            Directory.CreateDirectory(msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
             try
             {
@@ -911,12 +919,12 @@ namespace DormeRex
 
         private void ColumnLabel_Click(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start("Help\\columnlabels.html");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(msbDoc.m_appParentPath + "\\Help\\columnlabels.html") { UseShellExecute = true });
         }
 
         private void Website_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.bridgetool.example/dormerex/");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("http://www.bridgetool.example/dormerex/") { UseShellExecute = true });
         }
     }
 }
