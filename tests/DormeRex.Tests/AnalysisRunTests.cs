@@ -24,18 +24,18 @@ namespace DormeRex.Tests
             Directory.Delete(folder, true);
         }
 
-        private static AnalysisEngine SmallBridge(int feaType)
+        internal static AnalysisEngine SmallBridge(int feaType)
         {
             var doc = new DormeRexDoc { m_intNumberOfSpans = 2, m_intNumberOfColumns = 1, m_intFEAType = feaType };
             Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
             return new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
         }
 
-        private void Solve(string name)
+        internal static void Solve(string name)
         {
             var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "openSees.exe"), name + ".tcl")
             {
-                WorkingDirectory = folder, UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
+                UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
             };
             using var solver = Process.Start(start);
             string errors = solver.StandardError.ReadToEnd();
@@ -47,7 +47,7 @@ namespace DormeRex.Tests
             File.ReadAllLines(file).Where(l => l.Trim().Length > 0).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
 
         // runs the writer and the stand-in; returns the .tcl lines
-        private string[] WriteAndSolve(AnalysisEngine engine, int flag, string name)
+        internal static string[] WriteAndSolve(AnalysisEngine engine, int flag, string name)
         {
             Assert.True(engine.CreateOpenSeesInputFiles(flag, name));
             Solve(name);

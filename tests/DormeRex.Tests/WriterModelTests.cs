@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -30,16 +29,7 @@ namespace DormeRex.Tests
             Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
             var engine = new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
             Assert.True(engine.CreateOpenSeesInputFiles(0, "Model"));
-            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "openSees.exe"), "Model.tcl")
-            {
-                UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
-            };
-            using (var solver = Process.Start(start))
-            {
-                string errors = solver.StandardError.ReadToEnd();
-                solver.WaitForExit();
-                Assert.True(solver.ExitCode == 0, errors);
-            }
+            AnalysisRunTests.Solve("Model");
             var tcl = File.ReadAllLines("Model.tcl");
             // the files under the names the readers open: Model_brfiles\Model.<ext>
             foreach (string f in Directory.GetFiles(".", "Model.*"))

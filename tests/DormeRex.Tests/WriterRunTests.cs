@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -24,28 +23,6 @@ namespace DormeRex.Tests
             Directory.Delete(folder, true);
         }
 
-        // as AnalysisRunTests
-        private static AnalysisEngine SmallBridge(int feaType)
-        {
-            var doc = new DormeRexDoc { m_intNumberOfSpans = 2, m_intNumberOfColumns = 1, m_intFEAType = feaType };
-            Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
-            return new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
-        }
-
-        private string[] WriteAndSolve(AnalysisEngine engine, int flag, string name)
-        {
-            Assert.True(engine.CreateOpenSeesInputFiles(flag, name));
-            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "openSees.exe"), name + ".tcl")
-            {
-                WorkingDirectory = folder, UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true
-            };
-            using var solver = Process.Start(start);
-            string errors = solver.StandardError.ReadToEnd();
-            solver.WaitForExit();
-            Assert.True(solver.ExitCode == 0, errors + File.ReadAllText(name + ".log"));
-            return File.ReadAllLines(name + ".tcl");
-        }
-
         // Pushover (FEAType 0) as the Loading Pattern dialog sets it: the total number of steps, the increments per step
         // (displacement or force), and the cyclic loading's factors 0, a, -a, 0 with a = steps per cycle / 4 growing each cycle
         [Theory]
@@ -54,13 +31,13 @@ namespace DormeRex.Tests
         [InlineData(1, false, "timeSeries Path 2 -dt 1 -values {0 1 2 1 0 -1 -2 -1 0 1 2 3 2 1 0 -1 -2 -3 -2 -1 0 1 ")]
         public void PushoverFollowsTheLoadingPatternDialog(int pushoverType, bool forceBased, string loading)
         {
-            var engine = SmallBridge(0);
+            var engine = AnalysisRunTests.SmallBridge(0);
             var doc = engine.msbDoc;
             doc.m_intPushoverType = pushoverType;
             doc.m_blForceBasedPushover = forceBased;
             doc.m_intNumberOfStepsPerCycle = 8;
             doc.m_intNumberOfIncreasingStepsPerCycle = 1;
-            var tcl = WriteAndSolve(engine, 0, "Bridge");
+            var tcl = AnalysisRunTests.WriteAndSolve(engine, 0, "Bridge");
             Assert.Contains(tcl, l => l.StartsWith(loading));
             Assert.Contains("integrator LoadControl 1", tcl);
 
@@ -81,7 +58,7 @@ namespace DormeRex.Tests
         [InlineData(1, 2.0)]
         public void GroundShakingRunFollowsTheMotionDampingAndIntegrationSettings(int responseType, double runLength)
         {
-            var engine = SmallBridge(2);
+            var engine = AnalysisRunTests.SmallBridge(2);
             var doc = engine.msbDoc;
             const int n = 300;
             const double dt = 0.01;
@@ -111,7 +88,7 @@ namespace DormeRex.Tests
             doc.m_blAutomaticSwitchTimeIntegration = true;
             Assert.True(engine.CreateMotionFiles(0));
 
-            var tcl = WriteAndSolve(engine, 0, "Sine");
+            var tcl = AnalysisRunTests.WriteAndSolve(engine, 0, "Sine");
             Assert.Contains(string.Format("rayleigh {0:g} 0.0 {1:g} 0.0", doc.m_dbAm, doc.m_dbAk), tcl);
             Assert.Contains("  WriteTrace traceCurrAuto.txt [getTime]", tcl);
             Assert.Equal(runLength, RecorderOutput.ReadRows("Sine.tim").Last()[0], 1);
@@ -130,13 +107,13 @@ namespace DormeRex.Tests
         [Fact]
         public void ImposedDisplacementFollowsTheLayoutFunctionsAndDirections()
         {
-            var engine = SmallBridge(3);
+            var engine = AnalysisRunTests.SmallBridge(3);
             var doc = engine.msbDoc;
             doc.InitSoilSpringTimeHistoryInputLayoutData();
             doc.m_blSoilSpringTimeHistoryInputDirectionY = true;
             doc.m_dbSoilSpringTimeHistoryInputFactorY = 0.5;
             doc.m_blTimeHistoryInputPseudoStaticAnalysis = true;
-            var tcl = WriteAndSolve(engine, 0, "Bridge");
+            var tcl = AnalysisRunTests.WriteAndSolve(engine, 0, "Bridge");
             var motions = tcl.Where(l => l.StartsWith("  groundMotion")).ToArray();
             int left = doc.m_intNumMultiSpanLeftAbutSoilSpringElements;
             int all = left + doc.m_intNumMultiSpanSoilSpringElements + doc.m_intNumMultiSpanRightAbutSoilSpringElements;
@@ -152,7 +129,7 @@ namespace DormeRex.Tests
         [Fact]
         public void MultiSupportSetBeyondTheMotionsRunsInInchesAndIsFollowed()
         {
-            var engine = SmallBridge(3);
+            var engine = AnalysisRunTests.SmallBridge(3);
             var doc = engine.msbDoc;
             doc.m_blMultiSupport = true;
             doc.m_strModelFolder = ".";
@@ -165,7 +142,7 @@ namespace DormeRex.Tests
             Assert.True(doc.ReadDispHistInfoFile());
             Assert.Equal(1, doc.m_intUnit);
 
-            var tcl = WriteAndSolve(engine, 1, "Set2");
+            var tcl = AnalysisRunTests.WriteAndSolve(engine, 1, "Set2");
             Assert.All(tcl.Where(l => l.StartsWith("  groundMotion")), l => Assert.EndsWith("-factor [expr 1.0*$inTom]\"", l));
             Assert.Equal(0.4, RecorderOutput.ReadRows("Set2.tim").Last()[0], 1);
 
@@ -181,7 +158,7 @@ namespace DormeRex.Tests
         [Fact]
         public void PushoverRunWithoutMotionsFolderGoesOnToItsWindows()
         {
-            var engine = SmallBridge(0);
+            var engine = AnalysisRunTests.SmallBridge(0);
             var doc = engine.msbDoc;
             doc.m_strFileName = "Model";
             doc.m_strModelFolder = folder;
