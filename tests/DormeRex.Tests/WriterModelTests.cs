@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -161,6 +163,65 @@ namespace DormeRex.Tests
             }
             int springs = type == 0 ? doc.m_intNumMultiSpanSprings : doc.m_intNumMultiSpanSprings + 2;
             Assert.Equal(1 + 12 * springs, RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.labutforce")[0].Length);
+        }
+
+        // one spring per abutment (elastic model, piles under the abutments) is meshed and run in its one-node form; with one or
+        // four springs .abutacc records the abutment nodes that ReadOpenSeesOutputFiles reads
+        [Theory]
+        [InlineData(1)]
+        [InlineData(4)]
+        public void AbutmentSpringCountsAreMeshedRunAndReadBack(int springs)
+        {
+            DormeRexDoc doc = null;
+            WriteSolveRead(d => { doc = d; d.m_intAbutmentModelType = 0; d.m_intNumMultiSpanSprings = springs; });
+            Assert.Equal(1 + 3 * (doc.m_intNumMultiSpanLeftAbutNodes + doc.m_intNumMultiSpanRightAbutNodes),
+                RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.abutacc")[0].Length);
+        }
+
+        // the materials, abutments and loads of a pushover and a longitudinal ESA, evaluated by Tcl (rigid 1e10 values left out)
+        private static double[][] Evaluated(AnalysisEngine engine)
+        {
+            Assert.True(new FiniteElementMesh { msbDoc = engine.msbDoc }.CreateFiniteElementMesh());
+            File.WriteAllText("eval.tcl", "foreach name $argv { set f [open $name.tcl]; set model 0\n while {[gets $f l] >= 0} {\n"
+                + "  if {[string match \"model basic*\" $l]} { set model 1 } elseif {!$model && [string match \"set *\" $l]} { eval $l }\n"
+                + "  if {$model && [regexp {^(uniaxialMaterial|Abutment create|  sp |  load )} $l] && ![catch {subst $l} r]} { puts $r } } }\n");
+            foreach (int flag in new[] { 0, engine.msbDoc.LongitudinalESAFlag })
+                AnalysisRunTests.WriteAndSolve(engine, flag, flag == 0 ? "Model" : engine.msbDoc.m_strLongESAFileName);
+            var tclsh = Process.Start(new ProcessStartInfo("tclsh", "eval.tcl Model " + engine.msbDoc.m_strLongESAFileName) { RedirectStandardOutput = true });
+            string[] lines = tclsh.StandardOutput.ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+            tclsh.WaitForExit();
+            return lines.Select(l => Words(l.Replace("\"", " ").Replace("{", " ").Replace("}", " ")).Select(w => double.TryParse(w, CultureInfo.InvariantCulture, out double x) ? x : 0.0)
+                .Where(x => Math.Abs(x) < 1e9).ToArray()).ToArray();
+        }
+
+        // a US model and the same model switched to SI units (rbtSIUnits_Click) evaluate to the same stiffnesses, strengths, gaps
+        // and displacements: bearings, deck hinges and their cables, p-y springs, the elastic and SDC abutments, pushover moments
+        // and the longitudinal ESA displacement (the abutment packages read no unit weight: left at 0)
+        [Theory]
+        [InlineData(0)]
+        [InlineData(2)]
+        [InlineData(5)]
+        public void UsAndSiModelsOfOneBridgeEvaluateToTheSameValues(int abutmentType)
+        {
+            var doc = new DormeRexDoc { m_intNumberOfSpans = 3, m_intNumberOfColumns = 2, m_intFEAType = 0, m_intAbutmentModelType = abutmentType, m_blForceBasedPushover = true,
+                m_dbForceX = 3, m_dbMomentY = 5, m_dbConcreteUnitWeight = 0, m_dbSteelUnitWeight = 0, m_blLongESADisplacementBasedPushover = true, m_dbLongESAPushoverDisplacement = 1,
+                dbESACurrAbutStiffReductionFactor = 1, m_dbAbutmentDOF5Stiffness = 7 };
+            doc.m_dbTotalLoadingTime = 2 * doc.m_dbOutputInterval;
+            doc.m_intMultiSpanActivateBearing[0] = doc.m_intMultiSpanActivateDeckHinge[1] = 1;
+            var engine = new AnalysisEngine { msbDoc = doc, abutmentModels = new AbutmentModels { msbDoc = doc } };
+            double[][] us = Evaluated(engine);
+            doc.m_intUnit = 0;
+            doc.SwitchUnitSystem();
+            doc.m_dbLongESAPushoverDisplacement = 0.0254;   // the ESA dialog's value in m
+            double[][] si = Evaluated(engine);
+            Assert.Contains(us, l => l.Length > 20);   // the abutments
+            Assert.Equal(us.Length, si.Length);
+            for (int i = 0; i < us.Length; i++)
+            {
+                Assert.Equal(us[i].Length, si[i].Length);
+                for (int k = 0; k < us[i].Length; k++)
+                    Assert.True(Math.Abs(us[i][k] - si[i][k]) <= 1e-5 * Math.Abs(us[i][k]), $"line {i}, value {k}: US {us[i][k]}, SI {si[i][k]}");
+            }
         }
     }
 }

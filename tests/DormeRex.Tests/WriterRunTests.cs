@@ -103,7 +103,8 @@ namespace DormeRex.Tests
 
         // Imposed soil displacement (FEAType 3, soil springs; SoilSpringTimeHistoryInputLayout): with the default layout within
         // defined zones the left abutment's ground nodes follow "Function 1" and the others "Zero Displacement", in the directions
-        // switched on times their factors (length units); pseudo-static is a static run over the computation time
+        // switched on times their factors (length units) and, with Individual Bent Displacement Factors, their support's factor
+        // (abutment 1, the bent, abutment 2); pseudo-static is a static run over the computation time
         [Fact]
         public void ImposedDisplacementFollowsTheLayoutFunctionsAndDirections()
         {
@@ -112,6 +113,10 @@ namespace DormeRex.Tests
             doc.InitSoilSpringTimeHistoryInputLayoutData();
             doc.m_blSoilSpringTimeHistoryInputDirectionY = true;
             doc.m_dbSoilSpringTimeHistoryInputFactorY = 0.5;
+            doc.m_blIndividualBentDisplacementFactors = true;
+            doc.m_dbBentDisplacementFactors[0] = 2;
+            doc.m_dbBentDisplacementFactors[1] = 1;
+            doc.m_dbBentDisplacementFactors[2] = 3;
             doc.m_blTimeHistoryInputPseudoStaticAnalysis = true;
             var tcl = AnalysisRunTests.WriteAndSolve(engine, 0, "Bridge");
             var motions = tcl.Where(l => l.StartsWith("  groundMotion")).ToArray();
@@ -119,7 +124,9 @@ namespace DormeRex.Tests
             int all = left + doc.m_intNumMultiSpanSoilSpringElements + doc.m_intNumMultiSpanRightAbutSoilSpringElements;
             Assert.Equal(2 * all, motions.Length);
             Assert.Equal(2 * left, motions.Count(l => l.Contains("-filePath TimeHistFunc1_")));
-            Assert.Equal(all, motions.Count(l => l.Contains("_y.txt -factor [expr 0.5*$inTom]")));
+            Assert.Equal(left, motions.Count(l => l.Contains("_y.txt -factor [expr 1*$inTom]")));
+            Assert.Equal(doc.m_intNumMultiSpanSoilSpringElements, motions.Count(l => l.Contains("_y.txt -factor [expr 0.5*$inTom]")));
+            Assert.Equal(doc.m_intNumMultiSpanRightAbutSoilSpringElements, motions.Count(l => l.Contains("_y.txt -factor [expr 1.5*$inTom]")));
             Assert.Contains("analysis Static", tcl);
             Assert.Equal(doc.m_dbTimeHistoryInputComputationTime, RecorderOutput.ReadRows("Bridge.tim").Last()[0], 6);
         }

@@ -296,8 +296,16 @@ namespace DormeRex
                 iPilecapLink += 1;
             }
 
-            msbDoc.m_ElePileCapLink[iPilecapLink, 0] = elementNodes[0, 0];
-            msbDoc.m_ElePileCapLink[iPilecapLink, 1] = elementNodes[numNodes - 2, 1];
+            if (numNodes == 1)
+            {
+                msbDoc.m_ElePileCapLink[iPilecapLink, 0] = nodeNo;
+                msbDoc.m_ElePileCapLink[iPilecapLink, 1] = nodeNo;
+            }
+            else
+            {
+                msbDoc.m_ElePileCapLink[iPilecapLink, 0] = elementNodes[0, 0];
+                msbDoc.m_ElePileCapLink[iPilecapLink, 1] = elementNodes[numNodes - 2, 1];
+            }
             iPilecapLink += 1;
         }
 
