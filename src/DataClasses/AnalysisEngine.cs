@@ -167,6 +167,7 @@ namespace DormeRex
             msbDoc.m_blMultiMotionOutputDataReady = false;
             msbDoc.m_blMultiMotionOutputDataReady_MaxDispAndAcc = false;
             msbDoc.m_blMultiMotionOutputDataReady_MaxShearAndMoment = false;
+            msbDoc.m_intMultiMotion_runDone = new int[msbDoc.m_intMultiMotion_numMotions + 1];
 
             string strIMName = strNonExt + ".IM";
             string strIMSRSSName = strNonExt + ".IMSRSS";

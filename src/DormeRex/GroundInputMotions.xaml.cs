@@ -433,7 +433,8 @@ namespace DormeRex
                 indexList.Add(Convert.ToInt32(name) - 1);
             }
 
-            //Remove motions
+            //Remove motions (from the last row up: the selected items are listed in the order they were picked)
+            indexList.Sort();
             for (var i = indexList.Count - 1; i >= 0; i--)
             {
                 RemoveMotion(indexList[i]);
@@ -904,6 +905,11 @@ namespace DormeRex
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
+            // Delete and Import have changed the motion files already
+            if (m_blMotionsChanged)
+            {
+                msbDoc.ReReadMotions();
+            }
             Close();
         }
 

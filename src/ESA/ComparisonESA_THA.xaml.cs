@@ -37,6 +37,8 @@ namespace DormeRex
                     if (msbDoc.m_intMultiMotionMotion_Selected[i] == 0)
                         continue;
                 }
+                if (msbDoc.m_intMultiMotion_runDone[i] == -1)
+                    continue;
                 double esa = ESA.m_dbElasticDispDemand[i];
                 double tha = ESA_THAComparison.THADisplacement(msbDoc.m_dbMaxDriftRatio, msbDoc.m_dbEachColumnHeight, firstColumn, numColumns, i, dir, msbDoc.m_intUnit);
                 dataSource.Add(new ComparisonESA_THAData

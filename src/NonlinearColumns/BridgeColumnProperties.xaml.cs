@@ -62,6 +62,7 @@ namespace DormeRex
         {
             btnOK.IsEnabled = !msbDoc.m_blModelLocked;
             lblColumnDiameterUnit.Content = lblTransverseBarSpacingUnit.Content = (msbDoc.m_intUnit == 0) ? "[m]" : "[in]";
+            lblRecColumnLongitudinalWidthUnit.Content = lblRecColumnTransverseWidthUnit.Content = lblRecColumnTransverseReinforcementSpacingUnit.Content = lblOblongColumnLongitudinalWidthUnit.Content = lblOblongColumnTransverseWidthUnit.Content = lblOblongColumnTransverseReinforcementSpacingUnit.Content = lblColumnDiameterUnit.Content;
 
             // copy from msbDoc
             m_lstSections.Clear();
@@ -186,6 +187,20 @@ namespace DormeRex
             txtNumLongitudinalBars.Text = m_intNumLongitudinalBars.ToString();
             txtTransverseBarSizeNumber.Text = m_intTransverseBarSizeNumber.ToString();
             txtTransverseBarSpacing.Text = m_dbTransverseBarSpacing.ToString();
+            txtRecColumnLongitudinalWidth.Text = m_lstSections[i].m_dbRecColumnLongitudinalWidth.ToString();
+            txtRecColumnTransverseWidth.Text = m_lstSections[i].m_dbRecColumnTransverseWidth.ToString();
+            txtRecColumnLongitudinalBarNumber.Text = m_lstSections[i].m_intRecColumnLongitudinalBarNumber.ToString();
+            txtRecColumnNumberOfBars.Text = m_lstSections[i].m_intRecColumnNumberOfBars.ToString();
+            txtRecColumnTransverseBarNumber.Text = m_lstSections[i].m_intRecColumnTransverseBarNumber.ToString();
+            txtRecColumnTransverseReinforcementSpacing.Text = m_lstSections[i].m_dbRecColumnTransverseReinforcementSpacing.ToString();
+            txtOblongColumnLongitudinalWidth.Text = m_lstSections[i].m_dbOblongColumnLongitudinalWidth.ToString();
+            txtOblongColumnTransverseWidth.Text = m_lstSections[i].m_dbOblongColumnTransverseWidth.ToString();
+            txtOblongOuterZoneColumnLongitudinalBarNumber.Text = m_lstSections[i].m_intOblongOuterZoneColumnLongitudinalBarNumber.ToString();
+            txtOblongOuterZoneColumnNumberOfBars.Text = m_lstSections[i].m_intOblongOuterZoneColumnNumberOfBars.ToString();
+            txtOblongInnerZoneColumnLongitudinalBarNumber.Text = m_lstSections[i].m_intOblongInnerZoneColumnLongitudinalBarNumber.ToString();
+            txtOblongInnerZoneColumnNumberOfBars.Text = m_lstSections[i].m_intOblongInnerZoneColumnNumberOfBars.ToString();
+            txtOblongColumnTransverseBarNumber.Text = m_lstSections[i].m_intOblongColumnTransverseBarNumber.ToString();
+            txtOblongColumnTransverseReinforcementSpacing.Text = m_lstSections[i].m_dbOblongColumnTransverseReinforcementSpacing.ToString();
 
             grpSectionProp.Header = "Section Properties for: " + m_lstSections[i].m_strName;
             rbtLinear.IsChecked = m_lstSections[i].m_blLinearColumn;
@@ -206,6 +221,20 @@ namespace DormeRex
             m_intNumLongitudinalBars = Convert.ToInt32(txtNumLongitudinalBars.Text);
             m_intTransverseBarSizeNumber = Convert.ToInt32(txtTransverseBarSizeNumber.Text);
             m_dbTransverseBarSpacing = Convert.ToDouble(txtTransverseBarSpacing.Text);
+            m_lstSections[i].m_dbRecColumnLongitudinalWidth = Convert.ToDouble(txtRecColumnLongitudinalWidth.Text);
+            m_lstSections[i].m_dbRecColumnTransverseWidth = Convert.ToDouble(txtRecColumnTransverseWidth.Text);
+            m_lstSections[i].m_intRecColumnLongitudinalBarNumber = Convert.ToInt32(txtRecColumnLongitudinalBarNumber.Text);
+            m_lstSections[i].m_intRecColumnNumberOfBars = Convert.ToInt32(txtRecColumnNumberOfBars.Text);
+            m_lstSections[i].m_intRecColumnTransverseBarNumber = Convert.ToInt32(txtRecColumnTransverseBarNumber.Text);
+            m_lstSections[i].m_dbRecColumnTransverseReinforcementSpacing = Convert.ToDouble(txtRecColumnTransverseReinforcementSpacing.Text);
+            m_lstSections[i].m_dbOblongColumnLongitudinalWidth = Convert.ToDouble(txtOblongColumnLongitudinalWidth.Text);
+            m_lstSections[i].m_dbOblongColumnTransverseWidth = Convert.ToDouble(txtOblongColumnTransverseWidth.Text);
+            m_lstSections[i].m_intOblongOuterZoneColumnLongitudinalBarNumber = Convert.ToInt32(txtOblongOuterZoneColumnLongitudinalBarNumber.Text);
+            m_lstSections[i].m_intOblongOuterZoneColumnNumberOfBars = Convert.ToInt32(txtOblongOuterZoneColumnNumberOfBars.Text);
+            m_lstSections[i].m_intOblongInnerZoneColumnLongitudinalBarNumber = Convert.ToInt32(txtOblongInnerZoneColumnLongitudinalBarNumber.Text);
+            m_lstSections[i].m_intOblongInnerZoneColumnNumberOfBars = Convert.ToInt32(txtOblongInnerZoneColumnNumberOfBars.Text);
+            m_lstSections[i].m_intOblongColumnTransverseBarNumber = Convert.ToInt32(txtOblongColumnTransverseBarNumber.Text);
+            m_lstSections[i].m_dbOblongColumnTransverseReinforcementSpacing = Convert.ToDouble(txtOblongColumnTransverseReinforcementSpacing.Text);
 
             m_lstSections[i].m_dbColumnE = m_dbColumnE;
             m_lstSections[i].m_dbColumnG = m_dbColumnG;
@@ -327,7 +356,21 @@ namespace DormeRex
         {
             return Double.TryParse(txtColumnDiameter.Text, out var _) && Int32.TryParse(txtLongitudinalBarSizeNumber.Text, out var _)
                 && Int32.TryParse(txtNumLongitudinalBars.Text, out var _) && Int32.TryParse(txtTransverseBarSizeNumber.Text, out var _)
-                && Double.TryParse(txtTransverseBarSpacing.Text, out var _);
+                && Double.TryParse(txtTransverseBarSpacing.Text, out var _)
+                && Double.TryParse(txtRecColumnLongitudinalWidth.Text, out var _)
+                && Double.TryParse(txtRecColumnTransverseWidth.Text, out var _)
+                && Int32.TryParse(txtRecColumnLongitudinalBarNumber.Text, out var _)
+                && Int32.TryParse(txtRecColumnNumberOfBars.Text, out var _)
+                && Int32.TryParse(txtRecColumnTransverseBarNumber.Text, out var _)
+                && Double.TryParse(txtRecColumnTransverseReinforcementSpacing.Text, out var _)
+                && Double.TryParse(txtOblongColumnLongitudinalWidth.Text, out var _)
+                && Double.TryParse(txtOblongColumnTransverseWidth.Text, out var _)
+                && Int32.TryParse(txtOblongOuterZoneColumnLongitudinalBarNumber.Text, out var _)
+                && Int32.TryParse(txtOblongOuterZoneColumnNumberOfBars.Text, out var _)
+                && Int32.TryParse(txtOblongInnerZoneColumnLongitudinalBarNumber.Text, out var _)
+                && Int32.TryParse(txtOblongInnerZoneColumnNumberOfBars.Text, out var _)
+                && Int32.TryParse(txtOblongColumnTransverseBarNumber.Text, out var _)
+                && Double.TryParse(txtOblongColumnTransverseReinforcementSpacing.Text, out var _);
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

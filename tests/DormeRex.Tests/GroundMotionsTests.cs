@@ -70,13 +70,12 @@ namespace DormeRex.Tests
             Assert.Equal(0.3, resp[2], 0.003);
         }
 
+        private static readonly (string, double, double, int)[] motions = { ("A", 0.4, 0.01, 1001), ("B", 0.1, 0.005, 2001) };
+
         // Two motions laid out as the import writes them (<folder>\<bin>\<earthquake>\<motion>\<motion>{000,090,DWN}.AT2.{data,info}),
-        // found by ReReadMotions, both selected: CalculateMultiMotionIM fills msbDoc's IM arrays per motion, scaled
-        [Fact]
-        public void MultiMotionImsOfTwoImportedMotions()
+        // found by ReReadMotions
+        private static DormeRexDoc ImportedMotions(string root)
         {
-            string root = Path.Combine(Path.GetTempPath(), "gmm" + Guid.NewGuid().ToString("N"));
-            var motions = new[] { ("A", 0.4, 0.01, 1001), ("B", 0.1, 0.005, 2001) };
             foreach (var (name, amp, dt, n) in motions)
             {
                 string dir = Path.Combine(root, "Bin1", "EQ" + name, name);
@@ -92,6 +91,15 @@ namespace DormeRex.Tests
             doc.InitVariables(true);
             doc.m_strMultiMotion_motionFolder = root;
             doc.ReReadMotions();
+            return doc;
+        }
+
+        // both imported motions selected: CalculateMultiMotionIM fills msbDoc's IM arrays per motion, scaled
+        [Fact]
+        public void MultiMotionImsOfTwoImportedMotions()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "gmm" + Guid.NewGuid().ToString("N"));
+            var doc = ImportedMotions(root);
             Assert.Equal(2, doc.m_intMultiMotion_numMotions);
             doc.m_intMultiMotionMotion_Selected[0] = doc.m_intMultiMotionMotion_Selected[1] = 1;
             doc.m_dbScaleFactor = 1.0; doc.m_dbScaleFactorY = 3.0; doc.m_dbScaleFactorZ = 1.0;
@@ -149,6 +157,23 @@ namespace DormeRex.Tests
             Assert.Equal(2001, window.m_intMultiMotionMotion_numOfPoints[0]);
             Assert.Equal(0.005, window.m_dbMultiMotionMotion_timeStep[0]);
             Assert.Equal("B", window.motionNames[0]);
+        }
+
+        // Delete (or Import) changes the motion files at once: Cancel then reads the model's motions again from the folder
+        [Fact]
+        public void CancelAfterADeleteRereadsTheMotions()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "gmc" + Guid.NewGuid().ToString("N"));
+            var doc = ImportedMotions(root);
+            Directory.Delete(Path.Combine(root, "Bin1", "EQA", "A"), true);
+            var window = (GroundInputMotions)RuntimeHelpers.GetUninitializedObject(typeof(GroundInputMotions));
+            window.msbDoc = doc;
+            typeof(GroundInputMotions).GetField("m_blMotionsChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, true);
+            Record.Exception(() => typeof(GroundInputMotions).GetMethod("btnCancel_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null }));   // then Close (WPF)
+            Directory.Delete(root, true);
+
+            Assert.Equal(1, doc.m_intMultiMotion_numMotions);
+            Assert.EndsWith("B", doc.m_strArrMultiMotion_motionDirs[0]);
         }
 
         // The sample displacement-history info file as SoilSpringTimeHistoryInputLayout writes it ("<set>  <dt> <npts>"),
