@@ -320,9 +320,10 @@ namespace DormeRex
         /// <summary>
         /// Plot the lines x[line, point, 0 (x) / 1 (y)] with gnuplot into a PNG beside the report (the callers make
         /// <model>\<name>_brfiles the current directory) and insert it into the open report document.
+        /// A line of one point, or one that blPointsOnly marks (a window's markers-only series), is drawn as points.
         /// </summary>
         public bool createGNUPLOTepsMultiLines(double[,,] x, string[] lineTitles, int numLines, int n, string[] axisLabel,
-            string title, bool blLogXAxis, bool blUseColor)
+            string title, bool blLogXAxis, bool blUseColor, bool[] blPointsOnly = null)
         {
             string strBase = Path.Combine(Directory.GetCurrentDirectory(), String.Format("Figure{0:yyyyMMddHHmmssfff}", DateTime.Now));
             try
@@ -349,7 +350,7 @@ namespace DormeRex
                 for (int l = 0; l < numLines; l++)
                 {
                     sb.AppendFormat("{0} '{1}.dat' index {2} using 1:2 with {4} lw 2 title '{3}'", l == 0 ? "" : ",",
-                        strBase.Replace("'", "''"), l, lineTitles[l].Replace("'", "''"), n == 1 ? "points pt 7 ps 2" : "lines");
+                        strBase.Replace("'", "''"), l, lineTitles[l].Replace("'", "''"), n == 1 || (blPointsOnly != null && blPointsOnly[l]) ? "points pt 7 ps 2" : "lines");
                 }
                 sb.Append("\n");
                 File.WriteAllText(strBase + ".gp", sb.ToString());

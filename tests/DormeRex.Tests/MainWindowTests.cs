@@ -12,19 +12,8 @@ using Xunit;
 
 namespace DormeRex.Tests
 {
-    public class MainWindowTests : IDisposable
+    public class MainWindowTests : InTemporaryFolder
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("main").FullName;
-        private readonly string previous = Directory.GetCurrentDirectory();
-
-        public MainWindowTests() { Directory.SetCurrentDirectory(folder); }
-
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(previous);
-            Directory.Delete(folder, true);
-        }
-
         // a Word session for the report: every member answers null
         public class NoWord : DispatchProxy { protected override object Invoke(MethodInfo m, object[] a) => null; }
 
@@ -104,7 +93,8 @@ namespace DormeRex.Tests
 
         // Report figures (createGNUPLOTepsMultiLines writes <base>.dat and the gnuplot script <base>.gp before it runs gnuplot):
         // the ESA figure's lines have one point each and are drawn as points; BridgeEDP's "Add Figure to Report" gives the
-        // lines it plots (bin scatter, fit, damage-state lines whose title may be unset), shorter lines padded.
+        // lines it plots (bin scatter, fit, damage-state lines whose title may be unset), shorter lines padded, and draws the bins,
+        // which the window shows as markers only, as points.
         [Fact]
         public void ReportFiguresHoldWhatTheWindowsPlot()
         {
@@ -112,34 +102,35 @@ namespace DormeRex.Tests
                 m_oWord = DispatchProxy.Create<_Application, NoWord>(), m_oDoc = DispatchProxy.Create<_Document, NoWord>() };
             var main = Window<DormeRexMainWindow>(doc);
             typeof(DormeRexMainWindow).GetMethod("createGNUPLOTepsMultiLines").Invoke(main,
-                new object[] { new double[2, 1, 2] { { { 1, 2 } }, { { 3, 4 } } }, new[] { "M1", "M2" }, 2, 1, new[] { "x", "y" }, "ESA", false, true });
+                new object[] { new double[2, 1, 2] { { { 1, 2 } }, { { 3, 4 } } }, new[] { "M1", "M2" }, 2, 1, new[] { "x", "y" }, "ESA", false, true, null });
             string[] gp = Directory.GetFiles(".", "*.gp").Select(File.ReadAllText).ToArray();
             Assert.Contains("with points", Assert.Single(gp));
             Assert.DoesNotContain("with lines", gp[0]);
 
             Directory.CreateDirectory(".\\Bridge" + doc.m_strFileNameSfx);
-            var lines = new[] { new LineSeries { Title = "Bin1" }, new LineSeries { Title = "Mean" }, new LineSeries() };
+            var lines = new[] { new LineSeries { Title = "Bin1", StrokeThickness = 0 }, new LineSeries { Title = "Mean" }, new LineSeries() };
             lines[0].Points.AddRange(new[] { new DataPoint(0.1, 0.2), new DataPoint(0.3, 0.4), new DataPoint(0.5, 0.6) });
             lines[1].Points.AddRange(new[] { new DataPoint(0.1, 0.2), new DataPoint(0.5, 0.6) });
             lines[2].Points.AddRange(new[] { new DataPoint(0.4, 0.6), new DataPoint(0.4, 0.2) });
             Call(Window<BridgeEDP>(doc, ("mainWindow", main), ("binLines", lines), ("m_numLines", 3), ("m_lineTitle", new string[3]),
                 ("m_axisLabel", new[] { "Drift", "PGA (g)" }), ("m_figTitle", "EDP")), "btnAddFigureToReport_Click", null, null);
             string script = Assert.Single(Directory.GetFiles(".", "*.gp"), f => !gp.Contains(File.ReadAllText(f)));
-            Assert.Contains("title 'Bin1'", File.ReadAllText(script));
-            Assert.Equal(3, Regex.Matches(File.ReadAllText(script), "with lines").Count);
+            Assert.Contains("with points pt 7 ps 2 lw 2 title 'Bin1'", File.ReadAllText(script));
+            Assert.Equal(2, Regex.Matches(File.ReadAllText(script), "with lines").Count);
             var blocks = File.ReadAllText(Path.ChangeExtension(script, ".dat")).Split("\n\n\n");
             Assert.Equal(new[] { "0.1 0.2", "0.3 0.4", "0.5 0.6" }, blocks[0].Split('\n'));
             Assert.Equal(new[] { "0.1 0.2", "0.5 0.6", "NaN NaN" }, blocks[1].Split('\n'));
         }
 
         // File > Export on a saved model that was never run: each writer makes <name>_brfiles and writes <name>_brfiles\<name>.<ext>;
-        // SAP2000 is reached from its menu item.
+        // SAP2000 is reached from its menu item, and its header gives the SI model's units.
         [Fact]
         public void ExportWritesIntoTheModelFolderOfAModelNeverRun()
         {
             // a model SAP2000 export accepts: mode shapes, linear columns, no soil springs, elastic abutments
             var doc = new DormeRexDoc { m_strFileName = "Bridge", m_strModelFolder = folder, m_intNumberOfSpans = 2, m_intNumberOfColumns = 1,
-                m_intFEAType = 1, m_intFoundationType = 0, m_intAbutmentModelType = 0 };
+                m_intFEAType = 1, m_intFoundationType = 0, m_intAbutmentModelType = 0, m_intUnit = 0 };
+            doc.SwitchUnitSystem();   // an SI model
             doc.m_lstSections.ForEach(s => s.m_blLinearColumn = true);
             Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
             var main = Window<DormeRexMainWindow>(doc);
@@ -148,6 +139,7 @@ namespace DormeRex.Tests
             Assert.True(Directory.Exists("Bridge_brfiles"));
             foreach (string ext in new[] { "dxf", "msh", "m", "s2k" })
                 Assert.NotEmpty(File.ReadAllText("Bridge_brfiles\\Bridge." + ext));
+            Assert.Contains("CurrUnits=\"KN, m, C\"", File.ReadAllText("Bridge_brfiles\\Bridge.s2k"));
         }
 
         // Opening a model (OpenFile -> SetModelFileName -> UpdateModelDisplay -> OutputReady(true)): a file that fails to

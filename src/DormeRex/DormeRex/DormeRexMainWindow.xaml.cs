@@ -89,10 +89,20 @@ namespace DormeRex
 				return false;
 			}
 
+			string strUnitLength, strUnitForce;
+			if( msbDoc.m_intUnit == 0 ) {
+				strUnitLength = "m";
+				strUnitForce = "KN";
+			}
+			else {
+				strUnitLength = "in";
+				strUnitForce = "Kip";
+			}
+
 			if( Version == 0 ) {
 				// Header
 				swOutput.WriteLine("TABLE:  \"PROGRAM CONTROL\"");
-				swOutput.WriteLine("   ProgramName=SAP2000   Version=15.0.1   ProgLevel=Educational   LicenseOS=Yes   LicenseSC=Yes   LicenseBR=No   LicenseHT=No   CurrUnits=\"Kip, in, F\"   SteelCode=AISC-ASD89   ConcCode=\"ACI 318-99\"   AlumCode=\"AA-ASD 2000\" _");
+				swOutput.WriteLine("   ProgramName=SAP2000   Version=15.0.1   ProgLevel=Educational   LicenseOS=Yes   LicenseSC=Yes   LicenseBR=No   LicenseHT=No   CurrUnits=\"" + strUnitForce + ", " + strUnitLength + (msbDoc.m_intUnit == 0 ? ", C" : ", F") + "\"   SteelCode=AISC-ASD89   ConcCode=\"ACI 318-99\"   AlumCode=\"AA-ASD 2000\" _");
 				swOutput.WriteLine("        ColdCode=AISI-ASD96   BridgeCode=\"AASHTO LRFD 2007\"   RegenHinge=No");
 				swOutput.WriteLine("");
 				swOutput.WriteLine("TABLE:  \"ACTIVE DEGREES OF FREEDOM\"");
@@ -104,16 +114,6 @@ namespace DormeRex
 				swOutput.WriteLine("TABLE:  \"COORDINATE SYSTEMS\"");
 				swOutput.WriteLine("   Name=GLOBAL   Type=Cartesian   X=0   Y=0   Z=0   AboutZ=0   AboutY=0   AboutX=0");
 				swOutput.WriteLine("");
-			}
-
-			string strUnitLength, strUnitForce;
-			if( msbDoc.m_intUnit == 0 ) {
-				strUnitLength = "m";
-				strUnitForce = "KN";
-			}
-			else {
-				strUnitLength = "in";
-				strUnitForce = "Kip";
 			}
 
 			swOutput.WriteLine(";     ");

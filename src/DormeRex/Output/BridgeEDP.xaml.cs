@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -881,7 +882,8 @@ namespace DormeRex
             m_LogXAxis = false;
             bool LogYAxis = true;
 
-            if (mainWindow.createGNUPLOTepsMultiLines(m_x, m_lineTitle, m_numLines, m_N, m_axisLabel, m_figTitle, m_LogXAxis, LogYAxis) == false)
+            if (mainWindow.createGNUPLOTepsMultiLines(m_x, m_lineTitle, m_numLines, m_N, m_axisLabel, m_figTitle, m_LogXAxis, LogYAxis,
+                binLines.Select(line => line.StrokeThickness == 0).ToArray()) == false)
             {
                 System.Windows.MessageBox.Show("Failed to create figure.", "DormeRex", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
             }

@@ -232,10 +232,10 @@ namespace DormeRex
                 btnViewBridgeTransverseResponse.IsEnabled = (msbDoc.m_intFoundationType == 0);
             }
 
-            InitialUpdate();
-
             Thread.CurrentThread.Name = "MainThread";
             Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
+
+            InitialUpdate();
 
             //Read Command Line Arguments
             m_strArgs = Environment.GetCommandLineArgs();
@@ -243,7 +243,7 @@ namespace DormeRex
             {
                 if (!OpenFile(m_strArgs[1]))
                     return;
-                updateRecentFileList(m_strArgs[1]);
+                updateRecentFileList(msbDoc.m_strModelFullPath);
             }
         }
     }
