@@ -65,11 +65,8 @@ proc nodeCoord {tag {dim ""}} {
     return [lindex $c [expr {$dim - 1}]]
 }
 
-foreach cmd {fix fixX fixY fixZ mass equalDOF rigidLink rigidDiaphragm uniaxialMaterial nDMaterial geomTransf
-             timeSeries rayleigh load sp eleLoad imposedMotion imposedSupportMotion groundMotion
-             patch layer fiber constraints numberer system test algorithm wipeAnalysis reactions initialize
-             domainChange reset parameter updateParameter setParameter damping modalDamping printModel print
-             database frictionModel limitCurve block2D block3D mesh} {
+foreach cmd {fix fixX equalDOF rigidLink uniaxialMaterial geomTransf timeSeries rayleigh load sp eleLoad imposedMotion groundMotion
+             patch layer constraints numberer system test algorithm wipeAnalysis initialize mesh} {
     proc $cmd {args} { return "" }
 }
 
@@ -78,7 +75,7 @@ proc section {type tag args} {
     set nd $::OS::ndm
     switch -- $type {
         Fiber - fiberSec - FiberThermal - FiberInt {
-            # P Mz My T in 3D (P M in 2D); the body (patch, layer, fiber) is evaluated
+            # P Mz My T in 3D (P M in 2D); the body (patch, layer) is evaluated
             set w [expr {$nd == 3 ? 4 : 2}]
             uplevel 1 [lindex $args end]
         }

@@ -4,19 +4,8 @@ using Xunit;
 
 namespace DormeRex.Tests
 {
-    public class AbutmentModelsTests : IDisposable
+    public class AbutmentModelsTests : InTemporaryFolder
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("abutment").FullName;
-        private readonly string previous = Directory.GetCurrentDirectory();
-
-        public AbutmentModelsTests() { Directory.SetCurrentDirectory(folder); }
-
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(previous);
-            Directory.Delete(folder, true);
-        }
-
         // AbutmentModel.tcl carries the chosen model's own parameters: the SHFD model the user's Fult, K50 and ymax.
         [Fact]
         public void WritesTheAbutmentModelFileOfTheChosenModelType()

@@ -11,19 +11,8 @@ namespace DormeRex.Tests
 {
     // Each analysis writes its OpenSees input with CreateOpenSeesInputFiles, the solver (here its stand-in) runs it,
     // and the program's readers read the files back.
-    public class AnalysisRunTests : IDisposable
+    public class AnalysisRunTests : InTemporaryFolder
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("run").FullName;
-        private readonly string previous = Directory.GetCurrentDirectory();
-
-        public AnalysisRunTests() { Directory.SetCurrentDirectory(folder); }
-
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(previous);
-            Directory.Delete(folder, true);
-        }
-
         internal static AnalysisEngine SmallBridge(int feaType)
         {
             var doc = new DormeRexDoc { m_intNumberOfSpans = 2, m_intNumberOfColumns = 1, m_intFEAType = feaType };
@@ -42,9 +31,6 @@ namespace DormeRex.Tests
             solver.WaitForExit();
             Assert.True(solver.ExitCode == 0, errors + File.ReadAllText(name + ".log"));
         }
-
-        private static string[][] Rows(string file) =>
-            File.ReadAllLines(file).Where(l => l.Trim().Length > 0).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
 
         // runs the writer and the stand-in; returns the .tcl lines
         internal static string[] WriteAndSolve(AnalysisEngine engine, int flag, string name)
@@ -137,62 +123,18 @@ namespace DormeRex.Tests
                 Assert.Equal(1 + doc.m_intNumMultiSpanColumnElements, File.ReadAllLines(name + ".initYield" + k)[0].Split(' ').Length);
         }
 
-        // the full runs: the writer's files under the names ReadOpenSeesOutputFiles opens, read back with its step count
-        [Theory]
-        [InlineData(0)]
-        [InlineData(1)]
-        public void PushoverAndModalRunsAreReadBack(int feaType)
+        // the modal run (FEAType 1): the writer's files under the names ReadOpenSeesOutputFiles opens, read back with a step per mode
+        [Fact]
+        public void ModalRunIsReadBack()
         {
-            var engine = SmallBridge(feaType);
+            var engine = SmallBridge(1);
             var doc = engine.msbDoc;
             var tcl = WriteAndSolve(engine, 0, "Bridge");
-            Assert.Equal(feaType == 1 ? 0 : 1, Count(tcl, "eval \"recorder Node -file Bridge.dsp"));
+            Assert.Equal(0, Count(tcl, "eval \"recorder Node -file Bridge.dsp"));
 
-            int steps = feaType == 1 ? doc.m_intNumberOfNaturalFrequencies : RecorderOutput.ReadRows("Bridge.tim").Length;
             ForReader(doc, "Bridge");
             Assert.True(engine.ReadOpenSeesOutputFiles());
-            Assert.Equal(steps + 1, doc.m_intNumOutSteps);
-        }
-
-        // ground shaking (FEAType 2) of one motion: the motion files as the program writes them, then the run and its reader
-        [Fact]
-        public void GroundShakingRunOfOneMotionIsReadBack()
-        {
-            var engine = SmallBridge(2);
-            var doc = engine.msbDoc;
-            const int n = 200;
-            const double dt = 0.01;
-            Directory.CreateDirectory("Sine");
-            string[] acc = Enumerable.Range(0, n).Select(i => (0.1 * Math.Sin(2 * Math.PI * i * dt)).ToString("R")).ToArray();
-            foreach (string c in new[] { "000", "090", "-UP" })
-            {
-                File.WriteAllLines(Path.Combine("Sine", "Sine" + c + ".AT2.data"), acc);
-                File.WriteAllText(Path.Combine("Sine", "Sine" + c + ".AT2.info"), "");
-            }
-            doc.m_strArrMultiMotion_motionDirs = new StringCollection { "Sine" };
-            doc.m_strArrMultiMotion_motionNames = new StringCollection { "Sine" };
-            doc.m_intMultiMotionMotion_numOfPoints = new[] { n };
-            doc.m_dbMultiMotionMotion_timeStep = new[] { dt };
-            doc.m_intMultiMotionMotion_Selected = new[] { 1 };
-            doc.m_intMultiMotion_currDisplayedMotion = 0;
-            doc.m_dbMultiMotion_TotalTime = n * dt;
-            Assert.True(engine.CreateMotionFiles(0));
-
-            var tcl = WriteAndSolve(engine, 0, "Sine");
-            Assert.Equal(3, Count(tcl, "pattern UniformExcitation"));
-            int steps = RecorderOutput.ReadRows("Sine.tim").Length;
-            Assert.True(steps > 0);
-            Assert.Equal(steps, RecorderOutput.ReadRows("Sine.deckacc").Length);
-
-            // the motion's folder <Name>_brfiles\bin\eq\<motion>_brfiles as GetWorkingFolder and ReadMiscOutput name it
-            doc.m_strFileName = "Model";
-            doc.m_strArrMultiMotion_binNames = new StringCollection { "bin" };
-            doc.m_strArrMultiMotion_earthquakeNames = new StringCollection { "eq" };
-            Assert.True(engine.GetWorkingFolder());
-            foreach (string f in Directory.GetFiles(".", "Sine.*").Concat(Directory.GetFiles(".", "acc_*.txt")))
-                File.Move(f, doc.m_strModelWorkingFolder + doc.m_strFileNameSfx + "\\" + Path.GetFileName(f));
-            Assert.True(engine.ReadOpenSeesOutputFiles());
-            Assert.Equal(steps + 1, doc.m_intNumOutSteps);
+            Assert.Equal(doc.m_intNumberOfNaturalFrequencies + 1, doc.m_intNumOutSteps);
         }
 
         // multi-support shaking (NLTH, m_blMultiSupport): each soil spring of the abutments and bents is driven by the
@@ -241,7 +183,7 @@ namespace DormeRex.Tests
         }
 
         // Pile analysis (PileAnalysis window): one pile of a bent on its soil springs, under the pile-head load or the
-        // imposed soil displacement; the reader gives the displacement and moment at each depth.
+        // imposed soil displacement, has a node at each of the bent's soil spring depths; the reader reads them all.
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -253,6 +195,10 @@ namespace DormeRex.Tests
             Solve("PileAnalysis");
 
             Assert.True(engine.ReadPileAnalysisOutput("PileAnalysis", depths.Length, out disp, out moment));
+            int n = 0;
+            double[] expected = new double[1];
+            Assert.True(engine.msbDoc.ConvertStringToNumbers(engine.msbDoc.m_strArrSoilSpringDepths[1], 1, ref n, ref expected));
+            Assert.Equal(expected.Take(n).OrderBy(d => d), depths);
         }
 
         // Moment-curvature analysis of a column's fiber section: one row per loading and unloading step.

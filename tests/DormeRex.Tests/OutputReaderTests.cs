@@ -9,19 +9,8 @@ using Xunit;
 namespace DormeRex.Tests
 {
     // The Display windows' readers (ReadMiscOutput) on result files written, as the run leaves them, under <name>_brfiles\.
-    public class OutputReaderTests : IDisposable
+    public class OutputReaderTests : InTemporaryFolder
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("out").FullName;
-        private readonly string previous = Directory.GetCurrentDirectory();
-
-        public OutputReaderTests() { Directory.SetCurrentDirectory(folder); }
-
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(previous);
-            Directory.Delete(folder, true);
-        }
-
         private static void Write(string path, params string[] lines)
         {
             string dir = Path.GetDirectoryName(path);

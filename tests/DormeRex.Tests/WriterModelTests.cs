@@ -9,19 +9,8 @@ namespace DormeRex.Tests
 {
     // The bridge that CreateOpenSeesInputFiles writes is the one the dialogs describe: column bases and connections,
     // deck-bentcap springs, bearings and abutments reach the .tcl, the solver stand-in runs it and the readers read it back.
-    public class WriterModelTests : IDisposable
+    public class WriterModelTests : InTemporaryFolder
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("writer").FullName;
-        private readonly string previous = Directory.GetCurrentDirectory();
-
-        public WriterModelTests() { Directory.SetCurrentDirectory(folder); }
-
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(previous);
-            Directory.Delete(folder, true);
-        }
-
         // a short pushover run (FEAType 0) of the bridge the dialogs' values describe, written, solved and read back
         private static string[] WriteSolveRead(Action<DormeRexDoc> set)
         {

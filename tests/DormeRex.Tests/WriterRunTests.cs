@@ -10,19 +10,8 @@ namespace DormeRex.Tests
     // The analysis settings of the dialogs (damping, loading pattern, motion run length, imposed and multi-support displacements,
     // time integration) as CreateOpenSeesInputFiles writes them, run through the solver stand-in and read back; the run set-up
     // and progress windows around them.
-    public class WriterRunTests : IDisposable
+    public class WriterRunTests : InTemporaryFolder
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("wrun").FullName;
-        private readonly string previous = Directory.GetCurrentDirectory();
-
-        public WriterRunTests() { Directory.SetCurrentDirectory(folder); }
-
-        public void Dispose()
-        {
-            Directory.SetCurrentDirectory(previous);
-            Directory.Delete(folder, true);
-        }
-
         // Pushover (FEAType 0) as the Loading Pattern dialog sets it: the total number of steps, the increments per step
         // (displacement or force), and the cyclic loading's factors 0, a, -a, 0 with a = steps per cycle / 4 growing each cycle
         [Theory]
