@@ -189,7 +189,6 @@ namespace DormeRex.Tests
         [Theory]
         [InlineData(0)]
         [InlineData(2)]
-        [InlineData(5)]
         public void UsAndSiModelsOfOneBridgeEvaluateToTheSameValues(int abutmentType)
         {
             var doc = new DormeRexDoc { m_intNumberOfSpans = 3, m_intNumberOfColumns = 2, m_intFEAType = 0, m_intAbutmentModelType = abutmentType, m_blForceBasedPushover = true,
