@@ -1248,6 +1248,7 @@ namespace DormeRex
             ofs.Write("\t\t\t}  \n");
             ofs.Write("\t\t\n");
             ofs.Write("\t\t\t# abutment array\t\n");
+            ofs.Write("\t\t\tif { $nb2 >= 1 } {\n");
             ofs.Write("\t\t\telement elasticBeamColumn [expr $AbutInfo($name-eleNum)+int(12*$nb+1.0)] [expr $AbutInfo($name-nodeNum)+int(1+8.0*$nb)] [expr $AbutInfo($name-nodeNum)+0] \\\n");
             ofs.Write("\t\t\t\t10.0 5.0e10 1.5e7 1.0e3 1.0e3 1.0e3 $AbutInfo($name-dTransf)\n");
             ofs.Write("\t\t\telement elasticBeamColumn [expr $AbutInfo($name-eleNum)+int(12*$nb+1.0+1.0*$nb2)] [expr $AbutInfo($name-nodeNum)+0] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+1.0*$nb2+1)] \\\n");
@@ -1269,6 +1270,7 @@ namespace DormeRex
             ofs.Write("\t\t\t\telement elasticBeamColumn [expr $AbutInfo($name-eleNum)+int(12*$nb+$nn+10.*$nb2)] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2+$nn)] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2+$nn+1.0)] \\\n");
             ofs.Write("\t\t\t\t\t10.0 5.0e10 1.5e7 1.0e3 1.0e3 1.0e3 $AbutInfo($name-dTransf)\n");
             ofs.Write("\t\t\t}\n");
+            ofs.Write("\t\t\t}\n");
             ofs.Write("\t\t\t# springs connecting the abutment array to fixity\n");
             ofs.Write("\t\t\t# note: local z for this element is opposite to global Z when orient = -1 (transverse material must be symmetric then)\n");
             ofs.Write("\t\t\tglobal deckSpringArrayEles\n");
@@ -1276,6 +1278,11 @@ namespace DormeRex
             ofs.Write("\t\t\teval \"element zeroLength  [expr $AbutInfo($name-eleNum)+int(12*$nb+4.0*$nb2)]  [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+4.0*$nb2)] [expr $AbutInfo($name-nodeNum)+0] -mat  [expr $AbutInfo($name-matNum)+41] [expr $AbutInfo($name-matNum)+23]  \\\n");
             ofs.Write("\t\t\t\t-dir  1 3 -doRayleigh $doRayleigh -orient  $distributedSpringDir\" \n");
             ofs.Write("\t\t\tlappend deckSpringArrayEles [expr $AbutInfo($name-eleNum)+int(12*$nb+4.0*$nb2)]\t\t\t\t\n");
+            ofs.Write("\t\t\tif { [llength $AbutInfo($name-abutNode)] == 1 } {\n");
+            ofs.Write("\t\t\teval \"element zeroLength  [expr $AbutInfo($name-eleNum)+int(12*$nb+4.0*$nb2+1)]  [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+4.0*$nb2)] [expr $AbutInfo($name-nodeNum)+0] -mat  [expr $AbutInfo($name-matNum)+38]  \\\n");
+            ofs.Write("\t\t\t\t-dir  2 -doRayleigh $doRayleigh -orient  $distributedSpringDir\" \n");
+            ofs.Write("\t\t\tlappend deckSpringArrayEles [expr $AbutInfo($name-eleNum)+int(12*$nb+4.0*$nb2+1)]\t\t\t\t\n");
+            ofs.Write("\t\t\t}\n");
             ofs.Write("\t\t\tfor {set nn 1} {$nn <= [expr int($nb2-1)]} {incr nn} { \n");
             ofs.Write("\t\t\t\teval \"element zeroLength  [expr $AbutInfo($name-eleNum)+int(12*$nb+4.0*$nb2+$nn)]  [expr $AbutInfo($name-nodeNum)+int($nn+8.0*$nb+4.0*$nb2)] [expr $AbutInfo($name-nodeNum)+int($nn+8.0*$nb)]  -mat   [expr $AbutInfo($name-matNum)+41] [expr $AbutInfo($name-matNum)+23] \\\n");
             ofs.Write("\t\t\t\t\t-dir  1 3 -doRayleigh $doRayleigh -orient  $distributedSpringDir\"  \n");
@@ -1285,6 +1292,7 @@ namespace DormeRex
             ofs.Write("\t\t\t\tlappend deckSpringArrayEles [expr $AbutInfo($name-eleNum)+int(12*$nb+5.0*$nb2+$nn)]\n");
             ofs.Write("\t\t\t}\t\t\n");
             ofs.Write("\n");
+            ofs.Write("\t\t\tif { $nb2 >= 1 } {\n");
             ofs.Write("\t\t\teval \"element zeroLength  [expr $AbutInfo($name-eleNum)+int(12*$nb+5.0*$nb2)]  [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2)] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+$nb2)] -mat  [expr $AbutInfo($name-matNum)+41] [expr $AbutInfo($name-matNum)+23]  \\\n");
             ofs.Write("\t\t\t\t-dir  1 3 -doRayleigh $doRayleigh -orient  $distributedSpringDir\"  \n");
             ofs.Write("\t\t\teval \"element zeroLength  [expr $AbutInfo($name-eleNum)+int(12*$nb+6.0*$nb2)]  [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+6.0*$nb2)] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+2.0*$nb2)] -mat  [expr $AbutInfo($name-matNum)+41] [expr $AbutInfo($name-matNum)+23]  \\\n");
@@ -1299,6 +1307,7 @@ namespace DormeRex
             ofs.Write("\t\t\t\t-dir  2 -doRayleigh $doRayleigh -orient  $abutDir\" \n");
             ofs.Write("\t\t\tlappend deckSpringArrayEles [expr $AbutInfo($name-eleNum)+int(12*$nb+7.0*$nb2)]\n");
             ofs.Write("\t\t\tlappend deckSpringArrayEles [expr $AbutInfo($name-eleNum)+int(12*$nb+8.0*$nb2)]\n");
+            ofs.Write("\t\t\t}\n");
             ofs.Write("\n");
             ofs.Write("\t\t\t# define regions for possible increased abutment damping, should include all elements\n");
             ofs.Write("\t\t\tregion [expr $AbutInfo($name-shift)+0] -ele $deckSpringArrayEles\n");

@@ -1,5 +1,6 @@
 # Stand-in for the OpenSees solver: it defines the OpenSees commands that DormeRex's generated input
-# uses, keeps the tags of the model (nodes, elements, sections, regions), advances the time in `analyze`,
+# uses, keeps the tags of the model (nodes, elements, sections, regions; a repeated element tag is an error,
+# as in OpenSees), advances the time in `analyze`,
 # and writes every recorder's file, one row per committed step (time first when -time is given), with the
 # width that the recorder's nodes, dofs, elements and response imply. It computes nothing else: every
 # response is zero, except the eigenvalues (mode i has frequency i Hz, period 1/i s) and the eigenvectors
@@ -104,6 +105,7 @@ proc section {type tag args} {
 
 # elements: type, nodes, the section tag at each integration point (beams), the number of -dir (springs)
 proc element {type tag args} {
+    if {[info exists ::OS::eleType($tag)]} { error "WARNING could not add element with tag: $tag and of type: $type to the Domain" }
     set ::OS::eleType($tag) $type
     set flat [concat {*}$args]
     set secs {}; set dirs 0

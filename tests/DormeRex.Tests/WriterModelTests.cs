@@ -167,6 +167,57 @@ namespace DormeRex.Tests
                 RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.abutacc")[0].Length);
         }
 
+        // types 2-7 with 1 to 6 springs and 2 or 3 bearings: the package builds (as the solver takes it, each tag once) the
+        // springs the readers read, springs + 2 (two with one spring), and ReadAbutmentOutput and ReadMaxForces read them
+        [Theory]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        [InlineData(5)]
+        [InlineData(6)]
+        [InlineData(7)]
+        public void AbutmentSpringsOfEachCountAreBuiltOnceAndReadBack(int type)
+        {
+            for (int springs = 1; springs <= 6; springs++)
+            {
+                for (int bearings = 2; bearings <= 3; bearings++)
+                {
+                    Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(folder, $"{springs}-{bearings}")).FullName);
+                    DormeRexDoc doc = null;
+                    WriteSolveRead(d => { doc = d; d.m_intAbutmentModelType = type; d.m_intNumMultiSpanSprings = springs; d.m_intAbutmentNumberOfBearings = bearings; });
+                    double[][] rows = RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.labutforce");
+                    Assert.Equal(1 + 12 * (springs == 1 ? 2 : springs + 2), rows[0].Length);
+                    var forces = new double[1, doc.m_intTotalNumberOfColumns + 1, 4];
+                    new ReadMiscOutput { msbDoc = doc }.ReadMaxForces("Model" + doc.m_strFileNameSfx + "\\Model", rows.Length, 0,
+                        forces, (double[,,])forces.Clone(), (double[,,])forces.Clone(), (double[,,])forces.Clone(), new double[1, 8]);
+                }
+            }
+        }
+
+        // the gap materials carry their dialogs' values: the simple elastic-PP gap abutment is the one spring of Embankment Lateral
+        // Stiffness' stiffnesses and forces (Ki 50, Pabut 5 on an 11 x 5.5 ft backwall, 10 ft wingwalls at 0.5: 550 kip/in and
+        // 302.5 kip, 250 kip/in and 137.5 kip), read back as one spring; a deck hinge closes at its stored gap and yield force
+        [Fact]
+        public void GapMaterialsCarryTheirDialogsValues()
+        {
+            DormeRexDoc doc = null;
+            var tcl = WriteSolveRead(d =>
+            {
+                doc = d;
+                d.m_intAbutmentModelType = 5; d.m_blSimpleElasticPPGapAbutment = true;
+                d.m_dbElasticPPGapModelInitialStiffness = 50; d.m_dbElasticPPGapModelUltimateStrength = 5;
+                d.m_dbBackwallWidth = 11; d.m_dbBackwallDepth = 5.5; d.m_dbWingwallWidth = 10; d.m_dbTransverseFillPressureFactor = 0.5;
+                d.m_intMultiSpanActivateDeckHinge[1] = 1;
+                d.m_dbMultiSpanDeckHingeYieldForce[1] = -321;
+            });
+            Assert.Contains(tcl, l => l.StartsWith($"uniaxialMaterial ElasticPPGap 600001 [expr {550.0:e}*") && l.Contains($"[expr -{302.5:e}*") && l.Contains($"[expr -{1.0:e}*"));
+            Assert.Contains(tcl, l => l.StartsWith($"uniaxialMaterial ElasticPP 600002 [expr {250.0:e}*") && l.Contains($"[expr {0.55:e}*"));
+            string[] abutNodes = Words(tcl.Single(l => l.StartsWith("set abutNodes")).Trim('}').Replace("{", ""));
+            Assert.Contains($"element zeroLength 600001 {abutNodes[3]} {abutNodes[2]} -mat 600001 600002 -dir 1 2 -orient 1 0 0 0 1 0", tcl);
+            Assert.Equal(1 + 12, RecorderOutput.ReadRows("Model" + doc.m_strFileNameSfx + "\\Model.labutforce")[0].Length);
+            Assert.Contains(tcl, l => l.StartsWith("uniaxialMaterial ElasticPPGap 9310 ") && l.Contains($"[expr {-321.0:e}*") && l.Contains($"[expr {-2.0:e}*"));
+        }
+
         // the materials, abutments and loads of a pushover and a longitudinal ESA, evaluated by Tcl (rigid 1e10 values left out)
         private static double[][] Evaluated(AnalysisEngine engine)
         {

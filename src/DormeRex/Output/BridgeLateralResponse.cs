@@ -415,7 +415,7 @@ namespace DormeRex
                 }
             }
 
-            int numNodes = msbDoc.m_intNumMultiSpanSprings + 2;
+            int numNodes = msbDoc.m_intNumMultiSpanSprings > 1 ? msbDoc.m_intNumMultiSpanSprings + 2 : 2;
             if (msbDoc.m_intAbutmentModelType <= 1)
                 numNodes = msbDoc.m_intNumMultiSpanSprings;
             int numLines = 18;

@@ -1599,7 +1599,7 @@ namespace DormeRex
             double[,] MaxAbutForces)
         {
             int vectorSize = 12;
-            int numSprings = msbDoc.m_intNumMultiSpanSprings + 2;                             // For abutment force output
+            int numSprings = msbDoc.m_intNumMultiSpanSprings > 1 ? msbDoc.m_intNumMultiSpanSprings + 2 : 2;   // For abutment force output (one spring: the two of its one-node form)
 
             if (msbDoc.m_intAbutmentModelType <= (int)MSBAbutmentModelType.Simple_Friction_Bearing)
             {
@@ -2027,7 +2027,7 @@ namespace DormeRex
             double fact, fact1;
             int vectorSize = 12;
             int numDisp = 18;
-            int numSprings = msbDoc.m_intNumMultiSpanSprings + 2;
+            int numSprings = msbDoc.m_intNumMultiSpanSprings > 1 ? msbDoc.m_intNumMultiSpanSprings + 2 : 2;
             if (msbDoc.m_intAbutmentModelType <= (int)MSBAbutmentModelType.Simple_Friction_Bearing)
                 numSprings = msbDoc.m_intNumMultiSpanSprings;
             else if (msbDoc.m_intAbutmentModelType == (int)MSBAbutmentModelType.L_M_Bilin_Spring_Linear_Bearing_N_PP_Gap && msbDoc.m_blSimpleElasticPPGapAbutment)
