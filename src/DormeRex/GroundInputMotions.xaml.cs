@@ -383,6 +383,7 @@ namespace DormeRex
                 }
             }
             groundInputMotionsData.motionsData.Clear();
+            m_blMotionsChanged = true;
             m_intMultiMotion_numMotions = 0;
             m_intMultiMotionMotion_numOfSelected = 0;
             txtInputMotions.Text = String.Format("Input Motions ({0:d} Records in Total; {1:d} Records Selected)",
@@ -900,17 +901,22 @@ namespace DormeRex
             mainWindow.UpdateMenuDisplay();
 
             msbDoc.m_blIsModified = true;
+            m_blMotionsChanged = false;
             Close();
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            // Delete and Import have changed the motion files already
+            Close();
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            // Delete, Remove All and Import have changed the motion files already: closed without OK (which reads them), read them again
             if (m_blMotionsChanged)
             {
                 msbDoc.ReReadMotions();
             }
-            Close();
         }
 
         private bool CheckValid()

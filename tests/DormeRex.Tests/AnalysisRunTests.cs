@@ -1,10 +1,12 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace DormeRex.Tests
@@ -195,10 +197,15 @@ namespace DormeRex.Tests
             Solve("PileAnalysis");
 
             Assert.True(engine.ReadPileAnalysisOutput("PileAnalysis", depths.Length, out disp, out moment));
-            int n = 0;
-            double[] expected = new double[1];
-            Assert.True(engine.msbDoc.ConvertStringToNumbers(engine.msbDoc.m_strArrSoilSpringDepths[1], 1, ref n, ref expected));
-            Assert.Equal(expected.Take(n).OrderBy(d => d), depths);
+            // the pile's nodes 1..n in PileAnalysis.tcl ("node i 0.0 [expr -<depth>*<unit>]") stand at the bent's spring depths
+            double[] expected = engine.msbDoc.m_strArrSoilSpringDepths[1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+                .Select(d => double.Parse(d, CultureInfo.InvariantCulture)).OrderBy(d => d).ToArray();
+            string[] tcl = File.ReadAllLines("PileAnalysis.tcl");
+            for (int i = 0; i < expected.Length; i++)
+            {
+                string node = tcl.Single(l => l.StartsWith($"node {i + 1,6:d} "));
+                Assert.Equal(expected[i], double.Parse(Regex.Match(node, @"\[expr -([^*\]]+)").Groups[1].Value, CultureInfo.InvariantCulture), 6);
+            }
         }
 
         // Moment-curvature analysis of a column's fiber section: one row per loading and unloading step.

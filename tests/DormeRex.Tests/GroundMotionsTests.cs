@@ -159,9 +159,10 @@ namespace DormeRex.Tests
             Assert.Equal("B", window.motionNames[0]);
         }
 
-        // Delete (or Import) changes the motion files at once: Cancel then reads the model's motions again from the folder
+        // Delete (or Remove All, or Import) changes the motion files at once: closing the dialog without OK (Cancel or the close
+        // box) reads the model's motions again from the folder, and the next run makes the files of the motion left
         [Fact]
-        public void CancelAfterADeleteRereadsTheMotions()
+        public void ClosingAfterADeleteRereadsTheMotionsForTheNextRun()
         {
             string root = Path.Combine(Path.GetTempPath(), "gmc" + Guid.NewGuid().ToString("N"));
             var doc = ImportedMotions(root);
@@ -169,11 +170,17 @@ namespace DormeRex.Tests
             var window = (GroundInputMotions)RuntimeHelpers.GetUninitializedObject(typeof(GroundInputMotions));
             window.msbDoc = doc;
             typeof(GroundInputMotions).GetField("m_blMotionsChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, true);
-            Record.Exception(() => typeof(GroundInputMotions).GetMethod("btnCancel_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null }));   // then Close (WPF)
+            typeof(GroundInputMotions).GetMethod("Window_Closed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null });
+            string previous = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(root, "run")).FullName);
+            bool made = Enumerable.Range(0, doc.m_intMultiMotion_numMotions).Where(i => doc.m_intMultiMotionMotion_Selected[i] == 1)
+                .All(i => new AnalysisEngine { msbDoc = doc }.CreateMotionFiles(i)) && File.ReadAllLines("acc_value.txt").Length > 0;
+            Directory.SetCurrentDirectory(previous);
             Directory.Delete(root, true);
 
             Assert.Equal(1, doc.m_intMultiMotion_numMotions);
             Assert.EndsWith("B", doc.m_strArrMultiMotion_motionDirs[0]);
+            Assert.True(made);
         }
 
         // The sample displacement-history info file as SoilSpringTimeHistoryInputLayout writes it ("<set>  <dt> <npts>"),

@@ -88,6 +88,14 @@ namespace DormeRex.Tests
             File.WriteAllLines("Model" + doc.m_strFileNameSfx + "\\Model.IM", Enumerable.Repeat(string.Join(" ", Enumerable.Repeat("1", 11)), 4));
             Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutput());
             Assert.Equal(1, doc.m_intNumActual);
+
+            // read back for detailed output with the motion's input accelerations (acc_value.txt: line k at (k + 1) dt)
+            doc.m_strWorkingFilename = "Sine";
+            Assert.True(engine.ReadOpenSeesOutputFiles());
+            double[] times = RecorderOutput.ReadRows(doc.m_strModelWorkingFolder + doc.m_strFileNameSfx + "\\Sine.tim").Select(r => r[0]).ToArray();
+            Assert.Equal(times.Length + 1, doc.m_intNumOutSteps);
+            for (int k = 0; k < times.Length && times[k] < (n - 1) * dt; k++)
+                Assert.Equal(doc.m_dbScaleFactor * 0.1 * Math.Sin(2 * Math.PI * (times[k] - dt)), doc.m_dbInputAcc[k + 1, 0], 4);
         }
 
         // Imposed soil displacement (FEAType 3, soil springs; SoilSpringTimeHistoryInputLayout): with the default layout within
