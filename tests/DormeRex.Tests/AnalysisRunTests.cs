@@ -70,17 +70,21 @@ namespace DormeRex.Tests
         }
 
         // gravity and the two quick pushovers: the gravity state files (BridgeGravityResponse) and the pushover files
-        // (BridgeLateralResponse.ReadOutput) have one time column and the widths of their nodes and elements
+        // (BridgeLateralResponse.ReadOutput) have one time column and the widths of their nodes and elements; the simple
+        // elastic-PP gap abutment's one spring is read as one
         [Theory]
-        [InlineData(-6, "GravityRun", 0)]
-        [InlineData(-8, "PushoverLong", 0)]
-        [InlineData(-7, "PushoverTrans", 1)]
-        public void GravityAndPushoverQuickChecksGiveTheStateTheResultWindowsRead(int flag, string name, int direction)
+        [InlineData(-6, "GravityRun", 0, false)]
+        [InlineData(-8, "PushoverLong", 0, false)]
+        [InlineData(-7, "PushoverTrans", 1, false)]
+        [InlineData(-8, "PushoverLong", 0, true)]
+        public void GravityAndPushoverQuickChecksGiveTheStateTheResultWindowsRead(int flag, string name, int direction, bool simpleGapAbutment)
         {
             var engine = SmallBridge(0);
             var doc = engine.msbDoc;
+            doc.m_intAbutmentModelType = simpleGapAbutment ? 5 : doc.m_intAbutmentModelType;
+            doc.m_blSimpleElasticPPGapAbutment = simpleGapAbutment;
             var tcl = WriteAndSolve(engine, flag, name);
-            Assert.Equal(2, Count(tcl, "Abutment create"));
+            Assert.Equal(simpleGapAbutment ? 0 : 2, Count(tcl, "Abutment create"));
 
             Assert.Equal(1 + 12 * doc.m_intNumMultiSpanColumnElements, RecorderOutput.ReadRows(name + ".colforceg").Last().Length);
             Assert.Equal(1 + 6 * doc.m_intNumMultiSpanColumnNodes, RecorderOutput.ReadRows(name + ".coldispg").Last().Length);

@@ -418,6 +418,8 @@ namespace DormeRex
             int numNodes = msbDoc.m_intNumMultiSpanSprings > 1 ? msbDoc.m_intNumMultiSpanSprings + 2 : 2;
             if (msbDoc.m_intAbutmentModelType <= 1)
                 numNodes = msbDoc.m_intNumMultiSpanSprings;
+            else if (msbDoc.m_intAbutmentModelType == 5 && msbDoc.m_blSimpleElasticPPGapAbutment)
+                numNodes = 1;
             int numLines = 18;
 
             try
