@@ -280,7 +280,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get { return ((m_strUCmean != null) && (m_strUCstddev != null)); }
+            get { double d; return ((m_strUCmean != null) && (m_strUCstddev != null) && double.TryParse(m_strUCmean, out d) && double.TryParse(m_strUCstddev, out d)); }
         }
 
         private void OnPropertyChanged(string propertyName)
