@@ -82,7 +82,7 @@ namespace DormeRex
             {
                 fp.Write("node {0,6:d} 0.0 [expr -{1:e}{2}]\n", i + 1, depths[i], strL);
                 fp.Write("node {0,6:d} 0.0 [expr -{1:e}{2}]\n", n + i + 1, depths[i], strL);
-                fp.Write("fix {0,6:d} 1 1 1\n", n + i + 1);
+                fp.Write("fix {0,6:d} {1:d} 1 1\n", n + i + 1, blImposedSoilDisp ? 0 : 1);
             }
             for (int i = 0; i < n; i++)
             {
