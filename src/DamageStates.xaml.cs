@@ -348,15 +348,21 @@ namespace DormeRex
         {
             get
             {
-                return (m_strDS1Lamda != null)
-                    && (m_strDS1Beta != null)
-                    && (m_strDS2Lamda != null)
-                    && (m_strDS2Beta != null)
-                    && (m_strDS3Lamda != null)
-                    && (m_strDS3Beta != null)
-                    && (m_strDS4Lamda != null)
-                    && (m_strDS4Beta != null);
+                return IsNumber(m_strDS1Lamda)
+                    && IsNumber(m_strDS1Beta)
+                    && IsNumber(m_strDS2Lamda)
+                    && IsNumber(m_strDS2Beta)
+                    && IsNumber(m_strDS3Lamda)
+                    && IsNumber(m_strDS3Beta)
+                    && IsNumber(m_strDS4Lamda)
+                    && IsNumber(m_strDS4Beta);
             }
+        }
+
+        private static bool IsNumber(string s)
+        {
+            double d;
+            return double.TryParse(s, out d);
         }
 
         private void OnPropertyChanged(string propertyName)
