@@ -295,15 +295,26 @@ namespace DormeRex
                             {
                                 streamIM = new StreamWriter(strIMName);
                             }
-                            catch (Exception)
+                            catch (Exception exc)
                             {
+                                Splash.EndDisplay();
+                                MessageBox.Show(String.Format("Error in writing file: '{0}'", exc),
+                                    "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                                Directory.SetCurrentDirectory(m_oldWorkingFolder);
+                                return false;
                             }
                             try
                             {
                                 streamIMSRSS = new StreamWriter(strIMSRSSName);
                             }
-                            catch (Exception)
+                            catch (Exception exc)
                             {
+                                streamIM.Close();
+                                Splash.EndDisplay();
+                                MessageBox.Show(String.Format("Error in writing file: '{0}'", exc),
+                                    "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                                Directory.SetCurrentDirectory(m_oldWorkingFolder);
+                                return false;
                             }
                             int jIndex;
                             for (int i = 0; i < numMotions; i++)
@@ -475,7 +486,8 @@ namespace DormeRex
                         }
                     }
                 }
-                else if (msbDoc.m_intFEAType != (int)FEAnalysisType.IncrementalDynamicAnalysis
+                else if ((msbDoc.m_intFEAType != (int)FEAnalysisType.IncrementalDynamicAnalysis
+                    && msbDoc.m_intFEAType != (int)FEAnalysisType.NLTHanalysis)
                     || (msbDoc.m_intFEAType == (int)FEAnalysisType.NLTHanalysis && !msbDoc.m_blMultiSupport
                     && !msbDoc.m_blAdvancedSeismicAnalysis))
                 {
