@@ -1174,8 +1174,8 @@ namespace DormeRex
             ofs.Write("\t\tregion [expr $AbutInfo($name-shift)+0] -ele [expr $AbutInfo($name-eleNum)+int(11.0*$nb)] [expr $AbutInfo($name-eleNum)+int(11.0*$nb+1.0)]\n");
             ofs.Write("\t\tregion [expr $AbutInfo($name-shift)+1] -node [expr $AbutInfo($name-nodeNum)+int(5.0*$nb-1.0)] [expr $AbutInfo($name-nodeNum)+int(6*$nb)]\n");
             ofs.Write("\t\t# define regions for bearing pad and longitudinal recorders\n");
-            ofs.Write("\t\tregion [expr $AbutInfo($name-shift)+2] -ele [expr $AbutInfo($name-eleNum)+int(8.0*$nb+1.0)] \\n");
-            ofs.Write("\t\t\t[expr $AbutInfo($name-eleNum)+int(9.0*$nb+1.0)] [expr $AbutInfo($name-eleNum)+int(11.0*$nb)] \\n");
+            ofs.Write("\t\tregion [expr $AbutInfo($name-shift)+2] -ele [expr $AbutInfo($name-eleNum)+int(8.0*$nb+1.0)] \\\n");
+            ofs.Write("\t\t\t[expr $AbutInfo($name-eleNum)+int(9.0*$nb+1.0)] [expr $AbutInfo($name-eleNum)+int(11.0*$nb)] \\\n");
             ofs.Write("\t\t\t[expr $AbutInfo($name-eleNum)+int(11.0*$nb+1.0)]\n");
             ofs.Write("\t\t# define regions for transverse shear key recorders\n");
             ofs.Write("\t\tregion [expr $AbutInfo($name-shift)+3] -ele [expr $AbutInfo($name-eleNum)+int(8.0*$nb)]\n");
@@ -1312,8 +1312,8 @@ namespace DormeRex
             ofs.Write("\t\t\t# define regions for possible increased abutment damping, should include all elements\n");
             ofs.Write("\t\t\tregion [expr $AbutInfo($name-shift)+0] -ele $deckSpringArrayEles\n");
             ofs.Write("\t\t\t# define regions for bearing pad and longitudinal recorders\n");
-            ofs.Write("\t\t\tregion [expr $AbutInfo($name-shift)+2] -ele [expr $AbutInfo($name-eleNum)+int(8.0*$nb+1.0)] \\n");
-            ofs.Write("\t\t\t\t[expr $AbutInfo($name-eleNum)+int(9.0*$nb+1.0)] [expr $AbutInfo($name-eleNum)+int(10.0*$nb)] \\n");
+            ofs.Write("\t\t\tregion [expr $AbutInfo($name-shift)+2] -ele [expr $AbutInfo($name-eleNum)+int(8.0*$nb+1.0)] \\\n");
+            ofs.Write("\t\t\t\t[expr $AbutInfo($name-eleNum)+int(9.0*$nb+1.0)] [expr $AbutInfo($name-eleNum)+int(10.0*$nb)] \\\n");
             ofs.Write("\t\t\t\t[expr $AbutInfo($name-eleNum)+int(10.0*$nb+1.0)]\n");
             ofs.Write("\t\t\t# define regions for transverse shear key recorders\n");
             ofs.Write("\t\t\tregion [expr $AbutInfo($name-shift)+3] -ele [expr $AbutInfo($name-eleNum)+int(8.0*$nb)]\n");
@@ -1342,7 +1342,7 @@ namespace DormeRex
             ofs.Write("\t\t\t\tset xx1 [expr  $xx * $cosabut + $zz*$sinabut]\n");
             ofs.Write("\t\t\t\tset zz1 [expr -$xx * $sinabut + $zz*$cosabut]\n");
             ofs.Write("\t\t\t\tnode [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2+$nn)]  [expr $xx1+$xi]  [expr $zz1+$zi]  $yi\n");
-            ofs.Write("\t\t\t\tif { [llength $AbutInfo($name-abutNode)] == 2 } {\n");
+            ofs.Write("\t\t\t\tif { [llength $AbutInfo($name-abutNode)] == 2 || [llength $AbutInfo($name-abutNode)] == 1 } {\n");
             ofs.Write("\t\t\t\t\tif {$nn<int($nb2)} {\n");
             ofs.Write("\t\t\t\t\t\t#fix [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+4.0*$nb2+$nn-1.0)]  1 1 1 1 1 1\n");
             ofs.Write("\t\t\t\t\t\t#fix [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2+$nn)]  1 1 1 1 1 1\n");
@@ -1355,7 +1355,7 @@ namespace DormeRex
             ofs.Write("\t\t\t\t\t\t\tequalDOF [lindex $AbutInfo($name-abutNode) 0] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2-1.0)]  1 2 3 4 5 6\n");
             ofs.Write("\t\t\t\t\t\t\tequalDOF [lindex $AbutInfo($name-abutNode) 1] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+6.0*$nb2)]  1 2 3 4 5 6\n");
             ofs.Write("\t\t\t\t\t\t} else {\n");
-            ofs.Write("\t\t\t\t\t\t\tequalDOF $AbutInfo($name-abutNode) 0] [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2-1.0)]  1 2 3 4 5 6\n");
+            ofs.Write("\t\t\t\t\t\t\tequalDOF $AbutInfo($name-abutNode) [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+5.0*$nb2-1.0)]  1 2 3 4 5 6\n");
             ofs.Write("\t\t\t\t\t\t\tequalDOF $AbutInfo($name-abutNode) [expr $AbutInfo($name-nodeNum)+int(8.0*$nb+6.0*$nb2)]  1 2 3 4 5 6\n");
             ofs.Write("\t\t\t\t\t\t}\t\t\n");
             ofs.Write("\t\t\t\t\t\t\tif { [llength $AbutInfo($name-abutNode)] == 2 } {\n");
@@ -1478,10 +1478,10 @@ namespace DormeRex
             ofs.Write("\tset fL2 [format \"output/%sem_abut_%i_2.out\" $fstub $AbutInfo($name-tag)]\n");
             ofs.Write("\t\n");
             ofs.Write("\tset dout [FirstLast $fL1 9 \"1 2 3 4\"]\n");
-            ofs.Write("\tscan $dout \"%f %f %f %f %f %f %f %f %f %f %f %f %f %f %f %f\" fdLiL1 fdLmaxL1 fdLminL1 fdLrL1 udLiL1 udLmaxL1 udLminL1 udLrL1 \\n");
+            ofs.Write("\tscan $dout \"%f %f %f %f %f %f %f %f %f %f %f %f %f %f %f %f\" fdLiL1 fdLmaxL1 fdLminL1 fdLrL1 udLiL1 udLmaxL1 udLminL1 udLrL1 \\\n");
             ofs.Write("\t\t\t\t\t\t\t\t\t\t\t\t\t             fdLiL2 fdLmaxL2 fdLminL2 fdLrL2 udLiL2 udLmaxL2 udLminL2 udLrL2\n");
             ofs.Write("\tset dout [FirstLast $fL2 9 \"1 2 3 4\"]\n");
-            ofs.Write("\tscan $dout \"%f %f %f %f %f %f %f %f %f %f %f %f %f %f %f %f\" fdLiT1 fdLmaxT1 fdLminT1 fdLrT1 udLiT1 udLmaxT1 udLminT1 udLrT1 \\n");
+            ofs.Write("\tscan $dout \"%f %f %f %f %f %f %f %f %f %f %f %f %f %f %f %f\" fdLiT1 fdLmaxT1 fdLminT1 fdLrT1 udLiT1 udLmaxT1 udLminT1 udLrT1 \\\n");
             ofs.Write("\t\t\t\t\t\t\t\t\t\t\t\t\t             fdLiT2 fdLmaxT2 fdLminT2 fdLrT2 udLiT2 udLmaxT2 udLminT2 udLrT2\n");
             ofs.Write("\t\n");
             ofs.Write("\tset udLmaxL [max [expr abs($udLmaxL1)] [expr abs($udLmaxL2)]]\n");
