@@ -275,10 +275,13 @@ namespace DormeRex
                 {
                     for (int i = this.m_intPreviousNumberOfSpans-1; i < this.m_intNumberOfSpans; ++i)
                     {
-                        msbDoc.m_lstSpanSections.Add(new SPANSECTIONS()
+                        if (i >= this.m_intPreviousNumberOfSpans)
                         {
-                            DeckSection = msbDoc.m_strDefaultDeckSectionName
-                        });
+                            msbDoc.m_lstSpanSections.Add(new SPANSECTIONS()
+                            {
+                                DeckSection = msbDoc.m_strDefaultDeckSectionName
+                            });
+                        }
                         if (i < this.m_intNumberOfSpans - 1)
                         {
                             msbDoc.m_lstBentSections.Add(new BENTSECTIONS()
