@@ -49,7 +49,7 @@ namespace DormeRex
             catch (Exception) { }
             if (dataRead == null)
             {
-                nTotalLines = 1;
+                dataRead = new string[0];
             }
 
             // Remove empty data lines
@@ -316,8 +316,9 @@ namespace DormeRex
 
             // Copy to the data array.
             int ii = 0;
-            double[] data = new double[m_lstDispHistInfo[iSet].NumberOfPoints * 2];
-            for (ii = 0; ii < m_lstDispHistInfo[iSet].NumberOfPoints; ii++)
+            int nPoints = Math.Min(m_lstDispHistInfo[iSet].NumberOfPoints, dataLines.Length);
+            double[] data = new double[nPoints * 2];
+            for (ii = 0; ii < nPoints; ii++)
             {
                 data[ii * 2] = m_lstDispHistInfo[iSet].TimeStep * (ii + 1);
                 data[ii * 2 + 1] = Convert.ToDouble(dataLines[ii]);
