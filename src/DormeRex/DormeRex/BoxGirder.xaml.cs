@@ -463,15 +463,15 @@ namespace DormeRex
 
 
             //右侧参数
-            bridgeDeck.m_dbRightExteriorWebThickness = m_dbExteriorWebThickness;
+            bridgeDeck.m_dbRightExteriorWebThickness = bridgeDeck.m_dbExteriorWebThickness;
 
-            bridgeDeck.m_dbRightExteriorWebOffset = m_dbExteriorWebOffset;
+            bridgeDeck.m_dbRightExteriorWebOffset = bridgeDeck.m_dbExteriorWebOffset;
 
-            bridgeDeck.m_dbRightOverhangWidth = m_dbOverhangWidth;
+            bridgeDeck.m_dbRightOverhangWidth = bridgeDeck.m_dbOverhangWidth;
 
-            bridgeDeck.m_dbRightOutsideThickness = m_dbOutsideThickness;
+            bridgeDeck.m_dbRightOutsideThickness = bridgeDeck.m_dbOutsideThickness;
 
-            bridgeDeck.m_dbRightInsideThickness = m_dbInsideThickness;
+            bridgeDeck.m_dbRightInsideThickness = bridgeDeck.m_dbInsideThickness;
         }
 
         /// <summary>
