@@ -427,7 +427,7 @@ namespace DormeRex
 							matIndex = Array.IndexOf( arrMatNames, msbDoc.m_lstBentSections[i].lstColumnSections[k].FoundationMatrix );
 
 						if( Version==0 ) {
-							swOutput.WriteLine("  Joint={0:d}   CoordSys=CSYS{1:d}   U1={2:g}   U1U2=0   U2={3:g}   U1U3=0   U2U3=0   U3={4:g}   U1R1=0   U2R1={5:g}   U3R1=0   R1={6:g}   U1R2={7:g}   U2R2=0   U3R2=0   R1R2=0   R2={7:g}   U1R3=0   U2R3=0   U3R3=0   R1R3=0   R2R3=0   R3={8:g}",
+							swOutput.WriteLine("  Joint={0:d}   CoordSys=CSYS{1:d}   U1={2:g}   U1U2=0   U2={3:g}   U1U3=0   U2U3=0   U3={4:g}   U1R1=0   U2R1={5:g}   U3R1=0   R1={6:g}   U1R2={7:g}   U2R2=0   U3R2=0   R1R2=0   R2={8:g}   U1R3=0   U2R3=0   U3R3=0   R1R3=0   R2R3=0   R3={9:g}",
 								nodeNo, i+2,
 								msbDoc.m_lstFoundationMatrices[matIndex].m_dbK1, msbDoc.m_lstFoundationMatrices[matIndex].m_dbK2, msbDoc.m_lstFoundationMatrices[matIndex].m_dbK3,
 								msbDoc.m_lstFoundationMatrices[matIndex].m_dbK8, msbDoc.m_lstFoundationMatrices[matIndex].m_dbK4,
@@ -692,9 +692,9 @@ namespace DormeRex
 				swOutput.WriteLine("Link=RLC   DOF=U1   Fixed=No   TransKE={0:e}   TransCE=0", 1e+10 );
 				swOutput.WriteLine("Link=RLC   DOF=U2   Fixed=No   TransKE={0:e}   TransCE=0", 1e+10 );
 				swOutput.WriteLine("Link=RLC   DOF=U3   Fixed=No   TransKE={0:e}   TransCE=0", 1e+10 );
-				swOutput.WriteLine("Link=RLC   DOF=R1   Fixed=No   RotKE={0:e}   RotCE=0", 1e+10 );
-				swOutput.WriteLine("Link=RLC   DOF=R2   Fixed=No   RotKE={0:e}   RotCE=0", 1e+10 );
-				swOutput.WriteLine("Link=RLC   DOF=R3   Fixed=No   RotKE={0:e}   RotCE=0", 1e+10 );
+				swOutput.WriteLine("Link=RLC   DOF=R1   Fixed=No   RotKE={0:e}   RotCE=0", 0.0 );	// means free release
+				swOutput.WriteLine("Link=RLC   DOF=R2   Fixed=No   RotKE={0:e}   RotCE=0", 0.0 );
+				swOutput.WriteLine("Link=RLC   DOF=R3   Fixed=No   RotKE={0:e}   RotCE=0", 0.0 );
 			} // Version==0
 			else {
 				swOutput.WriteLine("");
