@@ -283,7 +283,7 @@ namespace DormeRex {
             int istep;
             if (m_intColumnResponseStep == 1) {
                 istep = 0;
-                if (msbDoc.m_intColumnResponseProfileMaxStep[ColumnNo, Type, Direction] == -1) {
+                if (msbDoc.m_intColumnResponseProfileMaxStep[ColumnNo, Type, Direction] == -1 || Type == 0 || Type == 4) {
                     msbDoc.m_intColumnResponseProfileMaxStep[ColumnNo, Type, Direction] = ProfileMaxStep(ColumnNo, Type, Direction);
                 }
                 istep = msbDoc.m_intColumnResponseProfileMaxStep[ColumnNo, Type, Direction];
