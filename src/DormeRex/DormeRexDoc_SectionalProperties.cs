@@ -311,8 +311,8 @@ namespace DormeRex
                 }
 
                 m_dbColumnA = dblongedge * dbtransedge;
-                m_dbColumnIy = dblongedge * dbtransedge * dbtransedge * dbtransedge / 12.0;
-                m_dbColumnIz = dbtransedge * dblongedge * dblongedge * dblongedge / 12.0;
+                m_dbColumnIy = dbtransedge * dblongedge * dblongedge * dblongedge / 12.0;
+                m_dbColumnIz = dblongedge * dbtransedge * dbtransedge * dbtransedge / 12.0;
 
                 dblongedge = Math.Max(m_dbRecColumnLongitudinalWidth, m_dbRecColumnTransverseWidth);
                 dbtransedge = Math.Min(m_dbRecColumnLongitudinalWidth, m_dbRecColumnTransverseWidth);

@@ -48,8 +48,8 @@ namespace DormeRex.Tests
             doc = new DormeRexDoc { m_intUnit = 0, m_intColumnCrossSectionType = 3, m_dbRecColumnLongitudinalWidth = 2, m_dbRecColumnTransverseWidth = 1 };
             doc.RecalcuateSectionProperties();
             Assert.Equal(2.0, doc.m_dbColumnA, 7);
-            Assert.Equal(2.0 / 12, doc.m_dbColumnIy, 7);
-            Assert.Equal(8.0 / 12, doc.m_dbColumnIz, 7);
+            Assert.Equal(8.0 / 12, doc.m_dbColumnIy, 7);
+            Assert.Equal(2.0 / 12, doc.m_dbColumnIz, 7);
             Assert.Equal(2 * (1.0 / 3 - 0.21 * 0.5 * (1 - 1.0 / 192)), doc.m_dbColumnJx, 7);
         }
 
