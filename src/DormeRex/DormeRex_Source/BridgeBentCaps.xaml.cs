@@ -485,6 +485,11 @@ namespace DormeRex
                 return;
             }
             int index = lbxBentcapNames.SelectedIndex;
+            if (index < 0 || index >= m_lstBentcaps.Count)
+            {
+                MessageBox.Show("Please choose a bentcap section.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             ChangeName dialog = new ChangeName();
             dialog.m_strName = m_lstBentcaps[index].m_strName;
             dialog.Owner = this;
