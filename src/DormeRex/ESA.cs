@@ -261,7 +261,7 @@ namespace DormeRex
 
                     int indexLength = this.msbDoc.m_lstBentMeshData[ib].NumberOfColumns - 2;
                     dbLength = this.msbDoc.m_lstBentMeshData[ib].lstBentcapMeshData[indexLength].Length;
-                    dbOffset = this.msbDoc.m_lstBentMeshData[ib].lstBentcapMeshData[0].StartOffset;
+                    dbOffset = this.msbDoc.m_lstBentMeshData[ib].lstBentcapMeshData[indexLength].StartOffset;
                     intNodeNo++;
                     tclWriter.WriteLine("node {0,6:d} [expr {1,15:e6}{2}] [expr {3,15:e6}{4}] [expr {5,15:e6}{6}]", intNodeNo, 0.0, strUnitLengthInch, dbOffset + dbLength + msbDoc.m_dbMultiSpanBentcapOverhangLength, strUnitLengthInch, 0, strUnitLengthInch);
                     ArrDeckOverhangNodeNo[1, 1] = intNodeNo;
@@ -882,7 +882,7 @@ namespace DormeRex
                                     else
                                     {
                                         tclWriter.Write(formatStrColumnForceBeamElement2Hinges[0], indexModular, intEleNo, intEleNo + 1,
-                                            1003, intSpanNo);
+                                            intSpanNo, 1003);
                                     }
                                 }
                             }
