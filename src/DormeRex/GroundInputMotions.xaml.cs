@@ -636,6 +636,14 @@ namespace DormeRex
                     }
                     catch (Exception)
                     {
+                        w.Close();
+                        var partialMotionDir = System.IO.Directory.GetCurrentDirectory();
+                        System.IO.Directory.SetCurrentDirectory(msbDoc.m_strModelFolder);
+                        System.IO.Directory.Delete(partialMotionDir, true);
+                        m_blMotionsChanged = true;
+                        UpdateMotionDataGrid();
+                        MessageBox.Show(string.Format("The motion file {0} could not be read.", dlg.m_strMotionFiles[j]),
+                            "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
                         return;
                     }
                     var bslArr = strLines.Where(line1 => line1.Trim().Length > 0).ToArray();
@@ -995,7 +1003,11 @@ namespace DormeRex
             {
                 return;
             }
-            var iRow = dgInputMotions.SelectedIndex;
+            var iRow = groundInputMotionsData.motionsData.IndexOf(cBox.DataContext as Motions);
+            if (iRow < 0)
+            {
+                return;
+            }
             if (cBox.IsChecked == true)
             {
                 m_intMultiMotionMotion_Selected[iRow] = 1;
