@@ -222,6 +222,12 @@ namespace DormeRex
         private void rbtSand_Click(object sender, RoutedEventArgs e)
         {
             int prevCheckIndex = m_intHyperbolicGapAbutModelSoilType;
+            if (prevCheckIndex == 2 && CheckValid())
+            {
+                m_dbHyperbolicGapAbutModelymax = Convert.ToDouble(txtYmax.Text);
+                m_dbHyperbolicGapAbutModelK50 = Convert.ToDouble(txtK50.Text);
+                m_dbHyperbolicGapAbutModelFult = Convert.ToDouble(txtMaxPassivePressure.Text);
+            }
             hfdAbutmentModelData.Ymax = m_dbHyperbolicGapAbutModelSandymax.ToString();
             hfdAbutmentModelData.K50 = m_dbHyperbolicGapAbutModelSandK50.ToString();
             hfdAbutmentModelData.MaxPassivePressure = m_dbHyperbolicGapAbutModelSandFult.ToString();
@@ -262,6 +268,12 @@ namespace DormeRex
         private void rbtClay_Click(object sender, RoutedEventArgs e)
         {
             int prevCheckIndex = m_intHyperbolicGapAbutModelSoilType;
+            if (prevCheckIndex == 2 && CheckValid())
+            {
+                m_dbHyperbolicGapAbutModelymax = Convert.ToDouble(txtYmax.Text);
+                m_dbHyperbolicGapAbutModelK50 = Convert.ToDouble(txtK50.Text);
+                m_dbHyperbolicGapAbutModelFult = Convert.ToDouble(txtMaxPassivePressure.Text);
+            }
             hfdAbutmentModelData.Ymax = m_dbHyperbolicGapAbutModelClayymax.ToString();
             hfdAbutmentModelData.K50 = m_dbHyperbolicGapAbutModelClayK50.ToString();
             hfdAbutmentModelData.MaxPassivePressure = m_dbHyperbolicGapAbutModelClayFult.ToString();
@@ -418,6 +430,7 @@ namespace DormeRex
                     m_dbHyperbolicGapAbutModelSandymax *= 12;
 
                 m_dbHyperbolicGapAbutModelymax = m_dbHyperbolicGapAbutModelSandymax;
+                hfdAbutmentModelData.Ymax = m_dbHyperbolicGapAbutModelSandymax.ToString();
                 m_dbHyperbolicGapAbutModelK50 = m_dbHyperbolicGapAbutModelSandK50;
                 m_dbHyperbolicGapAbutModelFult = m_dbHyperbolicGapAbutModelSandFult;
             }
@@ -428,6 +441,7 @@ namespace DormeRex
                     m_dbHyperbolicGapAbutModelClayymax *= 12;
 
                 m_dbHyperbolicGapAbutModelymax = m_dbHyperbolicGapAbutModelClayymax;
+                hfdAbutmentModelData.Ymax = m_dbHyperbolicGapAbutModelClayymax.ToString();
                 m_dbHyperbolicGapAbutModelK50 = m_dbHyperbolicGapAbutModelClayK50;
                 m_dbHyperbolicGapAbutModelFult = m_dbHyperbolicGapAbutModelClayFult;
             }
