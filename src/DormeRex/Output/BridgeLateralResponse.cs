@@ -172,8 +172,10 @@ namespace DormeRex
             {
                 lines1 = File.ReadAllLines(strInFile);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
@@ -297,6 +299,8 @@ namespace DormeRex
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
@@ -392,8 +396,10 @@ namespace DormeRex
             {
                 oneIn = new StreamReader(strInFileAV);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             if (msbDoc.m_intAbutmentModelType != 1)
