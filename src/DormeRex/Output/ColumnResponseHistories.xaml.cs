@@ -575,7 +575,7 @@ namespace DormeRex
                 {
                     m_intColumnResponseType = 4;
                 }
-                else if (strResponseType.IndexOf("CURV") != -1)
+                else if (strResponseType.IndexOf("CURV") != -1 || strResponseType.IndexOf("STRAIN") != -1)
                 {
                     m_intColumnResponseType = 6;
                 }
