@@ -712,7 +712,20 @@ namespace DormeRex
 
             System.IO.Directory.SetCurrentDirectory(msbDoc.m_strModelFolder + "\\" + msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
             bool blUseLgWindow = false;
-            if (!mainWindow.createGNUPLOTeps(m_x, m_y, m_N, m_axisLabel, m_figTitle, blUseLgWindow))
+            double[] xs = m_x, ys = m_y;
+            int n = m_N;
+            if (m_intPileResponseType == 5 && PointsLog != null)
+            {
+                n = PointsLog.Count;
+                xs = new double[n];
+                ys = new double[n];
+                for (int i = 0; i < n; i++)
+                {
+                    xs[i] = PointsLog[i].X;
+                    ys[i] = PointsLog[i].Y;
+                }
+            }
+            if (!mainWindow.createGNUPLOTeps(xs, ys, n, m_axisLabel, m_figTitle, blUseLgWindow))
             {
                 string strTemp = "Failed to create figure.";
                 MessageBox.Show(strTemp, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
