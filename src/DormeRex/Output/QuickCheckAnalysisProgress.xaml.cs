@@ -65,8 +65,8 @@ namespace DormeRex
                 return;
             strLine.Trim();
             string[] strData = strLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            m_intRunNo = Convert.ToInt32(strData[0]);
-            m_dbTotalTime = Convert.ToDouble(strData[1]);
+            if (strData.Length < 2 || !int.TryParse(strData[0], out m_intRunNo) || !double.TryParse(strData[1], out m_dbTotalTime))
+                goto CheckExit;
             if (m_intRunNo == 11)
             {
                 m_intRunNo = 1;
@@ -107,7 +107,7 @@ namespace DormeRex
             {
                 strLine = sr.ReadLine();
                 if (strLine != null)
-                    dbCurrentTime = Convert.ToDouble(strLine);
+                    double.TryParse(strLine, out dbCurrentTime);
                 sr.Close();
 
                 if ((m_intRunNo == 1) && (bLongRun == true))
@@ -182,6 +182,7 @@ namespace DormeRex
                     return;
                 }
             }
+            CheckExit:
             if (msbDoc.m_exeProcess.HasExited)
             {
                 Close();
