@@ -229,7 +229,7 @@ namespace DormeRex
             m_dbPBEERepair_DS[36 + elementAdj, 8] = m_dbPBEERepair_DS[36 + elementAdj, 4] * 27.0 * Jc;
             m_dbPBEERepair_DS[36 + elementAdj, 9] = m_dbPBEERepair_DS[36 + elementAdj, 5] * 27.0 * B80;
             m_dbPBEERepair_DS[36 + elementAdj, 15] = scourdepth1 * subscourdepth1 / 4.0 * (16.0) / 12.0;
-            m_dbPBEERepair_DS[36 + elementAdj, 17] = K2;
+            m_dbPBEERepair_DS[36 + elementAdj, 17] = K7;
             m_dbPBEERepair_DS[36 + elementAdj, 16] = m_dbPBEERepair_DS[36 + elementAdj, 17] * K3;
             // DS5 - Gravity abutment
             m_dbPBEERepair_DS[37 + elementAdj, 0] = 612.5 - m_dbPBEERepair_DS[15 + elementAdj, 0];
