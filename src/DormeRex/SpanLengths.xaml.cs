@@ -168,7 +168,7 @@ namespace DormeRex
 
 		public bool Valid
 		{
-			get { return (m_strSpanLength != null); }
+			get { double dbValue; return (m_strSpanLength != null && double.TryParse(m_strSpanLength, out dbValue)); }
 		}
 
 		private void OnPropertyChanged(string propertyName)
