@@ -88,7 +88,7 @@ namespace DormeRex
 
 		private void btnOK_Click(object sender, RoutedEventArgs e)
 		{
-			if (!CheckValid())
+			if (!CheckValid() || verticalAlignmentData.verticalCurveData.Count > m_intDormeRexModelSize)
 			{
 				MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
 				return;
@@ -335,7 +335,7 @@ namespace DormeRex
 
 		public bool Valid
 		{
-			get { return ((m_strVertBeginLength != null) && (m_strVertEndCurveSlope != null) && (m_strVertCurveLength != null)); }
+			get { double db; return (double.TryParse(m_strVertBeginLength, out db) && double.TryParse(m_strVertEndCurveSlope, out db) && double.TryParse(m_strVertCurveLength, out db)); }
 		}
 
 		private void OnPropertyChanged(string propertyName)
