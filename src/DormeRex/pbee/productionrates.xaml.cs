@@ -335,7 +335,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get { return ((m_strPRmean != null) && (m_strPRstddev != null)); }
+            get { double d; return ((m_strPRmean != null) && (m_strPRstddev != null) && double.TryParse(m_strPRmean, out d) && double.TryParse(m_strPRstddev, out d)); }
         }
 
         private void OnPropertyChanged(string propertyName)
