@@ -190,6 +190,15 @@ namespace DormeRex
             {
                 return false;
             }
+
+            try
+            {
+                Double.Parse(embankmentData.PostYieldStiffnessRatio);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
             return true;
         }
 
@@ -246,6 +255,12 @@ namespace DormeRex
 
         private void btnRecaculateStiffness_Click(object sender, RoutedEventArgs e)
         {
+            if (!embankmentData.Valid || !CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.",
+                        "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             CalculateStiffness();
         }
     }
