@@ -133,7 +133,7 @@ namespace DormeRex
       for (int i = 0; i < m_strArrSoilSpringDepths.Count; i++)
       {
         if (!ConvertStringToNumbers(m_strArrSoilSpringDepths[i], 1, ref nSizes, ref pdVals))
-          return;
+          continue;
 
         for (i1 = 0; i1 < nSizes; i1++)
         {
@@ -153,7 +153,7 @@ namespace DormeRex
       for (int i = 0; i < m_strArrSoilSpringInfo.Count; i++)
       {
         if (!ConvertStringToNumbers(m_strArrSoilSpringInfo[i], 2, ref nSizes, ref pdVals))
-          return;
+          continue;
 
         for (i1 = 0; i1 < nSizes; i1++)
         {
@@ -175,7 +175,7 @@ namespace DormeRex
       for (int i = 0; i < m_strArrVerticalSoilSpringInfo.Count; i++)
       {
         if (!ConvertStringToNumbers(m_strArrVerticalSoilSpringInfo[i], 2, ref nSizes, ref pdVals))
-          return;
+          continue;
 
         for (i1 = 0; i1 < nSizes; i1++)
         {
