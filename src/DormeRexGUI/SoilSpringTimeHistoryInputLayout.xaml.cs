@@ -178,17 +178,24 @@ namespace DormeRex
                 return;
             }
 
+            double dbFactorX, dbComputationTime, dbTimeStep;
+            if (!double.TryParse(soilSpringTimeHistoryInputLayoutData.ScaleFactorX, out dbFactorX) || !double.TryParse(soilSpringTimeHistoryInputLayoutData.ComputationTime, out dbComputationTime) || !double.TryParse(soilSpringTimeHistoryInputLayoutData.TimeStep, out dbTimeStep))
+            {
+                MessageBox.Show("Please enter valid numbers.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+
             msbDoc.m_intSoilSpringTimeHistoryInputType = m_intSoilSpringTimeHistoryInputType;
             msbDoc.m_intSoilSpringTimeHistoryInputLayoutType = m_intSoilSpringTimeHistoryInputLayoutType;
             msbDoc.m_blSoilSpringTimeHistoryInputDirectionX = (bool)chkUX.IsChecked;
             msbDoc.m_blSoilSpringTimeHistoryInputDirectionY = m_blSoilSpringTimeHistoryInputDirectionY;
             msbDoc.m_blSoilSpringTimeHistoryInputDirectionZ = m_blSoilSpringTimeHistoryInputDirectionZ;
             msbDoc.m_blTimeHistoryInputPseudoStaticAnalysis = (bool)chkPseudoStatic.IsChecked;
-            msbDoc.m_dbSoilSpringTimeHistoryInputFactorX = Convert.ToDouble(soilSpringTimeHistoryInputLayoutData.ScaleFactorX);
+            msbDoc.m_dbSoilSpringTimeHistoryInputFactorX = dbFactorX;
             msbDoc.m_dbSoilSpringTimeHistoryInputFactorY = m_dbSoilSpringTimeHistoryInputFactorY;
             msbDoc.m_dbSoilSpringTimeHistoryInputFactorZ = m_dbSoilSpringTimeHistoryInputFactorZ;
-            msbDoc.m_dbTimeHistoryInputComputationTime = Convert.ToDouble(soilSpringTimeHistoryInputLayoutData.ComputationTime);
-            msbDoc.m_dbTimeHistoryInputTimeStep = Convert.ToDouble(soilSpringTimeHistoryInputLayoutData.TimeStep);
+            msbDoc.m_dbTimeHistoryInputComputationTime = dbComputationTime;
+            msbDoc.m_dbTimeHistoryInputTimeStep = dbTimeStep;
             msbDoc.m_lstTimeHistoryFunctions = m_lstTimeHistoryFunctions.ToList();
             msbDoc.m_lstSoilSpringTimeHistoryInputLayout = m_lstSoilSpringTimeHistoryInputLayout;
 
