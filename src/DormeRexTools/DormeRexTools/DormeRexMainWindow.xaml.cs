@@ -39,6 +39,7 @@ namespace DormeRex
             {
                 string strError;
                 strError = string.Format("Cannot create file '{0}': {1}.", strFileName, e2);
+                MessageBox.Show(strError, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
@@ -222,6 +223,7 @@ namespace DormeRex
             {
                 string strError;
                 strError = string.Format("Cannot create file '{0}': {1}.", strFileName, e2);
+                MessageBox.Show(strError, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
@@ -344,6 +346,7 @@ namespace DormeRex
             catch (System.Exception e2)
             {
                 string strError = string.Format("Cannot create file '{0}': {1}.", strFileName, e2);
+                MessageBox.Show(strError, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
