@@ -72,6 +72,16 @@ namespace DormeRex
                 {
                     return false;
                 }
+
+                try
+                {
+                    System.Convert.ToInt32(isolationBearingData.IBLayoutData[k].NumberOfBearings);
+                    System.Convert.ToDouble(isolationBearingData.IBLayoutData[k].Spacing);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
             }
 
             try
