@@ -562,6 +562,8 @@ namespace DormeRex
             iCol = -1;
             for (n = 0; n < msbDoc.m_intNumberOfSpans - 1; n++)
             {
+                if (msbDoc.m_intMultiSpanNoShaftFoundation[n + 1] != 0)
+                    iCol += msbDoc.m_lstBentMeshData[n].NumberOfColumns;
                 if (msbDoc.m_intMultiSpanNoShaftFoundation[n + 1] == 0)
                 {
                     nn = msbDoc.m_intMultiSpanNumOfSoilSpringDepths[n + 1];
