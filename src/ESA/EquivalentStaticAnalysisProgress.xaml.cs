@@ -45,6 +45,7 @@ namespace DormeRex
 
 			//start the timer
 			dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
+			Closed += (s, args) => dispatcherTimer.Stop();
 			dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 200);
 			dispatcherTimer.Start();
 		}
@@ -67,19 +68,30 @@ namespace DormeRex
 			}
 			catch
 			{
+				StopIfProcessExited();
 				return;
 			}
 			string strLine = sr.ReadLine();
 			sr.Close();
 			if (strLine == null)
 			{
+				StopIfProcessExited();
 				return;
 			}
 			strLine.Trim();
 			string[] strArray = strLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			int intRunNo;
+			double dbTotalTime;
+			if (strArray.Length < 2
+				|| !int.TryParse(strArray[0], out intRunNo)
+				|| !double.TryParse(strArray[1], out dbTotalTime))
+			{
+				StopIfProcessExited();
+				return;
+			}
 
-			m_intRunNo = Convert.ToInt32(strArray[0]);
-			m_dbTotalTime = Convert.ToDouble(strArray[1]);
+			m_intRunNo = intRunNo;
+			m_dbTotalTime = dbTotalTime;
 
 			if (m_intRunNo == 11)
 			{
@@ -122,6 +134,7 @@ namespace DormeRex
 			}
 			catch
 			{
+				StopIfProcessExited();
 				return;
 			}
 
@@ -130,7 +143,7 @@ namespace DormeRex
 				strLine = sr.ReadLine();
 				if (strLine != null)
 				{
-					dblTime = Convert.ToDouble(strLine);
+					double.TryParse(strLine, out dblTime);
 				}
 
 				sr.Close();
@@ -213,6 +226,17 @@ namespace DormeRex
 			msbDoc.m_exeProcess.Kill();
 			Close();
 			mainWindow.Activate();
+		}
+
+		private void StopIfProcessExited()
+		{
+			if (msbDoc.m_exeProcess.HasExited)
+			{
+				Close();
+				dispatcherTimer.Stop();
+				MessageBox.Show("Analysis stopped. Please check the model input and try again.\n", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+				mainWindow.Activate();
+			}
 		}
 
 	}
