@@ -152,6 +152,11 @@ namespace DormeRex {
 			} catch (Exception) {
 				return false;
 			}
+			try {
+				Convert.ToDouble(txtESAPushoverDisplacement.Text);
+			} catch (Exception) {
+				return false;
+			}
 			int numPoints = 0;
 			double[] values = null;
 			if (!msbDoc.ConvertStringToNumbers(txtAccelerationSpectra.Text, 2, ref numPoints, ref values)) {
