@@ -916,6 +916,8 @@ namespace DormeRex
             int i = 0;
             int j, inIM;
             double period, elasticDispDemand;
+            double baseLoad = m_dbEquiStaticPushoverLoad, baseDisp = m_dbEffectiveDisplacement;
+            double baseStiffness = m_dbEffectiveStiffness, basePeriod = m_dbEffectivePeriod;
 
             double[] XData = new double[m_intNumPeriods];
             for (i = 0; i < m_intNumOfMotions; i++)
@@ -929,6 +931,10 @@ namespace DormeRex
 
                 for (j = 0; j < 1; j++)
                 {
+                    m_dbEquiStaticPushoverLoad = baseLoad;
+                    m_dbEffectiveDisplacement = baseDisp;
+                    m_dbEffectiveStiffness = baseStiffness;
+                    m_dbEffectivePeriod = basePeriod;
 
                     if (m_intEquivalentStaticAnalysisType == 0 && dbAbutStiffReductionFactor[i, j] < 1)
                     {
