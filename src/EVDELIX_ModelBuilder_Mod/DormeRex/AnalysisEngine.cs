@@ -29,7 +29,7 @@ namespace DormeRex
 						}
 						else if (fileLines[i].Trim().IndexOf("deckSpringArrayEles") >= 0)//if we've got any empty element Lists set them up
                         {
-							streamWriter.Write("set deckSpringArrayEles {{ }}\n");
+							streamWriter.Write("set deckSpringArrayEles { }\n");
 							streamWriter.Write("{0}\n", fileLines[i]);
 						}
 						else if (fileLines[i].Trim().IndexOf("ok ") >= 0 || fileLines[i].Trim().IndexOf("source") >= 0)
