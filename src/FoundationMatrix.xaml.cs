@@ -307,6 +307,13 @@ namespace DormeRex
             if (Convert.ToBoolean(foundationMatrixData.MultiLinearFx))
             {
                 iMLMatIndex = Array.IndexOf(strMLMatNames, foundationMatrixData.MultiLinearFxMat);
+                if (iMLMatIndex < 0)
+                {
+                    MessageBox.Show(
+                        "Please select a MultiLinear material and try again.",
+                        "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return false;
+                }
                 if (msbDoc.ConvertStringToNumbers(bridgeFoundation.m_lstMultiLinearMats[iMLMatIndex]
                     .m_strMultiLinearData, 2, ref numEntries, ref dbMLMatEntries))
                 {
@@ -347,6 +354,13 @@ namespace DormeRex
             if (Convert.ToBoolean(foundationMatrixData.MultiLinearFy))
             {
                 iMLMatIndex = Array.IndexOf(strMLMatNames, foundationMatrixData.MultiLinearFyMat);
+                if (iMLMatIndex < 0)
+                {
+                    MessageBox.Show(
+                        "Please select a MultiLinear material and try again.",
+                        "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return false;
+                }
                 if (msbDoc.ConvertStringToNumbers(bridgeFoundation.m_lstMultiLinearMats[iMLMatIndex]
                     .m_strMultiLinearData, 2, ref numEntries, ref dbMLMatEntries))
                 {
@@ -511,6 +525,17 @@ namespace DormeRex
             if (!m_blLoaded) { return; }
             if (lbxMatrixNames.SelectedIndex < 0 ||
                 lbxMatrixNames.SelectedIndex >= m_lstFoundationMatrices.Count) { return; }
+            if (!CheckValid())
+            {
+                if (lbxMatrixNames.SelectedIndex != m_intPreviousMatrixIndex)
+                {
+                    MessageBox.Show(
+                        "Invalid input! Please correct your input before selecting another matrix.",
+                        "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    lbxMatrixNames.SelectedIndex = m_intPreviousMatrixIndex;
+                }
+                return;
+            }
 
             txtGrpMatrixHeader.Text = "Properties for Foundation Matrix: " +
                 foundationMatrixData.matrixNames[lbxMatrixNames.SelectedIndex];
