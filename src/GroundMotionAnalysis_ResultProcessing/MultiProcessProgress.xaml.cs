@@ -58,7 +58,7 @@ namespace DormeRex
             grpCurrentMotion7.Visibility = Visibility.Collapsed;
             grpCurrentMotion8.Visibility = Visibility.Hidden;
             grpCurrentMotion8.Visibility = Visibility.Collapsed;
-            blQuietExit = true;
+            blQuietExit = false;
         }
 
         public DormeRexMainWindow mainWindow;
@@ -350,12 +350,22 @@ namespace DormeRex
 
                 return -1;
             }
-            string strLine = s.ReadLine();
-            strLine = strLine.Trim();
-            string[] splitString = strLine.Split(null as char[], StringSplitOptions.RemoveEmptyEntries);
-            m_intRunNo[threadNum] = Convert.ToInt32(splitString[0]);
-            m_dbTotalTime[threadNum] = Convert.ToDouble(splitString[1]);
-            s.Close();
+            try
+            {
+                string strLine = s.ReadLine();
+                strLine = strLine.Trim();
+                string[] splitString = strLine.Split(null as char[], StringSplitOptions.RemoveEmptyEntries);
+                m_intRunNo[threadNum] = Convert.ToInt32(splitString[0]);
+                m_dbTotalTime[threadNum] = Convert.ToDouble(splitString[1]);
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+            finally
+            {
+                s.Close();
+            }
 
             if (m_intRunNo[threadNum] == 11)
             {
@@ -405,10 +415,22 @@ namespace DormeRex
                 return 0;
             }
 
-            string strCurrent = currentReader.ReadLine();
-            dbCurrTime = Convert.ToDouble(strCurrent);
-
-            currentReader.Close();
+            try
+            {
+                string strCurrent = currentReader.ReadLine();
+                dbCurrTime = Convert.ToDouble(strCurrent);
+            }
+            catch (Exception)
+            {
+                i = m_intLastPos[threadNum];
+                prgMotion[threadNum].Value = i;
+                lblDescription[threadNum].Content = prevDescription[threadNum];
+                return 0;
+            }
+            finally
+            {
+                currentReader.Close();
+            }
 
             if (m_intRunNo[threadNum] == 1 & blFromZero)
             {
