@@ -96,7 +96,7 @@ namespace DormeRex
 		private void btnOK_Click(object sender, RoutedEventArgs e)
 		{
 
-			if (!CheckValid())
+			if (!CheckValid() || horizontalCurveData.Count > m_intDormeRexModelSize)
 			{
 				MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
@@ -379,7 +379,13 @@ namespace DormeRex
 
 		public bool Valid
 		{
-			get { return ((m_strHoriBeginLength != null) && (m_strRadius != null) && (m_strHoriCurveLength != null)); }
+			get { return (IsNumber(m_strHoriBeginLength) && IsNumber(m_strRadius) && IsNumber(m_strHoriCurveLength)); }
+		}
+
+		private static bool IsNumber(string str)
+		{
+			double db;
+			return double.TryParse(str, out db);
 		}
 
 		private void OnPropertyChanged(string propertyName)
