@@ -179,7 +179,11 @@ namespace DormeRex
                     {
                         j1 = j1 + 1;
                         dx = j1 * Convert.ToDouble(importMotionData.TimeStep);
-                        dy = Convert.ToDouble(strItems[k]);
+                        if (!double.TryParse(strItems[k], out dy))
+                        {
+                            MessageBox.Show("The motion file contains a non-numeric value.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                            return;
+                        }
                         Points.Add(new DataPoint(dx, dy));
                     }
                 }
@@ -448,11 +452,16 @@ namespace DormeRex
         {
             get
             {
+                int intHeader;
+                double dbStep;
                 return (m_strBinName != null)
                     && (m_strEarthquakeName != null)
                     && (m_strMotionName != null)
                     && (m_strTimeStep != null)
-                    && (m_strNumHeaderLines != null);
+                    && (m_strNumHeaderLines != null)
+                    && double.TryParse(m_strTimeStep, out dbStep)
+                    && int.TryParse(m_strNumHeaderLines, out intHeader)
+                    && (intHeader >= 0);
             }
         }
 
