@@ -348,8 +348,8 @@ namespace DormeRex
                 intMultiSpanDeckCapConnectionSpringElementNum = 1;
                 if (Math.Abs(msbDoc.m_dbMultiSpanDeckCapConnectionSpringOffset) < 1e-10 || (Math.Abs(msbDoc.m_dbMultiSpanDeckCapConnectionSpringOffset - msbDoc.m_dbMultiSpanDeckOffset) < 1e-10))
                 {
-                    intMultiSpanDeckCapConnectionNodeNum = 1;
-                    intMultiSpanDeckCapConnectionElementNum = 1;
+                    intMultiSpanDeckCapConnectionNodeNum = 2;
+                    intMultiSpanDeckCapConnectionElementNum = 2;
                 }
                 else
                 {
@@ -3345,7 +3345,7 @@ namespace DormeRex
                         if (Math.Abs(dbRx) < 1e-50)
                             dbRxSinCos = Math.Sqrt(1 - dbRx * dbRx);
                         else
-                            dbRxSinCos = Math.Sign(dbRx) * Math.Sqrt(1 - dbRx * dbRx);
+                            dbRxSinCos = Math.Sqrt(1 - dbRx * dbRx);
 
                         dbCosBtwCables = dbCosBtwCables * dbRxSinCos;
                         dbSinBtwCables = dbSinBtwCables * dbRxSinCos;
@@ -3672,7 +3672,10 @@ namespace DormeRex
 
             if (msbDoc.m_intDeckGravityNodalMassNode == msbDoc.m_intMultiSpanDeckElementNodes[0, 0])
             {
-                msbDoc.m_intDeckGravityNodalMassNode = msbDoc.m_intMultiSpanLeftAbutElementNodes[msbDoc.m_intNumMultiSpanLeftAbutElements / 2, 0];
+                if (msbDoc.m_intNumMultiSpanLeftAbutElements > 0)
+                    msbDoc.m_intDeckGravityNodalMassNode = msbDoc.m_intMultiSpanLeftAbutElementNodes[msbDoc.m_intNumMultiSpanLeftAbutElements / 2, 0];
+                else
+                    msbDoc.m_intDeckGravityNodalMassNode = msbDoc.m_intMultiSpanLeftAbutNodeNo;
             }
 
             if (msbDoc.m_intDeckGravityNodalMassNode == msbDoc.m_intMultiSpanDeckElementNodes[msbDoc.m_intNumMultiSpanDeckElements - 1, 1])
