@@ -105,11 +105,11 @@ namespace DormeRex
             msbDoc.m_dbaOrtho[0] = (float)(xt - range);
             msbDoc.m_dbaOrtho[1] = (float)(xt + range);
 
-            msbDoc.m_dbaOrtho[2] = (float)(zt - range);
-            msbDoc.m_dbaOrtho[3] = (float)(zt + range);
+            msbDoc.m_dbaOrtho[2] = (float)(yt - range);
+            msbDoc.m_dbaOrtho[3] = (float)(yt + range);
 
-            msbDoc.m_dbaOrtho[4] = (float)((zt - range) * 10000);
-            msbDoc.m_dbaOrtho[5] = (float)((zt + range) * 10000);
+            msbDoc.m_dbaOrtho[4] = (float)(-zt - range * 10000);
+            msbDoc.m_dbaOrtho[5] = (float)(-zt + range * 10000);
 
             for (ii = 0; ii < 6; ii++)
                 msbDoc.m_dbaOrthoOrg[ii] = msbDoc.m_dbaOrtho[ii];
