@@ -420,7 +420,7 @@ namespace DormeRex
             swSimpleAbutmentFile.Write("	    variable AbutInfo\n");
             swSimpleAbutmentFile.Write("	   \n");
             swSimpleAbutmentFile.Write("	    # node recorders\n");
-            swSimpleAbutmentFile.Write("	    recorder Node -file [format \"output/%%snd_abut_%%i.out\" $fstub $AbutInfo($name-tag)] -node $AbutInfo($name-deckNode) -dof 1 2 3 disp\n");
+            swSimpleAbutmentFile.Write("	    recorder Node -file [format \"output/%snd_abut_%i.out\" $fstub $AbutInfo($name-tag)] -node $AbutInfo($name-deckNode) -dof 1 2 3 disp\n");
             swSimpleAbutmentFile.Write("		\n");
             swSimpleAbutmentFile.Write("	    # element recorders\n");
             swSimpleAbutmentFile.Write("		#recorder Element -file [format \"output/%%sel_abut_%%i.out\" $fstub $AbutInfo($name-tag)] -ele $AbutInfo($name-eleNum) deformationANDforces\n");
