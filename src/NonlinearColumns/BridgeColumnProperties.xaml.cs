@@ -423,6 +423,15 @@ namespace DormeRex
             if (lbxSectionNames.SelectedIndex < 0 || lbxSectionNames.SelectedIndex >= m_lstSections.Count)
                 return;
 
+            if (!CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                m_blLoaded = false;
+                lbxSectionNames.SelectedIndex = m_intPreviousSectionIndex;
+                m_blLoaded = true;
+                return;
+            }
+
             DataToList(m_intPreviousSectionIndex);
             ListToData(lbxSectionNames.SelectedIndex);
             m_intPreviousSectionIndex = lbxSectionNames.SelectedIndex;
