@@ -771,7 +771,7 @@ namespace DormeRex
                                 fp.Write("# G*Az\n");
                                 fp.Write("uniaxialMaterial Elastic {0:d} [expr {1:e}{2}]\n",
                                     aboutStrongAxis + 4,
-                                    msbDoc.m_lstSections[j].m_dbUserDefinedShearRigidityAboutLong,
+                                    msbDoc.m_lstSections[j].m_dbUserDefinedShearRigidityAboutTrans,
                                     changeGAUnit);
                                 gAs = aboutStrongAxis + 4;
                             }
@@ -1031,6 +1031,8 @@ namespace DormeRex
                                     fp.Write("\tset Dcyl [expr $Dcol]\n");
                                     fp.Write("\tset coreTagj $coreTag\n");
                                     fp.Write("\tset coverTagj $coverTag\n");
+                                    string strSteelTagArg = "$steelTag2";
+                                    string strJacketSteelTagArg = "$jacketSteelTag2";
                                     if (msbDoc.m_lstSections[j].m_intSteelMaterialType >=
                                         (int)eSteelMat.steel01
                                         && msbDoc.m_lstSections[j].m_intSteelMaterialType <=
@@ -1040,7 +1042,8 @@ namespace DormeRex
                                     }
                                     else
                                     {
-                                        fp.Write("\tset steelTagj $steelTag\n");
+                                        fp.Write("\tset steelTagj $steelTag2\n");
+                                        strSteelTagArg = "$steelTag";
                                     }
 
                                     if (msbDoc.m_lstSections[j].
@@ -1061,7 +1064,8 @@ namespace DormeRex
                                         }
                                         else
                                         {
-                                            fp.Write("\tset jacketSteelTagj $jacketSteelTag\n");
+                                            fp.Write("\tset jacketSteelTagj $jacketSteelTag2\n");
+                                            strJacketSteelTagArg = "$jacketSteelTag";
                                         }
                                     }
                                     fp.Write("\tsection Fiber $pSectionj {\n");
@@ -1102,14 +1106,14 @@ namespace DormeRex
                                         msbDoc.m_lstSections[j].m_blConsiderJacketAsFibers)
                                     {
                                         fp.Write
-                                            ("\njacketSection $pSectionj 1 $coreTag $coverTag $steelTag2 $jacketSteelTag2 $inTom\n\n");
+                                            ("\njacketSection $pSectionj 1 $coreTag $coverTag {0} {1} $inTom\n\n", strSteelTagArg, strJacketSteelTagArg);
                                     }
                                     else
                                     {
                                         fp.Write
-                                            ("\njacketSection $pSectionj 0 $coreTag $coverTag $steelTag2 0 $inTom\n\n");
+                                            ("\njacketSection $pSectionj 0 $coreTag $coverTag {0} 0 $inTom\n\n", strSteelTagArg);
                                     }
-                                    fp.Write("\njacketSection $pSectionjcore 0 $coreTag $coverTag $steelTag2 0 $inTom\n\n");
+                                    fp.Write("\njacketSection $pSectionjcore 0 $coreTag $coverTag {0} 0 $inTom\n\n", strSteelTagArg);
                                 }
                             }
                         }
@@ -1138,8 +1142,8 @@ namespace DormeRex
 
                             fp.Write("set barArea [expr {0:g}{1}{2}]\n", msbDoc.m_lstSections[j].
                                 m_dbCircularAreaOfIndividualBar, pLength, pLength);
-                            fp.Write("set trans_bar [expr {0:g}{1}]\n", msbDoc.m_lstSections[j].
-                                m_intRecColumnTransverseBarNumber * 1.0, pLength);
+                            fp.Write("set trans_bar [expr {0:g}]\n", msbDoc.m_lstSections[j].
+                                m_intRecColumnTransverseBarNumber * 1.0);
                             fp.Write("set dbt [expr $trans_bar/8.0*0.0254]\n");
                             fp.Write("# gross dimensions to center of transverse bar\n");
                             fp.Write("set dcl [expr $Dl-2.0*$cover-$dbt]\n");
@@ -1284,7 +1288,7 @@ namespace DormeRex
                             fp.Write
                             ("\tset numBarRem [expr ($numBars - 2*$numBarFace)/2]\n");
                             fp.Write
-                            ("\tset spacingY [expr ($coreY-$ncoreY)/$numBarRem]\n");
+                            ("\tset spacingY [expr ($coreY-$ncoreY)/($numBarRem+1)]\n");
                             fp.Write
                             ("\t\n");
                             fp.Write
@@ -1390,10 +1394,10 @@ namespace DormeRex
                             //
                             fp.Write("# Lower cover concrete (in local y-z plane, local y is paralle to the bridge longitudinal direction)\n");
                             fp.Write(pCorePatch,
-                                10, 1, xCenterLower, pLength, yCenterLower, pLength, RcoreL, pLength, RcoreL + jacketThickness, pLength, 0, 180);
+                                10, 1, xCenterLower, pLength, yCenterLower, pLength, RcoreL, pLength, RcoreL + jacketThickness, pLength, 180, 360);
                             fp.Write("# Upper cover concrete (in local y-z plane)\n");
                             fp.Write(pCorePatch,
-                                10, 1, xCenterUpper, pLength, yCenterUpper, pLength, RcoreL, pLength, RcoreL + jacketThickness, pLength, 180, 360);
+                                10, 1, xCenterUpper, pLength, yCenterUpper, pLength, RcoreL, pLength, RcoreL + jacketThickness, pLength, 0, 180);
 
                             //  cover concrete in quarter-circle region
                             fp.Write("\tset numSubdivIJ 1\n");
@@ -1495,6 +1499,7 @@ namespace DormeRex
                             fp.Write("uniaxialMaterial Elastic {0:d} 1e10;  # define elastic torsional stiffness\n",
                                 kMaterialIDOffSet + j * kSectionIDOffSet + 6);
                             if (msbDoc.m_lstSections[j].m_blActivateSteelJacket &&
+                                msbDoc.m_lstSections[j].m_intColumnCrossSectionType == (int)eSection.eCircular &&
                                 !msbDoc.m_lstSections[j].m_blUserDefinedMomentCurvature &&
                                 !msbDoc.m_lstSections[j].m_blUserDefinedFiberSection)
                             {
