@@ -219,7 +219,7 @@ namespace DormeRex
             cboBearingNo.Items.Clear();
             if (msbDoc.m_intMultiSpanActivateBearing[iFirstSoilSpring] > 0)
             {
-                for (i = 0; i < msbDoc.m_intMultiSpanNumberOfBearings[0]; i++)
+                for (i = 0; i < msbDoc.m_intMultiSpanNumberOfBearings[iFirstSoilSpring]; i++)
                 {
                     strBentNo = string.Format("Bearing {0:d}", i + 1);
                     cboBearingNo.Items.Add(strBentNo);
@@ -636,7 +636,7 @@ namespace DormeRex
 
             if (msbDoc.m_intMultiSpanActivateBearing[m_intBentNoMappingIndex[m_intBentNo]] > 0)
             {
-                for (int i = 0; i < msbDoc.m_intMultiSpanNumberOfBearings[0]; i++)
+                for (int i = 0; i < msbDoc.m_intMultiSpanNumberOfBearings[m_intBentNoMappingIndex[m_intBentNo]]; i++)
                 {
                     strBearingNo = string.Format("Bearing {0:d}", i + 1);
                     cboBearingNo.Items.Add(strBearingNo);
