@@ -205,7 +205,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get { return ((m_strDisplacement != null) && (m_strForce != null)); }
+            get { double dblValue; return ((m_strDisplacement != null) && (m_strForce != null) && double.TryParse(m_strDisplacement, out dblValue) && double.TryParse(m_strForce, out dblValue)); }
         }
 
         private void OnPropertyChanged(string propertyName)
