@@ -718,36 +718,42 @@ namespace DormeRex
         {
             get
             {
-                return (m_strC1 != null)
-                    && (m_strC2 != null)
-                    && (m_strC3 != null)
-                    && (m_strC4 != null)
-                    && (m_strC5 != null)
-                    && (m_strC6 != null)
-                    && (m_strC7 != null)
-                    && (m_strC8 != null)
-                    && (m_strC9 != null)
-                    && (m_strC10 != null)
-                    && (m_strC11 != null)
-                    && (m_strC12 != null)
-                    && (m_strC13 != null)
-                    && (m_strC14 != null)
-                    && (m_strC15 != null)
-                    && (m_strC16 != null)
-                    && (m_strC17 != null)
-                    && (m_strC18 != null)
-                    && (m_strC19 != null)
-                    && (m_strC20 != null)
-                    && (m_strC21 != null)
-                    && (m_strC22 != null)
-                    && (m_strC23 != null)
-                    && (m_strC24 != null)
-                    && (m_strC25 != null)
-                    && (m_strC26 != null)
-                    && (m_strC27 != null)
-                    && (m_strC28 != null)
-                    && (m_strC29 != null);
+                return IsNumber(m_strC1)
+                    && IsNumber(m_strC2)
+                    && IsNumber(m_strC3)
+                    && IsNumber(m_strC4)
+                    && IsNumber(m_strC5)
+                    && IsNumber(m_strC6)
+                    && IsNumber(m_strC7)
+                    && IsNumber(m_strC8)
+                    && IsNumber(m_strC9)
+                    && IsNumber(m_strC10)
+                    && IsNumber(m_strC11)
+                    && IsNumber(m_strC12)
+                    && IsNumber(m_strC13)
+                    && IsNumber(m_strC14)
+                    && IsNumber(m_strC15)
+                    && IsNumber(m_strC16)
+                    && IsNumber(m_strC17)
+                    && IsNumber(m_strC18)
+                    && IsNumber(m_strC19)
+                    && IsNumber(m_strC20)
+                    && IsNumber(m_strC21)
+                    && IsNumber(m_strC22)
+                    && IsNumber(m_strC23)
+                    && IsNumber(m_strC24)
+                    && IsNumber(m_strC25)
+                    && IsNumber(m_strC26)
+                    && IsNumber(m_strC27)
+                    && IsNumber(m_strC28)
+                    && IsNumber(m_strC29);
             }
+        }
+
+        private static bool IsNumber(string s)
+        {
+            double d;
+            return (s != null) && double.TryParse(s, out d);
         }
 
         private void OnPropertyChanged(string propertyName)
