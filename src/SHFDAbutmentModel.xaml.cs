@@ -78,8 +78,13 @@ namespace DormeRex
 
 		private void btnOK_Click(object sender, RoutedEventArgs e)
 		{
-			if (this.sHFDAbutmentModelData.Valid && CheckValid() == true)
+			if (this.sHFDAbutmentModelData.Valid && CheckValid() == true && (m_intSHFDModelType != 2 || TryReadUserCoefficients()))
 			{
+				if (m_intSHFDModelType == 2)
+				{
+					CalculateHyperbolicCurve();
+				}
+
 				UItoData();
 
 				// done
@@ -131,6 +136,26 @@ namespace DormeRex
 				return false;
 			}
 
+			return true;
+		}
+
+		private bool TryReadUserCoefficients()
+		{
+			double dbBeta, dbXee, dbPsi, dbMu, dbKappa;
+			if (!double.TryParse(sHFDAbutmentModelData.Beta, out dbBeta)
+				|| !double.TryParse(sHFDAbutmentModelData.Xee, out dbXee)
+				|| !double.TryParse(sHFDAbutmentModelData.Psi, out dbPsi)
+				|| !double.TryParse(sHFDAbutmentModelData.Mu, out dbMu)
+				|| !double.TryParse(sHFDAbutmentModelData.Kappa, out dbKappa))
+			{
+				return false;
+			}
+
+			m_dbSHFD_User_beta = dbBeta;
+			m_dbSHFD_User_xee = dbXee;
+			m_dbSHFD_User_psi = dbPsi;
+			m_dbSHFD_User_mu = dbMu;
+			m_dbSHFD_User_kappa = dbKappa;
 			return true;
 		}
 
@@ -223,18 +248,33 @@ namespace DormeRex
 				m_dbModelymax = m_dbHSRymax;
 				m_dbModelK50 = m_dbHSRK50;
 				m_dbModelFult = m_dbHSRFult;
+				sHFDAbutmentModelData.Beta = m_dbSHFD_HSR_beta.ToString();
+				sHFDAbutmentModelData.Xee = m_dbSHFD_HSR_xee.ToString();
+				sHFDAbutmentModelData.Psi = m_dbSHFD_HSR_psi.ToString();
+				sHFDAbutmentModelData.Mu = m_dbSHFD_HSR_mu.ToString();
+				sHFDAbutmentModelData.Kappa = m_dbSHFD_HSR_kappa.ToString();
 			}
 			else if (m_intSHFDModelType == 1)
 			{
 				m_dbModelymax = m_dbHWYymax;
 				m_dbModelK50 = m_dbHWYK50;
 				m_dbModelFult = m_dbHWYFult;
+				sHFDAbutmentModelData.Beta = m_dbSHFD_HWY_beta.ToString();
+				sHFDAbutmentModelData.Xee = m_dbSHFD_HWY_xee.ToString();
+				sHFDAbutmentModelData.Psi = m_dbSHFD_HWY_psi.ToString();
+				sHFDAbutmentModelData.Mu = m_dbSHFD_HWY_mu.ToString();
+				sHFDAbutmentModelData.Kappa = m_dbSHFD_HWY_kappa.ToString();
 			}
 			else
 			{
 				m_dbModelymax = m_dbUserymax;
 				m_dbModelK50 = m_dbUserK50;
 				m_dbModelFult = m_dbUserFult;
+				sHFDAbutmentModelData.Beta = m_dbSHFD_User_beta.ToString();
+				sHFDAbutmentModelData.Xee = m_dbSHFD_User_xee.ToString();
+				sHFDAbutmentModelData.Psi = m_dbSHFD_User_psi.ToString();
+				sHFDAbutmentModelData.Mu = m_dbSHFD_User_mu.ToString();
+				sHFDAbutmentModelData.Kappa = m_dbSHFD_User_kappa.ToString();
 			}
 
 			sHFDAbutmentModelData.Ymax = m_dbModelymax.ToString();
@@ -358,6 +398,12 @@ namespace DormeRex
 
 			if (m_intSHFDModelTypeLast != m_intSHFDModelType)
 			{
+				sHFDAbutmentModelData.Beta = m_dbSHFD_User_beta.ToString();
+				sHFDAbutmentModelData.Xee = m_dbSHFD_User_xee.ToString();
+				sHFDAbutmentModelData.Psi = m_dbSHFD_User_psi.ToString();
+				sHFDAbutmentModelData.Mu = m_dbSHFD_User_mu.ToString();
+				sHFDAbutmentModelData.Kappa = m_dbSHFD_User_kappa.ToString();
+
 				if (m_intSHFDModelTypeLast == 0)
 				{
 					m_dbHSRymax = m_dbModelymax;
@@ -419,11 +465,11 @@ namespace DormeRex
 			}
 			else
 			{
-				m_dbSHFD_User_beta = Convert.ToDouble(sHFDAbutmentModelData.Beta);
-				m_dbSHFD_User_xee = Convert.ToDouble(sHFDAbutmentModelData.Xee);
-				m_dbSHFD_User_psi = Convert.ToDouble(sHFDAbutmentModelData.Psi);
-				m_dbSHFD_User_mu = Convert.ToDouble(sHFDAbutmentModelData.Mu);
-				m_dbSHFD_User_kappa = Convert.ToDouble(sHFDAbutmentModelData.Kappa);
+				if (!TryReadUserCoefficients())
+				{
+					MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+					return;
+				}
 
 				dbSHFD_beta = m_dbSHFD_User_beta;
 				dbSHFD_xee = m_dbSHFD_User_xee;
