@@ -320,7 +320,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get { return ((m_strEFmean != null) && (m_strEFstddev != null)); }
+            get { double d; return (double.TryParse(m_strEFmean, out d) && double.TryParse(m_strEFstddev, out d)); }
         }
 
         private void OnPropertyChanged(string propertyName)
