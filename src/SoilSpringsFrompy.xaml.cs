@@ -168,6 +168,18 @@ namespace DormeRex
                 return false;
             }
 
+            if (m_intSoilType == 2)
+            {
+                try
+                {
+                    Convert.ToDouble(txtFrictionAngle.Text);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+
             try
             {
                 Convert.ToDouble(txtKpy.Text);
@@ -285,6 +297,7 @@ namespace DormeRex
             soilSpringsFrompyData.E50 = m_dbPara3.ToString();
             soilSpringsFrompyData.FrictionAngle = m_dbSandFrictionAngle.ToString();
             soilSpringsFrompyData.Kpy = m_dbPara4.ToString();
+            soilSpringsFrompyData.NumberOfLoadingCycles = m_dbPara5.ToString();
             soilSpringsFrompyData.NumberOfLineSegments = m_intNumOfLineSegments.ToString();
             soilSpringsFrompyData.NumOfDepthSegments = m_intNumOfDepthSegments.ToString();
 
@@ -914,7 +927,7 @@ namespace DormeRex
                                 }
                             }
                         }
-                        sumPs = sumPs + force * incStep1;
+                        sumPs = sumPs + force * (j < depthSegmentSize / 2 ? incStep1 : incStep2);
                         soilz[i * depthSegmentSize + j] = dbUValue;
                         soilp[i * depthSegmentSize + j, ni] = force;
                     }
@@ -1084,6 +1097,10 @@ namespace DormeRex
             {
                 m_intSoilType = index;
                 showControls(index);
+                if (!soilSpringsFrompyData.Valid || !CheckValid())
+                {
+                    return;
+                }
                 if (m_intSoilType == 2)
                 {
                     m_dbPara3 = Convert.ToDouble(txtFrictionAngle.Text);
@@ -1099,13 +1116,15 @@ namespace DormeRex
         private void rbtStaticLoading_Click(object sender, RoutedEventArgs e)
         {
             pnlNumCycles.IsEnabled = rbtCyclicLoading.IsChecked.Value;
-            Recalculate();
+            if (soilSpringsFrompyData.Valid && CheckValid())
+                Recalculate();
         }
 
         private void rbtCyclicLoading_Click(object sender, RoutedEventArgs e)
         {
             pnlNumCycles.IsEnabled = rbtCyclicLoading.IsChecked.Value;
-            Recalculate();
+            if (soilSpringsFrompyData.Valid && CheckValid())
+                Recalculate();
         }
 
         private void btnViewData_Click(object sender, RoutedEventArgs e)
