@@ -54,6 +54,9 @@ namespace DormeRex
 
         private bool IsUsed(string strName)
         {
+            // matrices still hold the names from before this dialog's renames
+            for (int i = lstNames.Count - 1; i >= 0; i--)
+                if (lstNames[i].NewName == strName) strName = lstNames[i].OldName;
             foreach (FOUNDATIONMATRIX m in bridgeFoundation.m_lstFoundationMatrices)
                 if ((m.m_blMultiLinearDir1 && m.m_strMultiLinearDir1 == strName) || (m.m_blMultiLinearDir2 && m.m_strMultiLinearDir2 == strName)
                     || (m.m_blMultiLinearDir3 && m.m_strMultiLinearDir3 == strName))
