@@ -239,6 +239,7 @@ namespace DormeRex
 
 
                             filename1 = path + dirNoPostfix + ".colbasedisp";
+                            strArray = null;
                             try
                             {
                                 strArray = System.IO.File.ReadAllLines(filename1);
@@ -1154,18 +1155,20 @@ namespace DormeRex
                                             currDisp[k] = currDisp[k] * msbDoc.mToin;
                                         }
                                         decDisp[k] = Math.Abs(currDisp[k] - residualDeckDisp[i, k]);
+                                    }
 
+                                    if (resetGlobalAxesFlag == true && msbDoc.m_blMultiSpanActivateHorizontalAlignment == true)
+                                    {
 
-                                        if (resetGlobalAxesFlag == true && msbDoc.m_blMultiSpanActivateHorizontalAlignment == true)
-                                        {
+                                        currDist = msbDoc.m_dbMultiSpanDeckAlignmentAngle[(i)] * PI / 180.0;
+                                        globalCoords[0] = decDisp[0] * Math.Cos(currDist) - (decDisp[1]) * Math.Sin(currDist);
+                                        globalCoords[1] = decDisp[0] * Math.Sin(currDist) + (decDisp[1]) * Math.Cos(currDist);
+                                        decDisp[0] = globalCoords[0];
+                                        decDisp[1] = globalCoords[1];
+                                    }
 
-                                            currDist = msbDoc.m_dbMultiSpanDeckAlignmentAngle[(i)] * PI / 180.0;
-                                            globalCoords[0] = decDisp[0] * Math.Cos(currDist) - (decDisp[1]) * Math.Sin(currDist);
-                                            globalCoords[1] = decDisp[0] * Math.Sin(currDist) + (decDisp[1]) * Math.Cos(currDist);
-                                            decDisp[0] = globalCoords[0];
-                                            decDisp[1] = globalCoords[1];
-                                        }
-
+                                    for (k = 0; k < vectorSize; k++)
+                                    {
                                         if (j == 0)
                                         {
                                             this.msbDoc.m_dbMaxBridgeDisp[n, k] = decDisp[k];
@@ -1241,17 +1244,20 @@ namespace DormeRex
                                         }
 
                                         decDisp[k] = Math.Abs(currDisp[k] + deckAbsAcc[j, k]);
+                                    }
 
-                                        if (resetGlobalAxesFlag == true && msbDoc.m_blMultiSpanActivateHorizontalAlignment == true)
-                                        {
+                                    if (resetGlobalAxesFlag == true && msbDoc.m_blMultiSpanActivateHorizontalAlignment == true)
+                                    {
 
-                                            currDist = msbDoc.m_dbMultiSpanDeckAlignmentAngle[(i)] * PI / 180.0;
-                                            globalCoords[0] = decDisp[0] * Math.Cos(currDist) - (decDisp[1]) * Math.Sin(currDist);
-                                            globalCoords[1] = decDisp[0] * Math.Sin(currDist) + (decDisp[1]) * Math.Cos(currDist);
-                                            decDisp[0] = globalCoords[0];
-                                            decDisp[1] = globalCoords[1];
-                                        }
+                                        currDist = msbDoc.m_dbMultiSpanDeckAlignmentAngle[(i)] * PI / 180.0;
+                                        globalCoords[0] = decDisp[0] * Math.Cos(currDist) - (decDisp[1]) * Math.Sin(currDist);
+                                        globalCoords[1] = decDisp[0] * Math.Sin(currDist) + (decDisp[1]) * Math.Cos(currDist);
+                                        decDisp[0] = globalCoords[0];
+                                        decDisp[1] = globalCoords[1];
+                                    }
 
+                                    for (k = 0; k < vectorSize; k++)
+                                    {
                                         if (j == 0)
                                         {
                                             this.msbDoc.m_dbMaxBridgeAcc[n, k] = decDisp[k];
