@@ -175,6 +175,7 @@ namespace DormeRex
                 return;
             }
 
+            var oldJacketData = new ObservableCollection<JacketData>(jacketData);
             jacketData.Clear();
             for (iColumn = 0; iColumn < msbDoc.m_intNumberOfSpans - 1; iColumn++)
             {
@@ -185,6 +186,7 @@ namespace DormeRex
                         BentNo = string.Format("Bent {0:d}", iColumn + 2),
                         ColumnHeight = string.Format("{0:g}", bridgeAdvancedOptions.m_dbMultiSpanColumnHeights[iColumn]),
                         Length = string.Format("{0:g}", dblTemp[iColumn * iNumberOfCols + 0]),
+                        Thickness = oldJacketData[iColumn].Thickness,
                         Location = string.Format("{0:g}", dblTemp[iColumn * iNumberOfCols + 1]),
                     });
                 }
@@ -261,7 +263,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get { return ((m_strLength != null) && (m_strThickness != null) && (m_strLocation != null)); }
+            get { double d; return double.TryParse(m_strLength, out d) && double.TryParse(m_strThickness, out d) && double.TryParse(m_strLocation, out d); }
         }
 
         private void OnPropertyChanged(string propertyName)
