@@ -387,6 +387,16 @@ namespace DormeRex
             if (!m_blLoaded)
                 return;
 
+            if (!pileFoundationsData.Valid || !CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex",
+                    MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                m_blLoaded = false;
+                lbxBentNumber.SelectedIndex = m_intPreviousBentIndex;
+                m_blLoaded = true;
+                return;
+            }
+
             storeBent(m_intPreviousBentIndex);
 
             int intIndex = lbxBentNumber.SelectedIndex;
