@@ -43,6 +43,11 @@ namespace DormeRex
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
+            if (!InputsAreValid())
+            {
+                MessageBox.Show("Please enter valid numeric values.");
+                return;
+            }
             if (m_intMaterialType == 0)//Normal Rebar
             {
                 if (m_intSteelMaterialType == 0)//Elastic
@@ -86,6 +91,21 @@ namespace DormeRex
                 }
             }
             this.Close();
+        }
+
+        private bool InputsAreValid()
+        {
+            Double dbValue;
+            if (m_intMaterialType != 0 && m_intMaterialType != 1) return true;
+            if (m_intSteelMaterialType < 0 || m_intSteelMaterialType > 2) return true;
+            List<TextBox> fields = new List<TextBox> { txtYoungsModulus };
+            if (m_intSteelMaterialType >= 1) fields.Add(txtStrainHardeningRatio);
+            if (m_intSteelMaterialType == 2) fields.AddRange(new TextBox[] { txtR0, txtcR1, txtcR2, txtInitialStress });
+            foreach (TextBox tb in fields)
+            {
+                if (!Double.TryParse(tb.Text, out dbValue)) return false;
+            }
+            return true;
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
