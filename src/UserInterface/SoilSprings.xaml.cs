@@ -365,6 +365,11 @@ namespace DormeRex {
                 }
             }
 
+            if (m_intNumOfSoilSpringDepth < 2) {
+                MessageBox.Show("At least 2 depths are required.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return false;
+            }
+
             Double[] dbTrib = new System.Double[m_intNumOfSoilSpringDepth];
 
             for (i = 0; i < m_intNumOfSoilSpringDepth; i++) {
@@ -494,7 +499,7 @@ namespace DormeRex {
                     chkSelections[iSelect - 3] = 1;
                 }
             }
-            if (userpy) CalculateUserpy();
+            if (userpy && !CalculateUserpy()) return iBents;
 
             // double check individual spacing for all bents
             bool specialcase = true;
@@ -888,6 +893,8 @@ namespace DormeRex {
             userTz.m_strDataQz = m_strUserQz;
             userTz.Owner = this;
 
+            TransferFromListView();
+
             CopyList();
 
             Boolean? blUsertzResult = userTz.ShowDialog();
@@ -940,7 +947,7 @@ namespace DormeRex {
                 }
             }
 
-            CalculateUsertz();
+            if (!CalculateUsertz()) return iBents;
 
             int temppositive = 0;
             for (i = 0; i < soilSpringBents.Count; i++) {
@@ -1173,6 +1180,8 @@ namespace DormeRex {
 
                 strDispForceSpringInfo[i] = strDispSpringInfo;
             }
+            if (springDirection == 1 && sTemp.Length > 0)
+                strDispForceSpringInfo[iDepths - 1] = sTemp;
             return strDispForceSpringInfo;
         }
         private void CalculateSpringsBasedonpyOrTz(double upperDepth, double lowerDepth, int numSegments, int numSprings, double[,] Springs, int iDepth) {
@@ -1333,7 +1342,7 @@ namespace DormeRex {
 
         public bool Valid
         {
-            get { return (m_strDepth != null); }
+            get { Double dbDepth; return Double.TryParse(m_strDepth, out dbDepth); }
         }
 
         private void OnPropertyChanged(string propertyName)
