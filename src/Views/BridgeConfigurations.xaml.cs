@@ -139,7 +139,7 @@ namespace DormeRex
             if (!int.TryParse(txtNumberOfColumns.Text, out n) || n < 1 || !double.TryParse(txtColumnSpacing.Text, out db) || cboColumnSection.SelectedItem == null)
                 return false;
 
-            foreach (BridgeConfigurationsData row in (ObservableCollection<BridgeConfigurationsData>)dgColumns.ItemsSource)
+            foreach (BridgeConfigurationsData row in m_lstBentHeights.Concat(m_lstColumns.Where(r => rbtIndividual.IsChecked == true)))
             {
                 if (!row.Valid)
                     return false;
