@@ -73,8 +73,16 @@ namespace DormeRex
             }
             string input = reader.ReadLine();
             reader.Close();
+            if (input == null)
+            {
+                return;
+            }
             input.Trim();
             string[] strArray = input.Split((string[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (strArray.Length < 2)
+            {
+                return;
+            }
             this.m_intRunNo = Convert.ToInt32(strArray[0]);
             this.m_dbTotalTime = Convert.ToDouble(strArray[1]);
             if (this.m_intRunNo == 11)
@@ -122,7 +130,7 @@ namespace DormeRex
                 input = reader.ReadLine();
                 if (input != null)
                 {
-                    num = Convert.ToDouble(input);
+                    double.TryParse(input, out num);
                 }
                 reader.Close();
                 if ((this.m_intRunNo == 1) && flag)
