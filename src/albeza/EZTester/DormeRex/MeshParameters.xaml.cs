@@ -148,9 +148,12 @@ namespace DormeRex
     public class MeshParameterData : ViewModelBase
     {
         private Boolean m_valid = true;
+        private Boolean m_validColumn = true;
+        private Boolean m_validSpanDeck = true;
+        private Boolean m_validBentcapSegment = true;
         public Boolean Valid
         {
-            get { return m_valid; }
+            get { return m_valid && m_validColumn && m_validSpanDeck && m_validBentcapSegment; }
             set { m_valid = value; }
         }
 
@@ -164,11 +167,11 @@ namespace DormeRex
                 {
                     Convert.ToInt32(value);
                     m_numElesPerColumn = value;
-                    m_valid = true;
+                    m_validColumn = true;
                 }
                 catch (Exception)
                 {
-                    m_valid = false;
+                    m_validColumn = false;
                 }
                 OnPropertyChanged("NumElesPerColumn");
             }
@@ -184,11 +187,11 @@ namespace DormeRex
                 {
                     Convert.ToInt32(value);
                     m_numElesPerSpanDeck = value;
-                    m_valid = true;
+                    m_validSpanDeck = true;
                 }
                 catch (Exception)
                 {
-                    m_valid = false;
+                    m_validSpanDeck = false;
                 }
                 OnPropertyChanged("NumElesPerSpanDeck");
             }
@@ -204,11 +207,11 @@ namespace DormeRex
                 {
                     Convert.ToInt32(value);
                     m_numElesPerBentcapSegment = value;
-                    m_valid = true;
+                    m_validBentcapSegment = true;
                 }
                 catch (Exception)
                 {
-                    m_valid = false;
+                    m_validBentcapSegment = false;
                 }
                 OnPropertyChanged("NumElesPerBentcapSegment");
             }
