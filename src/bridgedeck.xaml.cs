@@ -191,7 +191,7 @@ namespace DormeRex
             UItoData();
 
             // 当前已显示的 已经从主体程序中复制保存到lstDeck （否则有问题）在它更改之前进行保存
-            DataToList(lbxDeckNames.SelectedIndex);
+            DataToList(m_intPreviousDeckIndex);
             msbDoc.m_lstDecks = m_lstDecks;
 
             msbDoc.m_blIsModified = true;              
@@ -576,6 +576,11 @@ namespace DormeRex
             }
 
             int itemIndex = lbxDeckNames.SelectedIndex;
+            if (itemIndex < 0 || itemIndex >= m_lstDecks.Count)
+            {
+                MessageBox.Show("Please choose a deck section.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
             ChangeName changeNameWindow = new ChangeName();
             changeNameWindow.m_strName = m_lstDecks[itemIndex].m_strName;
             changeNameWindow.Owner = this;
