@@ -67,7 +67,7 @@ namespace DormeRex
         {
             try
             {
-                Convert.ToDouble(this.txtNumSubdivCirc_CoreInnerLayer.Text);
+                Convert.ToInt32(this.txtNumSubdivCirc_CoreInnerLayer.Text);
             }
             catch (Exception ex)
             {
@@ -77,7 +77,7 @@ namespace DormeRex
 
             try
             {
-                Convert.ToDouble(this.txtNnumSubdivRad_CoreInnerLayer.Text);
+                Convert.ToInt32(this.txtNnumSubdivRad_CoreInnerLayer.Text);
             }
             catch (Exception ex)
             {
@@ -86,26 +86,7 @@ namespace DormeRex
 
             try
             {
-                Convert.ToDouble(this.txtNumSubdivCirc_CoreOuterLayer.Text);
-            }
-            catch (Exception ex)
-            {
-                return false;
-            }
-
-
-            try
-            {
-                Convert.ToDouble(this.txtNnumSubdivRad_CoreOuterLayer.Text);
-            }
-            catch (Exception ex)
-            {
-                return false;
-            }
-
-            try
-            {
-                Convert.ToDouble(this.txtNumSubdivCirc_Cover.Text);
+                Convert.ToInt32(this.txtNumSubdivCirc_CoreOuterLayer.Text);
             }
             catch (Exception ex)
             {
@@ -115,7 +96,26 @@ namespace DormeRex
 
             try
             {
-                Convert.ToDouble(this.txtNnumSubdivRad_Cover.Text);
+                Convert.ToInt32(this.txtNnumSubdivRad_CoreOuterLayer.Text);
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+
+            try
+            {
+                Convert.ToInt32(this.txtNumSubdivCirc_Cover.Text);
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+
+
+            try
+            {
+                Convert.ToInt32(this.txtNnumSubdivRad_Cover.Text);
             }
             catch (Exception ex)
             {
