@@ -224,7 +224,7 @@ namespace DormeRex
             {
                 cboStep.Items.Add(string.Format("{0:g}", msbDoc.m_dbTimeHist[i]));
             }
-            cboStep.SelectedIndex = 1;
+            cboStep.SelectedIndex = Math.Min(1, cboStep.Items.Count - 1);
             m_intStep = cboStep.SelectedIndex;
 
             cboStep.IsEnabled = false;
