@@ -191,7 +191,7 @@ namespace DormeRex
 
         public bool Valid
         {
-            get { return (m_strDisplacementFactor != null); }
+            get { double d; return (m_strDisplacementFactor != null) && double.TryParse(m_strDisplacementFactor, out d); }
         }
 
         private void OnPropertyChanged(string propertyName)

@@ -196,6 +196,12 @@ namespace DormeRex
             if (!System.Double.TryParse(txtConcreteUnconfinedStrength.Text, out var _))
                 return false;
 
+            if (!System.Double.TryParse(txtLongitudinalSteelPercentage.Text, out var _))
+                return false;
+
+            if (!System.Double.TryParse(txtTransverseSteelPercentage.Text, out var _))
+                return false;
+
             return true;
         }
 
