@@ -134,7 +134,7 @@ namespace DormeRex {
             string strResult = "";
             string tempstr = "";
             for (int i = 0; i < m_strArrSoilSpringDepths.Count; ++i) {
-                if (ConvertStringToNumbers(m_strArrSoilSpringDepths[i], 1, ref iNum, ref dataList) == false) return;
+                if (ConvertStringToNumbers(m_strArrSoilSpringDepths[i], 1, ref iNum, ref dataList) == false) continue;
                 for (int j = 0; j < iNum; ++j) {
                     dataList[j] = dataList[j] * ftTom;
                     if (j == 0) tempstr = string.Format("{0:g}", dataList[j]);
@@ -144,7 +144,7 @@ namespace DormeRex {
                 m_strArrSoilSpringDepths[i] = strResult;
             }
             for (int i = 0; i < m_strArrSoilSpringInfo.Count; ++i) {
-                if (ConvertStringToNumbers(m_strArrSoilSpringInfo[i], 2, ref iNum, ref dataList) == false) return;
+                if (ConvertStringToNumbers(m_strArrSoilSpringInfo[i], 2, ref iNum, ref dataList) == false) continue;
                 for (int j = 0; j < iNum; ++j) {
                     dataList[j * 2] = dataList[j * 2] * inTom;
                     dataList[j * 2 + 1] = dataList[j * 2 + 1] * kipTokN;
@@ -156,7 +156,7 @@ namespace DormeRex {
             }
 
             for (int i = 0; i < m_strArrVerticalSoilSpringInfo.Count; ++i) {
-                if (ConvertStringToNumbers(m_strArrVerticalSoilSpringInfo[i], 2, ref iNum, ref dataList) == false) return;
+                if (ConvertStringToNumbers(m_strArrVerticalSoilSpringInfo[i], 2, ref iNum, ref dataList) == false) continue;
                 for (int j = 0; j < iNum; ++j) {
                     dataList[j * 2] = dataList[j * 2] * inTom;
                     dataList[j * 2 + 1] = dataList[j * 2 + 1] * kipTokN;
