@@ -219,7 +219,7 @@ namespace DormeRex {
             tclFile.Write("    variable AbutInfo\n");
             tclFile.Write("   \n");
             tclFile.Write("    # node recorders\n");
-            tclFile.Write("    recorder Node -file [format \"output/%%snd_abut_%%i.out\" $fstub $AbutInfo($name-tag)] -node $AbutInfo($name-deckNode) -dof 1 2 3 disp\n");
+            tclFile.Write("    recorder Node -file [format \"output/%snd_abut_%i.out\" $fstub $AbutInfo($name-tag)] -node $AbutInfo($name-deckNode) -dof 1 2 3 disp\n");
             tclFile.Write("\t\n");
             tclFile.Write("    # element recorders\n");
             tclFile.Write("\t#recorder Element -file [format \"output/%%sel_abut_%%i.out\" $fstub $AbutInfo($name-tag)] -ele $AbutInfo($name-eleNum) deformationANDforces\n");
