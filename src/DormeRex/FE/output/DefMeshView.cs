@@ -142,14 +142,14 @@ namespace DormeRex
             double range = Math.Max(Math.Max(max[0] - min[0], max[1] - min[1]), max[2] - min[2]) / 2 * 1.2;
             for (int s = 0; s < 3; s++)
                 msbDoc.m_dbModelCenterCoorDef[s] = (float)((max[s] + min[s]) / 2);
-            double xt = msbDoc.m_dbModelCenterCoorDef[0], zt = msbDoc.m_dbModelCenterCoorDef[2];
+            double xt = msbDoc.m_dbModelCenterCoorDef[0], yt = msbDoc.m_dbModelCenterCoorDef[1], zt = msbDoc.m_dbModelCenterCoorDef[2];
 
             msbDoc.m_dbaOrthoDef[0] = (float)(xt - range);
             msbDoc.m_dbaOrthoDef[1] = (float)(xt + range);
-            msbDoc.m_dbaOrthoDef[2] = (float)(zt - range);
-            msbDoc.m_dbaOrthoDef[3] = (float)(zt + range);
-            msbDoc.m_dbaOrthoDef[4] = (float)((zt - range) * 10000);
-            msbDoc.m_dbaOrthoDef[5] = (float)((zt + range) * 10000);
+            msbDoc.m_dbaOrthoDef[2] = (float)(yt - range);
+            msbDoc.m_dbaOrthoDef[3] = (float)(yt + range);
+            msbDoc.m_dbaOrthoDef[4] = (float)(-zt - range * 10000);
+            msbDoc.m_dbaOrthoDef[5] = (float)(-zt + range * 10000);
 
             for (int ii = 0; ii < 6; ii++)
                 msbDoc.m_dbaOrthoOrgDef[ii] = msbDoc.m_dbaOrthoDef[ii];
