@@ -781,6 +781,7 @@ namespace DormeRex
                         breakForLastLongitudinalMember = true;
                     }
                     if (msbDoc.m_lstSections[indexSection].m_blActivateSteelJacket && !breakForLastLongitudinalMember &&
+                        msbDoc.m_lstSections[indexSection].m_intColumnCrossSectionType == (int)eSection.eCircular &&
                         !msbDoc.m_lstSections[indexSection].m_blUserDefinedMomentCurvature &&
                         !msbDoc.m_lstSections[indexSection].m_blUserDefinedFiberSection)
                     {
