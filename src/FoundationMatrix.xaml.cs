@@ -223,7 +223,7 @@ namespace DormeRex
 
             //update data
             UItoData();
-            DataToList(lbxMatrixNames.SelectedIndex);
+            DataToList(m_intPreviousMatrixIndex);
 
             //save
             for (int iMatrix = 0; iMatrix < m_lstFoundationMatrices.Count; iMatrix++)
@@ -746,6 +746,13 @@ namespace DormeRex
             }
 
             int matrixIndex = lbxMatrixNames.SelectedIndex;
+            if (matrixIndex < 0 || matrixIndex >= m_lstFoundationMatrices.Count)
+            {
+                MessageBox.Show(
+                    "Please choose a matrix.",
+                    "DormeRex", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             var changeName = new ChangeName
             {
                 m_strName = m_lstFoundationMatrices[matrixIndex].m_strName,
