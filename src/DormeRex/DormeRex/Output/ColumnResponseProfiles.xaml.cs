@@ -137,7 +137,7 @@ namespace DormeRex {
             for (int i = 0; i < msbDoc.m_intNumOutStepsActual; i++) {
                 cboStep.Items.Add(string.Format("{0:g}", msbDoc.m_dbTimeHist[i]));
             }
-            cboStep.SelectedIndex = 1;
+            cboStep.SelectedIndex = Math.Min(1, cboStep.Items.Count - 1);
             m_intStep = cboStep.SelectedIndex;
             cboStep.IsEnabled = false;
 
