@@ -419,7 +419,7 @@ namespace DormeRex
 
             if (m_intColumnResponseStep == 1)
             {
-                if (msbDoc.m_intPileResponseProfileMaxStep[pileNo, Type, Direction] == -1)
+                if (msbDoc.m_intPileResponseProfileMaxStep[pileNo, Type, Direction] == -1 || Type == 0 || Type == 4)
                 {
                     msbDoc.m_intPileResponseProfileMaxStep[pileNo, Type, Direction] = ProfileMaxStep(pileNo, Type, Direction);
                 }
