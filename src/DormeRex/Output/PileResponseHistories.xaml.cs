@@ -597,7 +597,7 @@ namespace DormeRex
                 {
                     m_intPileResponseType = 4;
                 }
-                else if (strTemp.IndexOf("CURV") != -1)
+                else if (strTemp.IndexOf("CURV") != -1 || strTemp.IndexOf("STRAIN") != -1)
                 {
                     m_intPileResponseType = 6;
                 }

@@ -910,7 +910,7 @@ namespace DormeRex
                 {
                     m_intPileResponseType = 4;
                 }
-                else if (strResponseType.IndexOf("CURV") != -1)
+                else if (strResponseType.IndexOf("CURV") != -1 || strResponseType.IndexOf("STRAIN") != -1)
                 {
                     m_intPileResponseType = 5;
                 }
