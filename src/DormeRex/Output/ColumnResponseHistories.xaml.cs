@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using OxyPlot;
@@ -706,7 +707,15 @@ namespace DormeRex
             System.IO.Directory.SetCurrentDirectory(msbDoc.m_strModelFolder + @"\" + msbDoc.m_strFileName + msbDoc.m_strFileNameSfx);
 
             bool blErrorFlag = false;
-            if (!mainWindow.createGNUPLOTeps(m_x, m_y, m_N, m_axisLabel, m_figTitle, blErrorFlag))
+            double[] xs = m_x, ys = m_y;
+            int n = m_N;
+            if (m_intColumnResponseType == 5)
+            {
+                xs = PointsLog.Select(p => p.X).ToArray();
+                ys = PointsLog.Select(p => p.Y).ToArray();
+                n = PointsLog.Count;
+            }
+            if (!mainWindow.createGNUPLOTeps(xs, ys, n, m_axisLabel, m_figTitle, blErrorFlag))
             {
                 MessageBox.Show("Failed to create figure.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Information);
             }
