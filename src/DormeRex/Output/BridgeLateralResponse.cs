@@ -197,8 +197,10 @@ namespace DormeRex
             {
                 lines6 = File.ReadAllLines(strInFile);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
@@ -240,6 +242,8 @@ namespace DormeRex
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
@@ -252,8 +256,10 @@ namespace DormeRex
             {
                 lines5 = File.ReadAllLines(strInFile);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
@@ -334,6 +340,8 @@ namespace DormeRex
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
@@ -348,6 +356,8 @@ namespace DormeRex
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
@@ -408,16 +418,23 @@ namespace DormeRex
                 {
                     twoIn = new StreamReader(strInFileLV);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    oneIn.Close();
+                    MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    return;
                 }
 
                 try
                 {
                     threeIn = new StreamReader(strInFileRV);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    oneIn.Close();
+                    twoIn.Close();
+                    MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    return;
                 }
             }
 
@@ -432,8 +449,15 @@ namespace DormeRex
             {
                 lines1 = File.ReadAllLines(strInFileGL);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                oneIn.Close();
+                if (twoIn != null)
+                    twoIn.Close();
+                if (threeIn != null)
+                    threeIn.Close();
+                MessageBox.Show(ex.Message, "DormeRex", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
             }
 
             // Returns every nonempty line
