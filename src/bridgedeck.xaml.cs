@@ -444,6 +444,15 @@ namespace DormeRex
             if (lbxDeckNames.SelectedIndex < 0 || lbxDeckNames.SelectedIndex >= m_lstDecks.Count)
                 return;
 
+            if (!CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                m_blLoaded = false;
+                lbxDeckNames.SelectedIndex = m_intPreviousDeckIndex;
+                m_blLoaded = true;
+                return;
+            }
+
             grpDeckProp.Header = "Deck Properties for: " + bridgeDeckData.deckNames[lbxDeckNames.SelectedIndex];
 
             DataToList(m_intPreviousDeckIndex);

@@ -512,6 +512,14 @@ namespace DormeRex
             {
                 return;
             }
+            if (!CheckValid())
+            {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                m_blLoaded = false;
+                lbxBentcapNames.SelectedIndex = m_intPreviousBentcapIndex;
+                m_blLoaded = true;
+                return;
+            }
             grpBentcapProp.Header = "Bentcap Properties for: " + bridgeBentcapData.bentcapNames[lbxBentcapNames.SelectedIndex];
 
             DataToList(m_intPreviousBentcapIndex);
