@@ -57,6 +57,10 @@ namespace DormeRex {
         }
 
         private void btnOK_Click(Object sender, RoutedEventArgs e) {
+            if (!CheckValid()) {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
             if (!UItoData()) return;
 
             m_blIsModified = true;
@@ -633,6 +637,14 @@ namespace DormeRex {
             m_intBentNo = this.lbxBentNumber.SelectedIndex;
 
             if (m_intPreviousBentIndex != m_intBentNo) {
+                if (!CheckValid()) {
+                    MessageBox.Show("Invalid input! Please correct your input before switching to other Bent.", "DormeRex", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    m_intBentNo = m_intPreviousBentIndex;
+                    m_blLoaded = false;
+                    this.lbxBentNumber.SelectedIndex = m_intPreviousBentIndex;
+                    m_blLoaded = true;
+                    return;
+                }
                 // save to the previous depth
                 this.soilSpringBents[m_intPreviousBentIndex].soilSpringDepths[m_intPreviousDepthIndex].DispForce = txtSoilSpringData.Text;
                 this.soilSpringBents[m_intPreviousBentIndex].soilSpringDepths[m_intPreviousDepthIndex].VerticalDispForce = txtVerticalSoilSpringData.Text;
