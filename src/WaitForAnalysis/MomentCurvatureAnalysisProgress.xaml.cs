@@ -39,6 +39,7 @@ namespace DormeRex
 
             this.Title = "OpenSees Analysis in Progress";
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
+            Closed += (s, args) => dispatcherTimer.Stop();
             dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 200);
             dispatcherTimer.Start();
         }

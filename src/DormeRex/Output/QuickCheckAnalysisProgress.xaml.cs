@@ -35,6 +35,7 @@ namespace DormeRex
             Title = "OpenSees Analysis in Progress";
 
             dispatcherTimer.Tick += dispatcherTimer_Tick;
+            Closed += (s, args) => dispatcherTimer.Stop();
             dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 200);
             dispatcherTimer.Start();
         }

@@ -209,6 +209,7 @@ namespace DormeRex
                 this.Title = "OpenSees Analysis in Progress (Mode Shape)";
             }
             this.dispatcherTimer.Tick += new EventHandler(this.dispatcherTimer_Tick);
+            this.Closed += (s, args) => this.dispatcherTimer.Stop();
             this.dispatcherTesterTimer.Tick += new EventHandler(this.dispatcherTesterTimer_Tick);
             this.dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 200);
             this.dispatcherTesterTimer.Interval = new TimeSpan(0, 0, 0, 0, 500);
