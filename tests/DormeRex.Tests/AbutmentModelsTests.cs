@@ -19,6 +19,8 @@ namespace DormeRex.Tests
             Assert.Contains("set ymax [expr 0.0375]", tcl);
             Assert.Contains("set Rsita [expr exp(-$AbutInfo($name-skew)/45.0)]", tcl);
             Assert.Contains("uniaxialMaterial MultiLinear", tcl);
+            // a command goes on to the next line by a backslash that ends its line, never by a "\n" escape inside it
+            Assert.DoesNotContain("\\n", tcl);
         }
 
         // US units convert the SHFD parameters to kN and m in the file.

@@ -210,6 +210,12 @@ namespace DormeRex.Tests
                 string node = tcl.Single(l => l.StartsWith($"node {i + 1,6:d} "));
                 Assert.Equal(expected[i], double.Parse(Regex.Match(node, @"\[expr -([^*\]]+)").Groups[1].Value, CultureInfo.InvariantCulture), 6);
             }
+            // each soil node n+1..2n is either fixed or driven (sp) on its lateral dof, not both
+            for (int i = expected.Length + 1; i <= 2 * expected.Length; i++)
+            {
+                string[] fix = tcl.Single(l => l.StartsWith($"fix {i,6:d} ")).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                Assert.False(fix[2] == "1" && tcl.Any(l => Regex.IsMatch(l, $@"^\s*sp\s+{i}\s+1\s")), $"soil node {i}: fix 1 and sp on dof 1");
+            }
         }
 
         // Moment-curvature analysis of a column's fiber section: one row per loading and unloading step.

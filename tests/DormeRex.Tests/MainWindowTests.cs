@@ -38,19 +38,23 @@ namespace DormeRex.Tests
             return (string[])doc.m_strParam.Clone();
         }
 
-        // rbtEnglishUnits_Click / rbtSIUnits_Click set m_intUnit and call SwitchUnitSystem: US -> SI -> US (a new model is in US units) gives the model back.
+        // rbtEnglishUnits_Click / rbtSIUnits_Click set m_intUnit and call SwitchUnitSystem: US -> SI -> US (a new model is in US units) gives the model back,
+        // a bent with no soil-spring depths included (what follows its springs, the abutment gap, is converted both ways).
         [Fact]
         public void SwitchingUnitsToSIAndBackRestoresTheModel()
         {
             var doc = new DormeRexDoc();
+            doc.m_strArrSoilSpringDepths[1] = "";
             string[] us = Saved(doc);
-            double span = doc.m_dbSpanLength;
+            double span = doc.m_dbSpanLength, gap = doc.m_dbLongitudinalGap;
 
             doc.m_intUnit = 0;
             doc.SwitchUnitSystem();
             Assert.Equal(span * doc.ftTom, doc.m_dbSpanLength, 9);
+            Assert.Equal(gap * doc.inTom, doc.m_dbLongitudinalGap, 9);
             doc.m_intUnit = 1;
             doc.SwitchUnitSystem();
+            Assert.Equal(gap, doc.m_dbLongitudinalGap, 9);
 
             string[] back = Saved(doc);
             for (int i = 0; i < us.Length; i++)

@@ -155,6 +155,39 @@ namespace DormeRex.Tests
                 Assert.True((double)typeof(BridgeResponseDistribution).GetMethod("ResponseValue", flags).Invoke(distribution, new object[] { k, 0, 0, 3 }) > 0, responses[k]);
         }
 
+        // A run without the pile caps' recorder (.colbasedisp) is read with no residual pile-cap displacement.
+        [Fact]
+        public void MissingPileCapRecorderGivesNoResidualPileCapDisplacement()
+        {
+            DormeRexDoc doc = UsRunOfTwoColumns(folder);
+            File.Delete("B_brfiles\\Bin\\EQ\\M_brfiles\\M.colbasedisp");
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutput());
+            Assert.Equal(0.0, doc.m_dbResidualPilecapDisp[0, 0, 3]);
+        }
+
+        // A horizontally curved deck (alignment angle 30 degrees): the peak deck displacement and acceleration are turned once
+        // from the deck's axes to the global ones.
+        [Fact]
+        public void CurvedDeckPeaksAreTurnedToTheGlobalAxes()
+        {
+            DormeRexDoc doc = UsRunOfTwoColumns(folder);
+            doc.m_blMultiSpanActivateHorizontalAlignment = true;
+            doc.m_dbMultiSpanDeckAlignmentAngle = new[] { 30.0 };
+            string m = "B_brfiles\\Bin\\EQ\\M_brfiles\\";
+            foreach (string c in new[] { "", "Y", "Z" })
+                Write(m + "acc_value" + c + ".txt", "0", "0");
+            Write(m + "M.deckdispg", Row(0, 3, j => 0));
+            Write(m + "M.deckdisp", Row(0.5, 3, j => j == 0 ? 0.03 : j == 1 ? 0.01 : 0));
+            Write(m + "M.deckacc", Row(0.5, 3, j => j == 0 ? 3 : j == 1 ? 1 : 0));
+            Assert.True(new ReadMiscOutput { msbDoc = doc }.ReadMultiMotionOutputMaxDispAndAcc());
+
+            double cos = Math.Cos(Math.PI / 6), sin = Math.Sin(Math.PI / 6);
+            Assert.Equal((0.03 * cos - 0.01 * sin) * doc.mToin, doc.m_dbMaxBridgeDisp[0, 0], 10);
+            Assert.Equal((0.03 * sin + 0.01 * cos) * doc.mToin, doc.m_dbMaxBridgeDisp[0, 1], 10);
+            Assert.Equal((3 * cos - sin) / 9.81, doc.m_dbMaxBridgeAcc[0, 0], 10);
+            Assert.Equal((3 * sin + cos) / 9.81, doc.m_dbMaxBridgeAcc[0, 1], 10);
+        }
+
             // EDP summary of a multi-motion run, one column of height 10 (nodes base, middle, top): drift ratios relative to the gravity state,
         // deck-abutment closing, a motion that stopped early marked not done; the .EDP and .RD files PBEE reads are written.
         [Fact]

@@ -97,6 +97,17 @@ namespace DormeRex.Tests
             Assert.Equal(77.0, again.m_dbPBEEUnitCosts_Mean[3]);
         }
 
+        // The default repairs of the second abutment's DS4 (row 36) count that abutment's own piles (the PBEE window's default button).
+        [Fact]
+        public void SecondAbutmentRepairCountsItsOwnPiles()
+        {
+            PBEE pbee = SmallModel();
+            pbee.msbDoc.m_lstPileFoundation[2].NumberOfPiles = 6;
+            pbee.DefaultDamageStatesAndRepairs();
+            Assert.Equal(6.0, pbee.m_dbPBEERepair_DS[36, 17]);
+            Assert.Equal(6.0 * 30 / 0.3048, pbee.m_dbPBEERepair_DS[36, 16], 10);
+        }
+
         // PBEE right after a run (btnPBEEAnalysis_Click reads the multi-motion results first, as the Response Distribution
         // menu does): the read replaces the old run's .EDP/.RD with this run's, and ComputeRepair leaves out the unselected motion
         // M2 and the unfinished M4 (PGV 5). Drift = the column's DS1 median (set to 1 %) x PGV / 10, so at the first IM (PGV 10) P(DS >= 1) of the column is 1/2.

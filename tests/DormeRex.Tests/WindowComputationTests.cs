@@ -90,6 +90,28 @@ namespace DormeRex.Tests
             Assert.Equal(new[] { 2.0, 1.0 }, ResponseDistribution.Cumulative(values));
         }
 
+        // Springs from the user's t-z and Q-z curves (a bent with depths 0 and 10): the tip spring is the t-z spring of the last
+        // depth plus the Q-z curve's end bearing (ratio x displacement). (TransferToPartialListViewForVerticalSprings reads its
+        // combo box, so its two computing steps run here.)
+        [Fact]
+        public void TipSpringAddsTheQzCurve()
+        {
+            var window = (SoilSprings)RuntimeHelpers.GetUninitializedObject(typeof(SoilSprings));
+            window.msbDoc = new DormeRexDoc { m_intUnit = 0 };
+            window.m_strUsertz = "0\r\n0.1 10\r\n0.2 20\r\n10\r\n0.1 10\r\n0.2 20";
+            window.m_strUserQz = "0.1 5\r\n0.2 10";
+            var bent = new SoilSpringBent();
+            bent.soilSpringDepths.Add(new SoilSpringDepth { Depth = 0 });
+            bent.soilSpringDepths.Add(new SoilSpringDepth { Depth = 10 });
+            window.soilSpringBents = new System.Collections.ObjectModel.ObservableCollection<SoilSpringBent> { bent };
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+
+            Assert.True((bool)typeof(SoilSprings).GetMethod("CalculateUsertz", flags).Invoke(window, null));
+            var springs = (string[])typeof(SoilSprings).GetMethod("CalculateSpringsOLD", flags).Invoke(window, new object[] { 0, 1 });
+            Assert.Equal("0.1 50\r\n0.2 100", springs[0]);
+            Assert.Equal("0.1 50.5\r\n0.2 102", springs[1]);
+        }
+
         // The bent cap dialog derives the section of a solid rectangle from its width and height.
         [Fact]
         public void RectangularBentcapSectionFollowsWidthAndHeight()

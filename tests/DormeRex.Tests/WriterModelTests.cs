@@ -58,9 +58,11 @@ namespace DormeRex.Tests
         }
 
         // item 3: with the deck-bentcap springs on, the deck hangs on each bentcap through a zeroLength spring of the
-        // dialog's six stiffnesses, not through a tie of the deck to the bentcap
-        [Fact]
-        public void DeckBentcapSpringsCarryTheDeck()
+        // dialog's six stiffnesses, not through a tie of the deck to the bentcap; also with the spring at the bentcap (offset 0)
+        [Theory]
+        [InlineData(2.0)]
+        [InlineData(0.0)]
+        public void DeckBentcapSpringsCarryTheDeck(double springOffset)
         {
             double[] k = { 1.5e6, 2.5e6, 3.5e6, 4.5e9, 5.5e9, 6.5e9 };
             DormeRexDoc doc = null;
@@ -68,6 +70,7 @@ namespace DormeRex.Tests
             {
                 doc = d;
                 d.m_intMultiSpanDeckCapConnection = (int)DormeRexDoc.MultiDeckCapConnection.Spring;
+                d.m_dbMultiSpanDeckCapConnectionSpringOffset = springOffset;
                 d.m_dbMultiSpanDeckCapSpringDOF1 = k[0]; d.m_dbMultiSpanDeckCapSpringDOF2 = k[1]; d.m_dbMultiSpanDeckCapSpringDOF3 = k[2];
                 d.m_dbMultiSpanDeckCapSpringDOF4 = k[3]; d.m_dbMultiSpanDeckCapSpringDOF5 = k[4]; d.m_dbMultiSpanDeckCapSpringDOF6 = k[5];
             });
