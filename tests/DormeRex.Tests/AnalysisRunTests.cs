@@ -188,6 +188,25 @@ namespace DormeRex.Tests
             Assert.Equal(doc.m_intNumLoadingStepsForTranESA, RecorderOutput.ReadRows(doc.m_strTranESAFileName + ".esadsp").Length);
         }
 
+        // transverse ESA of a three-column bent: the bent cap's right overhang reaches past the end of its last segment
+        [Fact]
+        public void TransverseEsaOfAThreeColumnBentPutsTheRightOverhangPastTheLastColumn()
+        {
+            var engine = SmallBridge(0);
+            var doc = engine.msbDoc;
+            doc.m_intNumberOfColumns = 3;
+            doc.InitAdditionalVariables();
+            Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
+            doc.m_dbEquiStaticPushoverLoad = doc.m_dbESATransversePushoverLoad * 1000.0;
+            Assert.True(new ESA { msbDoc = doc, analysisEngine = engine }.CreateESABentTclInputFiles(doc.m_strTranESAFileName));
+            Solve(doc.m_strTranESAFileName);
+
+            var y = File.ReadAllLines(doc.m_strTranESAFileName + ".tcl").Where(l => l.StartsWith("node "))
+                .Select(l => double.Parse(Regex.Match(l, @"\] \[expr +([^*\]]+)").Groups[1].Value, CultureInfo.InvariantCulture)).ToList();
+            var last = doc.m_lstBentMeshData[0].lstBentcapMeshData.Last();
+            Assert.Equal(last.StartOffset + last.Length + doc.m_dbMultiSpanBentcapOverhangLength, y.Max(), 6);
+        }
+
         // Pile analysis (PileAnalysis window): one pile of a bent on its soil springs, under the pile-head load or the
         // imposed soil displacement, has a node at each of the bent's soil spring depths; the reader reads them all.
         [Theory]
@@ -232,6 +251,38 @@ namespace DormeRex.Tests
             Assert.Equal(8, curvature.Length);
             Assert.Equal(8, moment.Length);
             Assert.Equal(2, int.Parse(File.ReadAllText("traceTot.txt").Split(' ')[0]));
+        }
+
+        // a steel-jacketed section: the circular one's jacket fiber sections with linear steel, and a rectangular one
+        // (its plain fiber section), are defined before the section that aggregates them
+        [Theory]
+        [InlineData(eSection.eCircular, eSteelMat.linear)]
+        [InlineData(eSection.eRect, eSteelMat.steel02)]
+        public void MomentCurvatureAnalysisOfAJacketedSectionRuns(eSection shape, eSteelMat steel)
+        {
+            var engine = SmallBridge(0);
+            var section = engine.msbDoc.m_lstSections[0];
+            section.m_intColumnCrossSectionType = (int)shape;
+            section.m_intSteelMaterialType = (int)steel;
+            section.m_blActivateSteelJacket = true;
+            Assert.True(engine.CreateMomentCurvatureTcl("MomentCurvature", section, 0, 100.0, 0.001, 5, 3));
+            Solve("MomentCurvature");
+            Assert.Equal(8, RecorderOutput.ReadRows("MomentCurvature.mcurv").Length);
+        }
+
+        // a user-defined moment-curvature section with its own transverse shear rigidity: G*Az takes that value
+        [Fact]
+        public void MomentCurvatureOfAUserDefinedSectionTakesItsTransverseShearRigidity()
+        {
+            var engine = SmallBridge(0);
+            var section = engine.msbDoc.m_lstSections[0];
+            section.m_blUserDefinedMomentCurvature = true;
+            section.m_blDiffUserDefinedShearRigidityAboutTrans = true;
+            section.m_dbUserDefinedShearRigidityAboutTrans = 2.0 * section.m_dbUserDefinedShearRigidityAboutLong;
+            Assert.True(engine.CreateMomentCurvatureTcl("MomentCurvature", section, 0, 100.0, 0.001, 5, 3));
+            Solve("MomentCurvature");
+            var tcl = File.ReadAllLines("MomentCurvature.tcl");
+            Assert.Contains(string.Format("[expr {0:e}", section.m_dbUserDefinedShearRigidityAboutTrans), tcl[Array.IndexOf(tcl, "# G*Az") + 1]);
         }
     }
 }

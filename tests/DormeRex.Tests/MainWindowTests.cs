@@ -146,6 +146,24 @@ namespace DormeRex.Tests
             Assert.Contains("CurrUnits=\"KN, m, C\"", File.ReadAllText("Bridge_brfiles\\Bridge.s2k"));
         }
 
+        // SAP2000 export of a model on a foundation matrix: each column base's coupled joint spring takes the matrix's
+        // eight terms in their places (K8 couples U2 and R1, K7 U1 and R2), and the pinned top link releases its rotations
+        [Fact]
+        public void SAP2000ExportGivesTheColumnBaseSpringTheFoundationMatrix()
+        {
+            var doc = new DormeRexDoc { m_strFileName = "Bridge", m_strModelFolder = folder, m_intNumberOfSpans = 2, m_intNumberOfColumns = 1,
+                m_intFEAType = 1, m_intFoundationType = 2, m_intAbutmentModelType = 0 };
+            doc.m_lstSections.ForEach(s => s.m_blLinearColumn = true);
+            var k = doc.m_lstFoundationMatrices.Single(m => m.m_strName == doc.m_strUniformFoundationMatrixName);
+            (k.m_dbK1, k.m_dbK2, k.m_dbK3, k.m_dbK4, k.m_dbK5, k.m_dbK6, k.m_dbK7, k.m_dbK8) = (11, 12, 13, 14, 15, 16, 17, 18);
+            Assert.True(new FiniteElementMesh { msbDoc = doc }.CreateFiniteElementMesh());
+            Call(Window<DormeRexMainWindow>(doc), "mnuExportSAP2000_Click", null, null);
+            string s2k = File.ReadAllText("Bridge_brfiles\\Bridge.s2k");
+            Assert.Contains($"Joint={doc.m_intMultiSpanBaseNodes[0]}   CoordSys=CSYS2   U1=11   U1U2=0   U2=12   U1U3=0   U2U3=0   U3=13   U1R1=0   U2R1=18   U3R1=0   R1=14"
+                + "   U1R2=17   U2R2=0   U3R2=0   R1R2=0   R2=15   U1R3=0   U2R3=0   U3R3=0   R1R3=0   R2R3=0   R3=16", s2k);
+            Assert.Contains($"Link=RLC   DOF=R2   Fixed=No   RotKE={0.0:e}   RotCE=0", s2k);
+        }
+
         // Opening a model (OpenFile -> SetModelFileName -> UpdateModelDisplay -> OutputReady(true)): a file that fails to
         // read is not left locked; a relative path is stored in full and its folder made current; a multi-support model
         // with no displacement set yet is quietly not ready (the message belongs to the non-quiet path).
