@@ -17,7 +17,7 @@ using System.Windows.Forms.Integration;
 namespace DormeRex
 {
 	/// <summary>
-	/// Interaction logic for MainWindow.xaml
+	/// Interaction logic for DormeRexMainWindow.xaml
 	/// </summary>
 	public partial class DormeRexMainWindow : Window
 	{

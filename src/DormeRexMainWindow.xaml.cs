@@ -16,7 +16,7 @@ using System.Xml.Serialization;
 namespace DormeRex
 {
     /// <summary>
-    /// Interaction logic for MainWindow.xaml
+    /// Interaction logic for DormeRexMainWindow.xaml
     /// </summary>
     public partial class DormeRexMainWindow : Window
     {

@@ -39,7 +39,7 @@ using System.Windows.Documents.DocumentStructures;
 namespace DormeRex
 {
 	/// <summary>
-	/// Interaction logic for hazard.xaml
+	/// Interaction logic for Hazard.xaml
 	/// </summary>
 
     public partial class Hazard : Window
