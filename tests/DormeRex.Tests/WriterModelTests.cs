@@ -33,7 +33,7 @@ namespace DormeRex.Tests
 
         private static string[] Words(string line) => line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 
-        // items 1 and 2: with piles in soil each column base stands on its pile head; without, it is fixed. The column
+        // With piles in soil each column base stands on its pile head; without, it is fixed. The column
         // connection (0 fixed top, pinned base; 1 pinned top, fixed base; 2 fixed both) releases the base or top rotations.
         [Theory]
         [InlineData(1, 2)]
@@ -57,7 +57,7 @@ namespace DormeRex.Tests
             }
         }
 
-        // item 3: with the deck-bentcap springs on, the deck hangs on each bentcap through a zeroLength spring of the
+        // With the deck-bentcap springs on, the deck hangs on each bentcap through a zeroLength spring of the
         // dialog's six stiffnesses, not through a tie of the deck to the bentcap; also with the spring at the bentcap (offset 0)
         [Theory]
         [InlineData(2.0)]
@@ -90,7 +90,7 @@ namespace DormeRex.Tests
             }
         }
 
-        // item 4: isolation bearings on two bents with different values: each bearing is of its own bent's material
+        // Isolation bearings on two bents with different values: each bearing is of its own bent's material
         [Fact]
         public void EachBentsBearingsHaveThatBentsProperties()
         {
@@ -118,7 +118,7 @@ namespace DormeRex.Tests
             }
         }
 
-        // items 5-7: each abutment model is written with the values its dialog sets, the solver runs it and the abutment
+        // Each abutment model is written with the values its dialog sets, the solver runs it and the abutment
         // reader reads its springs back (m_intNumMultiSpanSprings for the elastic model, two more for the others)
         [Theory]
         [InlineData(0)]
