@@ -357,11 +357,11 @@ namespace DormeRex
             {
                 if (i == 0 || i == m_intNumberOfSpans)
                 {
-                    m_strArrSoilSpringDepths.Add((string)defaultSoilSpringDepths[0]);
+                    m_strArrSoilSpringDepths.Add(defaultSoilSpringDepths[0]);
                 }
                 else
                 {
-                    m_strArrSoilSpringDepths.Add((string)defaultSoilSpringDepths[0]);
+                    m_strArrSoilSpringDepths.Add(defaultSoilSpringDepths[0]);
                 }
                 ConvertStringToNumbers(m_strArrSoilSpringDepths[i], 1, ref num, ref vals);
                 totNoOfSprings += num;

@@ -734,12 +734,12 @@ namespace DormeRex
             }
 
             msbDoc.m_intNumberOfColumns = randomClass.Next(1, 6);
-            msbDoc.m_dbColumnSpacing = (int)(randomClass.Next(10, 50));
+            msbDoc.m_dbColumnSpacing = randomClass.Next(10, 50);
             msbDoc.m_intColumnTopConnection = randomClass.Next(0, 3);
 
             for (int i = 0; i < msbDoc.m_intDormeRexModelSize; i++)
             {
-                msbDoc.m_dbMultiSpanColumnHeights[i] = (int)(randomClass.Next(20, 50));
+                msbDoc.m_dbMultiSpanColumnHeights[i] = randomClass.Next(20, 50);
             }
 
             msbDoc.m_intFoundationType = randomClass.Next(0, 2); // foundation failure not considered

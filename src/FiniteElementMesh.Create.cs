@@ -256,7 +256,7 @@ namespace DormeRex
             #region "Calculate node number and element number for each part"
 
             msbDoc.m_dbMultiSpanCurveRadius = msbDoc.m_dbMultiSpanHoriRadius[0];
-            msbDoc.m_intMultiSpanCurveDirection = (int)(msbDoc.m_intMultiSpanHoriCurveDirection[0]);
+            msbDoc.m_intMultiSpanCurveDirection = msbDoc.m_intMultiSpanHoriCurveDirection[0];
 
             #region "First boundary node and fixed direction" "This one is column base nodes"
             msbDoc.m_intNumMultiSpanBaseNodes = msbDoc.m_intTotalNumberOfColumns;

@@ -476,7 +476,7 @@ namespace DormeRex
 
             for (i = 0; i < num; i++)
             {
-                double x = (double)m_dbHyperbolicGapAbutModelymax * ((double)i + 1) / (double)num;
+                double x = m_dbHyperbolicGapAbutModelymax * ((double)i + 1) / (double)num;
 
                 double y = m_dbHyperbolicGapAbutModelConstantC * x / (1 + m_dbHyperbolicGapAbutModelConstantD * x);
 
@@ -516,7 +516,7 @@ namespace DormeRex
 
             for (i = 0; i < num; i++)
             {
-                double x = (double)m_dbHyperbolicGapAbutModelymax * ((double)i + 1) / (double)num;
+                double x = m_dbHyperbolicGapAbutModelymax * ((double)i + 1) / (double)num;
 
                 double y = m_dbHyperbolicGapAbutModelConstantC * x / (1 + m_dbHyperbolicGapAbutModelConstantD * x) * m_dbBackwallWidth;
 

@@ -154,9 +154,9 @@ namespace DormeRex
                 dFyh = msbDoc.m_lstSections[i_SectionProps_Index].m_dbSteelYieldStrength / 1000.0;
             }
             dDl = msbDoc.m_lstSections[i_SectionProps_Index].m_intLongitudinalBarSizeNumber / 8.0;
-            dDt = (double)msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter;
+            dDt = msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter;
             if (msbDoc.m_intUnit == 1)
-                dDt = (double)msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter * 0.0254;
+                dDt = msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter * 0.0254;
             dT = msbDoc.m_lstSections[i_SectionProps_Index].m_dbLongitudinalSteelPercentage;
 
             double dAbutmentBearingHeight = msbDoc.m_dbAbutmentBearingHeight;

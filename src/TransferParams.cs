@@ -1043,11 +1043,11 @@ namespace DormeRex
                     msbDoc.m_lstSections[j].m_strUserDefinedMomentCurvatureAboutLong = msbDoc.m_strUserDefinedMomentCurvatureAboutLong;
                     msbDoc.m_lstSections[j].m_blDiffUserDefinedMomentCurvatureAboutTrans = msbDoc.m_blDiffUserDefinedMomentCurvatureAboutTrans;
                     msbDoc.m_lstSections[j].m_strUserDefinedMomentCurvatureAboutTrans = msbDoc.m_strUserDefinedMomentCurvatureAboutTrans;
-                    msbDoc.m_lstSections[j].m_dbUserDefinedShearRigidityAboutLong = Convert.ToDouble(msbDoc.m_dbUserDefinedShearRigidityAboutLong);
+                    msbDoc.m_lstSections[j].m_dbUserDefinedShearRigidityAboutLong = msbDoc.m_dbUserDefinedShearRigidityAboutLong;
                     msbDoc.m_lstSections[j].m_blDiffUserDefinedShearRigidityAboutTrans = msbDoc.m_blDiffUserDefinedShearRigidityAboutTrans;
-                    msbDoc.m_lstSections[j].m_dbUserDefinedShearRigidityAboutTrans = Convert.ToDouble(msbDoc.m_dbUserDefinedShearRigidityAboutTrans);
-                    msbDoc.m_lstSections[j].m_dbUserDefinedTorsionalRigidity = Convert.ToDouble(msbDoc.m_dbUserDefinedTorsionalRigidity);
-                    msbDoc.m_lstSections[j].m_dbUserDefinedAxialRigidity = Convert.ToDouble(msbDoc.m_dbUserDefinedAxialRigidity);
+                    msbDoc.m_lstSections[j].m_dbUserDefinedShearRigidityAboutTrans = msbDoc.m_dbUserDefinedShearRigidityAboutTrans;
+                    msbDoc.m_lstSections[j].m_dbUserDefinedTorsionalRigidity = msbDoc.m_dbUserDefinedTorsionalRigidity;
+                    msbDoc.m_lstSections[j].m_dbUserDefinedAxialRigidity = msbDoc.m_dbUserDefinedAxialRigidity;
                 }
             }
             if (msbDoc.m_strParam[i].Length > 0)
@@ -1479,16 +1479,16 @@ namespace DormeRex
             else
                 for (j = 0; j < msbDoc.m_lstSections.Count; j++)
                 {
-                    msbDoc.m_lstSections[j].m_dbSteel02_a1 = Convert.ToDouble(msbDoc.m_dbSteel02_a1);
-                    msbDoc.m_lstSections[j].m_dbSteel02_a2 = Convert.ToDouble(msbDoc.m_dbSteel02_a2);
-                    msbDoc.m_lstSections[j].m_dbSteel02_a3 = Convert.ToDouble(msbDoc.m_dbSteel02_a3);
-                    msbDoc.m_lstSections[j].m_dbSteel02_a4 = Convert.ToDouble(msbDoc.m_dbSteel02_a4);
-                    msbDoc.m_lstSections[j].m_dbSteel02_sigInit = Convert.ToDouble(msbDoc.m_dbJacketSteel02_sigInit);
-                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a1 = Convert.ToDouble(msbDoc.m_dbJacketSteel02_a1);
-                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a2 = Convert.ToDouble(msbDoc.m_dbJacketSteel02_a2);
-                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a3 = Convert.ToDouble(msbDoc.m_dbJacketSteel02_a3);
-                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a4 = Convert.ToDouble(msbDoc.m_dbJacketSteel02_a4);
-                    msbDoc.m_lstSections[j].m_dbJacketSteel02_sigInit = Convert.ToDouble(msbDoc.m_dbJacketSteel02_sigInit);
+                    msbDoc.m_lstSections[j].m_dbSteel02_a1 = msbDoc.m_dbSteel02_a1;
+                    msbDoc.m_lstSections[j].m_dbSteel02_a2 = msbDoc.m_dbSteel02_a2;
+                    msbDoc.m_lstSections[j].m_dbSteel02_a3 = msbDoc.m_dbSteel02_a3;
+                    msbDoc.m_lstSections[j].m_dbSteel02_a4 = msbDoc.m_dbSteel02_a4;
+                    msbDoc.m_lstSections[j].m_dbSteel02_sigInit = msbDoc.m_dbJacketSteel02_sigInit;
+                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a1 = msbDoc.m_dbJacketSteel02_a1;
+                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a2 = msbDoc.m_dbJacketSteel02_a2;
+                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a3 = msbDoc.m_dbJacketSteel02_a3;
+                    msbDoc.m_lstSections[j].m_dbJacketSteel02_a4 = msbDoc.m_dbJacketSteel02_a4;
+                    msbDoc.m_lstSections[j].m_dbJacketSteel02_sigInit = msbDoc.m_dbJacketSteel02_sigInit;
                 }
             if (msbDoc.m_strParam[i].Length > 0)
                 msbDoc.m_dbPileTopVerticalLoad = Convert.ToDouble(msbDoc.m_strParam[i++]);

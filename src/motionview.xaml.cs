@@ -236,7 +236,7 @@ namespace DormeRex
             {
                 for (i = 0; i < n; i++)
                 {
-                    ggacc[j, i] = (double)m_dbAcc[j, i];
+                    ggacc[j, i] = m_dbAcc[j, i];
                 }
             }
 
