@@ -108,8 +108,7 @@ namespace DormeRex
             }
             catch (System.Exception)
             {
-                FileContent = "";
-                return FileContent;
+                return "";
             }
 
             if (filelines.Where(line1 => line1.Trim().Length > 0).ToArray().Length <= 0)

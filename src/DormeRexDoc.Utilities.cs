@@ -698,14 +698,12 @@ namespace DormeRex
         {
             double mean = Mean(X, N);
             double SumSquared = 0;
-            double SD;
             for (int i = 0; i < N; i++)
             {
                 SumSquared += (X[i] - mean) * (X[i] - mean);
             }
             SumSquared /= (double)(N - 1);
-            SD = Math.Sqrt(SumSquared);
-            return SD;
+            return Math.Sqrt(SumSquared);
         }
 
 
