@@ -696,7 +696,7 @@ namespace DormeRex
                             int nData = 0;
                             double[] ad = new double[1];
                             const int kMCurveMatIDOffSet = 2500;
-                            int aboutStrongAxis = kMCurveMatIDOffSet + j * 10;
+                            int aboutStrongAxis = kMCurveMatIDOffSet + j * kSectionIDOffSet;
 
                             int aboutWeakAxis = aboutStrongAxis + 1;
                             int gAs = aboutStrongAxis + 3;
@@ -1346,7 +1346,7 @@ namespace DormeRex
                                     "    layer circ $steelTag {0:d} [expr {1:g}{2}{3}] [expr {4:g}{5}] [expr {6:g}{7}] [expr {8:g}{9}] {10:g} {11:g}\n";
                             }
 
-                            double jacketThickness = 2.0 * 0.0254;
+                            double jacketThickness = 2.0 * msbDoc.inTom;
                             if (msbDoc.m_intUnit == (int)srcUnit.English)
                             {
                                 jacketThickness = 2.0;

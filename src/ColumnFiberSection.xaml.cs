@@ -722,8 +722,8 @@ namespace DormeRex
                 gamma_c = m_dbConcreteUnitWeight / 9.81 * 1000; // convert kN/m3 to kg/m3 
                 Ec = 0.043 * System.Math.Sqrt(gamma_c * gamma_c * gamma_c) * System.Math.Sqrt(Fc); // Ec: MPa
                 Fy = m_dbSteelYieldStrength / 1000; // convert kPa to MPa
-                dbl = longitudinalBarDiameter * 0.0254; // Convert inches to m
-                dbt = transverseBarDiameter * 0.0254;
+                dbl = longitudinalBarDiameter * msbDoc.inTom; // Convert inches to m
+                dbt = transverseBarDiameter * msbDoc.inTom;
             }
             else // Otherwise, English units
             {

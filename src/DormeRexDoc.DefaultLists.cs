@@ -772,7 +772,7 @@ namespace DormeRex
             double D = RebarDiameter(BarSizeNumber);
             double Pi=Math.Acos(-1.0);
 
-            double dBarUnit = D * 0.0254;
+            double dBarUnit = D * inTom;
             double dAreaBarUnit;
             if (m_intUnit != unittype.SI)
             {

@@ -105,8 +105,8 @@ namespace DormeRex
                 Ec = 0.043 * Math.Sqrt(UnitWeight_Del * UnitWeight_Del * UnitWeight_Del) * Math.Sqrt(cc9);
                 FY_Spec = SteelYieldStrength / 1000.0;
 
-                LongBarDiameter = dbLongRebarSize * 0.0254; // m
-                TransBarDiameter = dbTransRebarSize * 0.0254; // m
+                LongBarDiameter = dbLongRebarSize * inTom; // m
+                TransBarDiameter = dbTransRebarSize * inTom; // m
             }
             else
             { // English unit

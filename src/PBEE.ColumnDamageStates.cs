@@ -35,12 +35,12 @@ public partial class PBEE
         double diameter = msbDoc.m_lstSections[ColumSectionID].m_dbColumnDiameter;
         if (msbDoc.m_intUnit == 0)
         {
-            diameter = diameter/0.0254;
+            diameter = diameter/msbDoc.inTom;
         }
         double pGHeight = msbDoc.m_dbMultiSpanColumnHeights[bentNo - 2];
         if (msbDoc.m_intUnit == 0)
         {
-            pGHeight = pGHeight/0.3048;
+            pGHeight = pGHeight/msbDoc.ftTom;
         }
         double Wc_TemYD3 = msbDoc.m_lstSections[ColumSectionID].m_dbConcreteUnitWeight;
         if (msbDoc.m_lstSections[ColumSectionID].m_blLinearColumn == true)
@@ -91,7 +91,7 @@ public partial class PBEE
         Lambda = msbDoc.m_lstSections[ColumSectionID].m_dbColumnDiameter;
         if (msbDoc.m_intUnit == 1)
         {
-            Lambda = msbDoc.m_lstSections[ColumSectionID].m_dbColumnDiameter*0.0254;
+            Lambda = msbDoc.m_lstSections[ColumSectionID].m_dbColumnDiameter*msbDoc.inTom;
         }
         Rouli = msbDoc.m_lstSections[ColumSectionID].m_dbLongitudinalSteelPercentage;
         Agr = Ag/12.0/12.0*pGHeight;
@@ -171,7 +171,7 @@ public partial class PBEE
         m_dbDS_Lambda[columnNo, 0] = 7.5/(fc/2.0*(33.0*Math.Sqrt(Ec*Ec*Ec)))*(pGDepth*pGDepth*pGDepth/24.0)*100.0;
         m_dbDS_Lambda[columnNo, 1] = 1.6*(1.0 - Wc/(Ag*fyh))*(1.0 + pGDepth*12.0/2.0/(10.0*fc));
         m_dbDS_Lambda[columnNo, 2] = 3.25*(1.0 + 1.50*Rou_s*(fytd/fyh)*(D/fc))*(1.0 - Wc/(Ag*fyh))*(1.0 + pGDepth*12.0/(20.0*fc));
-        m_dbDS_Lambda[columnNo, 3] = 16.5 + 0.355*(pGDepth*12.0*0.0254) - 1.5*Lambda - 0.38e-4*fpc - 0.28e-4*fyt + 1.7*Rou_s + 1.9*Rouli - 12.0*Wc/(Ag*fyh);
+        m_dbDS_Lambda[columnNo, 3] = 16.5 + 0.355*(pGDepth*12.0*msbDoc.inTom) - 1.5*Lambda - 0.38e-4*fpc - 0.28e-4*fyt + 1.7*Rou_s + 1.9*Rouli - 12.0*Wc/(Ag*fyh);
         m_dbDS_Beta[columnNo, 0] = 0.30;
         m_dbDS_Beta[columnNo, 1] = 0.33;
         m_dbDS_Beta[columnNo, 2] = 0.25;

@@ -50,12 +50,12 @@ namespace DormeRex
             double d_ColWidthInch_Org = msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter;
             double d_ColWidthInch;
             if (msbDoc.m_intUnit == 0)
-                d_ColWidthInch_Org = d_ColWidthInch_Org / 0.0254;
+                d_ColWidthInch_Org = d_ColWidthInch_Org / msbDoc.inTom;
 
             double d_ColHeightInch_Org = msbDoc.m_dbMultiSpanColumnHeights[0];
             double d_ColHeightInch;
             if (msbDoc.m_intUnit == 0)
-                d_ColHeightInch_Org = d_ColHeightInch_Org / 0.3048;
+                d_ColHeightInch_Org = d_ColHeightInch_Org / msbDoc.ftTom;
 
             double d_ConcreteUnitWeight_Org = msbDoc.m_lstSections[i_SectionProps_Index].m_dbConcreteUnitWeight;
             double d_ConcreteUnitWeight;
@@ -66,7 +66,7 @@ namespace DormeRex
             d_ConcreteUnitWeight = d_ConcreteUnitWeight_Org;
             d_ColHeightInch = d_ColHeightInch_Org;
 
-            dP_R = (Math.Acos(-1.0)* d_ColWidthInch_Org* d_ColWidthInch_Org/4.0) / 12.0 / 12.0
+            dP_R = (dPI* d_ColWidthInch_Org* d_ColWidthInch_Org/4.0) / 12.0 / 12.0
                * d_ColHeightInch_Org * d_ConcreteUnitWeight_Org / 1000;
 
 
@@ -130,7 +130,7 @@ namespace DormeRex
             }
 
             // Column Parameters
-            dColumnDia = Math.Acos(-1.0) * d_ColWidthInch_Org * d_ColWidthInch_Org / 4.0;
+            dColumnDia = dPI * d_ColWidthInch_Org * d_ColWidthInch_Org / 4.0;
             if (msbDoc.m_intUnit == 0)
             {
                 dAc = msbDoc.m_lstSections[i_SectionProps_Index].m_dbConcreteUnconfinedStrength;
@@ -156,14 +156,14 @@ namespace DormeRex
             dDl = msbDoc.m_lstSections[i_SectionProps_Index].m_intLongitudinalBarSizeNumber / 8.0;
             dDt = msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter;
             if (msbDoc.m_intUnit == 1)
-                dDt = msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter * 0.0254;
+                dDt = msbDoc.m_lstSections[i_SectionProps_Index].m_dbColumnDiameter * msbDoc.inTom;
             dT = msbDoc.m_lstSections[i_SectionProps_Index].m_dbLongitudinalSteelPercentage;
 
             double dAbutmentBearingHeight = msbDoc.m_dbAbutmentBearingHeight;
             double dLongitudinalGap = msbDoc.m_dbLongitudinalGap;
 
             double dMinorDisp_Ft = 30;
-            double dMinorDisp_in = dMinorDisp_Ft * 0.3048;
+            double dMinorDisp_in = dMinorDisp_Ft * msbDoc.ftTom;
 
             double dDeckHeightInch = msbDoc.m_lstDecks[intDeckSectionIndex].m_dbBoxDepth;
 
@@ -178,9 +178,9 @@ namespace DormeRex
             double sgl_col_weight_kips_ft = msbDoc.m_lstSections[i_SectionProps_Index].m_dbSteelUnitWeight * 1000.0 / 4.4482216 / 35.31466672; // kN/m3 to kips/ft
             double transP_y_Org = (dColumnDia / 12.0 / 12.0) * d_ColHeightInch;
             double col_steel_ratio = 16.72;
-            double cap_length = msbDoc.m_lstDecks[intDeckSectionIndex].m_dbBoxWidth / 0.3048;
-            double cap_width = msbDoc.m_lstDecks[intDeckSectionIndex].m_dbBoxDepth / 0.3048;
-            double SpanL = (dSpanLength[0] + dSpanLength[1]) / 2.0 / 0.3048;
+            double cap_length = msbDoc.m_lstDecks[intDeckSectionIndex].m_dbBoxWidth / msbDoc.ftTom;
+            double cap_width = msbDoc.m_lstDecks[intDeckSectionIndex].m_dbBoxDepth / msbDoc.ftTom;
+            double SpanL = (dSpanLength[0] + dSpanLength[1]) / 2.0 / msbDoc.ftTom;
             double deck_width = SpanL;
             double cap_width_tr = deck_width * cap_length;
             double cap_length_tr = SpanL * cap_length;
@@ -193,20 +193,20 @@ namespace DormeRex
             double colwidth = 1.0;
             double abut_seat_ht = 3.0;
             double cap_beam_width = 1.0;
-            double cap_depth = msbDoc.m_lstDecks[intDeckSectionIndex].m_dbBoxDepth / 0.3048;
+            double cap_depth = msbDoc.m_lstDecks[intDeckSectionIndex].m_dbBoxDepth / msbDoc.ftTom;
             double abut_wall_ht = 8.0;
             double col_ht_div = 2.0;
             double wingw_h = 15.0;
             double wingw_l = 10.0;
             double dp_abut = 3.25;
-            double dB_Back_s = dF_SoilSpringDepth / 0.3048;
+            double dB_Back_s = dF_SoilSpringDepth / msbDoc.ftTom;
             double footing_l = 27.0;
             double footing_w = 22.0;
             double footing_d = 2.0;
             double backfill_factor = 6.552;
             double backwall_l = 45.0;
             double backwall_h = 10.0;
-            double dB_Back_V = dF_SoilSpringDepth / 0.3048;
+            double dB_Back_V = dF_SoilSpringDepth / msbDoc.ftTom;
 
             //-----------------------------
             //Repair Sets
@@ -435,7 +435,7 @@ namespace DormeRex
             m_dbDS_Lambda[0, 0] = 7.5 / (d_ColWidthInch / 2.0 * (33.0 * Math.Sqrt(d_ConcreteUnitWeight * d_ConcreteUnitWeight * d_ConcreteUnitWeight))) * (d_ColHeightInch * d_ColHeightInch * d_ColHeightInch / 24.0) * 100.0;
             m_dbDS_Lambda[0, 1] = 1.6 * (1.0 - dP_R / (dColumnDia * dFpc)) * (1.0 + d_ColHeightInch * 12.0 / 2.0 / (10.0 * d_ColWidthInch));
             m_dbDS_Lambda[0, 2] = 3.25 * (1.0 + 1.5 * dRouSt * (dFyh / dFpc) * (dDl / d_ColWidthInch)) * (1.0 - dP_R / (dColumnDia * dFpc)) * (1.0 + d_ColHeightInch * 12.0 / (20.0 * d_ColWidthInch));
-            m_dbDS_Lambda[0, 3] = 16.5 + 0.355 * (d_ColHeightInch * 12.0 * 0.0254) - 1.5 * dDt - 3.8e-05 * dAc - 2.8e-05 * dA2 + 1.7 * dRouSt + 1.9 * dT - 12.0 * dP_R / (dColumnDia * dFpc);
+            m_dbDS_Lambda[0, 3] = 16.5 + 0.355 * (d_ColHeightInch * 12.0 * msbDoc.inTom) - 1.5 * dDt - 3.8e-05 * dAc - 2.8e-05 * dA2 + 1.7 * dRouSt + 1.9 * dT - 12.0 * dP_R / (dColumnDia * dFpc);
             m_dbDS_Beta[0, 0] = 0.3;
             m_dbDS_Beta[0, 1] = 0.33;
             m_dbDS_Beta[0, 2] = 0.25;
@@ -567,8 +567,8 @@ namespace DormeRex
                     {
                         // 1 in = 0.0254 m
                         dd_bear_t[j, k] = 1 + (dip_bear[j] * dip_bear[j] * (dsc_bear[k] - 1)) / (6 * dap_bear[j] * (dip_bear[j] - dap_bear[j]));
-                        dd_bear_b[j, k] = 0.0254 * (dd_bear_bear_tr / (6 * dG_bear * dI_bear / dip_bear[j] / dip_bear[j] + dE_bear / 2));
-                        dd_bear_bear[j, k] = 0.0254 * (dd_bear_bear_tr * dap_bear[j] * (dd_bear_t[j, k] - 1) * (dip_bear[j] - dap_bear[j]) / (dG_bear * dI_bear));
+                        dd_bear_b[j, k] = msbDoc.inTom * (dd_bear_bear_tr / (6 * dG_bear * dI_bear / dip_bear[j] / dip_bear[j] + dE_bear / 2));
+                        dd_bear_bear[j, k] = msbDoc.inTom * (dd_bear_bear_tr * dap_bear[j] * (dd_bear_t[j, k] - 1) * (dip_bear[j] - dap_bear[j]) / (dG_bear * dI_bear));
                         dd_bear_bearT[j, k] = dd_bear_b[j, k] + dd_bear_bear[j, k];
                     }
                 }
@@ -580,8 +580,8 @@ namespace DormeRex
                     for (int k = 0; k < 2; k++)
                     {
                         dd_bear_t[j, k] = 1 + (dip_bear[j] * dip_bear[j] * (dsc_bear[k] - 1)) / (6 * dap_bear[j] * (dip_bear[j] - dap_bear[j]));
-                        dd_bear_b[j, k] = 0.0254 * (dA_bear / (6 * dG_bear * dI_bear / dip_bear[j] / dip_bear[j] + dE_bear / 2));
-                        dd_bear_bear[j, k] = 0.0254 * (dA_bear * dap_bear[j] * (dd_bear_t[j, k] - 1) * (dip_bear[j] - dap_bear[j]) / (dG_bear * dI_bear));
+                        dd_bear_b[j, k] = msbDoc.inTom * (dA_bear / (6 * dG_bear * dI_bear / dip_bear[j] / dip_bear[j] + dE_bear / 2));
+                        dd_bear_bear[j, k] = msbDoc.inTom * (dA_bear * dap_bear[j] * (dd_bear_t[j, k] - 1) * (dip_bear[j] - dap_bear[j]) / (dG_bear * dI_bear));
                         dd_bear_bearT[j, k] = dd_bear_b[j, k] + dd_bear_bear[j, k];
                     }
                 }

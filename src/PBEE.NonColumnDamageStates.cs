@@ -76,7 +76,7 @@ namespace DormeRex
             double abutmentBearingHeight = msbDoc.m_dbAbutmentBearingHeight;
             double longGap = msbDoc.m_dbLongitudinalGap;
             B49 = 30.0;
-            double gravityAbutmentLength = B49 * 0.3048;
+            double gravityAbutmentLength = B49 * msbDoc.ftTom;
             double boxDepth = msbDoc.m_lstDecks[deckIndex].m_dbBoxDepth;
             double driftLimit4 = 0.005;
             double driftLimit1 = 0.004 + 0.02 * (driftLimit4 - 0.004);
@@ -89,9 +89,9 @@ namespace DormeRex
 
             DamageE11 = longGap; // length under compression before E11 damage state occurs
             B7 = 0.375; // From AASHTO block ratio
-            B28 = msbDoc.m_lstDecks[deckIndex].m_dbBoxWidth / 0.30480;
-            double B29 = msbDoc.m_lstDecks[deckIndex].m_dbBoxDepth / 0.30480;
-            double halfSpanLength = deckLength_ExternalAndInternalSpans / 2.0 / 0.30480; // half span at the start - Final version
+            B28 = msbDoc.m_lstDecks[deckIndex].m_dbBoxWidth / msbDoc.ftTom;
+            double B29 = msbDoc.m_lstDecks[deckIndex].m_dbBoxDepth / msbDoc.ftTom;
+            double halfSpanLength = deckLength_ExternalAndInternalSpans / 2.0 / msbDoc.ftTom; // half span at the start - Final version
             B30 = halfSpanLength;
             B33 = B30 * B28;
             B34 = halfSpanLength * B28;
@@ -105,7 +105,7 @@ namespace DormeRex
             double shearKeysDS = 1.0;
             double numberOfShearKeys = 3.0;
             double repairDepth = 1.0;
-            double bearingDepth = msbDoc.m_lstDecks[deckIndex].m_dbBoxDepth / 0.30480;
+            double bearingDepth = msbDoc.m_lstDecks[deckIndex].m_dbBoxDepth / msbDoc.ftTom;
             double flangeThickness = 8.0; //in 
             B63 = 2.0;
             B80 = 6.552; // flexural overstrength of the abutment plastic hinge 1.3*Mp over My
@@ -123,10 +123,10 @@ namespace DormeRex
                 int lastspringindex = msbDoc.m_intMultiSpanNumOfSoilSpringDepths[msbDoc.m_intNumberOfSpans];
                 K6 = Math.Abs(msbDoc.m_dbMultiSpanSoilSpringDepths[msbDoc.m_intNumberOfSpans, (lastspringindex - 1)]);
             }
-            double K1 = msbDoc.m_lstPileFoundation[0].PileLength / 0.30480;
+            double K1 = msbDoc.m_lstPileFoundation[0].PileLength / msbDoc.ftTom;
             double K2 = msbDoc.m_lstPileFoundation[0].NumberOfPiles;
-            double K3 = K6 / 0.30480;
-            K3 = msbDoc.m_lstPileFoundation[msbDoc.m_intNumberOfSpans].PileLength / 0.30480;
+            double K3 = K6 / msbDoc.ftTom;
+            K3 = msbDoc.m_lstPileFoundation[msbDoc.m_intNumberOfSpans].PileLength / msbDoc.ftTom;
             double K7 = msbDoc.m_lstPileFoundation[msbDoc.m_intNumberOfSpans].NumberOfPiles;
             int intTotalNumberOfColumns;
             intTotalNumberOfColumns = msbDoc.m_intTotalNumberOfColumns;
@@ -357,8 +357,8 @@ namespace DormeRex
                     for (j = 0; j < 2; j++)
                     {
                         muD[i, j] = 1.0 + pileFye[i] * pileFye[i] * (hi[j] - 1.0) / (6.0 * px[i] * (pileFye[i] - px[i]));
-                        muPhi[i, j] = 0.0254 * (Le / (6.0 * E * I / pileFye[i] / pileFye[i] + P / 2.0));
-                        Dprime[i, j] = 0.0254 * (Le * px[i] * (muD[i, j] - 1.0) * (pileFye[i] - px[i]) / (E * I));
+                        muPhi[i, j] = msbDoc.inTom * (Le / (6.0 * E * I / pileFye[i] / pileFye[i] + P / 2.0));
+                        Dprime[i, j] = msbDoc.inTom * (Le * px[i] * (muD[i, j] - 1.0) * (pileFye[i] - px[i]) / (E * I));
                         Dtotal[i, j] = muPhi[i, j] + Dprime[i, j];
                     }
                 }
@@ -370,8 +370,8 @@ namespace DormeRex
                     for (j = 0; j < 2; j++)
                     {
                         muD[i, j] = 1.0 + pileFye[i] * pileFye[i] * (hi[j] - 1.0) / (6.0 * px[i] * (pileFye[i] - px[i]));
-                        muPhi[i, j] = 0.0254 * (LeSolid / (6.0 * E * I / pileFye[i] / pileFye[i] + P / 2.0));
-                        Dprime[i, j] = 0.0254 * (LeSolid * px[i] * (muD[i, j] - 1.0) * (pileFye[i] - px[i]) / (E * I));
+                        muPhi[i, j] = msbDoc.inTom * (LeSolid / (6.0 * E * I / pileFye[i] / pileFye[i] + P / 2.0));
+                        Dprime[i, j] = msbDoc.inTom * (LeSolid * px[i] * (muD[i, j] - 1.0) * (pileFye[i] - px[i]) / (E * I));
                         Dtotal[i, j] = muPhi[i, j] + Dprime[i, j];
                     }
                 }
@@ -509,8 +509,8 @@ namespace DormeRex
                 for (i = 0; i < 2; i++)
                 {
                     muPhi[i] = 1 + L * L * (muD[i] - 1.0) / (6.0 * Lp * (L - Lp));
-                    De[i] = 0.0254 * (Le / (6.0 * E * I / L / L + P / 2.0));
-                    Dp[i] = 0.0254 * (Le * Lp * (muPhi[i] - 1.0) * (L - Lp) / (E * I));
+                    De[i] = msbDoc.inTom * (Le / (6.0 * E * I / L / L + P / 2.0));
+                    Dp[i] = msbDoc.inTom * (Le * Lp * (muPhi[i] - 1.0) * (L - Lp) / (E * I));
                     Dtotal[i] = De[i] + Dp[i];
                 }
             }
@@ -520,8 +520,8 @@ namespace DormeRex
                 for (i = 0; i < 2; i++)
                 {
                     muPhi[i] = 1 + L * L * (muD[i] - 1.0) / (6.0 * Lp * (L - Lp));
-                    De[i] = 0.0254 * (Fy / (6.0 * E * I / L / L + P / 2.0));
-                    Dp[i] = 0.0254 * (Fy * Lp * (muPhi[i] - 1.0) * (L - Lp) / (E * I));
+                    De[i] = msbDoc.inTom * (Fy / (6.0 * E * I / L / L + P / 2.0));
+                    Dp[i] = msbDoc.inTom * (Fy * Lp * (muPhi[i] - 1.0) * (L - Lp) / (E * I));
                     Dtotal[i] = De[i] + Dp[i];
                 }
             }
