@@ -912,7 +912,7 @@ namespace DormeRex
             string[] motionSuffix = new string[3];
 
             double gravity = 980.6; // cm/s
-            if (m_intUnit == 1) // SI
+            if (m_intUnit == 1) // US
             {
                 gravity = 386.4; // inch/s
             }
