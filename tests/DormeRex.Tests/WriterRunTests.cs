@@ -26,9 +26,16 @@ namespace DormeRex.Tests
             doc.m_blForceBasedPushover = forceBased;
             doc.m_intNumberOfStepsPerCycle = 8;
             doc.m_intNumberOfIncreasingStepsPerCycle = 1;
+            doc.m_intOpenSees_algorithm = 2;
             var tcl = AnalysisRunTests.WriteAndSolve(engine, 0, "Bridge");
             Assert.Contains(tcl, l => l.StartsWith(loading));
             Assert.Contains("integrator LoadControl 1", tcl);
+            // the second run after wipeAnalysis gives the solver settings again (the constraint handler for the tied nodes, the
+            // Analysis Settings' tolerance and algorithm)
+            var run2 = tcl.SkipWhile(l => l != "wipeAnalysis").ToList();
+            Assert.Contains("constraints Transformation", run2);
+            Assert.Contains(string.Format("test NormDispIncr {0:e} {1:d} 1", doc.m_dbOpenSees_tol, Math.Max(doc.m_intOpenSees_maxNumIter, 10)), run2);
+            Assert.Contains("algorithm KrylovNewton", run2);
 
             Assert.Equal((int)doc.m_dbTotalLoadingTime, RecorderOutput.ReadRows("Bridge.tim").Length);
             doc.m_strModelWorkingFolder = "Model";
