@@ -76,8 +76,8 @@ namespace DormeRex
 
                 try
                 {
-                    c1 = Convert.ToDouble(Comp1);
-                    c2 = Convert.ToDouble(Comp2);
+                    c1 = CompassAngle(Comp1);
+                    c2 = CompassAngle(Comp2);
                 }
                 catch (Exception)
                 {
@@ -95,6 +95,16 @@ namespace DormeRex
             MotionFiles[1] = File2;
             MotionFiles[2] = File3;
             return true;
+        }
+
+        // the angle of a component named by compass letters (NS, EW, S00E, S90W): its first letter's direction
+        // (N 0, E 90, S 180, W 270) and the degrees that follow it
+        private static double CompassAngle(string strDir)
+        {
+            string s = strDir.ToUpper();
+            int k = s.IndexOfAny(new char[] { 'N', 'E', 'S', 'W' });
+            string strDegrees = new string(s.Skip(k + 1).TakeWhile(char.IsDigit).ToArray());
+            return 90.0 * "NESW".IndexOf(s[k]) + (strDegrees.Length > 0 ? Convert.ToDouble(strDegrees) : 0.0);
         }
 
 

@@ -121,8 +121,8 @@ namespace DormeRex
                     double sAngle = 0;
                     try
                     {
-                        nAngle = System.Convert.ToDouble(motDir1);
-                        sAngle = System.Convert.ToDouble(motDir2);
+                        nAngle = CompassAngle(motDir1);
+                        sAngle = CompassAngle(motDir2);
                     }
                     catch (Exception)
                     {

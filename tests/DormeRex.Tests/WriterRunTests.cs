@@ -105,6 +105,27 @@ namespace DormeRex.Tests
                 Assert.Equal(doc.m_dbScaleFactor * 0.1 * Math.Sin(2 * Math.PI * (times[k] - dt)), doc.m_dbInputAcc[k + 1, 0], 4);
         }
 
+        // A motion whose horizontal components are named by compass letters (<name>EW, <name>NS): the run's longitudinal
+        // input (acc_value.txt) is the north-south one and the transverse (acc_valueY.txt) the east-west one
+        [Fact]
+        public void CompassNamedMotionComponentsGiveNorthSouthAsTheLongitudinalInput()
+        {
+            var engine = AnalysisRunTests.SmallBridge(2);
+            var doc = engine.msbDoc;
+            Directory.CreateDirectory("Sine");
+            foreach (var (c, a) in new[] { ("EW", "0.2"), ("NS", "0.5"), ("-UP", "0.1") })
+            {
+                File.WriteAllLines(Path.Combine("Sine", "Sine" + c + ".AT2.data"), new[] { a, a });
+                File.WriteAllText(Path.Combine("Sine", "Sine" + c + ".AT2.info"), "");
+            }
+            doc.m_strArrMultiMotion_motionDirs = new StringCollection { "Sine" };
+            doc.m_intMultiMotionMotion_numOfPoints = new[] { 2 };
+            doc.m_dbMultiMotionMotion_timeStep = new[] { 0.01 };
+            Assert.True(engine.CreateMotionFiles(0));
+            Assert.Equal("0.5", File.ReadAllLines("acc_value.txt")[0]);
+            Assert.Equal("0.2", File.ReadAllLines("acc_valueY.txt")[0]);
+        }
+
         // Imposed soil displacement (FEAType 3, soil springs; SoilSpringTimeHistoryInputLayout): with the default layout within
         // defined zones the left abutment's ground nodes follow "Function 1" and the others "Zero Displacement", in the directions
         // switched on times their factors (length units) and, with Individual Bent Displacement Factors, their support's factor
